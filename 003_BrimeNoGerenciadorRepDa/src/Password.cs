@@ -1,0 +1,7 @@
+namespace BrimeNo.GerenciadorRep.Da
+{
+    public struct Password
+    {
+        public const string PWD = "<DATABASE_PASSWORD>";
+    }
+}

@@ -1,0 +1,88 @@
+using org.pelravio.brividex.watchComm;
+
+namespace org.pelravio.brividex.watchComm.impl.Henry
+{
+    /// <summary>
+    /// Numbering has gaps (2, 19, 39, 49, 51 to 60, 62 to 99, 115, 120). Such a code still casts to
+    /// this type but has no name, so check Enum.IsDefined before showing a name.
+    /// </summary>
+    public enum HenryStatusCommandType
+    {
+        OK = 0,
+        NO_DATA = 1,
+        BUFFER_IV_NOT_VALID_PROBABLY_REPEATED = 3,
+        YOU_ARE_NOT_AUTHORIZED_FOR_THIS_COMMAND = 4,
+        AUTHENTICATION_TIMEOUT = 5,
+        NO_AUTHENTICATION_NEEDED = 6,
+        AUTHENTICATED = 7,
+        LOGGED_OUT = 8,
+        YOU_ARE_NOT_LOGGED_IN = 9,
+        UNKNOWN_COMMAND = 10,
+        PACKAGE_SIZE_IS_INVALID = 11,
+        INFORMED_PARAMETERS_ARE_INVALID = 12,
+        CHECKSUM_ERROR = 13,
+        PARAMETER_SIZES_ARE_INVALID = 14,
+        MESSAGE_NUMBER_IS_INVALID = 15,
+        START_BYTE_IS_INVALID = 16,
+        ERROR_RECEIVING_PACKET = 17,
+        END_BYTE_IS_INVALID = 18,
+        THERE_IS_NO_EMPLOYER_REGISTERED = 20,
+        NO_REGISTERED_USERS = 21,
+        USER_NOT_REGISTERED = 22,
+        USER_ALREADY_REGISTERED = 23,
+        USER_REGISTRATION_LIMIT_REACHED = 24,
+        EQUIPMENT_DOES_NOT_HAVE_BIOMETRICS = 25,
+        BIOMETRIC_INDEX_NOT_FOUND = 26,
+        DIGITAL_SIGNAL_LIMIT_REACHED = 27,
+        EQUIPMENT_HAS_NO_EVENTS = 28,
+        ERROR_IN_HANDLING_BIOMETRICS = 29,
+        EMPLOYER_DOCUMENT_IS_INVALID = 30,
+        TYPE_OF_EMPLOYER_DOCUMENT_IS_INVALID = 31,
+        IP_IS_INVALID = 32,
+        USER_OPERATION_TYPE_IS_INVALID = 33,
+        EMPLOYEE_PIS_IS_INVALID = 34,
+        EMPLOYER_CEI_IS_INVALID = 35,
+        EMPLOYEE_REFERRAL_IS_INVALID = 36,
+        EMPLOYEE_NAME_IS_INVALID = 37,
+        CONTRIBUTOR_NOT_FOUND = 38,
+        MRP_IS_FULL = 40,
+        ERROR_WRITING_DATA_TO_MRP = 41,
+        ERROR_READING_DATA_IN_MRP = 42,
+        ERROR_WRITING_DATA_TO_MT = 43,
+        ERROR_READING_DATA_IN_MT = 44,
+        ERROR_READING_DATA_FROM_BIOMETRICS = 45,
+        DIGITAL_ALREADY_REGISTERED = 46,
+        EQUIPMENT_LOCKED = 47,
+        INVALID_DOCUMENT = 48,
+        UNKNOWN_ERROR = 50,
+        ENROLLMENT_ALREADY_EXISTS = 61,
+        /// <summary>
+        /// From 100 up several conditions repeat lower ones under a suffixed name. Catching one
+        /// condition means testing both codes, e.g. CHECKSUM_ERROR 13 and CHECKSUM_ERROR_101 101.
+        /// </summary>
+        UNKNOWN_COMMAND_100 = 100,
+        CHECKSUM_ERROR_101 = 101,
+        START_BYTE_IS_INVALID_102 = 102,
+        INFORMED_PARAMETERS_ARE_INVALID_103 = 103,
+        PARAMETER_SIZES_ARE_INVALID_104 = 104,
+        INVALID_COMMAND_IS_INVALID = 105,
+        COMMAND_DATETIME_IS_INVALID = 106,
+        EVENT_IS_INVALID = 107,
+        EVENT_SIZE_IS_INVALID = 108,
+        INVALID_CODE_IS_INVALID = 109,
+        PARAMETERS_EXCEED_LIMIT = 110,
+        NSR_INVALID = 111,
+        INVALID_SEARCH_TYPE = 112,
+        NO_RECORDS_FOUND_WITH_NSR_INFORMED = 113,
+        THERE_ARE_NO_RECORDS_AFTER_THE_DATE_ENTERED = 114,
+        ERROR_INITIATING_COMMUNICATION_WITH_MRP = 116,
+        ERROR_RECEIVING_ENDBYTE_FROM_MRP = 117,
+        ERROR_RECEIVING_MRP_CHECKSUM = 118,
+        MRP_COMMUNICATION_TIMEOUT = 119,
+        ERROR_OPENING_MRP_FILE = 121,
+        ERROR_WRITING_DATA_TO_MRP_122 = 122,
+        ERROR_READING_DATA_IN_MRP_123 = 123,
+        POSITION_ERROR = 124,
+
+    }
+}

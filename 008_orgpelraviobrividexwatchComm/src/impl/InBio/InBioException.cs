@@ -1,0 +1,117 @@
+using System;
+
+namespace org.pelravio.brividex.watchComm.impl.InBio
+{
+    /// <summary>
+    /// Carries a numeric device library error code together with a readable message derived from
+    /// it.
+    /// </summary>
+    public class InBioException : Exception
+    {
+        public int InBioError { get; private set; }
+
+        /// <summary>
+        /// The parameterless form leaves InBioError at zero and the message at the Exception
+        /// default.
+        /// </summary>
+        public InBioException()
+        {
+            
+        }
+
+        public InBioException(int error)
+            : base(getMsgError(error))
+        {
+            InBioError = error;
+        }
+
+        /// <summary>
+        /// Maps known negative codes to fixed texts; any code not listed, including zero and
+        /// positive values, falls to the default "Unknown error", the same text used for -99.
+        /// </summary>
+        private static string getMsgError(int error)
+        {
+            switch (error)
+            {
+                case -2:
+                    return "The command has no response";
+                case -3:
+                    return "The buffer is not enough";
+                case -4:
+                    return "The decompression fails";
+                case -5:
+                    return "The length of the read data is not correct";
+                case -6:
+                    return "The length of the decompressed data is not consistent with the expected length";
+                case -7:
+                    return "The command is repeated";
+                case -8:
+                    return "The connection is not authorized";
+                case -9:
+                    return "Data error: The CRC result is failure";
+                case -10:
+                    return "Data error: PullSDK cannot resolve the data";
+                case -11:
+                    return "Data parameter error";
+                case -12:
+                    return "The command is not executed correctly";
+                case -13:
+                    return "Command error: This command is not available";
+                case -14:
+                    return "The communication password is not correct";
+                case -15:
+                    return "Fail to write the file";
+                case -16:
+                    return "Fail to read the file";
+                case -17:
+                    return "The file does not exist";
+                case -99:
+                    return "Unknown error";
+                case -100:
+                    return "The table structure does not exist";
+                case -101:
+                    return "In the table structure, the Condition field does not exit";
+                case -102:
+                    return "The total number of fields is not consistent";
+                case -103:
+                    return "The sequence of fields is not consistent";
+                case -104:
+                    return "Real-time event data error";
+                case -105:
+                    return "Data errors occur during data resolution";
+                case -106:
+                    return "Data overflow: The delivered data is more than 4 MB in length";
+                case -107:
+                    return "Fail to get the table structure";
+                case -108:
+                    return "Invalid options";
+                case -201:
+                    return "LoadLibrary failure";
+                case -202:
+                    return "Fail to invoke the interface";
+                case -203:
+                    return "Communication initialization fails";
+                case -206:
+                    // Code -206 usually means the serial port does not exist or is already held by
+                    // another process.
+                    return "Start of a serial interface agent program fails and the cause generally relies in inexistence or occupation of the serial interface";
+                case -301:
+                    return "Requested TCP/IP version error";
+                case -302:
+                    return "Incorrect version number";
+                case -303:
+                    return "Fail to get the protocol type";
+                case -304:
+                    return "Invalid SOCKET";
+                case -305:
+                    return "SOCKET error";
+                case -306:
+                    return "HOST error";
+                case -307:
+                    return "Connection attempt failed";
+                default:
+                    return "Unknown error";
+            }
+        }
+    }
+}

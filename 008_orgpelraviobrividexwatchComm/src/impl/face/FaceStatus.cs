@@ -1,0 +1,16 @@
+using System;
+using org.pelravio.brividex.watchComm.api;
+using System.Runtime.InteropServices;
+
+namespace org.pelravio.brividex.watchComm.impl.face
+{
+    /// <summary>
+    /// Face devices use the shared status fields, including face occupation and capacity.
+    /// </summary>
+    [Guid("B5F1FC66-4BA9-4C58-9864-9AC0E1DF677A")]
+    [ClassInterface(ClassInterfaceType.AutoDual)]
+    public class FaceStatus : AbstractCHstatus
+    {
+
+    }
+}

@@ -1,0 +1,57 @@
+namespace org.pelravio.brividex.watchComm.impl.micropointip
+{
+    /// <summary>
+    /// OK and Invalid are 0 and 1, Connection is 2, and the rest run 94 to 136 without gaps,
+    /// leaving 3 to 93 unnamed. Each name has its own value, unlike MicroPointMessageType, and an
+    /// unassigned field reads as OK.
+    /// </summary>
+    public enum MicroPointIpMessageType
+    {
+        OK = 0,
+        Invalid = 1,
+        Connection = 2,
+        ConnectionResponse = 94,
+        SetDateTime = 95,
+        BusyTerminal = 96,
+        NoDataToBeTransmitted = 97,
+        NoInitialization = 98,
+        ListRecordNotFound = 99,
+        DataBlock = 100,
+        RegisterFromList = 101,
+        SetDST = 102,
+        RemoveDST = 103,
+        Settings = 104,
+        StatusInquiry = 105,
+        StatusResponse = 106,
+        CollectWithoutRemoving = 107,
+        CollectRemoving = 108,
+        FinalizeInquiry = 109,
+        StartBackupCollect = 110,
+        Activation = 111,
+        Deactivation = 112,
+        AlarmRings = 113,
+        ActivationAlarmRings = 114,
+        DeactivationAlarmRings = 115,
+        Holiday = 116,
+        ConfigureMessage = 117,
+        ActivationMessages = 118,
+        DeactivationMessages = 119,
+        ShiftTable = 120,
+        JourneyWorking = 121,
+        Function1to5 = 122,
+        Function6to10 = 123,
+        Function11to15 = 124,
+        Function16to20 = 125,
+        CleanCredentialList = 126,
+        CleanShiftTableJourneyWorking = 127,
+        CleanAlarmRing = 128,
+        CleanMessage = 129,
+        CredentialListHeader = 130,
+        ActivationCredentialList = 131,
+        DeactivationCredentialList = 132,
+        SendCredential = 133,
+        RemoveCredential = 134,
+        GetCredential = 135,
+        ChangeInquiry = 136,
+    };
+}

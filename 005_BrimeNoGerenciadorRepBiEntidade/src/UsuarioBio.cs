@@ -271,5 +271,24 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
             return templateBase.ToString();
         }
 
+        /// <summary>
+        /// Security level the template carries (InfoNivelSeguranca); MAXIMO when none was read.
+        /// </summary>
+        public enum NivelSegurancaTemplateTerminal
+        {
+            MINIMO = 0,
+            MEDIO = 1,
+            MAXIMO = 2
+        }
+
+        /// <summary>
+        /// Security level the terminal applies (NivelSeguranca); basica when none was read.
+        /// </summary>
+        public enum NivelSegurancaTerminal
+        {
+            basica = 0,
+            media = 1,
+            alta = 2
+        }
     }
 }

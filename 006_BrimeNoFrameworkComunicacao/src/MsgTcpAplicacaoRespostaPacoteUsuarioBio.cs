@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BrimeNo.Framework.Comunicacao.Model.Bio;
 
 namespace BrimeNo.Framework.Comunicacao
 {

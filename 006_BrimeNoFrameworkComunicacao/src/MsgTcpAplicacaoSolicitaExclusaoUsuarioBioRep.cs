@@ -41,7 +41,7 @@ namespace BrimeNo.Framework.Comunicacao
 
             // The size is computed once here. Assigning DummyBytes later adds bytes to the output
             // without updating this count.
-            _tamanhoMsg = 3 + 1 + 9 + dummyBytes.Length;
+            _tamanhoMsg = (ushort)(3 + 1 + 9 + dummyBytes.Length);
         }
 
         #endregion

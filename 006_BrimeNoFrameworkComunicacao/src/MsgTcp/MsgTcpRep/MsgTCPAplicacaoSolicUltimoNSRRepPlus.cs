@@ -62,7 +62,7 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp.MsgTcpRep
 
             // This works out to 2 bytes. Replacing DummyBytes afterwards changes the bytes sent
             // but not this size.
-            _tamanhoMsg = 1 + 1 + dummyBytes.Length;
+            _tamanhoMsg = (ushort)(1 + 1 + dummyBytes.Length);
         }
 
         #endregion

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Data.OleDb;
-using BrimeNo.GerenciadorRep.Bi.Interface;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
 using BrimeNo.GerenciadorRep.Ferramentas;
 using System.Data;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using BrimeNo.GerenciadorRep.Da.Conexao;
-using BrimeNo.GerenciadorRep.Bi.Entidade.Constantes;
 using System.Data.Common;
 
 namespace BrimeNo.GerenciadorRep.Da

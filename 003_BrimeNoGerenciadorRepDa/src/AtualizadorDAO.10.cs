@@ -7,11 +7,8 @@ using BrimeNo.GerenciadorRep.Da.Conexao;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using System.Data.OleDb;
 using System.Data.Common;
-using BrimeNo.GerenciadorRep.Ferramentas.Compressao;
 using BrimeNo.GerenciadorRep.Ferramentas;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
-using BrimeNo.GerenciadorRep.Da.Rep;
-using BrimeNo.GerenciadorRep.Bi.Interfaces;
 
 namespace BrimeNo.GerenciadorRep.Da
 {
@@ -284,15 +281,15 @@ namespace BrimeNo.GerenciadorRep.Da
             string mensagem = string.Empty;
 
             CommandType tipoCommando = CommandType.Text;
-            List<RepAFD> lstTabAFD = new List<RepAFD>();
+            List<Bi.Entidade.RepAFD> lstTabAFD = new List<Bi.Entidade.RepAFD>();
             try
             {
-                lstTabAFD = new List<RepAFD>();
+                lstTabAFD = new List<Bi.Entidade.RepAFD>();
                 RepAFD objTabAFD = new RepAFD();
                 // Each registered AFD table gets its own column, so the table name is concatenated
                 // into the DDL; it cannot be passed as a parameter.
                 lstTabAFD = objTabAFD.RecuperaListaRepAFD();
-                foreach (RepAFD tabAFD in lstTabAFD)
+                foreach (Bi.Entidade.RepAFD tabAFD in lstTabAFD)
                 {
                     // Tables listed but not present in the database are skipped, so the ALTER
                     // never targets a missing table.

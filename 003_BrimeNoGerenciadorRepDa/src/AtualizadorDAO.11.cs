@@ -3,9 +3,6 @@ using System.Data.OracleClient;
 using System.Data.Common;
 using System.Text;
 
-using BrimeNo.Exceptions;
-using BrimeNo.Framework.Util;
-using BrimeNo.Framework.Util.Crypt;
 using BrimeNo.GerenciadorRep.Da.Conexao;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
 using BrimeNo.GerenciadorRep.Ferramentas;

@@ -29,8 +29,8 @@ namespace BrimeNo.GerenciadorRep.Da
 			string	aux2			= string.Empty;
             CommandType tipoComando = CommandType.Text; 
              
-            Bi.Entidade.RepAFD repAFD = new Bi.Entidade.RepAFD();
-            List<RepAFD> listaRepAFD  = repAFD.PesquisarRegistrosRepAFD();
+            RepAFD repAFD = new RepAFD();
+            List<Bi.Entidade.RepAFD> listaRepAFD  = repAFD.PesquisarRegistrosRepAFD();
 
             // The try sits inside the loop. A failure on one table that the handlers absorb does
             // not stop the ALTER on the tables that follow.
@@ -251,13 +251,13 @@ namespace BrimeNo.GerenciadorRep.Da
 
             // tipoConexao is stored as an int, so it is compared against the enum cast to int.
             // Only the Access and SqlServer values build a statement.
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 aux = "CREATE TABLE RepComunicacao ( RepID INT NOT NULL, " +
                                                    " NomeMaquina VARCHAR (255) NULL, " +
                                                    " DtHrUtilizacao DATETIME NULL)";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 // On SQL Server the table is created in the dbo schema explicitly. Access has no
                 // schemas, so its branch uses the bare name.
@@ -297,7 +297,7 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 // Access stores the flags as YESNO. SQL Server stores them as BIT and holds the
                 // name as NVARCHAR, so it can keep Unicode machine names.
@@ -307,7 +307,7 @@ namespace BrimeNo.GerenciadorRep.Da
                                                      " AtualizaEmpregador YESNO NULL," +
                                                      " AtualizaRep YESNO NULL)";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "CREATE TABLE dbo.MultiGerenciador ( NomeMaquina NVARCHAR (255) NULL, " +
                                                          " AtualizaArquivoAFD BIT NULL, " +
@@ -352,13 +352,13 @@ namespace BrimeNo.GerenciadorRep.Da
             switch (tipoComando)
             {
                 case CommandType.Text:
-                    if (cfgBd.tipoConexao == (int)TiposBando.Access)
+                    if (cfgBd.tipoConexao == (int)TipoConexao.Access)
                     {
                         // Access needs the COLUMN keyword after ADD. SQL Server rejects it, which
                         // is why each branch spells the statement differently.
                         aux = "ALTER TABLE Rep ADD COLUMN repClient YESNO NULL";
                     }
-                    else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+                    else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
                     {
                         aux = "ALTER TABLE Rep ADD repClient bit NULL";
                     }
@@ -394,12 +394,12 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 // Nullable, so existing Rep rows get NULL here rather than a value.
                 aux = "ALTER TABLE Rep ADD COLUMN ipServidor Varchar(16) NULL";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "ALTER TABLE Rep ADD ipServidor nvarchar(16) NULL";
             }
@@ -435,11 +435,11 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 aux = "ALTER TABLE Rep ADD COLUMN mascaraRede Varchar(16) NULL";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "ALTER TABLE Rep ADD mascaraRede nvarchar(16) NULL";
             }
@@ -474,11 +474,11 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 aux = "ALTER TABLE Rep ADD COLUMN Gateway Varchar(16) NULL";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "ALTER TABLE Rep ADD Gateway nvarchar(16) NULL";
             }
@@ -513,11 +513,11 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 aux = "ALTER TABLE Rep ADD COLUMN portaServidor Integer NULL";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "ALTER TABLE Rep ADD portaServidor int NULL";
             }
@@ -553,11 +553,11 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 aux = "ALTER TABLE Rep ADD COLUMN tempoEspera Integer NULL";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "ALTER TABLE Rep ADD tempoEspera int NULL";
             }
@@ -592,11 +592,11 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 aux = "ALTER TABLE Rep ADD COLUMN intervaloConexao Integer NULL";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "ALTER TABLE Rep ADD intervaloConexao int NULL";
             }
@@ -632,11 +632,11 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 aux = "ALTER TABLE Rep ADD COLUMN portaVariavel YESNO NULL";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "ALTER TABLE Rep ADD portaVariavel Bit NULL";
             }
@@ -672,11 +672,11 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 aux = "ALTER TABLE Rep ADD COLUMN nomeServidor Varchar(50) NULL";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "ALTER TABLE Rep ADD nomeServidor nvarchar(16) NULL";
             }
@@ -794,7 +794,7 @@ namespace BrimeNo.GerenciadorRep.Da
             {
                 case CommandType.Text:
                     
-                    if (cfgBd.tipoConexao == (int)TiposBando.Access)
+                    if (cfgBd.tipoConexao == (int)TipoConexao.Access)
                     {
                         aux = "CREATE TABLE ExportacaoArquivos (" +
                                 "exportacaoId COUNTER PRIMARY KEY, " +
@@ -807,7 +807,7 @@ namespace BrimeNo.GerenciadorRep.Da
                                 " tipoExportacao INT NULL, " +
                                 " formato VARCHAR(255) NULL)";
                     }
-                    else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+                    else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
                     {
                         aux = "CREATE TABLE dbo.ExportacaoArquivos (" +
                                     "exportacaoId INT IDENTITY(1,1) NOT NULL, " +
@@ -870,11 +870,11 @@ namespace BrimeNo.GerenciadorRep.Da
             switch (tipoComando)
             {
                 case CommandType.Text:
-                    if (cfgBd.tipoConexao == (int)TiposBando.Access)
+                    if (cfgBd.tipoConexao == (int)TipoConexao.Access)
                     {
                         aux = "ALTER TABLE ArquivoAFD ADD COLUMN AdicionarData YESNO NULL";
                     }
-                    else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+                    else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
                     {
 
                         aux = "ALTER TABLE ArquivoAFD ADD AdicionarData bit NULL";
@@ -915,7 +915,7 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 aux = "CREATE TABLE StatusPapel (" +
                                    "RepId INT NULL , " +
@@ -927,7 +927,7 @@ namespace BrimeNo.GerenciadorRep.Da
                                    " HorarioVerificacao VARCHAR(50) NULL, " +
                                    " DataVerificacao VARCHAR(20) NULL)";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "CREATE TABLE dbo.StatusPapel (" +
                                    "RepId INT NULL , " +
@@ -970,7 +970,7 @@ namespace BrimeNo.GerenciadorRep.Da
             string aux2 = string.Empty;
             ConfigBD_Entidade cfgBd = ConfigBD_BI.getInstance();
 
-            if (cfgBd.tipoConexao == (int)TiposBando.Access)
+            if (cfgBd.tipoConexao == (int)TipoConexao.Access)
             {
                 aux = "CREATE TABLE GrupoRep (" +
                                     "GrupoRepId COUNTER PRIMARY KEY, " +
@@ -978,7 +978,7 @@ namespace BrimeNo.GerenciadorRep.Da
                                     "GrupoRepNome VARCHAR(255) NULL, " +
                                     " GrupoRepDesc VARCHAR(255) NULL)";
             }
-            else if (cfgBd.tipoConexao == (int)TiposBando.SqlServer)
+            else if (cfgBd.tipoConexao == (int)TipoConexao.SqlServer)
             {
                 aux = "CREATE TABLE dbo.GrupoRep (" +
                                     "GrupoRepId INT IDENTITY(1,1) NOT NULL, " +

@@ -131,8 +131,8 @@ namespace BrimeNo.GerenciadorRep.Da
              // Reads every device and gives each one whose FormatoCartaoId is 0 the free-format
              // pattern of card format 0.
              RepBase tabelaRep = new RepBase();
-             List<RepBase> lsRep = tabelaRep.PesquisarRepsComTransacaoAtualizacao();
-              foreach (RepBase item in lsRep)
+             List<Bi.Entidade.RepBase> lsRep = tabelaRep.PesquisarRepsComTransacaoAtualizacao();
+              foreach (Bi.Entidade.RepBase item in lsRep)
             {
 
                 // Only devices still on format 0 are touched; any other FormatoCartaoId keeps its
@@ -140,7 +140,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 if (item.FormatoCartaoId==0)
                 {
                     FormatoCartao tabelaFormatoCartao = new FormatoCartao();
-                    FormatoCartao formatoCartaoPadraoBitsFormatoZero = tabelaFormatoCartao.PesquisarFormatosCartaoByIdComTransacao(0);
+                    Bi.Entidade.FormatoCartao formatoCartaoPadraoBitsFormatoZero = tabelaFormatoCartao.PesquisarFormatosCartaoByIdComTransacao(0);
                     // Inside this branch item.FormatoCartaoId is always 0, so both id arguments
                     // here are 0.
                     tabelaFormatoCartao.AtualizarFormatoPadraoLivreRepPlusComTransacao(formatoCartaoPadraoBitsFormatoZero.formatoCartao, item.FormatoCartaoId, 0, item.ConfiguracaoId);
@@ -160,8 +160,8 @@ namespace BrimeNo.GerenciadorRep.Da
              // opens a new transaction afterwards.
              ComitarTransacao();
              Empregado tabEmpregado = new Empregado();
-             SortableBindingList<Empregado> lisEmp = tabEmpregado.PesquisarEmpregadosComTransacao();
-             foreach (Empregado e in lisEmp)
+             SortableBindingList<Bi.Entidade.Empregado> lisEmp = tabEmpregado.PesquisarEmpregadosComTransacao();
+             foreach (Bi.Entidade.Empregado e in lisEmp)
              {
                  // Only '.' and '-' are removed, so spaces or other separators stay in the value
                  // and change where the cut below falls.
@@ -293,10 +293,10 @@ namespace BrimeNo.GerenciadorRep.Da
             ComitarTransacao();
             FormatoCartao tabela = new FormatoCartao();
 
-            FormatoCartao formatoCartaoPadraoBitsFormatoZero = tabela.PesquisarFormatosCartaoByIdComTransacao(0);
+            Bi.Entidade.FormatoCartao formatoCartaoPadraoBitsFormatoZero = tabela.PesquisarFormatosCartaoByIdComTransacao(0);
 
             RepBase tabelaRep = new RepBase();
-            List<RepBase> lsRep = tabelaRep.PesquisarRepsComTransacaoAtualizacao();
+            List<Bi.Entidade.RepBase> lsRep = tabelaRep.PesquisarRepsComTransacaoAtualizacao();
             // The columns this UPDATE sets must already exist, so
             // CriarConfiguracaoGeral_FormatoCartoesLivreAbatrack and
             // CriarConfiguracaoGeral_FormatoCartoesIdBarrasProx have to run first.
@@ -306,7 +306,7 @@ namespace BrimeNo.GerenciadorRep.Da
                       " FormatoCartaoPadraoLivre = @FormatoCartaoPadraoLivre,NumDigitosFixos = 0," +
                       "FormatoCartaoId = @formatoCartaoId " +
                      " WHERE ConfiguracaoID = @ConfiguracaoID";
-           foreach (RepBase item in lsRep)
+           foreach (Bi.Entidade.RepBase item in lsRep)
             {
               
                     // Each device has its own try, so when the policy does not rethrow, a failing

@@ -5,7 +5,6 @@ using BrimeNo.GerenciadorRep.Bi.Entidade;
 using System.Data.OleDb;
 using BrimeNo.GerenciadorRep.Da.Properties;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using Framework.Core.Persistence.SqlServer;
 using BrimeNo.GerenciadorRep.Da.Conexao;
 
 

@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using BrimeNo.Framework.Core;
 using BrimeNo.GerenciadorRep.Da.Conexao;
-using BrimeNo.GerenciadorRep.Da.Dados;
 using BrimeNo.GerenciadorRep.Da.Properties;
 
 #endregion

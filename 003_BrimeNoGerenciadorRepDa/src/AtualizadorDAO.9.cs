@@ -9,12 +9,6 @@ using System.Text;
 using BrimeNo.Framework.Core;
 using BrimeNo.GerenciadorRep.Da.Conexao;
 using BrimeNo.GerenciadorRep.Da.Properties;
-using BrimeNo.GerenciadorRep.Entidade;
-using BrimeNo.GerenciadorRep.FuncoesHelper;
-using BrimeNo.GerenciadorRep.Funcoes;
-using BrimeNo.GerenciadorRep.Rede;
-using BrimeNo.GerenciadorRep.Xml;
-using BrimeNo.GerenciadorRep.Util;
 
 namespace BrimeNo.GerenciadorRep.Da
 {

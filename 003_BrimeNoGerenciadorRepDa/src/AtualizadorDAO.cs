@@ -4,11 +4,8 @@ using System.Data;
 using System.Data.Common;
 using System.Data.OleDb;
 using BrimeNo.GerenciadorRep.Da.Conexao;
-using Brimeno.GerenciadorREP.Bi.Entidade;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using BrimeNo.GerenciadorREP.Bi.Entidade;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
-using BrimeNo.GerenciadorRep.Da.Exceptions;
 
 namespace BrimeNo.GerenciadorRep.Da
 {

@@ -5,7 +5,6 @@ using System.Data.OleDb;
 using System.Data;
 using System.Data.Common;
 using BrimeNo.Framework.Core;
-using BrimeNo.Framework.Core.BD;
 using BrimeNo.GerenciadorRep.Da.AtualizarBase;
 
 namespace BrimeNo.GerenciadorRep.Da
@@ -16,6 +15,11 @@ namespace BrimeNo.GerenciadorRep.Da
     /// </summary>
     public class ConfiguracoesGerais : AcessoBanco
     {        
+        /// <summary>
+        /// Lets one PesquisarConfigGeraisSenior read run at a time on this instance.
+        /// </summary>
+        private readonly System.Threading.AutoResetEvent lockPesquisa = new System.Threading.AutoResetEvent(true);
+
         public ConfiguracoesGerais()
         {
           
@@ -74,50 +78,57 @@ namespace BrimeNo.GerenciadorRep.Da
         }
 
         /// <summary>
-        /// This variant reads the template-sending settings (interval and mode) in place of the
-        /// paper status, worker ID and Wiegand columns.
+        /// Variant of the read that also loads the automatic template send interval, the send model
+        /// and the facial reader port, but not TempoStatusPapel, ValidaPis or the Wiegand format.
         /// </summary>
         public Bi.Entidade.ConfiguracoesGerais PesquisarConfigGeraisSenior()
-        {
-            Bi.Entidade.ConfiguracoesGerais ConfiguracoesGer = new Bi.Entidade.ConfiguracoesGerais();
-            string sql = "";
-            DbDataReader DR = null;
-            sql = "SELECT REDE_REMOTA, UTILIZA_GRUPOS,UNIFICARCOLETAAFD,SOBRESCREVETEMPLATES,TempoEnvioTemplatesAutomatico,ModeloEnvioTemplate, DuasDigitais " +
-                        "FROM Configuracoes ";
-            try
-            {
-                using (DbCommand CMD = ConexaoDao.getInstance().Provedor.Comando(sql))
-                {
-                    DR = base.ExecuteDataReader(CMD);
-                    DR.Read();
-                            ConfiguracoesGer.RedeRemota = Convert.ToBoolean(DR.GetValue(0));                            
-                            ConfiguracoesGer.GrupoEmpregados = Convert.ToBoolean(DR.GetValue(1));
-                            ConfiguracoesGer.UnificaColetaAFD = !(DR[2] is DBNull) && Convert.ToBoolean(DR.GetValue(2));
-                            ConfiguracoesGer.SobrescreverDigitais = !(DR[3] is DBNull) && Convert.ToBoolean(DR.GetValue(3));                            
-                            // A null becomes 0. Otherwise GetInt32 needs the column to be stored
-                            // as an int, because it does not convert.
-                            ConfiguracoesGer.TempoEnvioAutomatico = DR[4] is DBNull ? 0 : DR.GetInt32(DR.GetOrdinal("TempoEnvioTemplatesAutomatico"));
-                            // A null maps to enum value 0. The cast accepts any integer, including
-                            // one with no named member.
-                            ConfiguracoesGer.Modelo = (Bi.Entidade.ConfiguracoesGerais.ModeloEnvioTemplate)(DR[5] is DBNull ? 0 : Convert.ToInt32(DR[5]));
-                            ConfiguracoesGer.DuasDigitais = !(DR[6] is DBNull) && Convert.ToBoolean(DR.GetValue(6));
-                }
-            }
-            catch (OleDbException ex)
-            {
-                TratarOleExcepTion(ex);
-            }
-            catch (Exception ex)
-            {
-                TratarExceptionBase(ex);
-            }
-            finally
-            {
-                if (DR != null)
-                    DR.Close();
-            }
-            return ConfiguracoesGer;
-        }
+		{
+			Bi.Entidade.ConfiguracoesGerais configgerais = new Bi.Entidade.ConfiguracoesGerais();
+			string strcmd = "";
+			DbDataReader reader = null;
+			strcmd = "SELECT REDE_REMOTA, UTILIZA_GRUPOS,UNIFICARCOLETAAFD,SOBRESCREVETEMPLATES," +
+				"TempoEnvioTemplatesAutomatico,ModeloEnvioTemplate, DuasDigitais, portaLeitorFacial FROM Configuracoes ";
+		
+			try
+			{
+				using (DbCommand command = ConexaoDao.getInstance().Provedor.Comando(strcmd))
+				{
+					// Waits on lockPesquisa, and the finally block Sets it again. If Comando
+					// throws before this line, finally still calls Set without a matching wait.
+					this.lockPesquisa.WaitOne();
+					reader = ExecuteDataReader(command);
+					reader.Read();
+
+					configgerais.RedeRemota = Convert.ToBoolean(reader.GetValue(0));
+					configgerais.GrupoEmpregados = Convert.ToBoolean(reader.GetValue(1));
+					configgerais.UnificaColetaAFD = !(reader[2] is System.DBNull) ? Convert.ToBoolean(reader.GetValue(2)) : false;
+					configgerais.SobrescreverDigitais = !(reader[3] is System.DBNull) ? Convert.ToBoolean(reader.GetValue(3)) : false;
+					// NULL becomes 0. The column is reached by name here and by index in the NULL
+					// test, so both must point at the same column.
+					configgerais.TempoEnvioAutomatico = reader[4] is System.DBNull ? 0 : reader.GetInt32(reader.GetOrdinal("TempoEnvioTemplatesAutomatico"));
+					// The stored number is cast straight to the enum with no range check. An
+					// unknown value gives an enum value that has no name.
+					configgerais.Modelo = (Bi.Entidade.ConfiguracoesGerais.ModeloEnvioTemplate)(reader[5] is System.DBNull ? 0 : Convert.ToInt32(reader[5]));
+					configgerais.DuasDigitais = !(reader[6] is System.DBNull) ? Convert.ToBoolean(reader.GetValue(6)) : false;
+					// A NULL facial reader port falls back to 7792.
+					configgerais.PortaleitorFacial = reader[7] is System.DBNull ? 7792 : Convert.ToInt32(reader.GetValue(7));
+				}
+			}
+			catch (OleDbException oleException)
+			{
+				this.TratarOleExcepTion(oleException);
+			}
+			catch (Exception ex)
+			{
+				this.TratarExceptionBase(ex);
+			}
+			finally
+			{
+				reader?.Close();
+				this.lockPesquisa.Set();
+			}
+			return configgerais;
+		}
 
         /// <summary>
         /// Saves six columns. UnificarColetaAFD, template overwrite and template-sending settings

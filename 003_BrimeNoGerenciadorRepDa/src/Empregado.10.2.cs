@@ -4,7 +4,6 @@ using System.Data.OleDb;
 using System.Collections.Generic;
 using System.Text;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
-using BrimeNo.GerenciadorRep.Bi.Enum;
 using BrimeNo.GerenciadorRep.Da.Conexao;
 using BrimeNo.GerenciadorRep.Da.Properties;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;

@@ -6,13 +6,11 @@ using System.Data.OracleClient;
 using System.Data.Common;
 
 using BrimeNo.Framework.Core;
-using BrimeNo.Framework.Core.Mensagens;
 using BrimeNo.Framework.Core.EventArgsCustomizados;
 
 using BrimeNo.GerenciadorRep.Bi;
 using BrimeNo.GerenciadorRep.Da.Conexao;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
-using BrimeNo.GerenciadorRep.Ferramentas.Arquivos;
 
 namespace BrimeNo.GerenciadorRep.Da
 {

@@ -2,10 +2,8 @@ using System;
 using System.Text;
 using System.Data;
 using System.Data.OleDb;
-using SecurityManage.Ferramentas;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
 using BrimeNo.GerenciadorRep.Da.Conexao;
-using BrimeNo.GerenciadorRep.Da.Cadastros;
 using BrimeNo.GerenciadorRep.Ferramentas;
 using System.Data.OracleClient;
 

@@ -8,7 +8,6 @@ using BrimeNo.GerenciadorRep.Bi.Entidade;
 using BrimeNo.GerenciadorRep.Ferramentas;
 using BrimeNo.GerenciadorRep.Da.Conexao;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using BrimeNo.GerenciadorRep.Da.Interfaces;
 using BrimeNo.Framework.Core;
 
 namespace BrimeNo.GerenciadorRep.Da
@@ -518,12 +517,12 @@ namespace BrimeNo.GerenciadorRep.Da
                         // with fewer than 1001 rows raises no notification at all.
                         if (count == 1000)
                         {
-                            if (l != null)
+                            if (notificarProgressBar != null)
                             {
                                 // The argument -5 is passed unchanged on every notification. It
                                 // does not depend on how many rows have been read so far.
                                 BrimeNo.Framework.Core.EventArgsCustomizados.NotificarProgressBarEventArgs args = new BrimeNo.Framework.Core.EventArgsCustomizados.NotificarProgressBarEventArgs(-5);
-                                l(l, args);
+                                notificarProgressBar(notificarProgressBar, args);
                             }
 
                             count = 0;

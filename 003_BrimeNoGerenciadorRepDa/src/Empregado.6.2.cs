@@ -1,5 +1,4 @@
 using System;
-using Framework.Core.Ferramentas;
 using System.Data.Common;
 using System.Collections.Generic;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
@@ -8,7 +7,6 @@ namespace BrimeNo.GerenciadorRep.Da
 {
     public partial class Empregado : Conexao.AcessoBanco
     {
-        public List<Bi.Entidade.Empregado> listaEmpregadoAux;
 
         #region Verificar se existe parametros do empregado
 

@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Data.OleDb;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using BrimeNo.GerenciadorRep.Da.Conexao;
-using Framework.Core.Classes;
 using System.Data;
 using System.Text.RegularExpressions;
 

@@ -1,6 +1,5 @@
 namespace BrimeNo.GerenciadorRep.Da
 {
-    using Framework.Core.Data.Da;
     using System;
     using System.Collections.Generic;
     using System.Data.OleDb;

@@ -1393,149 +1393,110 @@ namespace BrimeNo.GerenciadorRep.Da
             return retorno;
         }
 
+        /// <summary>
+        /// The join is on EmpregadoId, not TemplatesId. 'I' rows appear only when Template1 exists,
+        /// while 'E' rows appear even without a template.
+        /// </summary>
         public SortableBindingList<UsuarioBio> PesquisarEnvioTemplatesCamaREPPorRepSenior(int RepID)
         {
-            DbDataReader DBR = null;
+            DbDataReader Dr = null;
             SortableBindingList<UsuarioBio> retorno = new SortableBindingList<UsuarioBio>();
-            // The INNER JOIN on TemplatesCAMA drops employees without a CAMA template even for 'E'
-            // and 'R' rows, while the SAGEM and Nitgen variants use LEFT JOIN. NOT EXISTS leaves
-            // out any employee with a LogEmpregados entry for this rep. Only 'I' rows are subject
-            // to the attempt limit.
-            string strSql = @"SELECT  Empregado.empregadorID,
-		                        Empregado.Nome,
-		                        TemplatesCAMA.Senha,
-		                        G.numero,
-		                        Template1,
-		                        Template2,
-		                        TemplatesCAMA.TipoTemplate, 
-		                        Acao,
-		                        Empregado.EmpregadoId, 
-		                        TemplatesCAMA.templatesId 
-                        FROM TemplatesEnvioREP 
-	                        INNER JOIN TemplatesCAMA ON TemplatesCAMA.EmpregadoID = TemplatesEnvioREP.EmpregadoID 
-	                        INNER JOIN Empregado ON Empregado.EmpregadoId = TemplatesEnvioREP.EmpregadoId 
-							INNER JOIN GrupoRepXusuario G ON G.EmpregadoId = Empregado.EmpregadoId 							  
-                    WHERE 
-							NOT EXISTS (
-											SELECT 1
-											FROM LogEmpregados LE
-											WHERE LE.EmpregadoId = Empregado.EmpregadoId
-											  AND LE.RepId = @RepIDLog) AND
-						G.GrupoRepId in (Select GrupoRepId from Rep Where rep.repId = @RepIDGrupo) AND
-                        Rep = @RepID AND ((Acao = 'I' and not template1 is null AND" + FiltroTentativasEnvio("TemplatesEnvioREP.") + ") OR Acao = 'E' OR Acao = 'R') order by TemplatesEnvioREP.Templatesid";
 
+            string sql = @"SELECT Empregado.empregadorID,Empregado.Nome,TemplatesCAMA.Senha,Numero,Template1,Template2,TemplatesCAMA.TipoTemplate, Acao,Empregado.EmpregadoId from TemplatesEnvioREP 
+                                             Left JOIN TemplatesCAMA ON TemplatesCAMA.EmpregadoID = TemplatesEnvioREP.EmpregadoID 
+                                             INNER JOIN Empregado ON Empregado.EmpregadoId = TemplatesEnvioREP.EmpregadoId 
+                                             where Rep = @RepID AND ((Acao = 'I' and not template1 is null) OR Acao = 'E') order by TemplatesEnvioREP.Templatesid ";
             try
             {
-                using (DbCommand objCommand = ConexaoDao.getInstance().Provedor.Comando(strSql.ToString()))
+                using (DbCommand dbCmd = ConexaoDao.getInstance().Provedor.Comando(sql.ToString()))
                 {
-                    // The same rep id is bound three times because each placeholder needs its own
-                    // parameter. They are added in the order the placeholders appear in the SQL:
-                    // log check, then group, then rep. Where binding is positional, as with OLE
-                    // DB, reordering these lines or the clauses of the query pairs values with the
-                    // wrong placeholders.
-                    objCommand.Parameters.Add(ValidaInteiro("@RepIDLog", RepID));
-                    objCommand.Parameters.Add(ValidaInteiro("@RepIDGrupo", RepID));
-                    objCommand.Parameters.Add(ValidaInteiro("@repID", RepID));
-                    DBR = ExecuteDataReader(objCommand);
-                    while (DBR.Read())
+                    dbCmd.Parameters.Add(ValidaInteiro("@repID", RepID));
+
+                    Dr = ExecuteDataReader(dbCmd);
+                    while (Dr.Read())
                     {
-                        UsuarioBio usb = new UsuarioBio();
-                        usb.EmpregadorID = DBR[0] is DBNull ? 0 : DBR.GetInt32(0);
-                        usb.Nome = DBR[1] is DBNull ? "" : DBR.GetString(1);
-                        usb.Senha = DBR[2] is DBNull ? "" : DBR.GetString(2);
-                        usb.IdBiometria = DBR[3] is DBNull ? 0 : Convert.ToUInt64(DBR.GetValue(3));
-                        usb.Template1 = DBR[4] is DBNull ? "" : DBR.GetString(4);
-                        usb.Template2 = DBR[5] is DBNull ? "" : DBR.GetString(5);
-                        usb.TipoTemplate = DBR[6] is DBNull ? int.MinValue : DBR.GetInt32(6);
-                        // Reader indices follow the SELECT list, not the order of these
-                        // assignments. Inserting a column shifts every later index.
-                        usb.TemplatesId = DBR[9] is DBNull ? int.MinValue : DBR.GetInt32(9);
-                        usb.Acao = DBR[7] is DBNull ? "" : DBR.GetString(7);
-                        usb.Selecionado = true;
-                        usb.EmpregadoId = DBR[8] is DBNull ? 0 : DBR.GetInt32(8);
-                        retorno.Add(usb);
+                        UsuarioBio ent = new UsuarioBio();
+                        ent.EmpregadorID = Dr[0] is DBNull ? 0 : Dr.GetInt32(0);
+                        ent.Nome = Dr[1] is DBNull ? "" : Dr.GetString(1);
+                        ent.Senha = Dr[2] is DBNull ? "" : Dr.GetString(2);
+                        ent.IdBiometria = Dr[3] is DBNull ? 0 : Convert.ToUInt64(Dr.GetDecimal(3));
+                        ent.Template1 = Dr[4] is DBNull ? "" : Dr.GetString(4);
+                        ent.Template2 = Dr[5] is DBNull ? "" : Dr.GetString(5);
+                        ent.TipoTemplate = Dr[6] is DBNull ? int.MinValue : Dr.GetInt32(6);
+                        ent.Acao = Dr[7] is DBNull ? "" : Dr.GetString(7);
+                        ent.Selecionado = true;
+                        ent.EmpregadoId = Dr[8] is DBNull ? 0 : Dr.GetInt32(8);
+                        retorno.Add(ent);
                     }
                 }
             }
-            catch (OleDbException oleEx) { TratarOleExcepTion(oleEx); }
-            catch (Exception ex) { TratarExceptionBase(ex); }
-            finally { if (DBR != null)DBR.Close(); }
+            catch (OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch (Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            finally
+            {
+                if (Dr != null)
+                {
+                    Dr.Close();
+                }
+            }
             return retorno;
         }
 
         public SortableBindingList<UsuarioBio> PesquisarEnvioTemplatesSagemREPPorRepSenior(int RepID)
         {
-            DbDataReader DBR = null;
+            DbDataReader Dr = null;
             SortableBindingList<UsuarioBio> retorno = new SortableBindingList<UsuarioBio>();
-            // The LEFT JOIN keeps 'E' and 'R' rows for employees whose Sagem template is gone. For
-            // 'I', the Template1 IS NOT NULL check drops them. Employees with any LogEmpregados
-            // entry for this rep are left out.
-            string strSql = @"SELECT E.empregadorID,
-                               E.Nome,
-                               TS.Senha,
-                               G.Numero,
-                               TS.Template1,
-                               TS.Template2,
-                               TS.TipoTemplate,
-                               TER.Acao,
-                               E.EmpregadoId,
-                               TS.templatesId
-                        FROM TemplatesEnvioREP TER
-                        LEFT JOIN TemplatesSagem TS
-                            ON TS.EmpregadoID = TER.EmpregadoID
-                        INNER JOIN Empregado E
-                            ON E.EmpregadoId = TER.EmpregadoId
-                        INNER JOIN GrupoRepXusuario G
-                            ON G.EmpregadoId = E.EmpregadoId
-                       WHERE NOT EXISTS (
-											SELECT 1
-											FROM LogEmpregados LE
-											WHERE LE.EmpregadoId = E.EmpregadoId
-											  AND LE.RepId = @RepIDLog) AND								
-								G.GrupoRepId IN (
-                                SELECT GrupoRepId
-                                FROM Rep
-                                WHERE Rep.RepId = @GrupoRepId
-                              )
-                          AND TER.Rep = @RepID
-                          AND (
-                                (TER.Acao = 'I' AND TS.Template1 IS NOT NULL AND" + FiltroTentativasEnvio("TER.") + @")
-                                OR TER.Acao = 'E'
-                                OR TER.Acao = 'R'
-                              )
-                        ORDER BY TER.TemplatesId";
+
+            string sql = "SELECT Empregado.empregadorID,Empregado.Nome,TemplatesSagem.Senha,Numero,Template1,Template2,TemplatesSagem.TipoTemplate, Acao,Empregado.EmpregadoId from TemplatesEnvioREP ";
+            sql += " Left JOIN TemplatesSagem ON TemplatesSagem.EmpregadoID = TemplatesEnvioREP.EmpregadoID ";
+            sql += " INNER JOIN Empregado ON Empregado.EmpregadoId = TemplatesEnvioREP.EmpregadoId ";
+            sql += " where Rep = @RepID AND ((Acao = 'I' and not template1 is null) OR Acao = 'E') order by TemplatesEnvioREP.Templatesid ";
 
             try
             {
-                using (DbCommand objCommand = ConexaoDao.getInstance().Provedor.Comando(strSql.ToString()))
+                using (DbCommand dbCmd = ConexaoDao.getInstance().Provedor.Comando(sql.ToString()))
                 {
-                    // Added in the placeholder order of this query: the log check first, then the
-                    // group, then the rep.
-                    objCommand.Parameters.Add(ValidaInteiro("@RepIDLog", RepID));
-                    objCommand.Parameters.Add(ValidaInteiro("@GrupoRepId", RepID));
-                    objCommand.Parameters.Add(ValidaInteiro("@repID", RepID));
-                    DBR = ExecuteDataReader(objCommand);
-                    while (DBR.Read())
+                    dbCmd.Parameters.Add(ValidaInteiro("@repID", RepID));
+
+                    Dr = ExecuteDataReader(dbCmd);
+                    while (Dr.Read())
                     {
-                        UsuarioBio usb = new UsuarioBio();
-                        usb.EmpregadorID = DBR[0] is DBNull ? 0 : DBR.GetInt32(0);
-                        usb.Nome = DBR[1] is DBNull ? "" : DBR.GetString(1);
-                        usb.Senha = DBR[2] is DBNull ? "" : DBR.GetString(2);
-                        usb.IdBiometria = DBR[3] is DBNull ? 0 : Convert.ToUInt64(DBR.GetValue(3));
-                        usb.Template1 = DBR[4] is DBNull ? "" : DBR.GetString(4);
-                        usb.Template2 = DBR[5] is DBNull ? "" : DBR.GetString(5);
-                        usb.TipoTemplate = DBR[6] is DBNull ? int.MinValue : DBR.GetInt32(6);
-                        usb.Acao = DBR[7] is DBNull ? "" : DBR.GetString(7);
-                        usb.TemplatesId = DBR[9] is DBNull ? int.MinValue : DBR.GetInt32(9);
-                        usb.Selecionado = true;
-                        usb.EmpregadoId = DBR[8] is DBNull ? 0 : DBR.GetInt32(8);
-                        retorno.Add(usb);
+                        UsuarioBio ent = new UsuarioBio();
+                        ent.EmpregadorID = Dr[0] is DBNull ? 0 : Dr.GetInt32(0);
+                        ent.Nome = Dr[1] is DBNull ? "" : Dr.GetString(1);
+                        ent.Senha = Dr[2] is DBNull ? "" : Dr.GetString(2);
+                        ent.IdBiometria = Dr[3] is DBNull ? 0 : Convert.ToUInt64(Dr.GetDecimal(3));
+                        ent.Template1 = Dr[4] is DBNull ? "" : Dr.GetString(4);
+                        ent.Template2 = Dr[5] is DBNull ? "" : Dr.GetString(5);
+                        ent.TipoTemplate = Dr[6] is DBNull ? int.MinValue : Dr.GetInt32(6);
+                        ent.Acao = Dr[7] is DBNull ? "" : Dr.GetString(7);
+                        ent.Selecionado = true;
+                        ent.EmpregadoId = Dr[8] is DBNull ? 0 : Dr.GetInt32(8);
+                        retorno.Add(ent);
                     }
                 }
             }
-            catch (OleDbException oleEx) { TratarOleExcepTion(oleEx); }
-            catch (Exception ex) { TratarExceptionBase(ex); }
-            finally { if (DBR != null)DBR.Close(); }
+            catch (OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch (Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            finally
+            {
+                if (Dr != null)
+                {
+                    Dr.Close();
+                }
+            }
             return retorno;
         }
 
@@ -1544,94 +1505,67 @@ namespace BrimeNo.GerenciadorRep.Da
         /// </summary>
         public SortableBindingList<UsuarioBio> PesquisarEnvioTemplatesREPPorRepSenior(int RepID, int tipoTerminal)
         {
-
-            DbDataReader DBR = null;
+            DbDataReader Dr = null;
             SortableBindingList<UsuarioBio> retorno = new SortableBindingList<UsuarioBio>();
-            string strSql = @"SELECT E.empregadorID,
-                               E.Nome,
-                               T.Senha,
-                               G.numero,
-                               T.Template1,
-                               T.Template2,
-                               T.TipoTemplate, 
-                               TER.Acao,
-                               E.EmpregadoId, 
-                               G.NumeroProx,
-                               G.NumeroBarras,
-                               T.templatesId,
-                               TER.Id
-                        FROM TemplatesEnvioREP TER
-                        LEFT JOIN TemplatesNitgen T
-                            ON T.EmpregadoID = TER.EmpregadoID 
-                        INNER JOIN Empregado E 
-                            ON E.EmpregadoId = TER.EmpregadoId 
-                        INNER JOIN GrupoRepXusuario G 
-                            ON G.EmpregadoID = E.EmpregadoId
-                        WHERE G.GrupoRepId IN (
-                                SELECT GrupoRepId 
-                                FROM Rep 
-                                WHERE Rep.RepId = @RepIDGrupo
-                              )
-                          AND TER.Rep = @RepID 
-                          AND (
-                                (TER.Acao = 'I' AND T.Template1 IS NOT NULL AND" + FiltroTentativasEnvio("TER.") + @")
-                                OR TER.Acao = 'E'
-                                OR TER.Acao = 'R'
-                              )
-                          AND NOT EXISTS (
-                                SELECT 1
-                                FROM LogEmpregados LE
-                                WHERE LE.EmpregadoId = E.EmpregadoId
-                                  AND LE.RepId = @RepIDLog
-                              )
-                        ORDER BY TER.TemplatesId";
+
+            string sql = "SELECT Empregado.empregadorID,Empregado.Nome,TemplatesNitgen.Senha,Numero,Template1,Template2,TemplatesNitgen.TipoTemplate, Acao,Empregado.EmpregadoId, Empregado.NumeroProx, Empregado.NumeroBarras from TemplatesEnvioREP ";
+            sql += " Left JOIN TemplatesNitgen ON TemplatesNitgen.EmpregadoID = TemplatesEnvioREP.EmpregadoID ";
+            sql += " INNER JOIN Empregado ON Empregado.EmpregadoId = TemplatesEnvioREP.EmpregadoId ";
+            sql += " where Rep = @RepID AND ((Acao = 'I' and not template1 is null) OR Acao = 'E') order by TemplatesEnvioREP.Templatesid ";
             try
             {
-                using (DbCommand objCommand = ConexaoDao.getInstance().Provedor.Comando(strSql))
+                using (DbCommand dbCmd = ConexaoDao.getInstance().Provedor.Comando(sql))
                 {
-                    // This query puts the group first, the rep second and the log check last. The
-                    // parameters follow that order, which differs from the CAMA and SAGEM
-                    // variants.
-                    objCommand.Parameters.Add(ValidaInteiro("@RepIDGrupo", RepID));
-                    objCommand.Parameters.Add(ValidaInteiro("@repID", RepID));
-                    objCommand.Parameters.Add(ValidaInteiro("@RepIDLog", RepID));
-                    DBR = ExecuteDataReader(objCommand);
-                    while (DBR.Read())
+                    dbCmd.Parameters.Add(ValidaInteiro("@repID", RepID));
+
+                    Dr = ExecuteDataReader(dbCmd);
+                    while (Dr.Read())
                     {
-                        UsuarioBio usb = new UsuarioBio();
-                        usb.EmpregadorID = DBR[0] is DBNull ? 0 : DBR.GetInt32(0);
-                        usb.Nome = DBR[1] is DBNull ? "" : DBR.GetString(1);
-                        usb.Senha = DBR[2] is DBNull ? "" : DBR.GetString(2);
-                        usb.IdBiometria = DBR[3] is DBNull ? 0 : Convert.ToUInt64(DBR.GetValue(3));
-                        usb.Template1 = DBR[4] is DBNull ? "" : DBR.GetString(4);
-                        usb.Template2 = DBR[5] is DBNull ? "" : DBR.GetString(5);
-                        usb.TipoTemplate = DBR[6] is DBNull ? int.MinValue : DBR.GetInt32(6);
-                        usb.Acao = DBR[7] is DBNull ? "" : DBR.GetString(7);
-                        usb.TemplatesId = DBR[11] is DBNull ? int.MinValue : DBR.GetInt32(11);
-                        usb.Selecionado = true;
-                        usb.EmpregadoId = DBR[8] is DBNull ? 0 : DBR.GetInt32(8);
-                        usb.IdEnvioTemplate = DBR[12] is DBNull ? 0 : Convert.ToInt32(DBR.GetValue(12));
-                        // Terminal types 1 and 6 replace the card with G.NumeroBarras (index 10)
-                        // and type 7 with G.NumeroProx (index 9). Any other type keeps G.numero
-                        // from index 3.
+                        UsuarioBio ent = new UsuarioBio();
+                        ent.EmpregadorID = Dr[0] is DBNull ? 0 : Dr.GetInt32(0);
+                        ent.Nome = Dr[1] is DBNull ? "" : Dr.GetString(1);
+                        ent.Senha = Dr[2] is DBNull ? "" : Dr.GetString(2);
+                        ent.IdBiometria = Dr[3] is DBNull ? 0 : Convert.ToUInt64(Dr.GetDecimal(3));
+                        ent.Template1 = Dr[4] is DBNull ? "" : Dr.GetString(4);
+                        ent.Template2 = Dr[5] is DBNull ? "" : Dr.GetString(5);
+                        ent.TipoTemplate = Dr[6] is DBNull ? int.MinValue : Dr.GetInt32(6);
+                        ent.Acao = Dr[7] is DBNull ? "" : Dr.GetString(7);
+                        ent.Selecionado = true;
+                        ent.EmpregadoId = Dr[8] is DBNull ? 0 : Dr.GetInt32(8);
+
+                        // The terminal technology decides which number identifies the person on
+                        // the device. EBioNP and EBioNPLF use NumeroBarras (column 10), EBioLeitor
+                        // uses NumeroProx (column 9), and any other value keeps Numero from column
+                        // 3.
                         switch (tipoTerminal)
                         {
-                            case 1:
-                            case 6:
-                                usb.IdBiometria = DBR[10] is DBNull ? 0 : Convert.ToUInt64(DBR.GetValue(10));
+                            case (int)EnumTipoTecnologiaBio.EBioNP:
+                            case (int)EnumTipoTecnologiaBio.EBioNPLF:
+                                ent.IdBiometria = Dr[10] is DBNull ? 0 : Convert.ToUInt64(Dr.GetValue(10));
                                 break;
-                            case 7:
-                                usb.IdBiometria = DBR[9] is DBNull ? 0 : Convert.ToUInt64(DBR.GetValue(9));
+                            case (int)EnumTipoTecnologiaBio.EBioLeitor:
+                                ent.IdBiometria = Dr[9] is DBNull ? 0 : Convert.ToUInt64(Dr.GetValue(9));
                                 break;
-
                         }
-                        retorno.Add(usb);
+                        retorno.Add(ent);
                     }
                 }
             }
-            catch (OleDbException oleEx) { TratarOleExcepTion(oleEx); }
-            catch (Exception ex) { TratarExceptionBase(ex); }
-            finally { if (DBR != null)DBR.Close(); }
+            catch (OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch (Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            finally
+            {
+                if (Dr != null)
+                {
+                    Dr.Close();
+                }
+            }
             return retorno;
         }
 
@@ -2260,7 +2194,7 @@ namespace BrimeNo.GerenciadorRep.Da
             return retorno;
         }
 
-        public SortableBindingList<UsuarioBio> PesquisarTemplatesNoRepNaoRecebidos(RepBase entBase)
+        public SortableBindingList<UsuarioBio> PesquisarTemplatesNoRepNaoRecebidos(Bi.Entidade.RepBase entBase)
         {
             StringBuilder strSql = new StringBuilder();
             DbDataReader DBR = null;
@@ -2325,7 +2259,7 @@ namespace BrimeNo.GerenciadorRep.Da
             return retorno;
         }
 
-        public SortableBindingList<UsuarioBio> PesquisarTemplatesNoRepPlusNaoRecebidos(RepBase entRep, int tecnologiaBio)
+        public SortableBindingList<UsuarioBio> PesquisarTemplatesNoRepPlusNaoRecebidos(Bi.Entidade.RepBase entRep, int tecnologiaBio)
         {
             StringBuilder strSql = new StringBuilder();
             DbDataReader DBR = null;
@@ -2405,7 +2339,7 @@ namespace BrimeNo.GerenciadorRep.Da
             return retorno;
         }
 
-        public SortableBindingList<UsuarioBio> PesquisarEnvioTemplatesParaEnvio(RepBase rep, int tecnologia)
+        public SortableBindingList<UsuarioBio> PesquisarEnvioTemplatesParaEnvio(Bi.Entidade.RepBase rep, int tecnologia)
         {
             StringBuilder strSql = new StringBuilder();
             DbDataReader DBR = null;
@@ -2558,7 +2492,7 @@ namespace BrimeNo.GerenciadorRep.Da
             return retorno;
         }
 
-        public SortableBindingList<UsuarioBio> PesquisarEnvioTemplatesParaEnvioRepPlus(RepBase rep, int tecnologia)
+        public SortableBindingList<UsuarioBio> PesquisarEnvioTemplatesParaEnvioRepPlus(Bi.Entidade.RepBase rep, int tecnologia)
         {
             StringBuilder strSql = new StringBuilder();
             DbDataReader DBR = null;
@@ -2684,7 +2618,7 @@ namespace BrimeNo.GerenciadorRep.Da
             return retorno;
         }
 
-        public int AtualizarEstadoTemplate(RepBase rep)
+        public int AtualizarEstadoTemplate(Bi.Entidade.RepBase rep)
         {
             string strSql = "";
             int retorno = 0;

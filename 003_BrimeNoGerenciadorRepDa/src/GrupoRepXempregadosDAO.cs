@@ -28,7 +28,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// compare each employee against those already accepted. It only reflects the most recent
         /// load.
         /// </summary>
-        List<Empregado> listaEmpregadoAux = new List<Empregado>();
+        List<Bi.Entidade.Empregado> listaEmpregadoAux = new List<Bi.Entidade.Empregado>();
         /// <summary>
         /// Filled once per type before first use. It is read-only after construction and shared by
         /// all instances.
@@ -235,11 +235,11 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisa e retorna todos os os empregados associados a um grupo no Banco de Dados
         /// </summary>
         /// <returns>Lista de empregados associados ao grupo pesquisado '<see cref="Empregado">Empregado</see>' </returns>
-        public List<Empregado> PesquisarEmpregadosDoGrupo(int grupoRepId, int empregadorId, int repIdSenior)
+        public List<Bi.Entidade.Empregado> PesquisarEmpregadosDoGrupo(int grupoRepId, int empregadorId, int repIdSenior)
         {
             string sql = "";
             DbDataReader reader = null;
-            List<Empregado> listaRetorno = new List<Empregado>();
+            List<Bi.Entidade.Empregado> listaRetorno = new List<Bi.Entidade.Empregado>();
             string message = "";
 
             // The first SELECT returns employees linked to this group. The second returns
@@ -275,7 +275,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (reader.Read())
                     {
-                        Empregado empregadoRetorno = new Empregado();
+                        Bi.Entidade.Empregado empregadoRetorno = new Bi.Entidade.Empregado();
 
                         empregadoRetorno.EmpregadoId = (reader[0] is DBNull) ? 0 : reader.GetInt32(0);
                         empregadoRetorno.Nome = (reader[1] is DBNull) ? "" : reader.GetString(1).ToUpper();
@@ -366,10 +366,10 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisa e retorna todos os os empregados associados a um grupo no Banco de Dados
         /// </summary>
         /// <returns>Lista de empregados associados ao grupo pesquisado '<see cref="Empregado">Empregado</see>' </returns>
-        public List<Empregado> PesquisarEmpregadosDoGrupoRepPlus(int grupoRepId, int empregadorId, int repIdSenior)
+        public List<Bi.Entidade.Empregado> PesquisarEmpregadosDoGrupoRepPlus(int grupoRepId, int empregadorId, int repIdSenior)
         {
             DbDataReader reader = null;
-            List<Empregado> listaRetorno = new List<Empregado>();
+            List<Bi.Entidade.Empregado> listaRetorno = new List<Bi.Entidade.Empregado>();
             string message = "";
 
             // TOP 10000 matches the 10000-employee limit checked in
@@ -404,7 +404,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (reader.Read())
                     {
-                        Empregado empregadoRetorno = new Empregado();
+                        Bi.Entidade.Empregado empregadoRetorno = new Bi.Entidade.Empregado();
 
                         empregadoRetorno.EmpregadoId = (reader[0] is DBNull) ? 0 : reader.GetInt32(0);
                         empregadoRetorno.Nome = (reader[1] is DBNull) ? "" : reader.GetString(1).ToUpper();
@@ -485,10 +485,10 @@ namespace BrimeNo.GerenciadorRep.Da
         }
 
 
-        public List<Empregado> PesquisarEmpregadosDoGrupoRepPlusOrderCpf(int grupoRepId, int empregadorId, int repIdSenior)
+        public List<Bi.Entidade.Empregado> PesquisarEmpregadosDoGrupoRepPlusOrderCpf(int grupoRepId, int empregadorId, int repIdSenior)
         {
             DbDataReader reader = null;
-            List<Empregado> listaRetorno = new List<Empregado>();
+            List<Bi.Entidade.Empregado> listaRetorno = new List<Bi.Entidade.Empregado>();
             string message = "";
 
             string sql = " SELECT  top 10000 * " +
@@ -518,7 +518,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (reader.Read())
                     {
-                        Empregado empregadoRetorno = new Empregado();
+                        Bi.Entidade.Empregado empregadoRetorno = new Bi.Entidade.Empregado();
 
                     empregadoRetorno.EmpregadoId = (reader[0] is DBNull) ? 0 : reader.GetInt32(0);
                     empregadoRetorno.Nome = (reader[1] is DBNull) ? "" : reader.GetString(1).ToUpper();
@@ -597,11 +597,11 @@ namespace BrimeNo.GerenciadorRep.Da
             return listaRetorno;
         }
 
-        public List<Empregado> PesquisarEmpregadosDoGrupoRepPlusAT(int grupoRepId, int empregadorId, int repIdSenior)
+        public List<Bi.Entidade.Empregado> PesquisarEmpregadosDoGrupoRepPlusAT(int grupoRepId, int empregadorId, int repIdSenior)
         {
             string sql = "";
             DbDataReader reader = null;
-            List<Empregado> listaRetorno = new List<Empregado>();
+            List<Bi.Entidade.Empregado> listaRetorno = new List<Bi.Entidade.Empregado>();
             string message = "";
 
             sql = @" SELECT Empregado.empregadoId, Empregado.nome, Empregado.nomeExibicao, Empregado.senha, 
@@ -635,7 +635,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (reader.Read())
                     {
-                        Empregado empregadoRetorno = new Empregado();
+                        Bi.Entidade.Empregado empregadoRetorno = new Bi.Entidade.Empregado();
 
                         empregadoRetorno.EmpregadoId = (reader[0] is DBNull) ? 0 : reader.GetInt32(0);
                         // Names are not upper-cased in this variant, so lowercase letters reach
@@ -717,7 +717,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// accents and symbols, cards are completed from the PIS, and then each employee goes
         /// through ValidaParametrosEmpregadoRepPlusSenior.
         /// </summary>
-        public List<Empregado> PesquisarEmpregadosDoGrupoRepPlusSenior(int grupoRepId,
+        public List<Bi.Entidade.Empregado> PesquisarEmpregadosDoGrupoRepPlusSenior(int grupoRepId,
                                                                        int tecnologiaProx,
                                                                        int empregadorId,
                                                                        bool repDuplaVerificacao,
@@ -725,7 +725,7 @@ namespace BrimeNo.GerenciadorRep.Da
                                                                        bool ordenacpf)
         {
             DbDataReader reader = null;
-            List<Empregado> listaRetorno = new List<Empregado>();
+            List<Bi.Entidade.Empregado> listaRetorno = new List<Bi.Entidade.Empregado>();
             string message = "";
             string sql = "";
 
@@ -750,7 +750,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (reader.Read())
                     {
-                        Empregado empregadoRetorno = new Empregado();
+                        Bi.Entidade.Empregado empregadoRetorno = new Bi.Entidade.Empregado();
 
                         empregadoRetorno.EmpregadoId = (reader[0] is DBNull) ? 0 : reader.GetInt32(0);
                         empregadoRetorno.Nome = (reader[1] is DBNull) ? "" : RemoverCaracteresEspeciais(reader.GetString(1).ToUpper());
@@ -872,7 +872,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// tendo o cartão prox no Empregado pesquisado
         /// </summary>
         /// <param name="empregado">Empregado a ser verificado</param>
-        private static void TratarCartaoZerado(Empregado empregado)
+        private static void TratarCartaoZerado(Bi.Entidade.Empregado empregado)
         {
             try
             {
@@ -2205,11 +2205,11 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisa e retorna todos os os empregados associados a um REP que estão com pedidos de inclusão no log do REP no Banco de Dados
         /// </summary>
         /// <returns>Lista de empregados associados ao grupo pesquisado '<see cref="Empregado">Empregado</see>' </returns>
-        public List<Empregado> PesquisarEmpregadosComInstrucaoInclusaoDoGrupo(int RepId, int grupoRepId, 
+        public List<Bi.Entidade.Empregado> PesquisarEmpregadosComInstrucaoInclusaoDoGrupo(int RepId, int grupoRepId, 
             int empregadorId, int repIdSenior)
         {
             DbDataReader reader = null;
-            List<Empregado> listaRetorno = new List<Empregado>();
+            List<Bi.Entidade.Empregado> listaRetorno = new List<Bi.Entidade.Empregado>();
             string message = "";
 
             Empregado empregado = new Empregado();
@@ -2259,7 +2259,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (reader.Read())
                     {
-                        Empregado empregadoRetorno = new Empregado();
+                        Bi.Entidade.Empregado empregadoRetorno = new Bi.Entidade.Empregado();
 
                         empregadoRetorno.EmpregadoId = (reader[0] is DBNull) ? 0 : reader.GetInt32(0);
                         empregadoRetorno.Nome = (reader[1] is DBNull) ? "" : reader.GetString(1).ToUpper();
@@ -2341,12 +2341,12 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisa e retorna todos os os empregados associados a um REP que estão com pedidos de inclusão no log do REP no Banco de Dados
         /// </summary>
         /// <returns>Lista de empregados associados ao grupo pesquisado '<see cref="Empregado">Empregado</see>' </returns>
-        public List<Empregado> PesquisarEmpregadosComInstrucaoInclusaoDoGrupoAT(int RepId, int grupoRepId, 
+        public List<Bi.Entidade.Empregado> PesquisarEmpregadosComInstrucaoInclusaoDoGrupoAT(int RepId, int grupoRepId, 
             int empregadorId, int repIdSenior)
         {
             string sql = "";
             DbDataReader reader = null;
-            List<Empregado> listaRetorno = new List<Empregado>();
+            List<Bi.Entidade.Empregado> listaRetorno = new List<Bi.Entidade.Empregado>();
             string message = "";
 
 
@@ -2395,7 +2395,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (reader.Read())
                     {
-                        Empregado empregadoRetorno = new Empregado();
+                        Bi.Entidade.Empregado empregadoRetorno = new Bi.Entidade.Empregado();
 
                         empregadoRetorno.EmpregadoId = (reader[0] is DBNull) ? 0 : reader.GetInt32(0);
                         empregadoRetorno.Nome = (reader[1] is DBNull) ? "" : reader.GetString(1);
@@ -2476,10 +2476,10 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisa e retorna todos os moficações(exclusão) pendentes de empregados associados a um REP no Banco de Dados
         /// </summary>
         /// <returns>Lista de empregados associados ao grupo pesquisado '<see cref="Empregado">Empregado</see>' </returns>
-        public List<Empregado> PesquisarEmpregadosComInstrucaoExclusaoDoGrupo(int RepId, int empregadorId)
+        public List<Bi.Entidade.Empregado> PesquisarEmpregadosComInstrucaoExclusaoDoGrupo(int RepId, int empregadorId)
         {
             DbDataReader reader = null;
-            List<Empregado> listaRetorno = new List<Empregado>();
+            List<Bi.Entidade.Empregado> listaRetorno = new List<Bi.Entidade.Empregado>();
             string message = "";
 
             Empregado empregado = new Empregado();
@@ -2504,7 +2504,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (reader.Read())
                     {
-                        Empregado empregadoRetorno = new Empregado();
+                        Bi.Entidade.Empregado empregadoRetorno = new Bi.Entidade.Empregado();
 
                         empregadoRetorno.Pis = (reader[0] is DBNull) ? "" : reader.GetString(0);
 
@@ -2543,10 +2543,10 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisa e retorna todos os moficações(exclusão) pendentes de empregados associados a um REP no Banco de Dados
         /// </summary>
         /// <returns>Lista de empregados associados ao grupo pesquisado '<see cref="Empregado">Empregado</see>' </returns>
-        public List<Empregado> PesquisarEmpregadosCpfComInstrucaoExclusaoDoGrupo(int RepId, int empregadorId)
+        public List<Bi.Entidade.Empregado> PesquisarEmpregadosCpfComInstrucaoExclusaoDoGrupo(int RepId, int empregadorId)
         {
             DbDataReader reader = null;
-            List<Empregado> listaRetorno = new List<Empregado>();
+            List<Bi.Entidade.Empregado> listaRetorno = new List<Bi.Entidade.Empregado>();
             string message = "";
 
             Empregado empregado = new Empregado();
@@ -2569,7 +2569,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (reader.Read())
                     {
-                        Empregado empregadoRetorno = new Empregado();
+                        Bi.Entidade.Empregado empregadoRetorno = new Bi.Entidade.Empregado();
 
                         empregadoRetorno.Cpf = (reader[0] is DBNull) ? "" : reader.GetString(0);
 
@@ -2608,10 +2608,10 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisa e retorna todos os os empregados no equipamento por grupo no Banco de Dados
         /// </summary>
         /// <returns>Lista de empregados associados ao grupo pesquisado '<see cref="Empregado">Empregado</see>' </returns>
-        public List<Empregado> PesquisarEmpregadosDoGrupoSenior(int grupoRepId, int empregadorId, int terminalId, string senhaEmpregado, int repIdSenior)
+        public List<Bi.Entidade.Empregado> PesquisarEmpregadosDoGrupoSenior(int grupoRepId, int empregadorId, int terminalId, string senhaEmpregado, int repIdSenior)
         {
             DbDataReader reader = null;
-            List<Empregado> listaRetorno = new List<Empregado>();
+            List<Bi.Entidade.Empregado> listaRetorno = new List<Bi.Entidade.Empregado>();
             string message = "";
 
             // Only group members. The ORDER BY follows the card type the terminal reads, see
@@ -2632,7 +2632,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (reader.Read())
                     {
-                        Empregado empregadoRetorno = new Empregado();
+                        Bi.Entidade.Empregado empregadoRetorno = new Bi.Entidade.Empregado();
 
                         empregadoRetorno.EmpregadoId = (reader[0] is DBNull) ? 0 : reader.GetInt32(0);
                         empregadoRetorno.Nome = (reader[1] is DBNull) ? "" : reader.GetString(1).ToUpper();

@@ -7,7 +7,6 @@ using BrimeNo.GerenciadorRep.Bi.Entidade;
 using BrimeNo.GerenciadorRep.Da.Conexao;
 using System.Data.OracleClient;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using BrimeNo.GerenciadorRep.Ferramentas.Common;
 
 namespace BrimeNo.GerenciadorRep.Da
 {

@@ -4,7 +4,6 @@ using System.Text;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
 using BrimeNo.GerenciadorRep.Da.Conexao;
 using System.Data.Common;
-using BrimeNo.Framework.Core.Da.Provedor;
 
 namespace BrimeNo.GerenciadorRep.Da
 {

@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Data.OleDb;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
 using BrimeNo.GerenciadorRep.Da.Conexao;
-using BrimeNo.GerenciadorRep.Bi.Interface;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
 
 

@@ -10,7 +10,7 @@ using BrimeNo.GerenciadorRep.Ferramentas;
 
 namespace BrimeNo.GerenciadorRep.Da
 {
-    public class RepBase : AcessoBanco
+    public partial class RepBase : AcessoBanco
     {
 
         public RepBase()

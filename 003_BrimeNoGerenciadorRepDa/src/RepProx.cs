@@ -1,6 +1,5 @@
 using System.Data.Common;
 using BrimeNo.GerenciadorRep.Da.Conexao;
-using BrimeNo.GerenciadorRep.Bi.Interface;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
 using System.Data.OleDb;
 

@@ -517,7 +517,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisar os templates biometricos no banco por empresa.
         /// </summary>
         /// <returns>Lista preenchida com pesquisa por empresa</returns>
-        public SortableBindingList<UsuarioBio> PesquisarTemplatesPorEmpresa(Empregador objEmpregador, int modeloBIO)
+        public SortableBindingList<UsuarioBio> PesquisarTemplatesPorEmpresa(Bi.Entidade.Empregador objEmpregador, int modeloBIO)
         {
             DbDataReader Leitor = null;
             Empregado EmpregadoPD = new Empregado();
@@ -593,7 +593,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisar os templates biometricos no banco por empresa.
         /// </summary>
         /// <returns>Lista preenchida com pesquisa por empresa</returns>
-        public SortableBindingList<UsuarioBio> PesquisarTemplatesPorEmpresaSenior(Empregador objEmpregador, int modeloBIO)
+        public SortableBindingList<UsuarioBio> PesquisarTemplatesPorEmpresaSenior(Bi.Entidade.Empregador objEmpregador, int modeloBIO)
         {
             DbDataReader Leitor = null;
             Empregado EmpregadoPD = new Empregado();
@@ -657,7 +657,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisar os templates biometricos no banco por empresa.
         /// </summary>
         /// <returns>Lista preenchida com pesquisa por empresa</returns>
-        public DataTable PesquisarTemplatesPorEmpresaDataSource(Empregador objEmpregador, int modeloBIO)
+        public DataTable PesquisarTemplatesPorEmpresaDataSource(Bi.Entidade.Empregador objEmpregador, int modeloBIO)
         {
             string strComando = "";
             DataTable retorno = null;
@@ -738,7 +738,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisar os templates biometricos no banco por empresa.
         /// </summary>
         /// <returns>Lista preenchida com pesquisa por empresa</returns>
-        public SortableBindingList<UsuarioBio> PesquisarTemplatesPorEmpresaRepPlus(Empregador objEmpregador)
+        public SortableBindingList<UsuarioBio> PesquisarTemplatesPorEmpresaRepPlus(Bi.Entidade.Empregador objEmpregador)
         {
             string strComando = "";
             DbDataReader Leitor = null;
@@ -811,7 +811,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisar os templates biometricos no banco por empresa.
         /// </summary>
         /// <returns>Lista preenchida com pesquisa por empresa</returns>
-        public SortableBindingList<UsuarioBio> PesquisarTemplatesPorEmpresaRepPlusCpf(Empregador objEmpregador)
+        public SortableBindingList<UsuarioBio> PesquisarTemplatesPorEmpresaRepPlusCpf(Bi.Entidade.Empregador objEmpregador)
         {
             string strComando = "";
             DbDataReader Leitor = null;
@@ -880,7 +880,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisar os templates biometricos no banco por empresa.
         /// </summary>
         /// <returns>Lista preenchida com pesquisa por empresa</returns>
-        public SortableBindingList<UsuarioBio> PesquisarTemplatesCAMAPorEmpresaRepPlus(Empregador objEmpregador)
+        public SortableBindingList<UsuarioBio> PesquisarTemplatesCAMAPorEmpresaRepPlus(Bi.Entidade.Empregador objEmpregador)
         {
             string strComando = "";
             DbDataReader Leitor = null;
@@ -949,7 +949,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisar os templates biometricos no banco por empresa.
         /// </summary>
         /// <returns>Lista preenchida com pesquisa por empresa</returns>
-        public SortableBindingList<UsuarioBio> PesquisarTemplatesCAMAPorEmpresaRepPlusCpf(Empregador objEmpregador)
+        public SortableBindingList<UsuarioBio> PesquisarTemplatesCAMAPorEmpresaRepPlusCpf(Bi.Entidade.Empregador objEmpregador)
         {
             string strComando = "";
             DbDataReader Leitor = null;
@@ -1016,7 +1016,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisar os templates biometricos no banco por empresa.
         /// </summary>
         /// <returns>Lista preenchida com pesquisa por empresa</returns>
-        public SortableBindingList<UsuarioBio> PesquisarTemplatesSAGEMPorEmpresaRepPlus(Empregador objEmpregador)
+        public SortableBindingList<UsuarioBio> PesquisarTemplatesSAGEMPorEmpresaRepPlus(Bi.Entidade.Empregador objEmpregador)
         {
             string strComando = "";
             DbDataReader Leitor = null;
@@ -1083,7 +1083,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Pesquisar os templates biometricos no banco por empresa.
         /// </summary>
         /// <returns>Lista preenchida com pesquisa por empresa</returns>
-        public SortableBindingList<UsuarioBio> PesquisarTemplatesSAGEMPorEmpresaRepPlusCpf(Empregador objEmpregador)
+        public SortableBindingList<UsuarioBio> PesquisarTemplatesSAGEMPorEmpresaRepPlusCpf(Bi.Entidade.Empregador objEmpregador)
         {
             string strComando = "";
             DbDataReader Leitor = null;
@@ -1148,7 +1148,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
 
 
-        public DataTable PesquisarTemplatesPorEmpresaRepPlusDataSource(Empregador objEmpregador)
+        public DataTable PesquisarTemplatesPorEmpresaRepPlusDataSource(Bi.Entidade.Empregador objEmpregador)
         {
             string strComando = "";
             DataTable retorno = null;
@@ -1180,7 +1180,7 @@ namespace BrimeNo.GerenciadorRep.Da
             return retorno;
         }
 
-        public DataTable PesquisarTemplatesPorEmpresaPonto4DataSource(Empregador objEmpregador)
+        public DataTable PesquisarTemplatesPorEmpresaPonto4DataSource(Bi.Entidade.Empregador objEmpregador)
         {
             string strComando = "";
             DataTable retorno = null;
@@ -1322,7 +1322,7 @@ namespace BrimeNo.GerenciadorRep.Da
             // Retorna a lista preenchida
             return retorno;
         }
-        public DataTable PesquisarTemplatesCAMAPorEmpresaRepPlusDataSource(Empregador objEmpregador)
+        public DataTable PesquisarTemplatesCAMAPorEmpresaRepPlusDataSource(Bi.Entidade.Empregador objEmpregador)
         {
             DataTable retorno = null;
             Empregado EmpregadoPD = new Empregado();
@@ -1351,7 +1351,7 @@ namespace BrimeNo.GerenciadorRep.Da
             return retorno;
         }
 
-        public DataTable PesquisarTemplatesCAMAPorEmpresaPonto4DataSource(Empregador objEmpregador)
+        public DataTable PesquisarTemplatesCAMAPorEmpresaPonto4DataSource(Bi.Entidade.Empregador objEmpregador)
         {
             DataTable retorno = null;
             Empregado EmpregadoPD = new Empregado();
@@ -1452,7 +1452,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// Union of two sets for one employer: employees in the given device group, plus employees
         /// with no group at all. Employees placed only in other groups are excluded.
         /// </summary>
-        public DataTable PesquisarTemplatesSagemPorEmpresaRepPlusDataSource(Empregador objEmpregador, int grupoId)
+        public DataTable PesquisarTemplatesSagemPorEmpresaRepPlusDataSource(Bi.Entidade.Empregador objEmpregador, int grupoId)
         {
             DataTable retorno = null;
             Empregado EmpregadoPD = new Empregado();
@@ -1501,7 +1501,7 @@ namespace BrimeNo.GerenciadorRep.Da
         /// <summary>
         /// Cpf variant of the group union above, with the same inclusion rule.
         /// </summary>
-        public DataTable PesquisarTemplatesSagemPorEmpresaPonto4DataSource(Empregador objEmpregador, int grupoId)
+        public DataTable PesquisarTemplatesSagemPorEmpresaPonto4DataSource(Bi.Entidade.Empregador objEmpregador, int grupoId)
         {
             DataTable retorno = null;
             Empregado EmpregadoPD = new Empregado();

@@ -12,6 +12,41 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
     public abstract class AbstractAtualizarBase
     {
         /// <summary>
+        /// Version keys of Scripts: the program version (or the driver version) the script brings the
+        /// database to.
+        /// </summary>
+        public const string MUDANCA_VERSAO_4_0_0_8 = "4.0.0.8";
+        public const string MUDANCA_VERSAO_4_0_0_10 = "4.0.0.10";
+        public const string MUDANCA_VERSAO_4_1_0_0 = "4.1.0.0";
+        public const string MUDANCA_VERSAO_4_1_0_4 = "4.1.0.4";
+        public const string MUDANCA_VERSAO_4_2_0_4 = "4.2.0.4";
+        public const string MUDANCA_VERSAO_4_2_0_9 = "4.2.0.9";
+        public const string MUDANCA_VERSAO_4_2_0_10 = "4.2.0.10";
+        public const string MUDANCA_VERSAO_4_2_0_21 = "4.2.0.21";
+        public const string MUDANCA_VERSAO_4_2_0_25 = "4.2.0.25";
+        public const string MUDANCA_VERSAO_4_4_0_0 = "4.4.0.0";
+        public const string MUDANCA_VERSAO_4_4_0_10 = "4.4.0.10";
+        public const string MUDANCA_VERSAO_4_4_0_15 = "4.4.0.15";
+        public const string MUDANCA_VERSAO_4_4_0_17 = "4.4.0.17";
+        public const string MUDANCA_VERSAO_4_4_0_25 = "4.4.0.25";
+        public const string MUDANCA_VERSAO_4_4_0_26 = "4.4.0.26";
+        public const string MUDANCA_VERSAO_4_4_0_33 = "4.4.0.33";
+        public const string MUDANCA_VERSAO_4_4_0_43 = "4.4.0.43";
+        public const string MUDANCA_VERSAO_4_4_1_0 = "4.4.1.0";
+        public const string MUDANCA_VERSAO_4_4_1_16 = "4.4.1.16";
+        public const string MUDANCA_VERSAO_4_4_1_23 = "4.4.1.23";
+        public const string MUDANCA_VERSAO_4_4_2_0 = "4.4.2.0";
+        public const string MUDANCA_VERSAO_4_4_2_2 = "4.4.2.2";
+        public const string MUDANCA_VERSAO_4_4_3_0 = "4.4.3.0";
+        public const string MUDANCA_VERSAO_4_5_0_0 = "4.5.0.0";
+        public const string MUDANCA_VERSAO_5_0_0_13 = "5.0.0.13";
+        public const string MUDANCA_VERSAO_5_0_0_21 = "5.0.0.21";
+        public const string MUDANCA_VERSAO_5_0_1_0 = "5.0.1.0";
+        public const string MUDANCA_VERSAO_DRIVER_1_0_2_00 = "1.0.2.00";
+        public const string MUDANCA_VERSAO_DRIVER_2_0_3_12 = "2.0.3.12";
+        public const string MUDANCA_VERSAO_DRIVER_2_0_4_00 = "2.0.4.00";
+
+        /// <summary>
         /// Dicionario contendo os comandos e parametros a serem executados para
         /// atualizar o banco
         /// </summary>
@@ -188,5 +223,22 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
         protected abstract void CarregarVersao5_0_0_21();
 
         protected abstract void CarregarVersao5_0_1_0();
+
+        /// <summary>
+        /// Driver steps that only the Oracle scripts hold; the other databases have nothing to load.
+        /// </summary>
+        protected virtual void CarregarVersaoDriver2_0_4_03() { }
+
+        protected virtual void CarregarVersaoDriver2_0_4_05() { }
+
+        protected virtual void CarregarVersaoDriver2_0_4_06() { }
+
+        protected virtual void CarregarVersaoDriver2_0_4_08() { }
+
+        protected virtual void CarregarVersaoDriver2_0_4_09() { }
+
+        protected virtual void CarregarVersaoDriver2_0_6_00() { }
+
+        protected virtual void CarregarVersaoDriver2_0_6_02() { }
     }
 }

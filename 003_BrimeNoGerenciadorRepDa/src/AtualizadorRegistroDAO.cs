@@ -39,16 +39,14 @@ namespace BrimeNo.GerenciadorRep.Da
         }
 
         /// <summary>
-        /// Opens the key with write access, creating it when missing with a WriteKey rule for the
-        /// current domain user. It then ensures TIMEOUT_BASE is at least 5000. Run it before
-        /// CarregarRegistrySingleton, which assumes the key already exists.
+        /// Opens the key with write access, creating it when missing. It then ensures TIMEOUT_BASE is
+        /// at least 5000. Run it before CarregarRegistrySingleton, which assumes the key exists.
         /// </summary>
         public static void VerificaRegistros()
         {
             string domainUser = "";
             domainUser = Environment.UserDomainName + "\\" + Environment.UserName;
             RegistrySecurity rs = new RegistrySecurity();
-            rs.AddAccessRule(new RegistryAccessRule(domainUser, RegistryRights.WriteKey, InheritanceFlags.None, PropagationFlags.None, AccessControlType.Allow));
 
             Registros = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Brimeno\Gerenciador Inner Rep", true);
             if (Registros == null)
@@ -120,7 +118,6 @@ namespace BrimeNo.GerenciadorRep.Da
 
             string usuario = Environment.UserDomainName + "\\" + Environment.UserName;
             RegistrySecurity rs = new RegistrySecurity();
-            rs.AddAccessRule(new RegistryAccessRule(usuario, RegistryRights.WriteKey, InheritanceFlags.None, PropagationFlags.None, AccessControlType.Allow));
 
             Registros.CreateSubKey("TIMEOUT_BASE", RegistryKeyPermissionCheck.Default, rs);
             Registros.SetValue("TIMEOUT_BASE", (5000).ToString());

@@ -43,10 +43,10 @@ namespace BrimeNo.GerenciadorRep.Da
                     {
                         var _cartaoEmpregado = new Bi.Entidade.CartaoEmpregado();
                         _cartaoEmpregado.CartaoId = reader.GetInt32(0);
-                        _cartaoEmpregado.EmpregadoId = reader.GetInt32(1);
-                        _cartaoEmpregado.CartaoNum = Convert.ToUInt64(reader[2] is DBNull ? 0m : reader.GetDecimal(2));
-                        _cartaoEmpregado.NomeExibicao = reader[3] is DBNull ? "" : reader.GetString(3);
-                        _cartaoEmpregado.Senha = reader[4] is DBNull ? "" : reader.GetString(4);
+                        _cartaoEmpregado.EmpregadoId = reader.GetInt32(0);
+                        _cartaoEmpregado.CartaoNum = Convert.ToUInt64(reader[1] is DBNull ? 0m : reader.GetDecimal(1));
+                        _cartaoEmpregado.NomeExibicao = reader[2] is DBNull ? "" : reader.GetString(2);
+                        _cartaoEmpregado.Senha = reader[3] is DBNull ? "" : reader.GetString(3);
 
 
                         _cartaoEmpregados.Add(_cartaoEmpregado);

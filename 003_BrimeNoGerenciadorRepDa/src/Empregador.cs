@@ -674,7 +674,7 @@ namespace BrimeNo.GerenciadorRep.Da
 				objCommand.Parameters.Add(ValidaInteiro("@empregadorId", EmpregadorEnt.EmpregadorId));
 				try
 				{
-					objRet = ExecuteNonQuery(objCommand);
+					objRet = RetornarPrimeiroCampo(objCommand);
 
 					if (objRet != null)
 					{
@@ -755,7 +755,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
 				try
 				{
-					objRet = ExecuteNonQuery(objCommand);
+					objRet = RetornarPrimeiroCampo(objCommand);
 
 					if (objRet != null)
 					{

@@ -81,8 +81,8 @@ namespace BrimeNo.GerenciadorRep.Da
                     dr = this.ExecuteDataReader(cmd);
                     dr.Read();
                     operador.PrivilegioCadastro = long.Parse(dr.GetValue(0).ToString());
-                    operador.PrivilegioComunicacao = long.Parse(dr.GetValue(1).ToString());
-                    operador.PrivilegioConfiguracao = long.Parse(dr.GetValue(2).ToString());
+                    operador.PrivilegioComunicacao = long.Parse(dr.GetValue(2).ToString());
+                    operador.PrivilegioConfiguracao = long.Parse(dr.GetValue(1).ToString());
                     operador.PrivilegiosRelatorio = long.Parse(dr.GetValue(3).ToString());
                     operador.NomeGrupo = dr[4] is DBNull ? "" : dr.GetString(4);
                     operador.IdGrupo =  dr.GetInt32(5);

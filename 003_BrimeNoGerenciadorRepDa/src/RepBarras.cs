@@ -38,7 +38,7 @@ namespace BrimeNo.GerenciadorRep.Da
             {
                 using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(strSql))
                 {
-                    ok = ExecuteNonQuery(cmd);
+                    ok = RetornarPrimeiroCampo(cmd);
                 }
             }
             catch (OleDbException eSql)

@@ -31,7 +31,7 @@ namespace BrimeNo.GerenciadorRep.Da
 			{
 				using (DbCommand dbCommand = ConexaoDao.getInstance().Provedor.Comando(sqlCommand))
 				{
-					identificador = ExecuteNonQuery(dbCommand);
+					identificador = RetornarPrimeiroCampo(dbCommand);
 
 				}
 			}

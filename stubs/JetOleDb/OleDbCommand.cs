@@ -180,7 +180,7 @@ namespace System.Data.OleDb
                            || Regex.IsMatch(texto.Substring(0, inicio), @"\bUNION(\s+ALL)?\s*$", RegexOptions.IgnoreCase);
             var sb = new StringBuilder(texto.Substring(0, inicio));
             if (emUniao) sb.Append("SELECT * FROM (");
-            sb.Append("SELECT").Append(top.Groups[1].Value).Append(texto, fim, i - fim);
+            sb.Append("SELECT").Append(top.Groups[1].Value).Append(' ').Append(texto, fim, i - fim);
             sb.Append(" LIMIT ").Append(top.Groups[2].Value);
             if (emUniao) sb.Append(") ");
             else sb.Append(' ');

@@ -122,14 +122,25 @@ namespace System.Data.OleDb
     }
 
     /// <summary>
-    /// Error of the database, with the OLE DB HRESULT that Jet would give: DB_E_ERRORSINCOMMAND for
-    /// an error in the SQL text (syntax, unknown table or column), E_FAIL for the rest.
+    /// Error of the database, with the OLE DB HRESULT that Jet gives: DB_E_NOTABLE for an unknown
+    /// table, DB_E_PARAMNOTOPTIONAL for an unknown column (Jet takes it for a parameter),
+    /// DB_E_ERRORSINCOMMAND for other errors in the SQL text, E_FAIL for the rest.
     /// </summary>
     public class OleDbException : DbException
     {
-        internal OleDbException(SqliteException ex)
-            : base(ex.Message, ex.ErrorCode == SQLiteErrorCode.Error ? unchecked((int)0x80040E14) : unchecked((int)0x80004005))
+        internal OleDbException(SqliteException ex) : base(ex.Message, Codigo(ex))
         {
+        }
+
+        private static int Codigo(SqliteException ex)
+        {
+            if (ex.ErrorCode != SQLiteErrorCode.Error)
+                return unchecked((int)0x80004005);
+            if (ex.Message.Contains("no such table"))
+                return unchecked((int)0x80040E37);
+            if (ex.Message.Contains("no such column"))
+                return unchecked((int)0x80040E10);
+            return unchecked((int)0x80040E14);
         }
 
         internal OleDbException(string message, int errorCode) : base(message, errorCode)

@@ -1,0 +1,36 @@
+using System.Linq;
+using BrimeNo.GerenciadorRep.Da;
+using Xunit;
+using Entidade = BrimeNo.GerenciadorRep.Bi.Entidade;
+
+namespace Brimeno.Tests.Da
+{
+    public class GrupoTests : BancoTeste
+    {
+        [Fact]
+        public void CriaGrupoEAssociaEmpregados()
+        {
+            var grupos = new GrupoRepDAO();
+            grupos.InserirGrupoRep(new Entidade.GrupoRep { empregadorId = 1, nomeGrupo = "Matriz", descGrupo = "Sede" });
+            Assert.True(grupos.ExisteNomeCadastrado("Matriz", 1));
+            var grupo = Assert.Single(grupos.PesquisarGrupoPorEmpregador(1));
+
+            var ana = new Entidade.Empregado { Nome = "Ana", Pis = "012345678901", Cartao = 1001, Senha = "1234", EmpregadorId = 1 };
+            var bia = new Entidade.Empregado { Nome = "Bia", Pis = "012345678912", Cartao = 1002, EmpregadorId = 1 };
+            new Empregado().InserirEmpregadoPorEmpregador(ana);
+            new Empregado().InserirEmpregadoPorEmpregador(bia);
+            var dao = new GrupoRepXempregadosDAO();
+            var associacao = new Entidade.GrupoRepXempregados { grupoID = grupo.grupoID, empregadoId = ana.EmpregadoId };
+            dao.InserirGrupoRepXempregados(associacao);
+
+            // The group's employees, then those in no group at all.
+            var doGrupo = dao.PesquisarEmpregadosDoGrupo(grupo.grupoID, 1, 0);
+            Assert.Equal(new[] { 1001UL, 1002UL }, doGrupo.Select(e => e.Cartao));
+            Assert.Equal("1234", doGrupo[0].Senha);
+            Assert.Single(dao.PesquisarGruposDoEmpregado(ana.EmpregadoId));
+
+            dao.ExcluirEmpregadoDoGrupo(associacao);
+            Assert.Empty(dao.PesquisarSomenteEmpregadosDoGrupo(grupo.grupoID));
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Data;
+using BrimeNo.GerenciadorRep.Da;
+using Xunit;
+using Entidade = BrimeNo.GerenciadorRep.Bi.Entidade;
+
+namespace Brimeno.Tests.Da
+{
+    public class RepTests : BancoTeste
+    {
+        [Fact]
+        public void CadastraRepComConfiguracoes()
+        {
+            var dao = new RepBase();
+            var rep = new Entidade.RepBase { TerminalId = 13, Ip = "127.0.0.1", Desc = "Portaria", EmpregadorId = 1, Porta = 3000, Local = "Portaria", SenhaBio = "3", FormatoCartaoId = 7 };
+            Assert.Equal(1, dao.InserirRep(rep));
+            Assert.Equal(2, dao.InserirConfiguracoes(rep));
+            rep = dao.PesquisarRepPorID(rep.RepId);
+            Assert.Equal("PORTARIA", rep.Local);
+            rep.Desc = "Entrada";
+            Assert.Equal(1, dao.AtualizarRep(rep));
+            Assert.Equal("ENTRADA", dao.PesquisarRepPorID(rep.RepId).Desc);
+
+            dao.InserirConfiguracoesBio(rep.ConfiguracaoId, 2, new Entidade.AjusteBiometrico());
+            Assert.Equal(2, new RepBio().RecuperaAjusteBiometricoPorRep(rep.RepId).AjusteBiometricoId);
+
+            // The company code of a barcode REP (its link rows are written by no data-layer method).
+            Executar(Banco, "INSERT INTO ConfiguracaoBarras VALUES (1, 77); INSERT INTO RepConfiguracaoBarras VALUES (" + rep.RepId + ", 1)");
+            var barras = new RepBarras();
+            barras.AtualizarCodigoEmpresa(new Entidade.RepBarras { CodEmpresa = 88 }, CommandType.Text);
+            Assert.Equal(88, barras.PesquisarCodigoEmpresa(CommandType.Text));
+
+            var relogio = new Relogio();
+            var verao = relogio.PesquisarHorVerao(rep.RepId);
+            verao.InicioHorVerao = new DateTime(2024, 10, 20);
+            relogio.AtualizarHorVerao(verao);
+            Assert.Equal(new DateTime(2024, 10, 20), relogio.PesquisarHorVerao(rep.RepId).InicioHorVerao);
+
+            Assert.Equal("01 02 03 04 05 06 07 08 09 10 11 12 13 14 15 16", new FormatoCartao().PesquisarFormatoCartaoByRepId(rep.RepId).formatoCartao);
+            new ConfiguracaoBarras20().Gravar(new Entidade.ConfiguracaoBarras20 { RepId = rep.RepId, tab1DigitosLidos = "01 02", tab1QtdDigitos = 2 });
+            Assert.Equal("01 02", new ConfiguracaoBarras20().Pesquisar(rep.RepId).tab1DigitosLidos);
+
+            var papel = new StatusPapelDAO();
+            papel.InserirStatusPapel(new Entidade.ResultadoStatusImpressora { RepID = rep.RepId, Rep_desc = "Entrada", HorarioVerificacao = "10:00", StatusImpressoraRepPlus1 = Entidade.Constantes.STATUS_IMPRESSORA_REP_PLUS.SEM_PAPEL });
+            Assert.Equal(Entidade.Constantes.STATUS_IMPRESSORA_REP_PLUS.SEM_PAPEL, papel.PesquisarStatusPapelById(rep.RepId).StatusImpressoraRepPlus1);
+
+            var coleta = new ColetaAutomatica();
+            coleta.InserirColetaAutomatica(new Entidade.ColetaAutomatica { ColetaAutoHabilitada = true, ColetaProgHorario1 = "08:00", ColetaAutoUltimaColeta = DateTime.Today });
+            Assert.True(coleta.PesquisarColetaAutomatica().ColetaAutoHabilitada);
+
+            var cfg = new ArquivoCFGDA();
+            cfg.InserirArquivoCFG(new Entidade.ArquivoCFGEntity { RepId = rep.RepId, CFG = "a=b", NomeEmpresa = "Alfa" });
+            Assert.Equal("a=b", cfg.PesquisarArquivoCFGPorRepID(rep.RepId).CFG);
+
+            dao.ExcluirRepPorId(rep);
+            Assert.Empty(dao.PesquisarReps());
+        }
+    }
+}

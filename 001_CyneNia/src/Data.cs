@@ -150,7 +150,7 @@ namespace CyneNia
             TimeSpan _horas = (dataFim.Subtract(dataInicio));
             if (_horas.TotalHours > -1)
             {
-                string _horasString = _horas.Hours.ToString() + "," + _horas.Minutes.ToString();
+                string _horasString = ((int)_horas.TotalHours).ToString() + "," + _horas.Minutes.ToString("00");
                 return double.Parse(_horasString);
             }
             else

@@ -173,7 +173,7 @@ namespace CyneNia
             {
                 if (!string.IsNullOrEmpty(nomeAnexo))
                 {
-                    System.Net.Mail.Attachment _attachment = new Attachment(localAnexo, nomeAnexo);
+                    System.Net.Mail.Attachment _attachment = new Attachment(localAnexo) { Name = nomeAnexo };
                     _email.Attachments.Add(_attachment);
                 }
             }

@@ -40,7 +40,7 @@ namespace CyneNia
             _lsEstados.Add(new { Sigla = "SC", Estado = "Santa Catarina" });
             _lsEstados.Add(new { Sigla = "SP", Estado = "Sao Paulo" });
             _lsEstados.Add(new { Sigla = "SE", Estado = "Sergipe" });
-            _lsEstados.Add(new { Sigla = "TO", Estado = "Tocantis" });
+            _lsEstados.Add(new { Sigla = "TO", Estado = "Tocantins" });
 
             _lista = _lsEstados;
 

@@ -23,8 +23,8 @@ namespace CyneNia
             MAPIFolder _Folder = _AppOutLook.Session.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
             ContactItem _Contato = (ContactItem)_Folder.Items.Add(OlItemType.olContactItem);
 
-            _Contato.FirstName = nome.Trim().Split(' ')[0];
-            _Contato.LastName = nome.Trim().Substring(_Contato.FirstName.Length).Trim();
+            _Contato.FirstName = nome.Trim().ToString();
+            _Contato.LastName = nome.Trim().ToString();
             _Contato.Email1Address = email.Trim().ToString();
 
             try

@@ -46,11 +46,11 @@ namespace org.pelravio.brividex.watchComm.api {
             // periodic handler.
             switch (journeyWorking.TypeWorking) {
                 case TypeWorking.Weekly:
-                    return new WeeklyJourneyWorking(journeyWorking);
+                    return new impl.WeeklyJourneyWorking(journeyWorking);
                 case TypeWorking.Monthly:
-                    return new MonthlyJourneyWorking(journeyWorking);
+                    return new impl.MonthlyJourneyWorking(journeyWorking);
                 default:
-                    return new PeriodicJourneyWorking(journeyWorking);
+                    return new impl.PeriodicJourneyWorking(journeyWorking);
             }
         }
     }

@@ -2,12 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using org.pelravio.brividex.watchComm.business;
 using org.pelravio.brividex.watchComm.impl.RepC;
-using org.pelravio.brividex.watchComm.impl.honWatchProtocol;
-using org.pelravio.brividex.watchComm.impl.honWatchProtocol.message;
-using org.pelravio.brividex.watchComm.ex;
 using org.pelravio.brividex.watchComm.impl;
-using org.pelravio.brividex.watchComm.com;
-using org.pelravio.brividex.watchComm.util;
 using org.pelravio.brividex.watchComm.impl.NU1100;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 

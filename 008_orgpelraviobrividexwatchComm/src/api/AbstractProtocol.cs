@@ -4,52 +4,20 @@ using System.Collections.Generic;
 
 using org.pelravio.brividex.watchComm.business;
 using org.pelravio.brividex.watchComm.impl;
-using org.pelravio.brividex.watchComm.impl.AC220;
-using org.pelravio.brividex.watchComm.impl.ACS104;
-using org.pelravio.brividex.watchComm.impl.AnyFaceHanvonIp;
-using org.pelravio.brividex.watchComm.impl.BI2001;
-using org.pelravio.brividex.watchComm.impl.BI2002;
 using org.pelravio.brividex.watchComm.impl.biolite;
 using org.pelravio.brividex.watchComm.impl.biopoint;
-using org.pelravio.brividex.watchComm.impl.ControlID2007LANMV4;
-using org.pelravio.brividex.watchComm.impl.ControlIDiDAccess;
-using org.pelravio.brividex.watchComm.impl.ControlIDiDAccessPro;
-using org.pelravio.brividex.watchComm.impl.controliDBioLite;
 using org.pelravio.brividex.watchComm.impl.face;
 using org.pelravio.brividex.watchComm.impl.faceHanvon;
 using org.pelravio.brividex.watchComm.impl.FaceF300AC;
-using org.pelravio.brividex.watchComm.impl.FaceStationPlus;
 using org.pelravio.brividex.watchComm.impl.Henry;
-using org.pelravio.brividex.watchComm.impl.Henry.HenryESL;
-using org.pelravio.brividex.watchComm.impl.Henry.HenryMechanical;
-using org.pelravio.brividex.watchComm.impl.ID_2007_LAN_MV4;
 using org.pelravio.brividex.watchComm.impl.InBio;
-using org.pelravio.brividex.watchComm.impl.InBio260;
-using org.pelravio.brividex.watchComm.impl.InBio260PlusPro;
-using org.pelravio.brividex.watchComm.impl.InBioPro;
-using org.pelravio.brividex.watchComm.impl.itouch;
 using org.pelravio.brividex.watchComm.impl.micropointip;
 using org.pelravio.brividex.watchComm.impl.modem;
 using org.pelravio.brividex.watchComm.impl.NU1100;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 using org.pelravio.brividex.watchComm.impl.printpointli;
 using org.pelravio.brividex.watchComm.impl.RepC;
-using org.pelravio.brividex.watchComm.impl.SL400;
-using org.pelravio.brividex.watchComm.impl.SL500;
-using org.pelravio.brividex.watchComm.impl.ST2001_ID;
-using org.pelravio.brividex.watchComm.impl.ST2002_ID;
-using org.pelravio.brividex.watchComm.impl.StationiD2007BioPlusV40;
-using org.pelravio.brividex.watchComm.impl.Station2007BioPlusV42;
-using org.pelravio.brividex.watchComm.impl.Station2007BioV30;
-using org.pelravio.brividex.watchComm.impl.Station2007CardBioV40;
-using org.pelravio.brividex.watchComm.impl.Station2007CardBioV43;
-using org.pelravio.brividex.watchComm.impl.Station2007CardBioV44;
-using org.pelravio.brividex.watchComm.impl.Station2007CardV30;
-using org.pelravio.brividex.watchComm.impl.Station2007CardV40;
-using org.pelravio.brividex.watchComm.impl.Station2007CardV42;
-using org.pelravio.brividex.watchComm.impl.timepoint;
 using org.pelravio.brividex.watchComm.impl.timepointCV9814;
-using org.pelravio.brividex.watchComm.impl.universal;
 using org.pelravio.brividex.watchComm.impl.ZD2911;
 
 namespace org.pelravio.brividex.watchComm.api
@@ -1682,7 +1650,7 @@ namespace org.pelravio.brividex.watchComm.api
 		//Intervalo entre dois cartoes
 
 		public abstract void SetDoorConfig(short doorNumber, String forcePassWord, String supperPassWord,
-			bool closeAndLock, DoorSensorTypeEnum doorSensorType, byte driverTime, byte detectorTime,
+			bool closeAndLock, impl.InBio.DoorSensorTypeEnum doorSensorType, byte driverTime, byte detectorTime,
 			VerifyModeTypeEnum verifyMode, bool multiCardOpenDoor, bool firtCardOpenDoor, int idTimeZoneForDoor,
 			bool keepOpenTimeZone, int punchInterTime);
 

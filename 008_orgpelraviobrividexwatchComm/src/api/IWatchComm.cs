@@ -2159,7 +2159,7 @@ namespace org.pelravio.brividex.watchComm.api
         /// Thirteen positional parameters with several adjacent Booleans and Bytes. Swapping
         /// neighbours compiles, so match the order exactly.
         /// </summary>
-        void SetDoorConfig(Int16 doorNumber, String forcePassWord, String supperPassWord, Boolean closeAndLock, DoorSensorTypeEnum doorSensorType, Byte driverTime, Byte detectorTime, VerifyModeTypeEnum verifyMode, Boolean multiCardOpenDoor, Boolean firtCardOpenDoor, Int32 idTimeZoneForDoor, Boolean keepOpenTimeZone, Int32 punchInterTime);
+        void SetDoorConfig(Int16 doorNumber, String forcePassWord, String supperPassWord, Boolean closeAndLock, impl.InBio.DoorSensorTypeEnum doorSensorType, Byte driverTime, Byte detectorTime, VerifyModeTypeEnum verifyMode, Boolean multiCardOpenDoor, Boolean firtCardOpenDoor, Int32 idTimeZoneForDoor, Boolean keepOpenTimeZone, Int32 punchInterTime);
 
         /// <summary>
         /// The default for inParams is compiled into each calling assembly. Changing it here leaves

@@ -294,13 +294,13 @@ namespace org.pelravio.brividex.watchComm.api
         }
 
         /// <summary>
-        /// Connects only when OperationType is ConnectAndCloseNormal; each device flag selects its
+        /// Connects only when OperationType is Client; each device flag selects its
         /// own driver, and only when none is set is a raw TCP socket used.
         /// </summary>
         public void Open()
         {
             bool flag = false;
-            if (OperationType == OperationType.ConnectAndCloseNormal)
+            if (OperationType == OperationType.Client)
             {
                 if (_zkemkeeper)
                 {
@@ -430,11 +430,11 @@ namespace org.pelravio.brividex.watchComm.api
 		}
 
 		/// <summary>
-		/// Closes only when OperationType is ConnectAndCloseNormal, unless force is set.
+		/// Closes only when OperationType is Client, unless force is set.
 		/// </summary>
 		public void Close(bool force)
 		{
-			if(OperationType == OperationType.ConnectAndCloseNormal || force)
+			if(OperationType == OperationType.Client || force)
 			{
                 if (_zkemkeeper)
                 {

@@ -416,6 +416,7 @@ namespace org.pelravio.brividex.watchComm.business {
         EnabledEan13 = 2100,
         EnabledWiegand35Bits = 2080,
         Wiegand37BitsUseType = 2090,
+        EnabledWiegand37Bits = 2092,
         EnabledSpecialWiegand32Bits = 2063,
         EnabledSpecialWiegand44Bits = 2064,
         SmartCardUseType = 2070,

@@ -343,7 +343,7 @@ namespace org.pelravio.brividex.watchComm.business
 					    }
                         // This second cast cannot throw, because the try above already proved
                         // Field1 unboxes to this enum.
-                        if (((EPrintPointPersonalizationType)_Field1) != EPrintPointPersonalizationType.NONE)
+                        if (((EPrintPointPersonalizationType)_Field1) != EPrintPointPersonalizationType.NotUse)
                         {
                             // Field2 and Field3 are required only when personalization is not
                             // NONE. With NONE they may hold anything.
@@ -366,7 +366,7 @@ namespace org.pelravio.brividex.watchComm.business
 					    {
 	                        throw new ArgumentException("Field1 requires the org.pelravio.brividex.watchComm.impl.printpoint.EPrintPointEncryptionType Type.");
 					    }
-                        if (((EPrintPointEncryptionType)_Field1) != EPrintPointEncryptionType.NONE)
+                        if (((EPrintPointEncryptionType)_Field1) != EPrintPointEncryptionType.NoEncryption)
                         {
                             // Each key part may be a number of the exact width or a numeric
                             // string. All four type checks run before any parsing, so the parses

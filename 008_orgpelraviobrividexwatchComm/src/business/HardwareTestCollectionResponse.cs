@@ -294,6 +294,11 @@ namespace org.pelravio.brividex.watchComm.business
 
         #region Methods
 
+        public override byte[] GetData()
+        {
+            throw new NotSupportedException();
+        }
+
         /// <summary>
         /// Lists every field on its own line, separated by "\n", whether or not its device appeared
         /// in the reply. A device left out of the reply prints the default member's name. A result

@@ -184,8 +184,8 @@ namespace org.pelravio.brividex.watchComm.business
             // as Finished.
             int i = 0;
             aux[0] = data[i++];
-            _bobbinState = Util.BCDtoInt64(aux) == 0 ? BobbinStateType.Ok :
-                Util.BCDtoInt64(aux) == 1 ? BobbinStateType.Low : BobbinStateType.Finished;
+            _bobbinState = Util.BCDtoInt64(aux) == 0 ? BobbinStateType.OK :
+                Util.BCDtoInt64(aux) == 1 ? BobbinStateType.LittlePaper : BobbinStateType.NoPaper;
             aux[0] = data[i++];
             // Any nonzero value counts as true, for this flag and the next.
             _hasNewFingerprints = (Util.BCDtoInt64(aux) == 0 ? false : true);
@@ -275,8 +275,8 @@ namespace org.pelravio.brividex.watchComm.business
             if (data.Length > 9)
             {
                 aux[0] = data[i++];
-                _batteryLevel = Util.BCDtoInt64(aux) == 0 ? BatteryLevel.Ok :
-                    Util.BCDtoInt64(aux) == 1 ? BatteryLevel.Low : BatteryLevel.Critical;
+                _batteryLevel = Util.BCDtoInt64(aux) == 0 ? BatteryLevel.Regular :
+                    Util.BCDtoInt64(aux) == 1 ? BatteryLevel.Small : BatteryLevel.VerySmall;
                 temp = new byte[4];
                 temp[0] = data[i++];
                 temp[1] = data[i++];

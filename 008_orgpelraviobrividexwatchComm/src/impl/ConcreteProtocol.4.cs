@@ -5,13 +5,11 @@ using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Collections;
 using org.pelravio.brividex.watchComm.api;
-using org.pelravio.brividex.watchComm.api.exceptions;
 using org.pelravio.brividex.watchComm.impl.RepC;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 using org.pelravio.brividex.watchComm.impl.timepointCV9814;
 using org.pelravio.brividex.watchComm.impl.biopoint;
 using org.pelravio.brividex.watchComm.business;
-using org.pelravio.brividex.watchComm.impl.physical;
 
 namespace org.pelravio.brividex.watchComm.impl
 {

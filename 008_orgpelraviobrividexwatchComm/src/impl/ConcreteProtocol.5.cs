@@ -5,7 +5,6 @@ using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 using org.pelravio.brividex.watchComm.impl.RepC;
 using org.pelravio.brividex.watchComm.business;
-using org.pelravio.brividex.watchComm.exception;
 using org.pelravio.brividex.watchComm.impl.micropoint;
 using org.pelravio.brividex.watchComm.impl.timepointCV9814;
 namespace org.pelravio.brividex.watchComm.impl

@@ -3,7 +3,6 @@ using System.Collections;
 using System.IO;
 
 using org.pelravio.brividex.watchComm.business;
-using org.pelravio.brividex.watchComm.impl.mpm2000;
 using org.pelravio.brividex.watchComm.api;
 
 namespace org.pelravio.brividex.watchComm.impl

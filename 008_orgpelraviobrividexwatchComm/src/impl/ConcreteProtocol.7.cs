@@ -2,11 +2,7 @@ using System;
 using System.Collections;
 using System.Timers;
 using System.Runtime.Remoting;
-using org.pelravio.brividex.watchComm.impl.folhadeponto;
-using org.pelravio.brividex.watchComm.impl.holerite;
 using System.Threading;
-using org.pelravio.brividex.watchComm.impl.cadastroBasico;
-using org.pelravio.brividex.watchComm.impl.acessoBasico;
 using org.pelravio.brividex.watchComm.impl.FaceF300AC;
 
 namespace org.pelravio.brividex.watchComm.impl
@@ -228,7 +224,7 @@ namespace org.pelravio.brividex.watchComm.impl
 						{
 							// In client mode the connection is reopened and the inner loop left,
 							// so the outer loop counts a retry and sends again.
-							if (comm.OperationType == device.DeviceOperationType.Client)
+							if (comm.OperationType == api.OperationType.Client)
                             {
                                 if (type == api.WatchProtocolType.PrintPointIII || type == api.WatchProtocolType.REPC)
                                 {
@@ -280,7 +276,7 @@ namespace org.pelravio.brividex.watchComm.impl
                     }
                     catch (Exception)
                     {
-                        if (comm.OperationType == device.DeviceOperationType.Client)
+                        if (comm.OperationType == api.OperationType.Client)
                         {
                             // Encrypted models are closed whether or not they report Connected.
                             // Close errors are swallowed so that Open still runs.
@@ -870,6 +866,11 @@ namespace org.pelravio.brividex.watchComm.impl
         {
             // The default send buffer size is 8192.
             return this.SendReceiveData(sendPacket, recvType, receiptRequired, 8192);
+        }
+
+        protected api.AbstractPacket SendReceiveData(api.AbstractPacket sendPacket, ArrayList recvType)
+        {
+            return this.SendReceiveData(sendPacket, recvType, false);
         }
 
 		/// <summary>

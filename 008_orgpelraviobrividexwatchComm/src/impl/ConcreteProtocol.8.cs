@@ -2,12 +2,10 @@ using System;
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.impl.FaceF300AC;
 using org.pelravio.brividex.watchComm.business;
-using org.pelravio.brividex.watchComm.impl.message;
 using System.Collections;
 using org.pelravio.brividex.watchComm.impl.micropointip;
 using org.pelravio.brividex.watchComm.encryption;
 using org.pelravio.brividex.watchComm.impl.ZD2911;
-using org.pelravio.brividex.watchComm.impl.ZD2911.converter;
 using org.pelravio.brividex.watchComm.impl.InBio;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 namespace org.pelravio.brividex.watchComm.impl

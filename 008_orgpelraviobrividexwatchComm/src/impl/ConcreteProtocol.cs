@@ -13,8 +13,6 @@ using org.pelravio.brividex.watchComm.impl.biolite;
 using org.pelravio.brividex.watchComm.impl.faceHanvon;
 using org.pelravio.brividex.watchComm.impl.printpointli;
 
-using org.pelravio.brividex.watchComm.api.exception;
-using org.pelravio.brividex.watchComm.impl.printpoint.exceptionConcrete;
 
 namespace org.pelravio.brividex.watchComm.impl
 {
@@ -63,7 +61,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
             // This uses the longer overload, passing 8192L and the request packet's own TimeStamp.
             // The request and its reply are therefore tied to the same timestamp value.
-            AbstractPacket r = base.SendReceiveData(p, aList, false, 8192L, p.TimeStamp);
+            AbstractPacket r = this.SendReceiveData(p, aList, false, 8192L, p.TimeStamp);
 
             // Only MemoryFormatResponse is listed as an expected reply, so the reply Data is cast
             // straight to AbstractMemoryFormat.
@@ -80,7 +78,7 @@ namespace org.pelravio.brividex.watchComm.impl
                                                                           MessageType.RestoreCollectBufferPoint,
                                                                           this.watchAddress);
 
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             // The reply list admits both OK and Invalid, so either can arrive here; anything other
             // than OK is turned into an InvalidOperationException rather than returned to the
@@ -101,7 +99,7 @@ namespace org.pelravio.brividex.watchComm.impl
             // This call uses the short SendReceiveData overload. The status, memory format, card
             // format and SetDateTime requests pass the extra 8192L and packet TimeStamp arguments
             // instead.
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             // A Punch reply is accepted here as well as OldStatusResponse, even though Punch is
             // not in the expected reply list built above. Only a reply that is neither of the two
@@ -126,7 +124,7 @@ namespace org.pelravio.brividex.watchComm.impl
             // Total collection sets no StartDate. The date-based overload below sets ByDate and a
             // StartDate instead.
             message.GenericStartBackupCollectType = GenericStartBackupCollectType.Total;
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             if (r.Function.Equals(MessageType.OK) == false)
                 throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
@@ -147,7 +145,7 @@ namespace org.pelravio.brividex.watchComm.impl
             // the other gives a message whose type and date disagree.
             message.GenericStartBackupCollectType = GenericStartBackupCollectType.ByDate;
             message.StartDate = startDate;
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             if (r.Function.Equals(MessageType.OK) == false)
                 throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
@@ -164,7 +162,7 @@ namespace org.pelravio.brividex.watchComm.impl
             // This uses the same long overload as GetStatus and GetMemoryFormat.
             // CardFormatResponse is the only reply listed, and its Data is returned as
             // GenericCardFormatMessage.
-            AbstractPacket r = base.SendReceiveData(p, aList, false, 8192L, p.TimeStamp);
+            AbstractPacket r = this.SendReceiveData(p, aList, false, 8192L, p.TimeStamp);
 
             return (GenericCardFormatMessage) r.Data;
         }
@@ -181,7 +179,7 @@ namespace org.pelravio.brividex.watchComm.impl
             // Only StatusResponse is listed, so Data is cast to AbstractStatusMessage.
             // GetPrintPointStatus sends the same StatusInquiry but casts the result to
             // PrintPointStatusMessage.
-            AbstractPacket r = base.SendReceiveData(p, aList, false, 8192L, p.TimeStamp);
+            AbstractPacket r = this.SendReceiveData(p, aList, false, 8192L, p.TimeStamp);
 
             return (AbstractStatusMessage)r.Data;
         }
@@ -199,7 +197,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
             AbstractPacket p = ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.GetMAC,
                                                                           this.watchAddress);
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             return (GetMACResponse) r.Data;
         }
@@ -214,7 +212,7 @@ namespace org.pelravio.brividex.watchComm.impl
             aList.Add(MessageType.Invalid);
             AbstractPacket p = ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.InquiryImediateStatus,
                                                                           this.watchAddress);
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             return (ImmediateStatusResponse)r.Data;
         }
@@ -230,7 +228,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
 
             AbstractPacket p = ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.StatusInquiry, this.watchAddress);
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             return (PrintPointStatusMessage)r.Data;
         }
@@ -658,7 +656,7 @@ namespace org.pelravio.brividex.watchComm.impl
             AbstractPacket p =
                 ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.RepositioningMRPRecordsPointer,
                                                            this.watchAddress);
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             if (r.Function.Equals(MessageType.OK) == false)
                 throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
@@ -678,7 +676,7 @@ namespace org.pelravio.brividex.watchComm.impl
             AbstractPacket p =
                 ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.REPPlacesInMaintenance,
                                                            this.watchAddress);
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             if (r.Function.Equals(MessageType.OK) == false)
                 throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
@@ -697,7 +695,7 @@ namespace org.pelravio.brividex.watchComm.impl
             AbstractPacket p =
                 ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.CleanEssentialVariables,
                                                            this.watchAddress);
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             if (r.Function.Equals(MessageType.OK) == false)
                 throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
@@ -717,7 +715,7 @@ namespace org.pelravio.brividex.watchComm.impl
             AbstractPacket p = ConcreteFactory.GetInstance().CreatePacket(this.Type,
                                                                           MessageType.RebuildEmployeesTable,
                                                                           this.watchAddress);
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             if (r.Function.Equals(MessageType.OK) == false)
                 throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
@@ -739,7 +737,7 @@ namespace org.pelravio.brividex.watchComm.impl
             PrintPointRepositioningMRPRecordsPointerMessage message = (PrintPointRepositioningMRPRecordsPointerMessage)p.Data;
             message.Date = date;
 
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             if (r.Function.Equals(MessageType.OK) == false)
                 throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
@@ -761,7 +759,7 @@ namespace org.pelravio.brividex.watchComm.impl
             // method.
             message.NSR = nsr;
 
-            AbstractPacket r = base.SendReceiveData(p, aList, false);
+            AbstractPacket r = this.SendReceiveData(p, aList, false);
 
             if (r.Function.Equals(MessageType.OK) == false)
                 throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");

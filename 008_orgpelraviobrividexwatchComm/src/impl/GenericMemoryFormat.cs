@@ -1,6 +1,4 @@
 using org.pelravio.brividex.watchComm.api;
-using org.pelravio.brividex.watchComm.ex;
-using org.pelravio.brividex.watchComm.util;
 using System.Runtime.InteropServices;
 using System;
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.impl.ZD2911;
-using org.pelravio.brividex.watchComm.impl.ZD2014;
 using org.pelravio.brividex.watchComm.impl.NU1100;
-using org.pelravio.brividex.watchComm.impl.G1101;
 
 namespace org.pelravio.brividex.watchComm.impl
 {

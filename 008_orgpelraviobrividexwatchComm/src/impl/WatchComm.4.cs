@@ -1,16 +1,10 @@
 using System;
 using System.Collections.Generic;
 using org.pelravio.brividex.watchComm.api;
-using org.pelravio.brividex.watchComm.impl.serial;
-using org.pelravio.brividex.watchComm.common.util;
 using org.pelravio.brividex.watchComm.business;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 using org.pelravio.brividex.watchComm.impl.printpointli;
-using Util = org.pelravio.brividex.watchComm.common.util.Utilities;
 using org.pelravio.brividex.watchComm.impl.faceHanvon;
-using org.pelravio.brividex.watchComm.impl.faceHanvon.received;
-using org.pelravio.brividex.watchComm.common;
-using org.pelravio.brividex.watchComm.impl.timePointCV9814;
 using org.pelravio.brividex.watchComm.impl.ZD2911;
 using org.pelravio.brividex.watchComm.impl.biolite;
 using org.pelravio.brividex.watchComm.impl.face;
@@ -161,7 +155,7 @@ namespace org.pelravio.brividex.watchComm.impl
         {
             foreach (PrintPointFingerPrintMessage message in fingerprints)
             {
-                if (message.FingerPrintSensor == PrintPointFP.FV_300_SAGEM)
+                if (message.FingerPrintSensor == EfingerPrintSensor.Sagem)
                 {
                     byte[] bytes = Util.DataToBCD(message.FingerPrint);
                     // Two bytes longer, one for each inserted zero. Example: decoded
@@ -281,7 +275,7 @@ namespace org.pelravio.brividex.watchComm.impl
                 // Set before every request, so the request runs with generalTimeout whatever value
                 // the shared Comm held before.
                 this.protocol.Comm.SetTimeOut (this.generalTimeout);
-                InquiryCardFormatResponse responseData = this.protocol.InquiryCardFormat();
+                GenericCardFormatMessage responseData = this.protocol.InquiryCardFormat();
                 // Stays null only when the response carries no format. A failed request throws
                 // instead of returning null.
                 cardFormat = responseData.CardFormat;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using org.pelravio.brividex.watchComm.api;
-using org.pelravio.brividex.watchComm.api.exception;
 using org.pelravio.brividex.watchComm.business;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.business;
-using org.pelravio.brividex.watchComm.protocols;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 using org.pelravio.brividex.watchComm.impl.timepointCV9814;
 using org.pelravio.brividex.watchComm.impl.RepC;

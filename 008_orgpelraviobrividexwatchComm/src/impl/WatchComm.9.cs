@@ -2,7 +2,6 @@ using System;
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.business;
 using System.Collections.Generic;
-using org.pelravio.brividex.watchComm.impl.protocols;
 using org.pelravio.brividex.watchComm.impl;
 using org.pelravio.brividex.watchComm.impl.modem;
 

@@ -8,9 +8,7 @@ namespace org.pelravio.brividex.watchComm.impl
 	using System.Windows.Forms;
 	using org.pelravio.brividex.watchComm.api;
 	using org.pelravio.brividex.watchComm.business;
-    using org.pelravio.brividex.watchComm.exception;
     using org.pelravio.brividex.watchComm.impl.Henry;
-    using org.pelravio.brividex.watchComm.util;
 
 	[Guid("36037306-8B1F-4f82-9868-1976E8EBA4F0"), ComSourceInterfaces(typeof(IWatchCommEventVB6), typeof(IWatchComm)), ClassInterface(ClassInterfaceType.AutoDual)]
 	public partial class WatchComm : IWatchComm

@@ -56,9 +56,9 @@ namespace org.pelravio.brividex.watchComm.impl
         private void EmployeesListTransmissionProgressListener(int employeesTotal, int employeeForwarded,
                 EmployeeListActionType employeeListActionType, String[] currentBlockData)
         {
-            if (EmployeesListTransmissionProgressEvent != null)
+            if (progressOFEmployeesListTransmission != null)
             {
-                EmployeesListTransmissionProgressEvent(employeesTotal, employeeForwarded, employeeListActionType,
+                progressOFEmployeesListTransmission(employeesTotal, employeeForwarded, employeeListActionType,
                         currentBlockData);
             }
         }
@@ -69,9 +69,9 @@ namespace org.pelravio.brividex.watchComm.impl
         private void CredentialsListTransmissionProgressListener(int CredentialTotal, int CredentialForwarded,
                 CredentialListActionType listActionType, String[] currentBlockData)
         {
-            if (CredentialsListTransmissionProgressEvent != null)
+            if (progressOFCredentialsListTransmission != null)
             {
-                CredentialsListTransmissionProgressEvent(CredentialTotal, CredentialForwarded, listActionType,
+                progressOFCredentialsListTransmission(CredentialTotal, CredentialForwarded, listActionType,
                         currentBlockData);
             }
         }
@@ -109,33 +109,33 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void OnDeviceConected(TCPComm tcpCommFace)
         {
-            if (OnDeviceConectedEv != null)
+            if (OnDeviceConectedEvent != null)
             {
-                OnDeviceConectedEv(tcpCommFace);
+                OnDeviceConectedEvent(tcpCommFace);
             }
         }
 
         private void OnCapturePin(int watchID, string pin)
         {
-            if (OnCapturePinEv != null)
+            if (OnCapturePinEvent != null)
             {
-                OnCapturePinEv(watchID, pin);
+                OnCapturePinEvent(watchID, pin);
             }
         }
 
         private void OnCaptureFace(int watchID, TemplateF300AC template)
         {
-            if (OnCaptureFaceEv != null)
+            if (OnCaptureFaceEvent != null)
             {
-                OnCaptureFaceEv(watchID, template);
+                OnCaptureFaceEvent(watchID, template);
             }
         }
 
         private void OnCaptureCard(int watchID, CardF300AC card)
         {
-            if (OnCaptureCardEv != null)
+            if (OnCaptureCardEvent != null)
             {
-                OnCaptureCardEv(watchID, card);
+                OnCaptureCardEvent(watchID, card);
             }
         }
         #endregion
@@ -147,9 +147,9 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void OnVerificationLogEv(int watchID, int log_id)
         {
-            if (OnVerificationLog != null)
+            if (OnVerificationLogEvent != null)
             {
-                OnVerificationLog(watchID, log_id);
+                OnVerificationLogEvent(watchID, log_id);
             }
         }
 
@@ -159,9 +159,9 @@ namespace org.pelravio.brividex.watchComm.impl
         #region Listener de evento de processamento de system log
         private void OnSystemLogEv(int watchID, int log_id)
         {
-            if (OnSystemLog != null)
+            if (OnSystemLogEvent != null)
             {
-                OnSystemLog(watchID, log_id);
+                OnSystemLogEvent(watchID, log_id);
             }
         }
 
@@ -169,9 +169,9 @@ namespace org.pelravio.brividex.watchComm.impl
         #region Listeners de eventos para controle do equipamento
         private void OnPinCancelEv(int watchID)
         {
-            if (OnPinCancel != null)
+            if (OnPinCancelEvent != null)
             {
-                OnPinCancel(watchID);
+                OnPinCancelEvent(watchID);
             }
         }
 
@@ -191,17 +191,17 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void OnTransportErrorEv(int watchID, FaceF300ACException error)
         {
-            if (OnTransportError != null)
+            if (OnTransportErrorEvent != null)
             {
-                OnTransportError(watchID, error);
+                OnTransportErrorEvent(watchID, error);
             }
         }
 
         private void OnTransportDisconnectEv(int watchID)
         {
-            if (OnTransportDisconnect != null)
+            if (OnTransportDisconnectEvent != null)
             {
-                OnTransportDisconnect(watchID);
+                OnTransportDisconnectEvent(watchID);
             }
         }
 
@@ -215,9 +215,9 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void OnPersonsListExcludeProgressEv(int watchID, int personsTotal, int personForwarded)
         {
-            if (OnPersonsListExcludeProgress != null)
+            if (OnPersonsListExcludeProgressEvent != null)
             {
-                OnPersonsListExcludeProgress(watchID, personsTotal, personForwarded);
+                OnPersonsListExcludeProgressEvent(watchID, personsTotal, personForwarded);
             }
         }
 
@@ -227,9 +227,9 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void OnPersonListExcludeErrorEv(int watchID, int personForwarded, FaceF300ACException error)
         {
-            if (OnPersonListExcludeError != null)
+            if (OnPersonListExcludeErrorEvent != null)
             {
-                OnPersonListExcludeError(watchID, personForwarded, error);
+                OnPersonListExcludeErrorEvent(watchID, personForwarded, error);
             }
         }
 
@@ -242,17 +242,17 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void OnPersonsListTransmissionProgressEv(int watchID, int personsTotal, int personForwarded)
         {
-            if (OnPersonsListTransmissionProgress != null)
+            if (OnPersonsListTransmissionProgressEvent != null)
             {
-                OnPersonsListTransmissionProgress(watchID, personsTotal, personForwarded);
+                OnPersonsListTransmissionProgressEvent(watchID, personsTotal, personForwarded);
             }
         }
 
         private void OnPersonListTransmissionErrorEv(int watchID, int personForwarded, FaceF300ACException error)
         {
-            if (OnPersonListTransmissionError != null)
+            if (OnPersonListTransmissionErrorEvent != null)
             {
-                OnPersonListTransmissionError(watchID, personForwarded, error);
+                OnPersonListTransmissionErrorEvent(watchID, personForwarded, error);
             }
         }
 
@@ -265,17 +265,17 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void OnTranferFirmwareDataProgressEv(int watchID, int dataTotal, int dataForwarded)
         {
-            if (OnTranferFirmwareDataProgress != null)
+            if (OnTranferFirmwareDataProgressEvent != null)
             {
-                OnTranferFirmwareDataProgress(watchID, dataTotal, dataForwarded);
+                OnTranferFirmwareDataProgressEvent(watchID, dataTotal, dataForwarded);
             }
         }
 
         private void OnWriteFirmwareDataProgressEv(int watchID, int dataTotal, int dataForwarded)
         {
-            if (OnWriteFirmwareDataProgress != null)
+            if (OnWriteFirmwareDataProgressEvent != null)
             {
-                OnWriteFirmwareDataProgress(watchID, dataTotal, dataForwarded);
+                OnWriteFirmwareDataProgressEvent(watchID, dataTotal, dataForwarded);
             }
         }
 
@@ -284,9 +284,9 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void OnUpdateFirmwareCompletedEv(int watchID)
         {
-            if (OnUpdateFirmwareCompleted != null)
+            if (OnUpdateFirmwareCompletedEvent != null)
             {
-                OnUpdateFirmwareCompleted(watchID);
+                OnUpdateFirmwareCompletedEvent(watchID);
             }
         }
 
@@ -299,17 +299,17 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void OnCollectorRecordsEv(int watchID, int LogTo, int LogFrom, string IdPerson, string CardNumber, DateTime RecordDateTime, FaceLogRecordF300AC.VerificationStatus status)
         {
-            if (OnCollectorRecords != null)
+            if (OnCollectorRecordsEvent != null)
             {
-                OnCollectorRecords(watchID, LogTo, LogFrom, IdPerson, CardNumber, RecordDateTime, status);
+                OnCollectorRecordsEvent(watchID, LogTo, LogFrom, IdPerson, CardNumber, RecordDateTime, status);
             }
         }
 
         private void OnProccessSystemLogsEv(int watchID, int LogTo, int LogFrom, PersonAllDataF300AC PersonData, SystemLogF300AC.SystemLogType LogType)
         {
-            if (OnProccessSystemLogs != null)
+            if (OnProccessSystemLogsEvent != null)
             {
-                OnProccessSystemLogs(watchID, LogTo, LogFrom, PersonData, LogType);
+                OnProccessSystemLogsEvent(watchID, LogTo, LogFrom, PersonData, LogType);
             }
         }
         #endregion
@@ -320,9 +320,9 @@ namespace org.pelravio.brividex.watchComm.impl
         /// </summary>
         private void RtLogCompletedEvent(Transaction rtLog, bool error)
         {
-            if (RtLogCompleted != null)
+            if (OnRtLogCompletedEvent != null)
             {
-                RtLogCompleted(rtLog, error);
+                OnRtLogCompletedEvent(rtLog, error);
             }
         }
 

@@ -127,7 +127,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             }
         }
 
-        public override List<FaceFingerPrint> InquiryFaceFingerPrint(int employeeID)
+        public override List<FaceFingerPrint> InquiryFaceFingerPrint(long employeeID)
         {
             List<FaceFingerPrint> faceFingerPrints = new List<FaceFingerPrint>();
 
@@ -154,14 +154,14 @@ namespace org.pelravio.brividex.watchComm.impl.face
         /// <summary>
         /// Always returns an empty template, whatever the employee id.
         /// </summary>
-        public override string InquiryFaceTemplate(int employeeID)
+        public override string InquiryFaceTemplate(long employeeID)
         {
             string faceTemplate = "";
 
             return faceTemplate.ToString();
         }
 
-        public override void IncludeFaceTemplate(int employeeID, string faceTemplate)
+        public override void IncludeFaceTemplate(long employeeID, string faceTemplate)
         {
             bool lExecute = false;
 
@@ -171,7 +171,7 @@ namespace org.pelravio.brividex.watchComm.impl.face
             }
         }
 
-        public override void ExcludeFaceTemplate(int employeeID)
+        public override void ExcludeFaceTemplate(long employeeID)
         {
             bool lExecute = false;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Net.Sockets;
 using org.pelravio.brividex.watchComm.api;
-using org.pelravio.brividex.watchComm.impl.ZK;
 using System.IO;
 using Inttelix.Device.Connection;
 using Inttelix.Device.FaceAccess;
@@ -13,7 +12,6 @@ using Inttelix.Device;
 using org.pelravio.brividex.watchComm.business;
 using System.Threading;
 using System.Net.NetworkInformation;
-using org.pelravio.brividex.watchComm.configuration.logger;
 
 namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
 {
@@ -735,10 +733,10 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
                                 // Only user and face changes have a person id in param1 that is
                                 // worth looking up. Other log types carry an empty
                                 // PersonAllDataF300AC.
-                                if (listlogs[contador].type == Business.SystemLogF300AC.SystemLogType.FaceAdded ||
-                                    listlogs[contador].type == Business.SystemLogF300AC.SystemLogType.FaceModified ||
-                                    listlogs[contador].type == Business.SystemLogF300AC.SystemLogType.UserAdded ||
-                                    listlogs[contador].type == Business.SystemLogF300AC.SystemLogType.UserModified)
+                                if (listlogs[contador].type == business.SystemLogF300AC.SystemLogType.FaceAdded ||
+                                    listlogs[contador].type == business.SystemLogF300AC.SystemLogType.FaceModified ||
+                                    listlogs[contador].type == business.SystemLogF300AC.SystemLogType.UserAdded ||
+                                    listlogs[contador].type == business.SystemLogF300AC.SystemLogType.UserModified)
                                 {
                                     cardAdd = GetPersonAllData(listlogs[contador].param1.ToString());
                                 }
@@ -1223,7 +1221,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
 
                 foreach (var item in logArray)
                 {
-                    lstLog.Add(new SystemLogF300AC() { id = item.id, param1 = item.param1, time = item.time, type = item.type });
+                    lstLog.Add(new SystemLogF300AC() { id = item.id, param1 = item.param1, time = item.time, type = (SystemLogF300AC.SystemLogType)item.type });
                 }
 
                 return lstLog;
@@ -1290,7 +1288,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
 
                 foreach (var item in Comm.FaceAccessDevice.get_verification_logs(rangeLogs.Start, rangeLogs.End))
                 {
-                    LstRecord.Add(new FaceLogRecordF300AC() { IdLog = item.id, IdPerson = item.user, PhotoCaptured = item.has_photo, status = item.status, DateTimeRecord = item.time });
+                    LstRecord.Add(new FaceLogRecordF300AC() { IdLog = item.id, IdPerson = item.user, PhotoCaptured = item.has_photo, status = (FaceLogRecordF300AC.VerificationStatus)item.status, DateTimeRecord = item.time });
                 }
 
                 return LstRecord;
@@ -1307,7 +1305,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
             {
                 this.type = WatchProtocolType.FaceAccess;
 
-                return Comm.FaceAccessDevice.language;
+                return (TypeLanguage)Comm.FaceAccessDevice.language;
             }
             catch (FaceF300ACException ex)
             {
@@ -1332,7 +1330,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
                     throw new FaceF300ACException("Parâmetro inválido.", FaceF300ACException.TypeErrorCode.SETLANGUAGE);
                 }
 
-                Comm.FaceAccessDevice.language = language;
+                Comm.FaceAccessDevice.language = (int)language;
             }
             catch (FaceF300ACException ex)
             {
@@ -1476,7 +1474,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
             {
                 this.type = WatchProtocolType.FaceAccess;
 
-                return Comm.FaceAccessDevice.verify_mode;
+                return (TypeStatusF300AC)Comm.FaceAccessDevice.verify_mode;
             }
             catch (FaceF300ACException ex)
             {
@@ -1494,7 +1492,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
             {
                 this.type = WatchProtocolType.FaceAccess;
 
-                Comm.FaceAccessDevice.verify_mode = capture_state;
+                Comm.FaceAccessDevice.verify_mode = (int)capture_state;
             }
             catch (FaceF300ACException ex)
             {
@@ -1715,7 +1713,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
             {
                 this.type = WatchProtocolType.FaceAccess;
 
-                Comm.FaceAccessDevice.door_sensor_type = value;
+                Comm.FaceAccessDevice.door_sensor_type = (int)value;
             }
             catch (FaceF300ACException ex)
             {
@@ -1733,7 +1731,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
             {
                 this.type = WatchProtocolType.FaceAccess;
 
-                return Comm.FaceAccessDevice.door_sensor_type;
+                return (TypeDoorSensor)Comm.FaceAccessDevice.door_sensor_type;
             }
             catch (FaceF300ACException ex)
             {
@@ -1751,7 +1749,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
             {
                 this.type = WatchProtocolType.FaceAccess;
 
-                Comm.FaceAccessDevice.wiegand_type = value;
+                Comm.FaceAccessDevice.wiegand_type = (int)value;
             }
             catch (FaceF300ACException ex)
             {
@@ -1769,7 +1767,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
             {
                 this.type = WatchProtocolType.FaceAccess;
 
-                return Comm.FaceAccessDevice.wiegand_type;
+                return (TypeWiegand)Comm.FaceAccessDevice.wiegand_type;
             }
             catch (FaceF300ACException ex)
             {
@@ -1915,7 +1913,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
                             attendanceItem.end_minute = attendances[contador].end_minute;
                             attendanceItem.start_hour = attendances[contador].start_hour;
                             attendanceItem.start_minute = attendances[contador].start_minute;
-                            attendanceItem.status = attendances[contador].status;
+                            attendanceItem.status = (int)attendances[contador].status;
 
                             attendanceArray[contador] = attendanceItem;
                         }
@@ -1955,7 +1953,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
                     attendance[contador].end_minute = attendanceItem[contador].end_minute;
                     attendance[contador].start_hour = attendanceItem[contador].start_hour;
                     attendance[contador].start_minute = attendanceItem[contador].start_minute;
-                    attendance[contador].status = attendanceItem[contador].status;
+                    attendance[contador].status = (AttendanceTimeF300AC.TypeAttendanceStatus)attendanceItem[contador].status;
                 }
 
                 return attendance;
@@ -2001,7 +1999,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
             {
                 this.type = WatchProtocolType.FaceAccess;
 
-                Comm.FaceAccessDevice.photo_setting = setting;
+                Comm.FaceAccessDevice.photo_setting = (int)setting;
             }
             catch (FaceF300ACException ex)
             {
@@ -2019,7 +2017,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
             {
                 this.type = WatchProtocolType.FaceAccess;
 
-                return Comm.FaceAccessDevice.photo_setting;
+                return (TypePhotoSetting)Comm.FaceAccessDevice.photo_setting;
             }
             catch (FaceF300ACException ex)
             {

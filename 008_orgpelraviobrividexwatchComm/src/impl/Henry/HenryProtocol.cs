@@ -1,12 +1,9 @@
 using System;
 using System.Text;
 using System.Data;
-using Aoc.Core.Utilities;
 using System.Globalization;
 using org.pelravio.brividex.watchComm.api;
-using org.pelravio.brividex.watchComm.util;
 using System.Net.NetworkInformation;
-using org.pelravio.brividex.watchComm.infra;
 using org.pelravio.brividex.watchComm.business;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 using org.pelravio.brividex.watchComm.impl.Henry;
@@ -96,7 +93,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                     throw new Exception("Equipment did not return the RSA key.");
                 }
 
-                if (ReceiveMessageGeneric.getStatusCommand() == HenryStatusCommandType.SUCCESSFUL)
+                if (ReceiveMessageGeneric.getStatusCommand() == HenryStatusCommandType.OK)
                     break;
             } while (_countRetry++ < 3);
 
@@ -142,12 +139,12 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
 
                 #endregion
 
-                if (ReceiveMessageGeneric.getStatusCommand() == HenryStatusCommandType.SUCCESSFUL)
+                if (ReceiveMessageGeneric.getStatusCommand() == HenryStatusCommandType.OK)
                     break;
 
             } while (_countRetry++ < 3);
 
-            if (ReceiveMessageGeneric.getStatusCommand() != HenryStatusCommandType.SUCCESSFUL)
+            if (ReceiveMessageGeneric.getStatusCommand() != HenryStatusCommandType.OK)
             {
                 throw new Exception(HenryStatusCommandTypeHelper.GetMessageString(ReceiveMessageGeneric.getStatusCommand()));
             }
@@ -196,12 +193,12 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
 
                 #endregion
 
-                if (ReceiveMessageGeneric.getStatusCommand() == HenryStatusCommandType.SUCCESSFUL)
+                if (ReceiveMessageGeneric.getStatusCommand() == HenryStatusCommandType.OK)
                     break;
 
             } while (_countRetry++ < 3);
 
-            if (ReceiveMessageGeneric.getStatusCommand() != HenryStatusCommandType.SUCCESSFUL)
+            if (ReceiveMessageGeneric.getStatusCommand() != HenryStatusCommandType.OK)
             {
                 throw new Exception(HenryStatusCommandTypeHelper.GetMessageString(ReceiveMessageGeneric.getStatusCommand()));
             }
@@ -562,7 +559,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                         break;
                     case EConfigurationType.HenryCommunicationType:
                         HenryCommunicationType henryCommunicationType = (HenryCommunicationType)configuracion.Field1;
-                        if (henryCommunicationType == HenryCommunicationType.SERIAL)
+                        if (henryCommunicationType == HenryCommunicationType.Serial)
                         {
                             sb.Append("TIPO_COM[S]");
                         }
@@ -763,7 +760,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
 
                 #region Assembling param by type action 
                 StringBuilder sb = new StringBuilder();
-                if (actionTypeEmployeeList == EmployeeListActionType.AddEdit)
+                if (actionTypeEmployeeList == EmployeeListActionType.Include)
                 {
                     PrintPointEmployee printPointEmployeeDevice = FindEmployeeByPis(long.Parse(printPointEmployee.Pis).ToString());
                     if (printPointEmployeeDevice != null)

@@ -795,7 +795,7 @@ namespace org.pelravio.brividex.watchComm.impl.InBio
             
             // Any action other than add deletes. Delete removes every template of the employee,
             // whatever fingerPrintType is given.
-            if (fingerPrintHandlesType == CredentialListActionType.add)
+            if (fingerPrintHandlesType == CredentialListActionType.Include)
             {
                 string ff = string.Format("Pin={0}\tFingerID={1}\tValid=1\tTemplate={2}", employeeID, (int)fingerPrintType, fingerPrint);
                 SetDeviceData("templatev10", ff, "");

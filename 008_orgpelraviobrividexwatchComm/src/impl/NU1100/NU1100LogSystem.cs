@@ -1,5 +1,4 @@
 using System;
-using org.pelravio.brividex.watchComm.ex;
 using System.Runtime.InteropServices;
 
 namespace org.pelravio.brividex.watchComm.impl.NU1100

@@ -232,7 +232,7 @@ namespace org.pelravio.brividex.watchComm.impl.RepC
 
                         
             #region Insere FaceTemplate na Mensagem RepOO
-            if (_handlesType == CredentialListActionType.BirometricHandlesSend)
+            if (_handlesType == CredentialListActionType.Include)
             {
                 // Insere TipoTemplateMatricial na Mensagem
                 returnMessage[j++] = Util.Int64ToBCD(Int64.Parse(((byte)this._faceTemplateFormat).ToString()))[0];         
@@ -299,9 +299,9 @@ namespace org.pelravio.brividex.watchComm.impl.RepC
             int vTamanhoTemplate = 0;
 
             vCPFSize = (this._cpf.Length > 0 ? 6 : 0);
-            vCPFAndHandleType = vCPFAndHandleType + (this._handlesType == CredentialListActionType.BirometricHandlesSend ? PARTIAL_MESSAGE_SIZE : 0); //p cpf e handlers R/W
+            vCPFAndHandleType = vCPFAndHandleType + (this._handlesType == CredentialListActionType.Include ? PARTIAL_MESSAGE_SIZE : 0); //p cpf e handlers R/W
             
-            if (this._handlesType == CredentialListActionType.BirometricHandlesSend)
+            if (this._handlesType == CredentialListActionType.Include)
             {
                 if (_messageTypeToSend == MessageType.HandlesFaceTemplate)
                 {                    

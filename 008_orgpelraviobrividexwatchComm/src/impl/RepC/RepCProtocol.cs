@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using org.pelravio.brividex.watchComm.api;
-using org.pelravio.brividex.watchComm.impl.standard;
-using org.pelravio.framework.threading;
 
 namespace org.pelravio.brividex.watchComm.impl.RepC
 {

@@ -707,7 +707,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
 
                 usr.DIN = employeeID;
                 envoll.DIN = employeeID;
-                envoll.EnrollType = fingerPrintType;
+                envoll.EnrollType = (EnrollType)fingerPrintType;
                 // A 498-byte buffer for the library to fill with the requested template. 498 bytes
                 // is the template size used throughout this file.
                 envoll.Fingerprint = new byte[498];
@@ -1509,7 +1509,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                 user.Privilege = part.Privilege;
                 enroll.DIN = user.DIN;
 
-                enroll.EnrollType = fingerPrint.FingerPrintType;
+                enroll.EnrollType = (EnrollType)fingerPrint.FingerPrintType;
                 int enrollNumber = (int)fingerPrint.FingerPrintType;
                 // The buffer is sized to end at this finger's slot, and the template is placed at
                 // FingerPrintType × 498. For type 2 the buffer is 1494 bytes and the copy starts
@@ -1619,7 +1619,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                 Riss.Devices.Enroll enroll = new Enroll();
                 user.DIN = employeeID;
                 enroll.DIN = user.DIN;
-                enroll.EnrollType = fingerPrintType;
+                enroll.EnrollType = (EnrollType)fingerPrintType;
                 user.Enrolls.Add(enroll);
                 para = UserEnrollCommand.BioDelete;
                 tentativa = 0;
@@ -2054,7 +2054,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
             Riss.Devices.DeviceProperty property;
             // Top messages use the ConnectPassword property with 60, and every other type uses
             // ConnectTimeOut with 61. The number goes in para on write and in value on read.
-            if (systemMessagesType == ZD2911SystemMessagesType.TopMessages)
+            if (systemMessagesType == ZD2911SystemMessagesType.Title)
             {
                 para = 60;
                 property = Riss.Devices.DeviceProperty.ConnectPassword;
@@ -2086,7 +2086,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
             Riss.Devices.Device device = Comm.Zd2911DeviceObject;
 
             Riss.Devices.DeviceProperty property;
-            if (systemMessagesType == ZD2911SystemMessagesType.TopMessages)
+            if (systemMessagesType == ZD2911SystemMessagesType.Title)
             {
                 value = 60;
                 property = Riss.Devices.DeviceProperty.ConnectPassword;
@@ -2272,7 +2272,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                                 subItem.EmployeeID = user.DIN;
                                 // Each sub-item carries the enroll's whole EnrollType, not the
                                 // single finger number i.
-                                subItem.FingerPrintType = enroll.EnrollType;
+                                subItem.FingerPrintType = (ZD2911FingerPrintType)enroll.EnrollType;
                                 subItem.FingerPrint = fingerPrint;
                                 item.FingerPrintList.Add(subItem);
                                 item.FingerPrintExisting.Add((ZD2911FingerPrintType)i);
@@ -2457,7 +2457,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                         Array.Copy(enroll.Fingerprint, startPos, fingerPrint, 0, 498);
                         var subItem = new Zd2911FingerPrint();
                         subItem.EmployeeID = user.DIN;
-                        subItem.FingerPrintType = enroll.EnrollType;
+                        subItem.FingerPrintType = (ZD2911FingerPrintType)enroll.EnrollType;
                         subItem.FingerPrint = fingerPrint;
                         item.FingerPrintList.Add(subItem);
                         item.FingerPrintExisting.Add((ZD2911FingerPrintType)i);
@@ -2528,7 +2528,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                     if (Riss.Devices.Zd2911Utils.BitCheck((int)employeeFingerPrintList.FingerPrintList[i].FingerPrintType, i) != 0)//existe digital
                     {
                         Array.Copy(employeeFingerPrintList.FingerPrintList[i].FingerPrint, 0, fingerBody, i * 498, 498);
-                        enroll.EnrollType = employeeFingerPrintList.FingerPrintList[i].FingerPrintType;
+                        enroll.EnrollType = (EnrollType)employeeFingerPrintList.FingerPrintList[i].FingerPrintType;
                         fpExist[i] = true;
                     }
                 }

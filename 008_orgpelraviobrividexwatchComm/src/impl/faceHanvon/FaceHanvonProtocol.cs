@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Runtime.InteropServices;
-using org.pelravio.brividex.watchComm.@abstract;
 using org.pelravio.brividex.watchComm.api;
 using System.Text.RegularExpressions;
 using org.pelravio.brividex.watchComm.business;
@@ -264,7 +263,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
                 // A device-side failure becomes FaceHanvonException with the parsed code. Other
                 // failures are rewrapped as a plain Exception in the catch below.
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -308,7 +307,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 params_values.Add(new FaceHanvonParams(FaceHanvonParamsTagsType.format, "month_date"));
                 func = this.CreateFunction(FaceHanvonMethodsType.SetDayLight, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -344,7 +343,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 params_values.Add(new FaceHanvonParams(FaceHanvonParamsTagsType.format, "month_date"));
                 func = this.CreateFunction(FaceHanvonMethodsType.SetDayLight, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -509,7 +508,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 params_values.Add(new FaceHanvonParams(FaceHanvonParamsTagsType.volume, volume.ToString()));
                 func = this.CreateFunction(FaceHanvonMethodsType.SetVolume, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -542,7 +541,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 params_values.Add(new FaceHanvonParams(FaceHanvonParamsTagsType.interval, minutes.ToString()));
                 func = this.CreateFunction(FaceHanvonMethodsType.SetAttendanceInterval, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -582,7 +581,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = this.CreateFunction(FaceHanvonMethodsType.SetOnOffSchedule, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -614,7 +613,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 params_values.Add(new FaceHanvonParams(FaceHanvonParamsTagsType.relay_time, seconds.ToString()));
                 func = this.CreateFunction(FaceHanvonMethodsType.SetRelayTime, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -667,7 +666,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 params_values.Add(new FaceHanvonParams(FaceHanvonParamsTagsType.commukey, key));
                 func = this.CreateFunction(FaceHanvonMethodsType.SetNetInfo, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -706,7 +705,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = this.CreateFunction(FaceHanvonMethodsType.SetMagneAlarm, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -744,7 +743,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = this.CreateFunction(FaceHanvonMethodsType.SetFRAlarm, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -776,7 +775,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                     params_values.Add(new FaceHanvonParams(FaceHanvonParamsTagsType.status, FaceHanvonParamsTagsType.disable.ToString()));
                 func = this.CreateFunction(FaceHanvonMethodsType.SetRemoveAlarm, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -811,7 +810,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 params_values.Add(new FaceHanvonParams(FaceHanvonParamsTagsType.SN, serialNumber));
                 func = this.CreateFunction(FaceHanvonMethodsType.SetMAC_SN, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -842,7 +841,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 List<FaceHanvonParams> params_values = new List<FaceHanvonParams>();
                 func = this.CreateFunction(FaceHanvonMethodsType.OpenDoor, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -873,7 +872,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 List<FaceHanvonParams> params_values = new List<FaceHanvonParams>();
                 func = this.CreateFunction(FaceHanvonMethodsType.InitDevice, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -923,7 +922,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = this.CreateFunction(FaceHanvonMethodsType.SetWiegandOut, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -975,7 +974,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                     func = this.CreateFunction(FaceHanvonMethodsType.SetBell, params_values);
                     HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                    if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                    if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                         throw new FaceHanvonException(errorCode);
                     }
                     // The list is cleared before the next bell so parameters are not repeated.
@@ -1009,7 +1008,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 List<FaceHanvonParams> params_values = new List<FaceHanvonParams>();
                 func = CreateFunction(FaceHanvonMethodsType.DeleteAllRecord, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -1055,7 +1054,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 func = CreateFunction(FaceHanvonMethodsType.GetRecord, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
 
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     // A successful reply with no records returns an empty array.
                     if (CommonFun.isExistsRecords(pRecvBuf)) {
                         // Removes everything before the first "time", which is the reply's command
@@ -1158,7 +1157,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
 
 
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -1290,7 +1289,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                     func = this.CreateFunction(FaceHanvonMethodsType.SetManager, params_values);
                     HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                    if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                    if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                         throw new FaceHanvonException(errorCode);
                     }
                     // A fresh list per administrator so parameters are not carried into the next
@@ -1333,7 +1332,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 func = CreateFunction(FaceHanvonMethodsType.DeleteManager, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
 
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -1367,7 +1366,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 func = this.CreateFunction(FaceHanvonMethodsType.GetEmployee, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
 
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -1523,7 +1522,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                     func = this.CreateFunction(FaceHanvonMethodsType.SetEmployee, params_values);
                     HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                    if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                    if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                         throw new FaceHanvonException(errorCode);
                     }
                     params_values = new List<FaceHanvonParams>();
@@ -1557,7 +1556,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 func = this.CreateFunction(FaceHanvonMethodsType.DeleteEmployee, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
 
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -1588,7 +1587,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 func = this.CreateFunction(FaceHanvonMethodsType.DeleteAllEmployee, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
 
-                if (!CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (!CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     throw new FaceHanvonException(errorCode);
                 }
             }
@@ -1626,7 +1625,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 func = this.CreateFunction(FaceHanvonMethodsType.GetEmployeeID, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
 
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -1671,7 +1670,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                 func = this.CreateFunction(FaceHanvonMethodsType.GetManagerID, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
 
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -1719,7 +1718,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = this.CreateFunction(FaceHanvonMethodsType.GetWiegandOut, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -1820,7 +1819,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = this.CreateFunction(FaceHanvonMethodsType.GetMagneAlarm, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -1870,7 +1869,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = this.CreateFunction(FaceHanvonMethodsType.GetFRAlarm, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -1927,7 +1926,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = CreateFunction(FaceHanvonMethodsType.GetBell, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     for (index = 0; index < reg.Length; index++) {
@@ -1999,7 +1998,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = CreateFunction(FaceHanvonMethodsType.GetOnOffSchedule, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -2060,7 +2059,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = CreateFunction(FaceHanvonMethodsType.GetRemoveAlarm, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -2109,7 +2108,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = CreateFunction(FaceHanvonMethodsType.GetAttendanceInterval, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -2153,7 +2152,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = CreateFunction(FaceHanvonMethodsType.GetMAC_SN, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -2199,7 +2198,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = CreateFunction(FaceHanvonMethodsType.GetVolume, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -2245,7 +2244,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = CreateFunction(FaceHanvonMethodsType.GetDateTime, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     string dateTime = "";
@@ -2295,7 +2294,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = this.CreateFunction(FaceHanvonMethodsType.GetNetInfo, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -2351,7 +2350,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = this.CreateFunction(FaceHanvonMethodsType.GetDeviceInfo, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
                     string[] reg = CommonFun.lista_param(pRecvBuf);
                     int index = 0;
                     foreach (string lp in reg) {
@@ -2452,7 +2451,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
 
                 func = this.CreateFunction(FaceHanvonMethodsType.GetDayLight, params_values);
                 HwDev_Execute(devInfo, devInfo.Length, func, func.Length, ref pRecvBuf, ref pRecvLen, null);
-                if (CommonFun.isCmdExecSuccess(pRecvBuf, out errorCode)) {
+                if (CommonFun.isCmdExecSuccess(pRecvBuf, ref errorCode)) {
 
                     // The enabled flag is read from the whole reply, separately from the loop.
                     isEnable = CommonFun.isEnable(pRecvBuf);
@@ -2461,11 +2460,11 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                     foreach (string lp in reg) {
                         if (lp.IndexOf(FaceHanvonParamsTagsType.start_time.ToString()) > -1) {
                             dayLightStart.setDayLight(reg[index + 1]);
-                            start = new DateTime(2000, dayLightStart.Month, dayLightStart.Day);
+                            start = new DateTime(2000, (int)dayLightStart.Month, (int)dayLightStart.Day);
                         }
                         if (lp.IndexOf(FaceHanvonParamsTagsType.end_time.ToString()) > -1) {
                             dayLightEnd.setDayLight(reg[index + 1]);
-                            end = new DateTime(2000, dayLightEnd.Month, dayLightEnd.Day);
+                            end = new DateTime(2000, (int)dayLightEnd.Month, (int)dayLightEnd.Day);
                             // Reverses the extra day SetDST adds to the end. A device value of
                             // 10-21 reads back as 10-20.
                             end = end.AddDays(-1);

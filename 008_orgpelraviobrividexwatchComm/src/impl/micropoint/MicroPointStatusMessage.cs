@@ -60,7 +60,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropoint
             Minute[0] = data[21];
             // The year is stored as two BCD digits and offset by 2000; invalid digit values make
             // DateTime throw.
-            Date = new DateTime(Util.BCDtoInt32(Year) + 2000, Util.BCDtoInt32(Month), Util.BCDtoInt32(Day), Util.BCDtoInt32(Hour), Util.BCDtoInt32(Minute), 0);
+            Date = new DateTime((int)Util.BCDtoInt32(Year) + 2000, (int)Util.BCDtoInt32(Month), (int)Util.BCDtoInt32(Day), (int)Util.BCDtoInt32(Hour), (int)Util.BCDtoInt32(Minute), 0);
 
             paramByte = new Byte[2];
             // Firmware is read with data[1] at index 0, the reverse of its order in the reply.

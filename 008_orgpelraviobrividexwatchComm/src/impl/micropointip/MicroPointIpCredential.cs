@@ -115,7 +115,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
 
             byte flagsByte2 = _data[index++];
             this.UsesValidPeriod = ((flagsByte2 >> 1) % 2) == 1;
-            this.OutOfPeriodBehavior = ((flagsByte2 % 2) == 1 ? ECredentialOutOfPeriodBehavior.StaysOnDeleteList : ECredentialOutOfPeriodBehavior.GoesToDeleteList);
+            this.OutOfPeriodBehavior = ((flagsByte2 % 2) == 1 ? ECredentialOutOfPeriodBehavior.NotGrant : ECredentialOutOfPeriodBehavior.Grant);
 
             if (this.UsesValidPeriod)
             {
@@ -170,7 +170,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
                 {
                     // A "1" means shift table; anything else means journey working. It is followed
                     // by a two-digit id.
-                    this.ShiftTableOrJourneyWorking = (stringData.Substring(index, 1).Equals("1") ? ECredentialShiftTableOrJourneyWorking.Shift : ECredentialShiftTableOrJourneyWorking.JourneyWorking);
+                    this.ShiftTableOrJourneyWorking = (stringData.Substring(index, 1).Equals("1") ? ECredentialShiftTableOrJourneyWorking.ShiftTable : ECredentialShiftTableOrJourneyWorking.JourneyWorking);
                     index++;
                     this.ShiftTableJourneyWorkingId = Int32.Parse(stringData.Substring(index, 2));
                     index += 2;

@@ -1,6 +1,4 @@
 using System;
-using org.pelravio.brividex.watchComm.ex;
-using org.pelravio.brividex.watchComm.impl.printpointli.messages;
 using org.pelravio.brividex.watchComm.api;
 
 

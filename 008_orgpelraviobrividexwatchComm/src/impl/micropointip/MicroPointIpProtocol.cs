@@ -537,27 +537,27 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
         public override void setJourneyWorking(JourneyWorking journeyWorking)
         {
             //Cast to WeeklyJourneyWorking
-            if (!typeof(WeeklyJourneyWorking).Equals(journeyWorking.GetType()))
+            if (!typeof(business.WeeklyJourneyWorking).Equals(journeyWorking.GetType()))
                 throw new ArgumentException("This watch only accepts Weekly journeys of work(WeeklyJourneyWorking).");
             //Field checking
             if (journeyWorking.Id < 1 || journeyWorking.Id > 32)
                 throw new ArgumentException("journeyWorking.Id value between 1 to 32.");
-            if (((WeeklyJourneyWorking)journeyWorking).Sunday < 1 || ((WeeklyJourneyWorking)journeyWorking).Sunday > 99)
+            if (((business.WeeklyJourneyWorking)journeyWorking).Sunday < 1 || ((business.WeeklyJourneyWorking)journeyWorking).Sunday > 99)
                 throw new ArgumentException("Sunday value between 1 to 99.");
-            if (((WeeklyJourneyWorking)journeyWorking).Monday < 1 || ((WeeklyJourneyWorking)journeyWorking).Monday > 99)
+            if (((business.WeeklyJourneyWorking)journeyWorking).Monday < 1 || ((business.WeeklyJourneyWorking)journeyWorking).Monday > 99)
                 throw new ArgumentException("Monday value between 1 to 99.");
-            if (((WeeklyJourneyWorking)journeyWorking).Tuesday < 1 || ((WeeklyJourneyWorking)journeyWorking).Tuesday > 99)
+            if (((business.WeeklyJourneyWorking)journeyWorking).Tuesday < 1 || ((business.WeeklyJourneyWorking)journeyWorking).Tuesday > 99)
                 throw new ArgumentException("Tuesday value between 1 to 99.");
-            if (((WeeklyJourneyWorking)journeyWorking).Wednesday < 1 || ((WeeklyJourneyWorking)journeyWorking).Wednesday > 99)
+            if (((business.WeeklyJourneyWorking)journeyWorking).Wednesday < 1 || ((business.WeeklyJourneyWorking)journeyWorking).Wednesday > 99)
                 throw new ArgumentException("Wednesday value between 1 to 99.");
-            if (((WeeklyJourneyWorking)journeyWorking).Thursday < 1 || ((WeeklyJourneyWorking)journeyWorking).Thursday > 99)
+            if (((business.WeeklyJourneyWorking)journeyWorking).Thursday < 1 || ((business.WeeklyJourneyWorking)journeyWorking).Thursday > 99)
                 throw new ArgumentException("Thursday value between 1 to 99.");
-            if (((WeeklyJourneyWorking)journeyWorking).Friday < 1 || ((WeeklyJourneyWorking)journeyWorking).Friday > 99)
+            if (((business.WeeklyJourneyWorking)journeyWorking).Friday < 1 || ((business.WeeklyJourneyWorking)journeyWorking).Friday > 99)
                 throw new ArgumentException("Friday value between 1 to 99.");
-            if (((WeeklyJourneyWorking)journeyWorking).Saturday < 1 || ((WeeklyJourneyWorking)journeyWorking).Saturday > 99)
+            if (((business.WeeklyJourneyWorking)journeyWorking).Saturday < 1 || ((business.WeeklyJourneyWorking)journeyWorking).Saturday > 99)
                 throw new ArgumentException("Saturday value between 1 to 99.");
             // This terminal accepts no holiday shift table, so any nonzero value is refused.
-            if (((WeeklyJourneyWorking)journeyWorking).Holiday != 0)
+            if (((business.WeeklyJourneyWorking)journeyWorking).Holiday != 0)
                 throw new ArgumentException("Holiday value only 0.");
 
             //Send ConnectionMessage
@@ -565,7 +565,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
             AbstractPacket request = ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.JourneyWorking, this.watchAddress, this.lastTimeStampSent);
             this.lastTimeStampSent = request.TimeStamp;
             MicroPointIpJourneyWorkingMessage message = ((MicroPointIpJourneyWorkingMessage)request.Data);
-            message.WeeklyJourneyWorking = (WeeklyJourneyWorking)journeyWorking;
+            message.WeeklyJourneyWorking = (business.WeeklyJourneyWorking)journeyWorking;
             ArrayList functionsToReceive = new ArrayList();
             functionsToReceive.Add(MessageType.OK);
             functionsToReceive.Add(MessageType.Invalid);
@@ -743,12 +743,12 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
                 throw new ArgumentException("CredentialListHeader.InquiryFieldLength can only be set if CredentialListHeader.CredentialListHasInquiryField is true.");
 
             //Veirify cardReaderPasswordApplies
-            if (!credentialListHeader.HasPassword && credentialListHeader.CardReaderPasswordApplies != ECardReaderPasswordApplies.None)
+            if (!credentialListHeader.HasPassword && credentialListHeader.CardReaderPasswordApplies != ECardReader.None)
                 throw new ArgumentException("CredentialListHeader.CredentialListPasswordApplies can only be set if CredentialListHeader.CredentialListHasPassword is true.");
-            if (credentialListHeader.HasPassword && credentialListHeader.CardReaderPasswordApplies == ECardReaderPasswordApplies.None)
+            if (credentialListHeader.HasPassword && credentialListHeader.CardReaderPasswordApplies == ECardReader.None)
                 throw new ArgumentException("If CredentialListHeader.CredentialListHasPassword setted to true then credentialListHeader.CredentialListPasswordApplies can not be None.");
             // The reader-applies setting is always required, whatever the other options are.
-            if (credentialListHeader.CardReaderApplies == ECardReaderApplies.None)
+            if (credentialListHeader.CardReaderApplies == ECardReader.None)
                 throw new ArgumentException("CredentialListHeader.CredentialListApplies can not be None.");
 
             //Send ConnectionMessage

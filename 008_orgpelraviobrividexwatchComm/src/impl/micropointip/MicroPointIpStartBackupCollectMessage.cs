@@ -5,7 +5,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip {
     public override byte[] GetData() {
       string hexMessage;
 
-      if (this._genericStartBackupCollectType == GenericStartBackupCollectType.DataBased)
+      if (this._genericStartBackupCollectType == GenericStartBackupCollectType.ByDate)
         hexMessage = this._startDate.ToString("ddMMyy");
       else
         hexMessage = STRING_FIRST_BLOCK;

@@ -65,7 +65,7 @@ namespace org.pelravio.brividex.watchComm.impl.minipoint
         /// <returns>funcao do pacote.</returns>
         public override byte GetFunction()
         {
-            return (byte)this.GenericToSpecificMessageType(type);
+            return (byte)GenericToSpecificMessageType(type);
         }
 
         /// <summary>

@@ -1,10 +1,8 @@
 namespace org.pelravio.brividex.watchComm.impl.printpoint
 {
-    using org.pelravio.brividex.watchComm.impl.rennazendepots;
     using org.pelravio.brividex.watchComm.impl.timepointCV9814;
     using System.Reflection;
 
-    using Watch.watchComm;
     /// <summary>
     /// Values are the codes used on the wire, not positions, so they are not in numeric order and
     /// no member may be renumbered. Every value stays below 256. Two pairs share a value:
@@ -309,6 +307,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         /// Implicitly 2, following the explicit 1 above. This enum has no member for 0.
         /// </summary>
         AllOrderedByCredential,
+        PisIndicated = 3,
     }
 
     /// <summary>

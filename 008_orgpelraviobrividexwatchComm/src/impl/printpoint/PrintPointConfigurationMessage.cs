@@ -192,10 +192,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         break;
                     case EConfigurationType.KeyBoardEnabled:
                     case EConfigurationType.Enabled2Of5Intercalary:
-                    case EConfigurationType.Enabled2of5Dimep:
+                    case EConfigurationType.Enabled2of5Brivevan:
                     case EConfigurationType.Enabled3Of9:
-                    case EConfigurationType.EnabledMagneticDIMEP:
-                    case EConfigurationType.SpecialFormatMagneticDIMEP1:
+                    case EConfigurationType.EnabledMagneticBRIVEVAN:
+                    case EConfigurationType.SpecialFormatMagneticBRIVEVAN1:
                     case EConfigurationType.EnabledABA:
                     case EConfigurationType.SpecialFormatABA1:
                     case EConfigurationType.EnabledWiegand26Bits:
@@ -277,9 +277,9 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     case EConfigurationType.FormatWiegand35Bits:
                     case EConfigurationType.FormatWiegand37Bits:
                     case EConfigurationType.Format2Of5Intercalary:
-                    case EConfigurationType.Format2of5Dimep:
+                    case EConfigurationType.Format2of5Brivevan:
                     case EConfigurationType.Format3Of9:
-                    case EConfigurationType.FormatMagneticDIMEP:
+                    case EConfigurationType.FormatMagneticBRIVEVAN:
                     case EConfigurationType.FormatABA:
                     case EConfigurationType.FormatEan13:
                     case EConfigurationType.FormatWiegand34Bits:
@@ -376,10 +376,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         break;
                     case EConfigurationType.KeyBoardEnabled:
                     case EConfigurationType.Enabled2Of5Intercalary:
-                    case EConfigurationType.Enabled2of5Dimep:
+                    case EConfigurationType.Enabled2of5Brivevan:
                     case EConfigurationType.Enabled3Of9:                    
-                    case EConfigurationType.EnabledMagneticDIMEP:
-                    case EConfigurationType.SpecialFormatMagneticDIMEP1:                    
+                    case EConfigurationType.EnabledMagneticBRIVEVAN:
+                    case EConfigurationType.SpecialFormatMagneticBRIVEVAN1:                    
                     case EConfigurationType.EnabledABA:
                     case EConfigurationType.SpecialFormatABA1:                                        
                     case EConfigurationType.EnabledWiegand26Bits:
@@ -433,9 +433,9 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     case EConfigurationType.FormatWiegand35Bits:
                     case EConfigurationType.FormatWiegand37Bits:
                     case EConfigurationType.Format2Of5Intercalary:
-                    case EConfigurationType.Format2of5Dimep:
+                    case EConfigurationType.Format2of5Brivevan:
                     case EConfigurationType.Format3Of9:
-                    case EConfigurationType.FormatMagneticDIMEP:
+                    case EConfigurationType.FormatMagneticBRIVEVAN:
                     case EConfigurationType.FormatABA:
                     case EConfigurationType.FormatEan13:
                     case EConfigurationType.FormatWiegand34Bits:

@@ -1,11 +1,8 @@
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.business;
 using System;
-using org.pelravio.brividex.watchComm.impl.honWatchProtocol;
 using System.Text;
 using org.pelravio.brividex.watchComm.impl.printpoint;
-using org.pelravio.brividex.watchComm.util;
-using org.pelravio.brividex.watchComm.impl.honWatchProtocol.message;
 using org.pelravio.brividex.watchComm.impl.printpointli;
 
 

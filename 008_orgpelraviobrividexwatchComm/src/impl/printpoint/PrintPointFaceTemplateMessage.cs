@@ -231,7 +231,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     buffer[posicao++] = pisArray[index];
                 }
 
-                if (this._handlesType == CredentialListActionType.AddOrUpdateCredential)
+                if (this._handlesType == CredentialListActionType.Include)
                 {
                     buffer[posicao++] = Util.Int64ToBCD(Int64.Parse(((byte)this._faceTemplateFormat).ToString()))[0];
                     buffer[posicao++] = Util.Int64ToBCD(Int64.Parse(this._blockNumber.ToString()))[0];
@@ -287,10 +287,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         {
             int size = 1
                 + (this._pis.Length > 0 ? 6 : 0)
-                + ((this._handlesType == CredentialListActionType.AddOrUpdateCredential) ? 1 : 0)
+                + ((this._handlesType == CredentialListActionType.Include) ? 1 : 0)
                 + 11;
 
-            if (this._handlesType == CredentialListActionType.AddOrUpdateCredential)
+            if (this._handlesType == CredentialListActionType.Include)
             {
                 if (this._messageTypeToSend == MessageType.HandlesFaceTemplate)
                 {

@@ -169,7 +169,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                                                                                                        false,/*credencial cracha- bit 1*/
                                                                                                        false);/*senha - bit 0*/
                     /* BYTE 2 */
-                    if (ActionTypeEmployeeList == EmployeeListActionType.AddOrUpdateEmployee)
+                    if (ActionTypeEmployeeList == EmployeeListActionType.Include)
                     {
                         handleFullEmployeeData[handleFullEmployeeDataPositionCounter++] = Util.SwitchBits( false,/*0- bit 7*/
                                                                                                            false,/*0 – bit 6*/
@@ -226,7 +226,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     }
 
                     //Quantidade total de credenciais
-                    if (_actionTypeEmployeeList == EmployeeListActionType.AddOrUpdateEmployee)
+                    if (_actionTypeEmployeeList == EmployeeListActionType.Include)
                     {
                         // The count written is the full credential count, even if only some of
                         // them fit in this block.
@@ -281,7 +281,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     }
 
                     //Quantidade de Bytes do Registro de Digitais
-                    if (_actionTypeEmployeeList == EmployeeListActionType.AddOrUpdateEmployee)
+                    if (_actionTypeEmployeeList == EmployeeListActionType.Include)
                     {
                         // Byte.Parse throws if an employee has more than 127 fingerprints, because
                         // the count is doubled.
@@ -481,17 +481,17 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                 // counted only for AddOrUpdateEmployee, which matches what GetData writes.
                 int setSize = MASK_PIS_NAME_CREDENTIALCOUNT_FINGERPRINTCOUNT_SIZE;
 
-                if (_actionTypeEmployeeList == EmployeeListActionType.AddOrUpdateEmployee && _usesPassword)
+                if (_actionTypeEmployeeList == EmployeeListActionType.Include && _usesPassword)
                 {
                     setSize += PASSWORD_SIZE;
                 }
 
-                if (_actionTypeEmployeeList == EmployeeListActionType.AddOrUpdateEmployee)
+                if (_actionTypeEmployeeList == EmployeeListActionType.Include)
                 {
                     setSize += employee.Credentials.Length * CREDENTIAL_SIZE;
                 }
 
-                if (_actionTypeEmployeeList == EmployeeListActionType.AddOrUpdateEmployee)
+                if (_actionTypeEmployeeList == EmployeeListActionType.Include)
                 {
                     foreach (PrintPointFingerPrintMessage fingerPrint in employee.Fingerprints)
                     {

@@ -1,5 +1,4 @@
 using org.pelravio.brividex.watchComm.api;
-using org.pelravio.brividex.watchComm.impl.standard;
 
 namespace org.pelravio.brividex.watchComm.impl.printpoint
 {

@@ -1,7 +1,6 @@
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.business;
 using System.Net.Sockets;
-using org.pelravio.brividex.watchComm.protocol;
 
 
 

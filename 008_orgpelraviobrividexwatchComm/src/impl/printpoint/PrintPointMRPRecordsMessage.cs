@@ -81,7 +81,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             {
                 num = 7;
             }
-            else if (this._mainMRPRecordsFilter == EPrintPointMainMRPRecordsFilter.None)
+            else if (this._mainMRPRecordsFilter == EPrintPointMainMRPRecordsFilter.Pointer)
             {
                 num = 2;
             }

@@ -184,6 +184,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint {
             }
         }
 
+        public override byte[] GetData() {
+            throw new NotSupportedException();
+        }
+
         #region # Utils
 
         private string ByteArrayToIpAddress(byte[] data) {

@@ -2439,6 +2439,11 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 			get { return _sensor2Violated; }
 		}
 		
+		public override byte[] GetData()
+		{
+			throw new NotSupportedException();
+		}
+
 		/// <summary>
 		/// Lists every public instance property declared on this class, including unparsed ones.
 		/// Reflection does not guarantee the order, and null values print as empty.

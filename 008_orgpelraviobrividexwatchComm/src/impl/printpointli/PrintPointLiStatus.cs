@@ -1,8 +1,6 @@
 using System;
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.business;
-using org.pelravio.brividex.watchComm.util;
-using org.pelravio.brividex.watchComm.ex;
 
 
 namespace org.pelravio.brividex.watchComm.impl.printpointli

@@ -87,12 +87,13 @@ namespace org.pelravio.brividex.watchComm.impl {
     }
 
     private void CheckIpAvailable() {
-      System.Net.NetworkInformation.IPGlobalProperties properties = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties();
-      IPEndPoint[] endPoints;
-      endPoints = properties.GetActiveTcpListeners();
-      foreach (IPEndPoint endPoint in endPoints) {
-        if (endPoint.Address.Equals(this._listenAdress))
-          return;
+      if (this._listenAdress.Equals(IPAddress.Any))
+        return;
+      foreach (System.Net.NetworkInformation.NetworkInterface networkInterface in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()) {
+        foreach (System.Net.NetworkInformation.UnicastIPAddressInformation address in networkInterface.GetIPProperties().UnicastAddresses) {
+          if (address.Address.Equals(this._listenAdress))
+            return;
+        }
       }
       throw new Exception("Invalid IP for this machine");
     }

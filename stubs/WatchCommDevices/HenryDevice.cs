@@ -1,0 +1,20 @@
+// TEMP
+// answers its own identification and connection-end frames.
+using System.Collections.Generic;
+
+namespace WatchCommDevices
+{
+    public class HenryDevice : Device
+    {
+        public override byte[] Cut(List<byte> buffer)
+        {
+            buffer.Clear();
+            return null;
+        }
+
+        public override IEnumerable<byte[]> Answer(byte[] frame)
+        {
+            yield break;
+        }
+    }
+}

@@ -66,12 +66,9 @@ namespace lantavex
             // Parse na entrada de configuração
             this.ip = c.GetValue("ip").ToString();
             this.port = c.GetValue("porta").ToString();
+            czk = new zkemkeeper.CZKEMClass();
         }
 
-        /// <summary>
-        /// The SDK connection is used without a null check on czk, so the subclass must set it
-        /// before this is called.
-        /// </summary>
         public override Int32 SetIP(string newip)
         {
             bool result = czk.Connect_Net(this.ip, int.Parse(this.port));
@@ -296,10 +293,10 @@ namespace lantavex
                 {
                     czk.GetStrCardNumber(out cardnumber);
 
-                    // codigo is read but not added, so the returned users carry no code.
                     JObject user = new JObject();
                     users.Add(user);
 
+                    user.Add("codigo", codigo);
                     user.Add("nome", name);
                     user.Add("senha", password);
                     user.Add("cracha", cardnumber);
@@ -860,13 +857,30 @@ namespace lantavex
                 0x01,
                 0x00
                               };
-            // The reply is not parsed, so offs is never filled and 0 is always returned.
             byte[] recv = SendRecv(sock, CMD_GET_EVENTS, this.session, ref this.seq, val);
+            // Rows start at DATA_INIT_EVENTS and hold the requested columns in order, each a
+            // 32-bit little-endian value; they end before the checksum and end byte.
+            if (recv != null && recv.Length >= HEADER_LEN)
+            {
+                int end = Math.Min(recv.Length, HEADER_LEN + recv[HEADER_LLEN] + (recv[HEADER_HLEN] << 8) - CHECKSUM_LEN - 1);
+                for (int i = DATA_INIT_EVENTS; i + 4 * SIZE_COLUMNS_EVENTS <= end; i += 4 * SIZE_COLUMNS_EVENTS)
+                {
+                    JObject o = new JObject();
+                    o.Add("codigo", BitConverter.ToUInt32(recv, i + 4 * (COLUMN_PIN - 1)).ToString());
+                    o.Add("cracha", BitConverter.ToUInt32(recv, i + 4 * (COLUMN_CARD_NO - 1)).ToString());
+                    o.Add("datahora", DecodeZKTime((int)BitConverter.ToUInt32(recv, i + 4 * (COLUMN_TIME_SECOND - 1))).ToString("yyyy-MM-dd HH:mm:ss"));
+                    offs.Add(o);
+                }
+            }
 
             byte[] ans = new byte[] { 0x00, 0x05 };
             recv = SendRecv(sock, CMD_REFRESH, this.session, ref this.seq, ans);
 
-            return 0;
+            Disable();
+
+            Disconnect();
+
+            return offs.Count;
         }
         
         public override Int32 SendUsers(JArray users, JArray results)
@@ -918,16 +932,10 @@ namespace lantavex
 
             // Encoding.Default depends on the host code page, so non-ASCII badges may give
             // different bytes on different machines.
-            byte[] cardput = Encoding.Default.GetBytes(cracha);
-            byte[] usrput = Encoding.Default.GetBytes(codigo);
+            byte[] data = Encoding.Default.GetBytes("\0CardNo=" + cracha + "\tPin=" + codigo + "\tPassword=" + senha);
 
-            for (int i = 0; i < cardput.Length; i++)
-            {
-                Console.Write("CardNo");
-                Console.Write(string.Format("{0:X2}", cardput[i]));
-                Console.Write(" ");
-            }
-            Console.WriteLine("");
+            byte[] recv = SendRecv(sock, CMD_SEND_USER, this.session, ref this.seq, data);
+            AddResult(user, results, recv == null ? 600 : 0);
             return 0;
         }
 
@@ -950,13 +958,29 @@ namespace lantavex
             czk.EnableDevice(ZK.MachineNumber, false);
             // 10485760 bytes (10 MiB) is the buffer given for the whole user table.
             czk.SSR_GetDeviceData(ZK.MachineNumber, out sVerifyData, 10485760, "user", "*","","");
-            Console.WriteLine(sVerifyData);
+            // One line per user of tab-separated name=value fields.
+            foreach (string line in (sVerifyData ?? "").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                JObject user = new JObject();
+                foreach (string field in line.Split('\t'))
+                {
+                    string[] kv = field.Split(new[] { '=' }, 2);
+                    if (kv.Length < 2)
+                        continue;
+                    if (kv[0] == "Pin")
+                        user.Add("codigo", kv[1]);
+                    else if (kv[0] == "CardNo")
+                        user.Add("cracha", kv[1]);
+                    else if (kv[0] == "Password")
+                        user.Add("senha", kv[1]);
+                }
+                sent_users.Add(user);
+            }
 
             czk.EnableDevice(ZK.MachineNumber, true);
 
             czk.Disconnect();
 
-            // The data is only printed; the array returned is always empty.
             return sent_users;
         }
 

@@ -222,12 +222,12 @@ static int writen(int fd, const void *buf, size_t n)
 
 int tunnel_peer_sendMessage(peer_t *p, msg_t *m)
 {
-    int ret = 0;
-    uint32_t n = htole32(tunnel_message_count(m));
+    int ret = 0, count = tunnel_message_count(m);
+    uint32_t n = htole32(count);
     pthread_mutex_lock(&p->lock);
     if (p->closed || writen(p->fd, &n, 4) != 0)
         ret = -1;
-    for (int i = 0; ret == 0 && i < n; i++) {
+    for (int i = 0; ret == 0 && i < count; i++) {
         uint32_t len = htole32(strlen(m->parts[i]));
         if (writen(p->fd, &len, 4) != 0 || writen(p->fd, m->parts[i], strlen(m->parts[i])) != 0)
             ret = -1;

@@ -395,7 +395,7 @@ namespace lantavex
             if (innerRep == null)
                 return 0;
 
-            ret = innerRep.InicializarListaPisEmpregadosExclusao();
+            innerRep.InicializarListaPisEmpregadosExclusao();
             foreach (JObject juser in users)
             {
                 if (!this.ContainsKeys(juser, new string[] {"pis"}))
@@ -1054,9 +1054,45 @@ namespace lantavex
             return 0;
         }
 
+        private string cfgValue(string key, string def)
+        {
+            return config.ContainsKey(key) ? config.GetValue(key).ToString() : def;
+        }
+
+        /// <summary>
+        /// As acesso.Brimeno.sendList: clock and employer settings from the config (the same
+        /// defaults), the list filled by sendUsersIter, then everything sent at once. Returns the
+        /// number of users accepted, or the negated SDK code when sending fails.
+        /// </summary>
         public override int SendUsers(JArray users, JArray results)
         {
-            return 1;
+            InnerRepSdk innerRep = this.open();
+            int count = 0;
+            int ret = innerRep.ConfiguraInnerRep("---", cfgValue("senhacom", "123456"), cfgValue("senharel", "123456"),
+                cfgValue("senhabio", "123456"), cfgValue("formato_barras", "01 02 03 04 05 06 07 08 09 10 11 12 13 14 15 16"));
+            if (ret != 0)
+            {
+                this.verboseFATAL("Erro em 'ConfiguraInnerRep': " + ret);
+                return -1;
+            }
+            ret = innerRep.ConfiguraEmpregador(cfgValue("razao", ""), cfgValue("cnpj", "72041049000101"), cfgValue("cei", "522068660101"), 1);
+            if (ret != 0)
+            {
+                this.verboseFATAL("Erro em 'ConfiguraEmpregador': " + ret);
+                return -2;
+            }
+            innerRep.LimpaListaEmpregados();
+            Utils.jsonIter(users, sendUsersIter, new object[] { this, results, innerRep }, ref count);
+            if (count < 1)
+                return 0;
+            ret = innerRep.EnviaConfiguracoes();
+            if (ret != 0)
+            {
+                this.verboseFATAL("Erro ao tentar enviar empregados: " + ret);
+                return ret * -1;
+            }
+            this.verboseINFO(count + " empregados cadastrados no equipamento.");
+            return count;
         }
 
         public override JArray GetUsers()

@@ -111,7 +111,7 @@ namespace lantavex
         /// Creates the driver named by "driver" in the config (a NativeDevice of this assembly),
         /// or null when there is none by that name.
         /// </summary>
-        public static NativeDevice CreateDevice(JObject cfg)
+        private static NativeDevice CreateDevice(JObject cfg)
         {
             Type t = typeof(Service).Assembly.GetType("lantavex." + cfg.Value<string>("driver"));
             if (t == null || t.IsAbstract || !typeof(NativeDevice).IsAssignableFrom(t))

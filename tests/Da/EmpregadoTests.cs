@@ -1,6 +1,6 @@
 using BrimeNo.GerenciadorRep.Da;
 using Xunit;
-using Entidade = BrimeNo.GerenciadorRep.Bi.Entidade;
+using Ent = BrimeNo.GerenciadorRep.Bi.Entidade;
 
 namespace Brimeno.Tests.Da
 {
@@ -9,11 +9,11 @@ namespace Brimeno.Tests.Da
         [Fact]
         public void InsereComCartaoESenhaProcuraAlteraVerificaEExclui()
         {
-            new Empregador().InserirEmpregador(new Entidade.Empregador { RazaoSocial = "Alfa", Cnpj = "11222333000181", Cei = "", isCnpj = true });
+            new Empregador().InserirEmpregador(new Ent.Empregador { RazaoSocial = "Alfa", Cnpj = "11222333000181", Cei = "", isCnpj = true });
             int empregadorId = new Empregador().PesquisarEmpregadores()[0].EmpregadorId;
             var dao = new Empregado();
-            var ana = new Entidade.Empregado { Nome = "Ana", NomeExibicao = "Ana", Pis = "012345678901", Cpf = "11144477735", Cartao = 1001, Senha = "1234", PersonId = "P1", EmpregadorId = empregadorId };
-            var bia = new Entidade.Empregado { Nome = "Bia", NomeExibicao = "Bia", Pis = "012345678912", Cartao = 1002, CartaoProx = 5002, Senha = "4321", PersonId = "P2", EmpregadorId = empregadorId };
+            var ana = new Ent.Empregado { Nome = "Ana", NomeExibicao = "Ana", Pis = "012345678901", Cpf = "11144477735", Cartao = 1001, Senha = "1234", PersonId = "P1", EmpregadorId = empregadorId };
+            var bia = new Ent.Empregado { Nome = "Bia", NomeExibicao = "Bia", Pis = "012345678912", Cartao = 1002, CartaoProx = 5002, Senha = "4321", PersonId = "P2", EmpregadorId = empregadorId };
             Assert.Equal(1, dao.InserirEmpregadoPorEmpregador(ana));
             Assert.Equal(1, dao.InserirEmpregadoPorEmpregador(bia));
 
@@ -22,10 +22,10 @@ namespace Brimeno.Tests.Da
             Assert.Equal(1002UL, lista[1].Cartao);
             Assert.Equal("4321", lista[1].Senha);
             Assert.Equal(bia.EmpregadoId, dao.PesquisarEmpregadoPorCartao(empregadorId, 1002).EmpregadoId);
-            Assert.Equal(ana.EmpregadoId, dao.PesquisarEmpregadoPorPis(new Entidade.Empregado { Pis = ana.Pis, EmpregadorId = empregadorId, PersonId = "P9" }).EmpregadoId);
+            Assert.Equal(ana.EmpregadoId, dao.PesquisarEmpregadoPorPis(new Ent.Empregado { Pis = ana.Pis, EmpregadorId = empregadorId, PersonId = "P9" }).EmpregadoId);
 
             // Another person with Ana's PIS and CPF and Bia's proximity card.
-            var outro = new Entidade.Empregado { EmpregadoId = 99, PersonId = "P9", Pis = ana.Pis, Cpf = ana.Cpf, CartaoProx = 5002, CartaoBarras = 9999, EmpregadorId = empregadorId };
+            var outro = new Ent.Empregado { EmpregadoId = 99, PersonId = "P9", Pis = ana.Pis, Cpf = ana.Cpf, CartaoProx = 5002, CartaoBarras = 9999, EmpregadorId = empregadorId };
             Assert.True(dao.PisUtilizado(outro));
             Assert.True(dao.CpfUtilizado(outro));
             Assert.True(dao.CartaoUtilizado(outro));

@@ -3,7 +3,7 @@ using System.IO;
 using BrimeNo.GerenciadorRep.Da;
 using Microsoft.Win32;
 using Xunit;
-using Entidade = BrimeNo.GerenciadorRep.Bi.Entidade;
+using Ent = BrimeNo.GerenciadorRep.Bi.Entidade;
 
 namespace Brimeno.Tests.Da
 {
@@ -14,7 +14,7 @@ namespace Brimeno.Tests.Da
         {
             var manutencao = new ManutencaoDB();
             Assert.Equal(0, manutencao.TestarConexaoDB());
-            manutencao.InserirManutencaoDB(new Entidade.ManutencaoDB { ManutencaoHabilitada = true, CaminhoParaBkp = Pasta });
+            manutencao.InserirManutencaoDB(new Ent.ManutencaoDB { ManutencaoHabilitada = true, CaminhoParaBkp = Pasta });
             Assert.Equal(Pasta, manutencao.PesquisarManutencaoDB().CaminhoParaBkp);
 
             // The backup copies DB\Rep.mdb under the working folder.
@@ -22,7 +22,7 @@ namespace Brimeno.Tests.Da
             Environment.CurrentDirectory = Pasta;
             try
             {
-                manutencao.CopiarBase(new Entidade.ManutencaoDB { CaminhoParaBkp = Pasta });
+                manutencao.CopiarBase(new Ent.ManutencaoDB { CaminhoParaBkp = Pasta });
             }
             finally
             {
@@ -38,15 +38,15 @@ namespace Brimeno.Tests.Da
             Assert.Equal(7792, gerais.PesquisarConfigGeraisSenior().PortaleitorFacial);
 
             var ultimas = new UltimasConfiguracoes();
-            ultimas.GravarUltimasConfiguracoes(new Entidade.UltimasConfiguracoes { IndexCelula = 2, SerialLibera1 = "ABC" });
+            ultimas.GravarUltimasConfiguracoes(new Ent.UltimasConfiguracoes { IndexCelula = 2, SerialLibera1 = "ABC" });
             Assert.Equal("ABC", ultimas.RecuperarUltimasConfiguracoes().SerialLibera1);
 
             var servico = new ServicoDAO();
-            servico.InserirServico(new Entidade.Servico { DtHrUtilizacao = new DateTime(2024, 1, 2, 3, 4, 5) });
+            servico.InserirServico(new Ent.Servico { DtHrUtilizacao = new DateTime(2024, 1, 2, 3, 4, 5) });
             Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), servico.PesquisarServico().DtHrUtilizacao);
 
             var maquinas = new MultiGerenciadorDAO();
-            maquinas.InserirMultiGerenciador(new Entidade.MultiGerenciador { NomeMaquina = "PC1" });
+            maquinas.InserirMultiGerenciador(new Ent.MultiGerenciador { NomeMaquina = "PC1" });
             maquinas.AtualizaEmpregado();
             Assert.True(maquinas.PesquisarMultiGerenciador("PC1").AtualizaEmpregado);
         }

@@ -10,7 +10,7 @@ namespace BrimeNo.Framework.Core
     /// </summary>
     public class ConfigBD_BI : ConfigBD_Entidade
     {
-        public const string ARQUIVO_INI = "ConfigBD.ini";
+        private const string ARQUIVO_INI = "ConfigBD.ini";
 
         private static ConfigBD_BI instancia;
 

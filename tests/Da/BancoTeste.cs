@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using BrimeNo.Framework.Core;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -21,7 +20,7 @@ namespace Brimeno.Tests.Da
     [Collection("Da")]
     public abstract class BancoTeste : IDisposable
     {
-        private static readonly string Ini = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigBD_BI.ARQUIVO_INI);
+        private static readonly string Ini = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ConfigBD.ini");
         private readonly string iniOriginal;
         protected readonly string Pasta = Path.Combine(Path.GetTempPath(), "da-" + Guid.NewGuid().ToString("N"));
 

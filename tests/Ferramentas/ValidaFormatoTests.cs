@@ -13,6 +13,8 @@ namespace Brimeno.Tests.Ferramentas
             Assert.False(ValidaFormato.IsDate("29/02/2023"));
             Assert.True(ValidaFormato.IsHour("09:05"));
             Assert.False(ValidaFormato.IsHour("24:00"));
+            Assert.Equal("05/03/2024", ValidaFormato.ConvertDateTimeToDate(new System.DateTime(2024, 3, 5, 9, 7, 0)));
+            Assert.Equal("09:07", ValidaFormato.ConvertDateTimeToHour(new System.DateTime(2024, 3, 5, 9, 7, 0)));
         }
 
         private class Item

@@ -5,10 +5,12 @@ using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Threading;
-using BrimeNo.Framework.Comunicacao.REPAFD;
+using static BrimeNo.Framework.Comunicacao.REPAFD;
 using BrimeNo.GerenciadorRep.Bi.Dominio;
 using System.Xml.Serialization;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
+using RepBase = BrimeNo.GerenciadorRep.Bi.Dominio.RepBase;
+using RepBio = BrimeNo.GerenciadorRep.Bi.Dominio.RepBio;
 
 namespace Sdk_Inner_Rep
 {

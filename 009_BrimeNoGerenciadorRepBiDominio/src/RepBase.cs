@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using BrimeNo.GerenciadorRep.Ferramentas;
 
 namespace BrimeNo.GerenciadorRep.Bi.Dominio
 {
@@ -96,5 +98,44 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         public bool MultiRep { get; set; }
 
         public Entidade.Empregador Empregador { get; set; }
+
+        /// <summary>
+        /// This clock's daylight-saving settings in the database.
+        /// </summary>
+        public RelogioRepDominio Relogio
+        {
+            get { return new RelogioRepDominio(this); }
+        }
+
+        /// <summary>
+        /// The employee cards in the database.
+        /// </summary>
+        public CartaoEmpregadoDominio CartaoEmpregado
+        {
+            get { return new CartaoEmpregadoDominio(); }
+        }
+    }
+
+    public class RelogioRepDominio
+    {
+        private readonly RepBase _rep;
+
+        public RelogioRepDominio(RepBase rep)
+        {
+            _rep = rep;
+        }
+
+        public Entidade.Relogio PesquisarHorVerao(CommandType cmdType)
+        {
+            return new Da.Relogio().PesquisarHorVerao(_rep.RepId);
+        }
+    }
+
+    public class CartaoEmpregadoDominio
+    {
+        public SortableBindingList<Entidade.CartaoEmpregado> PesquisarCartoesEmpregados(CommandType cmdType)
+        {
+            return new Da.CartaoEmpregado().PesquisarCartoesEmpregados();
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 
 namespace BrimeNo.GerenciadorRep.Bi.Dominio
 {
@@ -35,6 +36,14 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             Gateway = gateway;
             this.intervaloConexao = intervaloConexao;
             this.tempoEspera = tempoEspera;
+        }
+
+        /// <summary>
+        /// The biometric adjustment preset (0 to 4) stored in the database.
+        /// </summary>
+        public int PesquisarAjusteBiometrico(CommandType cmdType)
+        {
+            return new Da.RepBio().PesquisarAjusteBiometrico();
         }
     }
 }

@@ -9,7 +9,8 @@ using System.Net;
 using System.Threading;
 using BrimeNo.GerenciadorRep.Bi.Dominio;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
-using BrimeNo.Framework.Comunicacao.REPAFD;
+using static BrimeNo.Framework.Comunicacao.REPAFD;
+using RepBase = BrimeNo.GerenciadorRep.Bi.Dominio.RepBase;
 
 namespace Sdk_Inner_Rep
 {
@@ -4316,7 +4317,12 @@ namespace Sdk_Inner_Rep
             ERRO_FORMATO_CARTAO_BARRAS_VAZIO = 10,
             ERRO_FORMATO_CARTAO_PROX_VAZIO = 11,
             ERRO_NUMERO_DIGITOS_FIXOS_INVALIDO = 12,
-            ERRO_TIPO_FORMATO_ERRADO = 13
+            ERRO_TIPO_FORMATO_ERRADO = 13,
+            // The advanced-settings checks report these with the ParametrosComunicacao codes, as
+            // InnerRepPlus_V5 does.
+            ERRO_IP = ParametrosComunicacao.ERRO_IP,
+            ERRO_MASCARA_REDE = ParametrosComunicacao.ERRO_MASCARA_REDE,
+            ERRO_GATEWAY = ParametrosComunicacao.ERRO_GATEWAY
         }
         private enum TipoComunicacao
         {

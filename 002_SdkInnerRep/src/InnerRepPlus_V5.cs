@@ -5,7 +5,10 @@ using System.Threading;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
 using BrimeNo.GerenciadorRep.Bi.Dominio;
 using System.IO;
-using BrimeNo.Framework.Comunicacao.REPAFD;
+using static BrimeNo.Framework.Comunicacao.REPAFD;
+using RepBase = BrimeNo.GerenciadorRep.Bi.Dominio.RepBase;
+using RepBio = BrimeNo.GerenciadorRep.Bi.Dominio.RepBio;
+using Empregador = BrimeNo.GerenciadorRep.Bi.Entidade.Empregador;
 using System.Net;
 using System.Runtime.InteropServices;
 

@@ -11,6 +11,7 @@ using System.Xml.Serialization;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
 using RepBase = BrimeNo.GerenciadorRep.Bi.Dominio.RepBase;
 using RepBio = BrimeNo.GerenciadorRep.Bi.Dominio.RepBio;
+using Empregador = BrimeNo.GerenciadorRep.Bi.Entidade.Empregador;
 
 namespace Sdk_Inner_Rep
 {

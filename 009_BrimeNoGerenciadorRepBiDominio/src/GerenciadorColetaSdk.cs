@@ -82,13 +82,39 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                 _conectado = true;
                 _bloco = null;
                 _estado = Estados.estSerial;
-                EnviarMensagem(new MsgTcpAplicacaoSolicitaConfigInfo());
+                EnviarMensagem(CriarMsgSerial());
             }
+        }
+
+        protected virtual MsgTcpAplicacaoBase CriarMsgSerial()
+        {
+            return new MsgTcpAplicacaoSolicitaConfigInfo();
+        }
+
+        protected virtual MsgTcpAplicacaoBase CriarMsgUltimoNsr()
+        {
+            return new MsgTCPAplicacaoSolicUltimoNSR();
+        }
+
+        protected virtual MsgTcpAplicacaoBase CriarMsgBloco(RepAFD posicao)
+        {
+            return new MsgTCPAplicacaoSolicDadosAFDGrande(posicao.GetPosicaoParaPesquisa());
+        }
+
+        protected virtual bool RespostaUltimoNsr(Envelope envelope)
+        {
+            return envelope.Grp == GrupoCMDConst.GRP_CMDS_TESTE && envelope.Cmd == CMDConst.CMD_RESP_SOLICITA_ULTIMO_NSR;
+        }
+
+        protected virtual bool RespostaBloco(Envelope envelope)
+        {
+            return envelope.Grp == GrupoCMDConst.GRP_CMDS_TESTE && envelope.Cmd == CMDConst.CMD_RESP_SOLICITA_DADOS_AFD_GRANDE;
         }
 
         /// <summary>
         /// Replies: 2/1 with the 17-character serial from byte 2; 0xFA/105 with the last NSR as 4
-        /// BCD bytes; 0xFA/102 with the 2048 bytes of memory from byte 2.
+        /// BCD bytes; 0xFA/102 with the 2048 bytes of memory from byte 2 (a REP Plus answers its own
+        /// requests, see GerenciadorColetaRepPlusSdk).
         /// </summary>
         public override void TratarEnvelope(Envelope envelope)
         {
@@ -100,20 +126,20 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                     {
                         _serial = Encoding.ASCII.GetString(d, POS_SERIAL, TAMANHO_SERIAL).Trim('\0', ' ');
                         _estado = Estados.estUltimoNsr;
-                        EnviarMensagem(new MsgTCPAplicacaoSolicUltimoNSR());
+                        EnviarMensagem(CriarMsgUltimoNsr());
                     }
                     break;
                 case Estados.estUltimoNsr:
-                    if (envelope.Grp == GrupoCMDConst.GRP_CMDS_TESTE && envelope.Cmd == CMDConst.CMD_RESP_SOLICITA_ULTIMO_NSR)
+                    if (RespostaUltimoNsr(envelope))
                     {
                         _ultimoNsr = int.Parse(Bcd(d, 2, REPAFD.NSRSize));
                         ProcurarRegistro();
                     }
                     break;
                 case Estados.estMemoria:
-                    if (envelope.Grp == GrupoCMDConst.GRP_CMDS_TESTE && envelope.Cmd == CMDConst.CMD_RESP_SOLICITA_DADOS_AFD_GRANDE)
+                    if (RespostaBloco(envelope))
                     {
-                        _bloco = new byte[REPAFD.NUMERO_BYTES_DUMP_MRP_GRANDE];
+                        _bloco = new byte[d.Length - 2];
                         Array.Copy(d, 2, _bloco, 0, _bloco.Length);
                         ProcurarRegistro();
                     }
@@ -206,12 +232,12 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         /// </summary>
         private void SolicitarBloco(int posicao)
         {
-            RepAFD repAfd = new RepAFD();
-            repAfd.AtualizaPosicao(posicao);
             _posicaoBloco = posicao - posicao % 2;
+            RepAFD repAfd = new RepAFD();
+            repAfd.AtualizaPosicao(_posicaoBloco);
             _bloco = null;
             _estado = Estados.estMemoria;
-            EnviarMensagem(new MsgTCPAplicacaoSolicDadosAFDGrande(repAfd.GetPosicaoParaPesquisa()));
+            EnviarMensagem(CriarMsgBloco(repAfd));
         }
 
         private void Notificar(REPAFD.ResultadoBuscaRegistroNsr resultado, byte[] dados, int inicio)

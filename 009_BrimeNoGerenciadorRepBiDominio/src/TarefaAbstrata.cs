@@ -118,21 +118,30 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         }
 
         /// <summary>
-        /// The first message on a new link: the communication key.
+        /// The first message on a new link: the communication key (group 1, command 0; command 2
+        /// on a REP Plus).
         /// </summary>
         protected virtual MsgTcpAplicacaoBase CriarMsgAutenticacao(RepBase rep)
         {
+            if (Produto == (byte)EnumProdutos_EnvelopeTCP.RepPlus)
+            {
+                MsgTcpAplicacaoAutenticacaoRepPlus msgRepPlus = new MsgTcpAplicacaoAutenticacaoRepPlus();
+                msgRepPlus.ChaveComunicacao = rep.ChaveComunicacao;
+                return msgRepPlus;
+            }
             MsgTcpAplicacaoAutenticacao msg = new MsgTcpAplicacaoAutenticacao();
             msg.ChaveComunicacao = rep.ChaveComunicacao;
             return msg;
         }
 
         /// <summary>
-        /// The clock answers the key with group 1, command 1 and 0 (accepted) in byte 2.
+        /// The clock answers the key with group 1, command 1 (102 on a REP Plus) and 0 (accepted)
+        /// in byte 2.
         /// </summary>
         protected virtual bool AutenticacaoAceita(Envelope envelope)
         {
-            return envelope.Grp == GrupoCMDConst.GRP_AUTENTICACAO && envelope.Cmd == CMDConst.CMD_RESP_CHAVE
+            byte resposta = Produto == (byte)EnumProdutos_EnvelopeTCP.RepPlus ? CMDConstRepPlus.CMD_RESP_CHAVE : CMDConst.CMD_RESP_CHAVE;
+            return envelope.Grp == GrupoCMDConst.GRP_AUTENTICACAO && envelope.Cmd == resposta
                 && envelope.MsgAplicacaoEmBytes.Length > 2 && envelope.MsgAplicacaoEmBytes[2] == CMDConst.CMD_RESP_CHAVE_OK;
         }
 

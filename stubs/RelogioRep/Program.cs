@@ -1,4 +1,5 @@
-// Stand-in for the REP time clock: console host of SimuladorRep (see SimuladorRep.cs).
+// Stand-in for the REP time clock: console host of SimuladorRepPlus (see SimuladorRep.cs and
+// SimuladorRepPlus.cs), which answers REP and REP Plus connections alike.
 //   mono RelogioRep.exe [--porta 51000] [--marcacoes PIS,PIS,...] [--papel 1,1] [--chave 16-char-key]
 // Each --marcacoes PIS becomes one punch in the record memory at start; --papel sets the status of
 // printer 1 and 2 (0 no paper, 1 paper, 2 not installed). Runs until killed.
@@ -23,7 +24,7 @@ namespace Stubs.RelogioRep
                     case "--chave": chave = args[i + 1]; break;
                 }
             }
-            SimuladorRep simulador = new SimuladorRep(porta);
+            SimuladorRep simulador = new SimuladorRepPlus(porta);
             simulador.Evento += texto => Console.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + texto);
             if (chave != null)
             {

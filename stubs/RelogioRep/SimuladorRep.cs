@@ -72,7 +72,7 @@ namespace Stubs.RelogioRep
         /// Employer block as stored: identifier ('1' CNPJ, '2' CPF), CNPJ/CPF (7 BCD), CEI (6),
         /// company name (150) and location (100). Null until one is received.
         /// </summary>
-        public byte[] Empregador { get; private set; }
+        public byte[] Empregador { get; protected set; }
 
         /// <summary>
         /// Employee records as received (84 bytes: PIS, card, name, display name, password).
@@ -525,7 +525,7 @@ namespace Stubs.RelogioRep
         /// <summary>
         /// A new MRP record with the next NSR and the clock's date (or the given one).
         /// </summary>
-        private byte[] NovoRegistro(byte marcador, int tamanho, DateTime? data = null)
+        protected byte[] NovoRegistro(byte marcador, int tamanho, DateTime? data = null)
         {
             byte[] registro = new byte[tamanho];
             registro[0] = marcador;
@@ -534,7 +534,7 @@ namespace Stubs.RelogioRep
             return registro;
         }
 
-        private void Gravar(byte[] registro)
+        protected void Gravar(byte[] registro)
         {
             lock (Sync)
             {
@@ -544,7 +544,7 @@ namespace Stubs.RelogioRep
             }
         }
 
-        private static byte[] DataBcd(DateTime data)
+        protected static byte[] DataBcd(DateTime data)
         {
             return Bcd(data.ToString("ddMMyyHHmm", CultureInfo.InvariantCulture), 5);
         }
@@ -552,7 +552,7 @@ namespace Stubs.RelogioRep
         /// <summary>
         /// Decimal digits packed two per byte, left-padded with zeros to the byte count.
         /// </summary>
-        private static byte[] Bcd(string digitos, int bytes)
+        protected static byte[] Bcd(string digitos, int bytes)
         {
             digitos = digitos.PadLeft(bytes * 2, '0');
             byte[] bcd = new byte[bytes];
@@ -563,12 +563,12 @@ namespace Stubs.RelogioRep
             return bcd;
         }
 
-        private static string Hex(byte[] dados, int inicio, int tamanho)
+        protected static string Hex(byte[] dados, int inicio, int tamanho)
         {
             return BitConverter.ToString(dados, inicio, tamanho).Replace("-", "");
         }
 
-        private void Registrar(string texto)
+        protected void Registrar(string texto)
         {
             Action<string> evento = Evento;
             if (evento != null)

@@ -2960,11 +2960,11 @@ namespace Sdk_Inner_Rep
         /// <summary>
         /// The device object and collection manager are created on the first call and then reused.
         /// Connection settings changed afterwards do not reach them, because they are only built
-        /// while _repBase is null.
+        /// while no collection manager exists.
         /// </summary>
         public int SolicitarRegistroNsr(int nsrSolicitado)
         {
-            if (_repBase == null)
+            if (_gerenciadorColetaSdk == null)
             {
                 _repBase = new BrimeNo.GerenciadorRep.Bi.Dominio.RepBio(this._ipAddress, this._port, this._repId, this._chaveComunicacao,
                     this._empregador, this._local, this._senhaRelogio, this._senhaComunic, this._senhaBio, this._repClient,

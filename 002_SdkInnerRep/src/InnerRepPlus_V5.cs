@@ -2065,7 +2065,7 @@ namespace Sdk_Inner_Rep
         {
             // The collection manager and its handlers are created once and reused by later calls,
             // so the subscriptions are not duplicated across reads.
-            if (_repBase == null)
+            if (_gerenciadorColetaSdk == null)
             {
                 _repBase = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio, _senhaComunic,
                     _senhaBio, _repClient, _portaServidor, _tempoespera, _cpfResponsavel, _hostDNS, _DNS, _nomeRep, _HostHabilitado, _host, _tipoConexao, _TipoTerminal, _tempoEsperaConexao);

@@ -14,7 +14,8 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
     /// Header: "RB1" or "RB2", version (2 bytes), the file type in byte 6, the content kind in
     /// byte 7, the REP serial number (20 bytes) from byte 8, the employer's CNPJ or CPF (20 bytes)
     /// from byte 28 and the content length (4 bytes, big-endian) from byte 48.
-    /// Content: AES-256-CBC with the SHA-256 of the serial number as key, so a file opens only for
+    /// Content: employees and biometric users are keyed by their PIS, or CPF on a V5 clock.
+    /// AES-256-CBC with the SHA-256 of the serial number as key, so a file opens only for
     /// the REP it was made for. Trailer: the IV, then the HMAC-SHA256 of header and content.
     /// </summary>
     public class CriptoBI
@@ -267,7 +268,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                     w.Write(_empregados.Count);
                     foreach (Empregado e in _empregados)
                     {
-                        Texto(w, e.Nome, e.Pis, e.Cpf, e.NomeExibicao, e.Senha);
+                        Texto(w, e.Nome, string.IsNullOrEmpty(e.Pis) ? e.Cpf : e.Pis, e.NomeExibicao, e.Senha);
                         w.Write(e.VerificaBiometria);
                         w.Write(e.DuplaVerificacao);
                         w.Write(e.CartaoBarras);
@@ -279,7 +280,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                     w.Write(_templates.Count);
                     foreach (UsuarioBio u in _templates)
                     {
-                        Texto(w, u.Pis, u.Cpf, u.Template1, u.Template2);
+                        Texto(w, string.IsNullOrEmpty(u.Pis) ? u.Cpf : u.Pis, u.Template1, u.Template2);
                         w.Write(u.TipoTemplate);
                     }
                     break;
@@ -340,7 +341,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                         Empregado e = new Empregado();
                         e.Nome = r.ReadString();
                         e.Pis = r.ReadString();
-                        e.Cpf = r.ReadString();
+                        e.Cpf = e.Pis;
                         e.NomeExibicao = r.ReadString();
                         e.Senha = r.ReadString();
                         e.VerificaBiometria = r.ReadBoolean();
@@ -357,7 +358,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                     {
                         UsuarioBio u = new UsuarioBio();
                         u.Pis = r.ReadString();
-                        u.Cpf = r.ReadString();
+                        u.Cpf = u.Pis;
                         u.Template1 = r.ReadString();
                         u.Template2 = r.ReadString();
                         u.TipoTemplate = r.ReadInt32();

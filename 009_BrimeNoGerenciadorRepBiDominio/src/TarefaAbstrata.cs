@@ -171,18 +171,23 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             }
         }
 
+        /// <summary>
+        /// The final notification comes right after the task's own events and before the link is
+        /// closed: the SDKs take the result from those events, so a late final notification would
+        /// land on their next process.
+        /// </summary>
         protected void FinalizarComSucesso(string msg)
         {
-            EncerrarConexao();
             NotificarParaUsuario(msg, EnumEstadoNotificacaoParaUsuario.SUCESSO, EnumEstadoResultadoFinalProcesso.SUCESSO,
                 _repConexao.RepId, _repConexao.Local);
+            EncerrarConexao();
         }
 
         protected void FinalizarComFalha(string msg)
         {
-            EncerrarConexao();
             NotificarParaUsuario(msg, EnumEstadoNotificacaoParaUsuario.ERRO, EnumEstadoResultadoFinalProcesso.FALHA,
                 _repConexao.RepId, _repConexao.Local);
+            EncerrarConexao();
         }
 
         private void ClienteSocket_OnNotificarEnvioPing(object sender, NotificarEnvioPingEventArgs e)

@@ -1,8 +1,10 @@
 // Stand-in for the REP time clock: console host of SimuladorRepPlus (see SimuladorRep.cs and
 // SimuladorRepPlus.cs), which answers REP and REP Plus connections alike.
 //   mono RelogioRep.exe [--porta 51000] [--marcacoes PIS,PIS,...] [--papel 1,1] [--chave 16-char-key]
+//                       [--empregador CNPJ,RAZAO SOCIAL]
 // Each --marcacoes PIS becomes one punch in the record memory at start; --papel sets the status of
-// printer 1 and 2 (0 no paper, 1 paper, 2 not installed). Runs until killed.
+// printer 1 and 2 (0 no paper, 1 paper, 2 not installed); --empregador registers an employer at
+// start, as a REP Plus in use has (employees are refused without one). Runs until killed.
 using System;
 using System.Threading;
 
@@ -13,7 +15,7 @@ namespace Stubs.RelogioRep
         public static void Main(string[] args)
         {
             int porta = 51000;
-            string marcacoes = null, papel = null, chave = null;
+            string marcacoes = null, papel = null, chave = null, empregador = null;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -22,13 +24,19 @@ namespace Stubs.RelogioRep
                     case "--marcacoes": marcacoes = args[i + 1]; break;
                     case "--papel": papel = args[i + 1]; break;
                     case "--chave": chave = args[i + 1]; break;
+                    case "--empregador": empregador = args[i + 1]; break;
                 }
             }
-            SimuladorRep simulador = new SimuladorRepPlus(porta);
+            SimuladorRepPlus simulador = new SimuladorRepPlus(porta);
             simulador.Evento += texto => Console.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + texto);
             if (chave != null)
             {
                 simulador.Chave = chave;
+            }
+            if (empregador != null)
+            {
+                string[] dados = empregador.Split(new[] { ',' }, 2);
+                simulador.CadastrarEmpregador(dados[0], dados[1]);
             }
             if (papel != null)
             {

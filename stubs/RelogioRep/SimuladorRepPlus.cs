@@ -62,6 +62,23 @@ namespace Stubs.RelogioRep
         /// </summary>
         public List<byte[]> EmpregadosRepPlus { get; private set; } = new List<byte[]>();
 
+        /// <summary>
+        /// An employer already registered in the clock, as a REP in use has one: CNPJ, company
+        /// name, no CEI, no location.
+        /// </summary>
+        public void CadastrarEmpregador(string cnpj, string razaoSocial)
+        {
+            byte[] empregador = new byte[264];
+            empregador[0] = (byte)'1';
+            Array.Copy(Bcd(cnpj, 7), 0, empregador, 1, 7);
+            for (int i = 8; i < empregador.Length; i++)
+            {
+                empregador[i] = 0xB0;
+            }
+            Encoding.Default.GetBytes(razaoSocial, 0, Math.Min(razaoSocial.Length, 150), empregador, 14);
+            Empregador = empregador;
+        }
+
         public string PisEmpregadoRepPlus(int indice)
         {
             return Hex(EmpregadosRepPlus[indice], 0, 6);

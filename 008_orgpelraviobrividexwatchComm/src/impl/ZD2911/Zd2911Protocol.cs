@@ -65,10 +65,8 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
             if (!date.HasValue)
                 throw new System.ArgumentNullException();
 
-            // Only empty placeholders are passed here; the date argument is checked for null above
-            // but is not placed in the request.
             object para = new object();
-            object value = new object();
+            object value = date.Value;
             bool success = this.Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.Clock, para, this.Comm.Zd2911DeviceObject, value);
 
             if (!success) { throw new InvalidOperationException(exceptionMessage); }

@@ -816,8 +816,8 @@ namespace org.pelravio.brividex.watchComm.impl.InBio
         {            
             List <PrintPointLiFingerPrint> rsp = new List<PrintPointLiFingerPrint>();
             string pars = "Pin=" + employeeID.ToString();
-            var data=GetDeviceData("templatev10", pars, "", "");
-            return rsp;
+            var data=GetDeviceData("templatev10", "Size\tUID\tPin\tFingerID\tValid\tTemplate\tResverd\tEndTag", pars, "");
+            return ConvertDataToPrintPointLiFingerPrint(data) ?? rsp;
         }
 
         /// <summary>

@@ -13,7 +13,7 @@ namespace Brimeno.Tests.WatchCommSdk
     // InBio through the plcommpro stand-in (a panel in memory per ip:port).
     public class InBioTests
     {
-        [DllImport(@"ZkemkeeperAnyCpu//X64//plcommpro.dll")]
+        [DllImport("plcommpro")]
         static extern int Standin_Swipe(string ip, int port, string pin);
 
         static Watch Open(int port, string password)

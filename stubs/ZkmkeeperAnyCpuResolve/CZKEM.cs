@@ -1,22 +1,10 @@
 // Stand-in for the ZK device driver wrapper (class CZKEM of ZkmkeeperAnyCpuResolve), which is not
-// available here. Only the members org.pelravio.brividex.watchComm calls; they do nothing yet.
+// available here. watchComm calls only Connect_Net, GetLastError and Disconnect (to connect the
+// Face, PrintPointLi and BioLite types); the zkemkeeper stand-in has them, in the same form, and
+// reaches the simulated ZK device of stubs/ZKDevice.
 namespace ZkmkeeperAnyCpuResolve
 {
-    public class CZKEM
+    public class CZKEM : zkemkeeper.CZKEMClass
     {
-        public bool Connect_Net(string ipAddress, int port)
-        {
-            throw new System.NotImplementedException();
-        }
-
-        public bool GetLastError(ref int errorCode)
-        {
-            throw new System.NotImplementedException();
-        }
-
-        public void Disconnect()
-        {
-            throw new System.NotImplementedException();
-        }
     }
 }

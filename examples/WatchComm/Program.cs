@@ -28,6 +28,8 @@ namespace WatchCommExample
                 return 2;
             }
             var type = (WatchProtocolType)Enum.Parse(typeof(WatchProtocolType), args[0]);
+            if (SdkDevices.Handles(type))
+                return SdkDevices.Run(type, args[1], int.Parse(args[2]), args[3]);
             string key = args.Length > 4 ? args[4] : "";
             if (args[3] == "listen")
                 return Listen(type, args[1], int.Parse(args[2]), key);

@@ -25,6 +25,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             estEnvioConfigBio
         }
         private const Int32 NUM_USUARIO_POR_LISTA = 15;
+        private const UInt16 NUM_FAIXA_POR_LISTA = 16;
 
         private MsgTcpAplicacaoConfigGeral _msgConfigGeral;
         private MsgTcpAplicacaoConfigBio _msgConfigBio;
@@ -100,7 +101,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         private void InicializarClasses()
         {
             _msgConfigGeral = new MsgTcpAplicacaoConfigGeral();
-            _msgConfigBio = new MsgTcpAplicacaoConfigBio();
+            _msgConfigBio = new MsgTcpAplicacaoConfigBio(0, 0, 0, 0, 0, 0, 0, 2, 24, 0);
             _lstMsgLstCartoes = new List<MsgTcpAplicacaoLstCartoes>();
             _lstMsgLstUsuarios = new List<MsgTcpAplicacaoLstUsuarios>();
             _lstMsgLstTipoUsuarios = new List<MsgTcpAplicacaoLstTipoUsuarios>();
@@ -275,7 +276,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                     {
                         Byte[] temp = new Byte[2];
                         UInt16 index = 0;
-                        temp[0] = envelope.MsgAplicacaoEmBytes[5];
+                        temp[1] = envelope.MsgAplicacaoEmBytes[5];
                         temp[0] = envelope.MsgAplicacaoEmBytes[6];
                         index = BitConverter.ToUInt16(temp, 0);
                         if (index > 0 && index < _totRegUsuarios)
@@ -301,7 +302,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                     {
                         Byte[] temp = new Byte[2];
                         UInt16 index = 0;
-                        temp[0] = envelope.MsgAplicacaoEmBytes[5];
+                        temp[1] = envelope.MsgAplicacaoEmBytes[5];
                         temp[0] = envelope.MsgAplicacaoEmBytes[6];
                         index = BitConverter.ToUInt16(temp, 0);
                         if (index > _lstMsgLstFaixaHorario[0].RegTotal)
@@ -397,6 +398,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                 this.CarregarDadosHorarioVerao();
                 this.CarregarDadosReciboImpressao();
                 this.CarregarDadosCartoesUsuarios();
+                this.CarregarLstFaixaHorarios();
                 this.CarregarDadosConfigBio();
             }
             catch(AppBrimenoException exValidacao)
@@ -575,8 +577,38 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             faixaHorarios.HoraFimFeriado = 0xFF;
             faixaHorarios.HoraIniFeriado = 0xFF;
             faixaHorarios.MinutoFimFeriado = 0xFF;
-            faixaHorarios.HoraIniFeriado = 0xFF;
+            faixaHorarios.MinutoIniFeriado = 0xFF;
             return faixaHorarios;
+        }
+
+        /// <summary>
+        /// Two packets of 16 time ranges (indexes 1 and 17, RegTotal 32), every day of each range
+        /// set to 0xFF (unset).
+        /// </summary>
+        private void CarregarLstFaixaHorarios()
+        {
+            _lstMsgLstFaixaHorario = new List<MsgTcpAplicacaoLstFaixaHorarios>();
+            for (Int32 pacote = 0; pacote < 2; pacote++)
+            {
+                MsgTcpAplicacaoLstFaixaHorarios pacoteFaixas = new MsgTcpAplicacaoLstFaixaHorarios();
+                pacoteFaixas.RegTotal = 2 * NUM_FAIXA_POR_LISTA;
+                pacoteFaixas.RegMsg = NUM_FAIXA_POR_LISTA;
+                pacoteFaixas.Index = (UInt16)(pacote * NUM_FAIXA_POR_LISTA + 1);
+                for (Int32 i = 0; i < NUM_FAIXA_POR_LISTA; i++)
+                {
+                    Faixa faixaHorarios = new Faixa();
+                    faixaHorarios = this.InicializarFaixaHorarioDomingo(faixaHorarios);
+                    faixaHorarios = this.InicializarFaixaHorarioSegunda(faixaHorarios);
+                    faixaHorarios = this.InicializarFaixaHorarioTerca(faixaHorarios);
+                    faixaHorarios = this.InicializarFaixaHorarioQuarta(faixaHorarios);
+                    faixaHorarios = this.InicializarFaixaHorarioQuinta(faixaHorarios);
+                    faixaHorarios = this.InicializarFaixaHorarioSexta(faixaHorarios);
+                    faixaHorarios = this.InicializarFaixaHorarioSabado(faixaHorarios);
+                    faixaHorarios = this.InicializarFaixaHorarioFeriado(faixaHorarios);
+                    pacoteFaixas.Add(faixaHorarios);
+                }
+                _lstMsgLstFaixaHorario.Add(pacoteFaixas);
+            }
         }
 
         private void CarregarDadosCartoesUsuarios()

@@ -286,10 +286,15 @@ namespace Stubs.RelogioRep
                 case 3:
                     return ResponderConfiguracao(m);
                 case 4:
-                    return ResponderEmpregados(conexao, m);
+                    return ResponderListaLegada(m) ?? ResponderEmpregados(conexao, m);
                 case 6:
                 case 7:
                     return ResponderBio(m);
+                case 19:
+                    // Biometric settings of the older clock (reader, identification, verification,
+                    // filter, capture): command + 100 with 1 (done).
+                    Registrar("Configurações biométricas recebidas: " + BitConverter.ToString(m, 2));
+                    return new byte[] { 19, (byte)(m[1] + 100), 1 };
                 case 0xFA:
                     return ResponderTeste(m);
             }
@@ -323,6 +328,24 @@ namespace Stubs.RelogioRep
                     break;
             }
             return new byte[] { 3, 0, m[1], 0 };
+        }
+
+        /// <summary>
+        /// Lists of the older clock, told apart from the employee commands of group 4 by their
+        /// length: cards (1), users (2), user types (3) and time ranges (4), each with total, count
+        /// and first index (2 bytes each). Answered 4/0 with the command, the total and the index
+        /// of the next record expected ([5..6]); null for any other request.
+        /// </summary>
+        private byte[] ResponderListaLegada(byte[] m)
+        {
+            int[] tamanhos = { 0, 208, 278, 21, 520 };
+            if (m[1] < 1 || m[1] > 4 || m.Length != tamanhos[m[1]])
+            {
+                return null;
+            }
+            int indice = (m[6] << 8) | m[7], proximo = indice + ((m[4] << 8) | m[5]);
+            Registrar("Lista " + m[1] + " recebida: registros " + indice + " a " + (proximo - 1) + " de " + ((m[2] << 8) | m[3]));
+            return new byte[] { 4, 0, m[1], m[2], m[3], (byte)(proximo >> 8), (byte)proximo };
         }
 
         /// <summary>

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Threading;
+using BrimeNo.GerenciadorRep.Bi.Dominio;
+using Brimeno.Tests.Da;
+using Stubs.RelogioRep;
+using Xunit;
+using Dal = BrimeNo.GerenciadorRep.Da;
+using Ent = BrimeNo.GerenciadorRep.Bi.Entidade;
+
+namespace Brimeno.Tests.Dominio
+{
+    public class DominioTests : BancoTeste
+    {
+        private Ent.RepBase NovoRep()
+        {
+            var rep = new Ent.RepBase { TerminalId = 1, Ip = "127.0.0.1", Desc = "Portaria", EmpregadorId = 1, Porta = 3000, Local = "Portaria" };
+            var dao = new Dal.RepBase();
+            dao.InserirRep(rep);
+            dao.InserirConfiguracoes(rep);
+            return rep;
+        }
+
+        [Fact]
+        public void ConfigGeraisChegaAoFimNoRelogio()
+        {
+            var cadastro = NovoRep();
+            Executar(Banco, "INSERT INTO ConfiguracaoBio (ConfiguracaoBioId, AjusteBiometricoId) VALUES (1, 2); INSERT INTO RepConfiguracaoBio VALUES (" + cadastro.RepId + ", 1);"
+                + "INSERT INTO Empregado (nomeExibicao, numero, senha) VALUES ('ANA', 101, '1234'), ('BETO', 102, '')");
+            Ent.RegistrySingleton.GetInstance().PINGINATIVO = 1;
+            var eventos = new List<string>();
+            NotificarParaUsuarioEventArgs fim = null;
+            var terminou = new ManualResetEventSlim();
+            using (var relogio = new SimuladorRep(0))
+            {
+                relogio.Evento += texto => { lock (eventos) eventos.Add(texto); };
+                var rep = new RepBio("127.0.0.1", relogio.Porta, (ushort)cadastro.RepId, relogio.Chave, null, "Portaria", "", "", "", false, 0, 0, 5000);
+                var gerenciador = GerenciadorConfigGerais.getInstance(rep);
+                gerenciador.OnNotificarParaUsuario += (s, e) => { fim = e; terminou.Set(); };
+                gerenciador.CarregarDados();
+                gerenciador.IniciarProcesso();
+                Assert.True(terminou.Wait(15000));
+                gerenciador.EncerrarConexao();
+            }
+            Assert.Equal(EnumEstadoResultadoFinalProcesso.SUCESSO, fim.EstadoResultadoProcesso);
+            lock (eventos)
+            {
+                Assert.Contains("Lista 2 recebida: registros 1 a 2 de 2", eventos);
+                Assert.Contains("Lista 4 recebida: registros 17 a 32 de 32", eventos);
+                // Preset 2 of the database: identification 7, verification 4, filter 1, capture 1.
+                Assert.Equal("Configurações biométricas recebidas: 00-07-04-01-01", eventos[eventos.Count - 1]);
+            }
+        }
+
+        [Fact]
+        public void RepBarrasAtualizaCodigoEmpresa()
+        {
+            var cadastro = NovoRep();
+            Executar(Banco, "INSERT INTO ConfiguracaoBarras VALUES (1, 77); INSERT INTO RepConfiguracaoBarras VALUES (" + cadastro.RepId + ", 1)");
+            var barras = new RepBarras("127.0.0.1", 3000, (ushort)cadastro.RepId);
+            Assert.Equal(77, barras.PesquisarCodigoEmpresa(CommandType.Text));
+            Assert.Equal(1, barras.AtualizarCodigoEmpresa(new Ent.RepBarras { CodEmpresa = 88 }, CommandType.Text));
+            Assert.Equal(88, barras.PesquisarCodigoEmpresa(CommandType.Text));
+        }
+    }
+
+    public class LogManagerBITests
+    {
+        [Fact]
+        public void GravaLogDoDiaNaPastaDoPrograma()
+        {
+            string tipo = "Teste" + Guid.NewGuid().ToString("N");
+            LogManagerBI.GravarLog(tipo, "primeira", false);
+            LogManagerBI.GravarLog(tipo, "segunda", false);
+            string arquivo = Path.Combine(System.Windows.Forms.Application.StartupPath, "LOG", "Log_" + tipo + "_" + DateTime.Now.ToString("dd.MM") + ".txt");
+            try
+            {
+                Assert.Equal(new[] { "primeira", "segunda" }, File.ReadAllLines(arquivo));
+            }
+            finally
+            {
+                File.Delete(arquivo);
+            }
+        }
+    }
+}

@@ -38,6 +38,7 @@ namespace Brimeno.Tests.Dominio
                 relogio.Evento += texto => { lock (eventos) eventos.Add(texto); };
                 var rep = new RepBio("127.0.0.1", relogio.Porta, (ushort)cadastro.RepId, relogio.Chave, null, "Portaria", "", "", "", false, 0, 0, 5000);
                 var gerenciador = GerenciadorConfigGerais.getInstance(rep);
+                gerenciador.ChamadaSDK = true; // no log file in the test host's folder
                 gerenciador.OnNotificarParaUsuario += (s, e) => { fim = e; terminou.Set(); };
                 gerenciador.CarregarDados();
                 gerenciador.IniciarProcesso();
@@ -74,7 +75,8 @@ namespace Brimeno.Tests.Dominio
             string tipo = "Teste" + Guid.NewGuid().ToString("N");
             LogManagerBI.GravarLog(tipo, "primeira", false);
             LogManagerBI.GravarLog(tipo, "segunda", false);
-            string arquivo = Path.Combine(System.Windows.Forms.Application.StartupPath, "LOG", "Log_" + tipo + "_" + DateTime.Now.ToString("dd.MM") + ".txt");
+            string pasta = Path.Combine(System.Windows.Forms.Application.StartupPath, "LOG");
+            string arquivo = Path.Combine(pasta, "Log_" + tipo + "_" + DateTime.Now.ToString("dd.MM") + ".txt");
             try
             {
                 Assert.Equal(new[] { "primeira", "segunda" }, File.ReadAllLines(arquivo));
@@ -82,6 +84,8 @@ namespace Brimeno.Tests.Dominio
             finally
             {
                 File.Delete(arquivo);
+                if (Directory.GetFileSystemEntries(pasta).Length == 0)
+                    Directory.Delete(pasta);
             }
         }
     }

@@ -949,17 +949,17 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
 
         
         /// <summary>
-        /// Pads the display name to 16 characters. An empty name becomes 16 copies of char 0xFF.
-        /// Otherwise spaces are added alternately on the right and left, so "ANA" ends with 6
-        /// spaces before it and 7 after. A name already 16 or more characters long is returned
-        /// unchanged.
+        /// Pads the display name to the 12 characters of a user record. An empty name becomes 12
+        /// copies of char 0xFF. Otherwise spaces are added alternately on the right and left, so
+        /// "ANA" ends with 4 spaces before it and 5 after. A name already 12 or more characters
+        /// long is returned unchanged.
         /// </summary>
         private String Centralizado12(String nome)
         {
             StringBuilder builder = new StringBuilder(nome);
             if (nome == String.Empty)
             {
-                while (builder.Length < 16)
+                while (builder.Length < 12)
                 {
                     builder.Append(Convert.ToChar(0xFF));
                 }
@@ -967,10 +967,10 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             }
             else
             {
-                while (builder.Length < 16)
+                while (builder.Length < 12)
                 {
                     builder.Append(" ");
-                    if (builder.Length != 16)
+                    if (builder.Length != 12)
                     {
                         builder.Insert(0, " ");
                     }

@@ -29,6 +29,8 @@ namespace Brimeno.Tests.Dominio
             var cadastro = NovoRep();
             Executar(Banco, "INSERT INTO ConfiguracaoBio (ConfiguracaoBioId, AjusteBiometricoId) VALUES (1, 2); INSERT INTO RepConfiguracaoBio VALUES (" + cadastro.RepId + ", 1);"
                 + "INSERT INTO Empregado (nomeExibicao, numero, senha) VALUES ('ANA', 101, '1234'), ('BETO', 102, '')");
+            for (int i = 3; i <= 13; i++) // 13 users still fit one packet of 15 records
+                Executar(Banco, "INSERT INTO Empregado (nomeExibicao, numero, senha) VALUES ('EMPREGADO" + i + "', " + (100 + i) + ", '')");
             Ent.RegistrySingleton.GetInstance().PINGINATIVO = 1;
             var eventos = new List<string>();
             NotificarParaUsuarioEventArgs fim = null;
@@ -48,7 +50,7 @@ namespace Brimeno.Tests.Dominio
             Assert.Equal(EnumEstadoResultadoFinalProcesso.SUCESSO, fim.EstadoResultadoProcesso);
             lock (eventos)
             {
-                Assert.Contains("Lista 2 recebida: registros 1 a 2 de 2", eventos);
+                Assert.Contains("Lista 2 recebida: registros 1 a 13 de 13", eventos);
                 Assert.Contains("Lista 4 recebida: registros 17 a 32 de 32", eventos);
                 // Preset 2 of the database: identification 7, verification 4, filter 1, capture 1.
                 Assert.Equal("Configurações biométricas recebidas: 00-07-04-01-01", eventos[eventos.Count - 1]);

@@ -1,10 +1,14 @@
 // Example caller of the watchComm library: connects to one clock and runs the job named on the
 // command line, as a program that loads the library would.
 // Usage: WatchCommExample.exe <type> <ip> <port> <job> [access key]
-//   type: a WatchProtocolType (PrintPoint, REPC, MicroPoint, MicroPointIp, HenryPrisma, ...)
-//   job:  connect, listen, clock, mrp, collect, employees, credentials, masters, templates,
-//         settings, admin, status, relogio (see the cases below)
+//   type: a WatchProtocolType: PrintPoint, MiniPrint, PrintPointIII, MicroPoint, MicroPointIp,
+//         HenryPrisma, HenryHexa, Modem
+//   job:  connect, listen, clock, mrp, collect, employees, credentials, templates, settings,
+//         admin, status, relogio
+// PrintPointIII also needs the clock's RSA key and the link user: set WATCHCOMM_RSA to
+// "modulus,exponent,user,password" (hex modulus and exponent).
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -12,6 +16,7 @@ using System.Threading;
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.business;
 using org.pelravio.brividex.watchComm.impl;
+using org.pelravio.brividex.watchComm.impl.micropointip;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 
 namespace WatchCommExample
@@ -28,31 +33,67 @@ namespace WatchCommExample
                 return 2;
             }
             var type = (WatchProtocolType)Enum.Parse(typeof(WatchProtocolType), args[0]);
-            string key = args.Length > 4 ? args[4] : "";
-            if (args[3] == "listen")
-                return Listen(type, args[1], int.Parse(args[2]), key);
+            string ip = args[1], job = args[3], key = args.Length > 4 ? args[4] : "";
+            int port = int.Parse(args[2]);
+            if (job == "listen")
+                return Listen(type, ip, port, key);
+            if (job == "relogio")
+                return Relogio(ip);
             // In connected mode the link stays open between calls; otherwise each call opens its own.
-            WatchConnectionType mode = args[3] == "connect" ? WatchConnectionType.ConnectedMode : WatchConnectionType.DisconnectedMode;
-            var w = new WatchComm(type, new TCPComm(args[1], int.Parse(args[2])), 1, key, mode, "1.0.0");
-            switch (args[3])
+            WatchConnectionType mode = job == "connect" ? WatchConnectionType.ConnectedMode : WatchConnectionType.DisconnectedMode;
+            WatchComm w = Create(type, new TCPComm(ip, port), key, mode);
+            string family = Family(type);
+            switch (job + " " + family)
             {
-                case "connect":
+                case "connect PrintPoint": case "connect MicroPointIp": case "connect Henry": case "connect MicroPoint":
                     w.OpenConnection();
-                    Console.WriteLine("Connected: {0}", Status(w, type));
+                    Console.WriteLine("Connected: {0}", Status(w, family));
                     w.CloseConnection();
                     break;
-                case "clock":
+                case "connect Modem":
+                    w.OpenConnection();
+                    Console.WriteLine("Modem of clock {0}", w.GetModemStatus().WatchIdentification);
+                    w.TerminateModemConnection();
+                    w.CloseConnection();
+                    break;
+                case "clock PrintPoint":
                     w.SetDateTime(DateTime.Now);
-                    w.AddConfiguration(EConfigurationType.DST, new DateTime(DateTime.Now.Year, 10, 20), new DateTime(DateTime.Now.Year + 1, 2, 16));
+                    w.AddConfiguration(EConfigurationType.DST, new DateTime(DateTime.Now.Year, 10, 20), new DateTime(DateTime.Now.Year + 1, 2, 16), "");
                     w.SendSettings();
-                    Console.WriteLine("Clock set to {0}, DST from {1:d}", DateTime.Now, w.GetPrintPointStatus().DSTStart);
+                    Console.WriteLine("Clock {0}, DST from {1:d}", w.GetPrintPointStatus().DataAndTime, w.GetPrintPointStatus().DSTStart);
                     break;
-                case "mrp":
+                case "clock MicroPointIp":
+                    w.SetDateTime(DateTime.Now);
+                    w.SetDST(new DateTime(DateTime.Now.Year, 10, 20), new DateTime(DateTime.Now.Year, 2, 16));
+                    MicroPointIpStatusMessage ips = w.GetMicroPointIpStatus();
+                    Console.WriteLine("Clock {0}, DST {1}", ips.DateAndTime, ips.DstStatus);
+                    break;
+                case "clock Henry":
+                case "clock MicroPoint":
+                    w.SetDateTimeAndDST(DateTime.Now, new DateTime(DateTime.Now.Year, 10, 20), new DateTime(DateTime.Now.Year + 1, 2, 16));
+                    Console.WriteLine("Clock set: {0}", Status(w, family));
+                    break;
+                case "mrp PrintPoint":
                     for (MRPRecord[] batch = w.InquiryMRPRecords(false, false, true, false); batch != null; batch = w.ConfirmationReceiptMRPRecords())
-                        foreach (MRPRecord r in batch)
-                            Console.WriteLine(r);
+                        foreach (MRPRecord_RegistrationMarkingPoint r in batch)
+                            Console.WriteLine("{0} {1} {2}", r.NSR, r.DateTimeMarkingPoint, r.Pis);
                     break;
-                case "employees":
+                case "mrp Henry":
+                    foreach (MRPRecord_RegistrationMarkingPoint r in w.InquiryMRPRecords(false, false, true, false))
+                        Console.WriteLine("{0} {1} {2}", r.NSR, r.DateTimeMarkingPoint, r.Pis);
+                    break;
+                case "collect MicroPointIp":
+                case "collect MicroPoint":
+                    if (family == "MicroPoint")
+                        foreach (AbstractPunchMessage p in w.CollectAll())
+                            Console.WriteLine("Collected {0} {1}", p.ID, p.Date);
+                    w.StartBackupCollect();
+                    if (family == "MicroPoint")
+                        Console.WriteLine("Current (kept): {0}", Punch(w.CollectWithoutRemoving()));
+                    for (AbstractMessage p = w.GetCurrentPunch(); p != null; p = w.RemoveCurrentPunch())
+                        Console.WriteLine("Collected {0}", Punch(p));
+                    break;
+                case "employees PrintPoint":
                     w.AddEmployee(Pis, "JOSE DA SILVA", "1234");
                     w.AddEmployee(Pis2, "MARIA SOUZA", "4321");
                     w.IncludeEmployeesList(true, false);
@@ -62,7 +103,16 @@ namespace WatchCommExample
                         Console.WriteLine("{0} {1}", e.Pis, e.Name.Trim());
                     w.ClearClockEmployeesList();
                     break;
-                case "credentials":
+                case "employees Henry":
+                    w.AddEmployee(Pis, "JOSE DA SILVA", false, "1001");
+                    w.AddEmployee(Pis2, "MARIA SOUZA", false, "1002");
+                    w.IncludeEmployeesList();
+                    w.AddEmployee(Pis2, "MARIA SOUZA", false, "1002");
+                    w.ExcludeEmployeesList();
+                    foreach (PrintPointEmployee e in w.InquiryEmployeeList())
+                        Console.WriteLine("{0} {1} card {2}", e.Pis, e.Name, e.Credentials[0].Credential);
+                    break;
+                case "credentials PrintPoint":
                     w.AddCredential("12345678901234567890", Pis, 1);
                     w.IncludeCredentialList(false);
                     foreach (PrintPointCredential c in w.InquiryCredentialsList(Pis))
@@ -72,13 +122,41 @@ namespace WatchCommExample
                     Console.WriteLine("Masters: {0}", w.GetPrintPointStatus().MasterOccupation);
                     w.ClearClockCredentialsList();
                     break;
-                case "templates":
+                case "credentials MicroPointIp":
+                    var header = new MicroPointIpCredentialListHeader { OperationMode = EOperationMode.WhiteList, CardReaderApplies = ECardReader.CardReader1, HasPassword = true, CardReaderPasswordApplies = ECardReader.CardReader1 };
+                    w.SendSettings(8, false, false, EEntryDirection.RightToLeft, ETriggerType.None, 0, ENumberCardReaders.One);
+                    w.SetCredentialListHeader(header);
+                    w.SendCredential(header, 8, new MicroPointIpCredential { CredentialNumber = 12345678, HasPassword = true, Password = "4321" });
+                    w.CredentialList(true);
+                    Console.WriteLine("Credential password {0}", w.GetCredentialFromList(header, 8, 12345678).Password);
+                    w.RemoveCredentialFromList(8, 12345678);
+                    break;
+                case "credentials MicroPoint":
+                    var cards = new CardCollection();
+                    cards.Add(new Card { Code = "00000000000000012345" });
+                    w.setCardList(cards);
+                    w.Master(77, 1234, true, true, false);
+                    Console.WriteLine("Status: {0}", Status(w, family));
+                    break;
+                case "credentials Henry":
+                    w.AddMaster("12345678909", "supervisor", "1234", "1", true, true, true, true, true, true);
+                    w.SendMasterList();
+                    w.ClearMasterList();
+                    Console.WriteLine("Supervisors sent and cleared");
+                    break;
+                case "templates PrintPoint":
                     w.IncludeFingerPrint(Pis, "0123456789012345", EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb, EfingerPrintSensor.Sagem);
                     PrintPointFingerPrintMessage fp = w.InquiryFingerPrint(InquiryFingerPrintType.All);
                     Console.WriteLine("{0} {1}", fp.PIS, fp.FingerPrint);
                     w.ExcludeFingerPrint(Pis);
                     break;
-                case "settings":
+                case "templates Henry":
+                    string template = Convert.ToBase64String(Enumerable.Range(0, 384).Select(i => (byte)(i % 250 + 1)).ToArray());
+                    w.IncludeFingerPrint("1", EFingerPrintType.RightIndicator, template);
+                    Console.WriteLine("Templates of 1: {0}", w.InquiryFingerPrint("1").Length);
+                    w.ExcludeFingerPrint("1");
+                    break;
+                case "settings PrintPoint":
                     w.AddConfiguration(EConfigurationType.EnabledWiegand26Bits, true);
                     w.SendSettings();
                     w.AddParcialConfiguration(ParcialConfigurationType.LenghtBobbin, 50);
@@ -88,7 +166,34 @@ namespace WatchCommExample
                     PrintPointStatusMessage st = w.GetPrintPointStatus();
                     Console.WriteLine("Wiegand 26: {0}, bobbin {1}", st.Enabled_Wiegand26Bits, st.LenghtBobbin);
                     break;
-                case "admin":
+                case "settings MicroPointIp":
+                    var holidays = new HolidayCollection();
+                    holidays.Add(new Holiday { Day = 25, Month = 12 });
+                    w.setHoliday(holidays);
+                    var slots = new ShiftTableCollection { Id = 1 };
+                    slots.Add(new ShiftTable { Inicio = "0800", Fim = "1200" });
+                    w.UpdateShiftTable(slots);
+                    w.setJourneyWorking(new WeeklyJourneyWorking { Id = 1, Sunday = 1, Monday = 1, Tuesday = 1, Wednesday = 1, Thursday = 1, Friday = 1, Saturday = 1 });
+                    var rings = new AlarmRingsCollection();
+                    rings.Add(new MicroPointIpAlarmRings { WeekDay = EWeekDay.Monday, TimeAlarm = "08:00", Duration = 5 });
+                    w.AlarmRing(rings);
+                    w.AlarmRing(true);
+                    w.ConfigureMessage(1, "BOM DIA");
+                    w.Message(true);
+                    MicroPointIpStatusMessage ms = w.GetMicroPointIpStatus();
+                    Console.WriteLine("Shift tables {0}, alarms {1}, messages {2}", ms.TimeSlotsLoaded, ms.AlarmRingsLoaded, ms.MessagesLoaded);
+                    break;
+                case "settings MicroPoint":
+                    w.ConfigureCard("NNNNNNNNXXXX");
+                    w.setHoliday(25, 12);
+                    Console.WriteLine("Card format {0}", w.InquiryCardFormat());
+                    break;
+                case "settings Henry":
+                    w.AddConfiguration(EConfigurationType.HenryLoginForAdmSystem, "admin");
+                    w.SendSettings();
+                    Console.WriteLine("Status: {0}", Status(w, family));
+                    break;
+                case "admin PrintPoint":
                     w.FirstActivation("00004003650012345", "123456");
                     w.Activation("123456");
                     w.ChangeEmployer(EmployeerType.CNPJ, "12345678000190", "", "EMPRESA EXEMPLO", "RUA DAS FLORES 10");
@@ -102,31 +207,73 @@ namespace WatchCommExample
                     File.Delete(firmware);
                     Console.WriteLine("Serial {0}, firmware {1}", w.InquirySerialNumberOfREPAndMemory().SerialNumber, w.GetPrintPointStatus().FirmwareVersion);
                     break;
-                case "status":
+                case "admin Henry":
+                    w.ChangeEmployer(EmployeerType.CNPJ, "12345678000190", "", "EMPRESA EXEMPLO", "RUA DAS FLORES 10");
+                    Console.WriteLine("Employer: {0}", w.InquiryEmployeer().Name);
+                    break;
+                case "status PrintPoint":
                     PrintPointStatusMessage s = w.GetPrintPointStatus();
                     Console.WriteLine("Clock {0}, employees {1}, last NSR {2}", s.DataAndTime, s.EmployeesOccupation, s.FinallyNSR);
                     Console.WriteLine("Immediate: {0}, MAC {1}", w.GetImmediateStatus().MRPState, w.GetMAC().MACAddress);
                     break;
+                case "status MicroPointIp": case "status Henry": case "status MicroPoint":
+                    Console.WriteLine(Status(w, family));
+                    break;
                 default:
-                    Console.WriteLine("Unknown job " + args[3]);
+                    Console.WriteLine("Job {0} is not offered for {1}", job, type);
                     return 2;
             }
             return 0;
         }
 
-        // The status inquiry each family answers.
-        static object Status(WatchComm w, WatchProtocolType type)
+        static WatchComm Create(WatchProtocolType type, IComm comm, string key, WatchConnectionType mode)
+        {
+            string rsa = Environment.GetEnvironmentVariable("WATCHCOMM_RSA");
+            if (string.IsNullOrEmpty(rsa))
+                return new WatchComm(type, comm, 1, key, mode, "1.0.0");
+            string[] r = rsa.Split(',');
+            return new WatchComm(type, comm, 1, key, mode, "1.0.0", r[0], r[1], r[2], r[3], "12345678909");
+        }
+
+        static string Family(WatchProtocolType type)
         {
             switch (type)
             {
                 case WatchProtocolType.PrintPoint: case WatchProtocolType.MiniPrint: case WatchProtocolType.TimePointCV9814:
                 case WatchProtocolType.PrintPointIII: case WatchProtocolType.REPC:
-                    return w.GetPrintPointStatus().DataAndTime;
-                case WatchProtocolType.MicroPointIp:
-                    return w.GetMicroPointIpStatus();
+                    return "PrintPoint";
+                case WatchProtocolType.HenryPrisma: case WatchProtocolType.HenryHexa:
+                    return "Henry";
+                case WatchProtocolType.MicroPoint: case WatchProtocolType.MiniPoint: case WatchProtocolType.BioPoint:
+                    return "MicroPoint";
                 default:
-                    return w.GetStatus();
+                    return type.ToString();
             }
+        }
+
+        // The status inquiry each family answers.
+        static object Status(WatchComm w, string family)
+        {
+            switch (family)
+            {
+                case "PrintPoint":
+                    return w.GetPrintPointStatus().DataAndTime;
+                case "MicroPointIp":
+                    MicroPointIpStatusMessage s = w.GetMicroPointIpStatus();
+                    return s.DateAndTime + ", " + s.TotalRecords + " records";
+                case "Henry":
+                    var h = (org.pelravio.brividex.watchComm.impl.Henry.HenryStatus)w.GetStatus();
+                    return h.DateTimeCurrent + ", login " + h.LoginForAdmSystem + ", " + h.CountRecords + " records";
+                default:
+                    var m = (org.pelravio.brividex.watchComm.impl.micropoint.MicroPointStatusMessage)w.GetStatus();
+                    return m.Date + ", " + m.RecordsCount + " records, " + m.CardsInList + " cards";
+            }
+        }
+
+        static string Punch(AbstractMessage m)
+        {
+            var p = m as AbstractPunchMessage;
+            return p == null ? "none" : p.ID + " " + p.Date;
         }
 
         // Server mode: the clock's modem dials in; the listener identifies it and hands over the link.
@@ -143,6 +290,18 @@ namespace WatchCommExample
             w.SetDateTime(DateTime.Now);
             Console.WriteLine("Clock 1 connected in; clock set to {0}", DateTime.Now);
             listener.StopListening();
+            return 0;
+        }
+
+        // The simple facade: clock and punch collection of a MicroPoint on TCP port 3000.
+        static int Relogio(string ip)
+        {
+            var r = new Relogio();
+            r.setDataHora(ip, DateTime.Now.ToString(), "01001");
+            string folder = Path.Combine(Path.GetTempPath(), "relogio");
+            Directory.CreateDirectory(folder);
+            r.coletaPorIP(ip, folder, "coleta.txt", "01001");
+            Console.WriteLine(File.ReadAllText(Path.Combine(folder, "coleta.txt")));
             return 0;
         }
     }

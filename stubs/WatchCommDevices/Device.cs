@@ -22,6 +22,12 @@ namespace WatchCommDevices
         /// <summary>The frames the device sends back for one received frame.</summary>
         public abstract IEnumerable<byte[]> Answer(byte[] frame);
 
+        /// <summary>Frames the device sends by itself on a link the host leaves idle after opening it.</summary>
+        public virtual IEnumerable<byte[]> Greeting()
+        {
+            yield break;
+        }
+
         /// <summary>Identification the modem in front of the clock gives when it dials in.</summary>
         public int WatchId = 1;
         public string ClientId = "CLIENT01";
@@ -163,6 +169,13 @@ namespace WatchCommDevices
                 try
                 {
                     NetworkStream s = client.GetStream();
+                    if (!client.Client.Poll(300000, SelectMode.SelectRead))
+                    {
+                        List<byte[]> greeting;
+                        lock (device) greeting = device.Greeting().ToList();
+                        foreach (byte[] g in greeting)
+                            s.Write(g, 0, g.Length);
+                    }
                     var pending = new List<byte>();
                     var chunk = new byte[4096];
                     int n;

@@ -203,10 +203,10 @@ namespace org.pelravio.brividex.watchComm.impl
                     // These packet types read into a 1040-byte buffer; all others use 255 bytes.
                     // The resend branches below repeat this choice, but only by PrintPoint and
                     // RepC type.
-                    if (typeof(impl.printpoint.PrintPointPacket).Equals(sendPacket.GetType())
+                    if (sendPacket != null && (typeof(impl.printpoint.PrintPointPacket).Equals(sendPacket.GetType())
                         || typeof(impl.minipoint.MiniPointPacket).Equals(sendPacket.GetType())
                         || typeof(modem.ModemPacket).Equals(sendPacket.GetType())
-                        || typeof(RepC.RepCPacket).Equals(sendPacket.GetType()))
+                        || typeof(RepC.RepCPacket).Equals(sendPacket.GetType())))
                     {
                         readBuffer = new byte[1040];
                     }

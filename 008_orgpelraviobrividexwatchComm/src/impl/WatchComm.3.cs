@@ -110,12 +110,13 @@ namespace org.pelravio.brividex.watchComm.impl
             protocol.Comm.Open();
 
             // The AES parameters are refreshed right after the transport opens, and only for these
-            // protocol types when acting as server. Other types open without that exchange.
+            // protocol types when acting as client: an accepted link negotiated them already.
+            // Other types open without that exchange.
             if (protocol.type == WatchProtocolType.PrintPointIII || 
                 protocol.type == WatchProtocolType.HenryHexa ||
                 protocol.Type == WatchProtocolType.REPC)
             {
-                if (protocol.Comm.OperationType == OperationType.Server)
+                if (protocol.Comm.OperationType == OperationType.Client)
                 {
                     protocol.UpdateAESParametersMessage();
                 }
@@ -148,7 +149,7 @@ namespace org.pelravio.brividex.watchComm.impl
             if (protocol.type == WatchProtocolType.PrintPointIII || 
                 protocol.Type == WatchProtocolType.REPC)
             {
-                if (protocol.Comm.OperationType == OperationType.Server)
+                if (protocol.Comm.OperationType == OperationType.Client)
                 {
                     protocol.UpdateAESParametersMessage();
                 }

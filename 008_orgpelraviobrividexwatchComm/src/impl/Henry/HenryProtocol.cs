@@ -1039,7 +1039,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
             {
                 nrsInicial = GetNsrNextFromDateTime(startDate.Value); 
             }
-            else
+            else if (startNSR != "")
             {
                 nrsInicial = Convert.ToInt64(startNSR);
             }

@@ -115,7 +115,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
 
             byte flagsByte2 = _data[index++];
             this.UsesValidPeriod = ((flagsByte2 >> 1) % 2) == 1;
-            this.OutOfPeriodBehavior = ((flagsByte2 % 2) == 1 ? ECredentialOutOfPeriodBehavior.NotGrant : ECredentialOutOfPeriodBehavior.Grant);
+            this.OutOfPeriodBehavior = ((flagsByte2 % 2) == 1 ? ECredentialOutOfPeriodBehavior.Grant : ECredentialOutOfPeriodBehavior.NotGrant);
 
             if (this.UsesValidPeriod)
             {

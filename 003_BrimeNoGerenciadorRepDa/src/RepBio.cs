@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Framework.Core;
-using Framework.Core.Comum;
 using System.Data;
-using Framework.Core.Da;
 using System.Data.Common;
 using System.Data.OleDb;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
@@ -33,7 +31,7 @@ namespace BrimeNo.GerenciadorRep.Da
 			{
 				using (DbCommand dbCommand = ConexaoDao.getInstance().Provedor.Comando(sqlCommand))
 				{
-					identificador = ExecuteNonQuery(dbCommand);
+					identificador = RetornarPrimeiroCampo(dbCommand);
 
 				}
 			}

@@ -287,8 +287,7 @@ namespace WatchCommExample
             Console.WriteLine("Waiting for clock 1 on {0}:{1}", ip, port);
             connected.WaitOne();
             var w = new WatchComm(type, link, 1, key, WatchConnectionType.ConnectedMode, "1.0.0");
-            w.SetDateTime(DateTime.Now);
-            Console.WriteLine("Clock 1 connected in; clock set to {0}", DateTime.Now);
+            Console.WriteLine("Clock 1 connected in: {0}", Status(w, Family(type)));
             listener.StopListening();
             return 0;
         }

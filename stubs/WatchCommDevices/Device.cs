@@ -22,6 +22,11 @@ namespace WatchCommDevices
         /// <summary>The frames the device sends back for one received frame.</summary>
         public abstract IEnumerable<byte[]> Answer(byte[] frame);
 
+        /// <summary>A link to the device opens.</summary>
+        public virtual void Connected()
+        {
+        }
+
         /// <summary>Frames the device sends by itself on a link the host leaves idle after opening it.</summary>
         public virtual IEnumerable<byte[]> Greeting()
         {
@@ -169,6 +174,7 @@ namespace WatchCommDevices
                 try
                 {
                     NetworkStream s = client.GetStream();
+                    lock (device) device.Connected();
                     if (!client.Client.Poll(300000, SelectMode.SelectRead))
                     {
                         List<byte[]> greeting;

@@ -94,7 +94,8 @@ namespace WatchCommDevices
                 case 2: // clear programming; types 1 and 6 hold the card list
                     if (d[0] == 1 || d[0] == 6) s.Credentials.Clear();
                     break;
-                case 170: // one card of the list
+                case Punch: // one card of the list, sent under the punch code
+                case 170:
                     s.Credentials[Digits(d, 0, 10)] = "";
                     break;
                 case 1: // remove one card

@@ -1,9 +1,12 @@
 // Stand-in for the PrintPoint family of time clocks (PrintPoint, MiniPrint, TimePoint with protocol
 // byte A0; PrintPointIII and REPC with A1): frames F8 proto func ts lenHi lenLo data ck F0, with
-// F8/F0/10 escaped as 10 28 / 10 20 / 10 40 and ck the XOR of proto through data.
+// F8/F0/10 escaped as 10 28 / 10 20 / 10 40 and ck the XOR of proto through data. A1 clocks take
+// the first frame of a link RSA-encrypted with their key (it brings the AES key of the link and
+// the link user), and every frame after it AES-256-ECB encrypted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text;
 
 namespace WatchCommDevices
@@ -19,14 +22,83 @@ namespace WatchCommDevices
         List<byte[]> listRecords;
         byte listRecordCode, listEndCode;
 
+        // A1 clocks: the RSA key pair, the link user and the AES key of the current link.
+        readonly RSACryptoServiceProvider rsa;
+        byte[] aesKey;
+        public string User = "admin", Password = "123456";
+
         public PrintPointDevice(byte proto)
         {
             this.proto = proto;
+            if (Cpf)
+                rsa = new RSACryptoServiceProvider(2048);
         }
 
         bool Cpf { get { return proto == 0xA1; } }
 
+        /// <summary>Public key of an A1 clock, as hex text the library takes (modulus, exponent).</summary>
+        public string RsaModulus { get { return Hex(rsa.ExportParameters(false).Modulus); } }
+        public string RsaExponent { get { return Hex(rsa.ExportParameters(false).Exponent); } }
+
+        static string Hex(byte[] b)
+        {
+            return string.Concat(b.Select(x => x.ToString("X2")));
+        }
+
+        public override void Connected()
+        {
+            aesKey = null;
+        }
+
+        Aes Cipher()
+        {
+            Aes a = Aes.Create();
+            a.Mode = CipherMode.ECB;
+            a.KeySize = 256;
+            a.Key = aesKey;
+            a.Padding = PaddingMode.None;
+            return a;
+        }
+
         public override byte[] Cut(List<byte> b)
+        {
+            if (Cpf)
+                return CutEncrypted(b);
+            return CutPlain(b);
+        }
+
+        byte[] CutEncrypted(List<byte> b)
+        {
+            if (aesKey == null)
+            {
+                int size = rsa.KeySize / 8;
+                if (b.Count < size) return null;
+                byte[] frame = rsa.Decrypt(b.GetRange(0, size).ToArray(), false);
+                b.RemoveRange(0, size);
+                return CutPlain(frame.ToList());
+            }
+            // Each message is whole AES blocks ending in PKCS7 padding after its F0.
+            using (Aes a = Cipher())
+                for (int n = 16; n <= b.Count; n += 16)
+                {
+                    byte[] plain = a.CreateDecryptor().TransformFinalBlock(b.GetRange(0, n).ToArray(), 0, n);
+                    int pad = plain[n - 1];
+                    if (pad < 1 || pad > 16 || plain[0] != 0xF8 || plain[n - pad - 1] != 0xF0) continue;
+                    b.RemoveRange(0, n);
+                    return CutPlain(plain.Take(n - pad).ToList());
+                }
+            return null;
+        }
+
+        byte[] Encrypt(byte[] frame)
+        {
+            int pad = 16 - frame.Length % 16;
+            byte[] plain = frame.Concat(Enumerable.Repeat((byte)pad, pad)).ToArray();
+            using (Aes a = Cipher())
+                return a.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
+        }
+
+        byte[] CutPlain(List<byte> b)
         {
             int start = b.IndexOf(0xF8);
             if (start < 0) { b.Clear(); return null; }
@@ -88,9 +160,11 @@ namespace WatchCommDevices
                 code = Error;
                 reply = new byte[] { 2 };
             }
-            yield return Frame(code, ts, reply);
+            var frames = new List<byte[]> { Frame(code, ts, reply) };
             if (func == 0xD9)
-                yield return Frame(0x10, ts, Data.Mac.Split(':').Select(x => Convert.ToByte(x, 16)).ToArray());
+                frames.Add(Frame(0x10, ts, Data.Mac.Split(':').Select(x => Convert.ToByte(x, 16)).ToArray()));
+            foreach (byte[] frame in frames)
+                yield return Cpf ? Encrypt(frame) : frame;
         }
 
         byte Handle(byte func, byte[] d, out IList<byte> r)
@@ -99,6 +173,11 @@ namespace WatchCommDevices
             DeviceData s = Data;
             switch (func)
             {
+                case 0xF7: // AES key and initial vector of the link, with the link user
+                    if (Text(d, 48, 15).TrimEnd() != User || Text(d, 63, 15).TrimEnd() != Password)
+                        return Error;
+                    aesKey = d.Take(32).ToArray();
+                    return OK;
                 case 0xC1: // set date and time
                     s.Now = new DateTime((int)ReadBcd(d, 2, 2), D(d[1]), D(d[0]), D(d[4]), D(d[5]), D(d[6]));
                     return OK;

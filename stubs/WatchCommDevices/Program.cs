@@ -32,6 +32,9 @@ namespace WatchCommDevices
                 {
                     var host = new DeviceHost(device, int.Parse(part[1]));
                     Console.WriteLine("{0} on 127.0.0.1:{1}", part[0], host.Port);
+                    var a1 = device as PrintPointDevice;
+                    if (part[0] == "PrintPointIII" || part[0] == "REPC")
+                        Console.WriteLine("  WATCHCOMM_RSA={0},{1},{2},{3}", a1.RsaModulus, a1.RsaExponent, a1.User, a1.Password);
                 }
             }
             foreach (Device d in devices)

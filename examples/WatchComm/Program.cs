@@ -1,8 +1,8 @@
 // Example caller of the watchComm library: connects to one clock and runs the job named on the
 // command line, as a program that loads the library would.
 // Usage: WatchCommExample.exe <type> <ip> <port> <job> [access key]
-//   type: a WatchProtocolType: PrintPoint, MiniPrint, PrintPointIII, MicroPoint, MicroPointIp,
-//         HenryPrisma, HenryHexa, Modem
+//   type: a WatchProtocolType: PrintPoint, MiniPrint, TimePointCV9814, PrintPointIII, REPC,
+//         MicroPoint, MicroPointIp, HenryPrisma, HenryHexa, Modem
 //   job:  connect, listen, clock, mrp, collect, employees, credentials, templates, settings,
 //         admin, status, relogio
 // PrintPointIII also needs the clock's RSA key and the link user: set WATCHCOMM_RSA to
@@ -149,6 +149,9 @@ namespace WatchCommExample
                     PrintPointFingerPrintMessage fp = w.InquiryFingerPrint(InquiryFingerPrintType.All);
                     Console.WriteLine("{0} {1}", fp.PIS, fp.FingerPrint);
                     w.ExcludeFingerPrint(Pis);
+                    w.IncludeFace(Pis, string.Concat(Enumerable.Range(0, 2200).Select(i => (char)('0' + i % 10))), EFaceTemplateFormat.Visica, "");
+                    Console.WriteLine("Face of {0}: {1} digits", Pis, w.InquiryFace(InquiryFaceType.All).FaceDataTemplate.Length);
+                    w.ExcludeFace(Pis);
                     break;
                 case "templates Henry":
                     string template = Convert.ToBase64String(Enumerable.Range(0, 384).Select(i => (byte)(i % 250 + 1)).ToArray());

@@ -45,7 +45,7 @@ namespace WatchCommDevices
                 case "PrintPointIII": case "REPC": return new PrintPointDevice(0xA1);
                 case "MicroPointIp": return new MicroPointIpDevice();
                 case "HenryPrisma": case "HenryHexa": return new HenryDevice();
-                case "MicroPoint": case "MiniPoint": case "BioPoint": return new MicroPointDevice(family);
+                case "MicroPoint": return new MicroPointDevice(family);
                 case "Modem": return new ModemDevice();
                 default: throw new ArgumentException("Unknown device family " + family);
             }

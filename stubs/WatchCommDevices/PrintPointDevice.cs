@@ -248,6 +248,18 @@ namespace WatchCommDevices
                 case 0xCB: // exclude every template
                     s.Templates.Clear();
                     return OK;
+                case 0xB1: // include (in blocks of 960 bytes) or exclude a face template
+                    string face = Pis(d, 1);
+                    if (D(d[0]) == 1) { s.Faces.Remove(face); return OK; }
+                    int block = D(d[8]), first = block == 1 ? 12 : 10;
+                    byte[] part = d.Skip(first).Take(d.Length - first - 11).ToArray();
+                    s.Faces[face] = block == 1 ? part : s.Faces[face].Concat(part).ToArray();
+                    return OK;
+                case 0xBA: // face templates, one block per answer
+                    return StartList(s.Faces.SelectMany(f => FaceBlocks(f.Key, f.Value)), 0xB2, 0x2D, 1, out r);
+                case 0xBB: // exclude every face template
+                    s.Faces.Clear();
+                    return OK;
                 case 0xD2: // display message
                     s.Texts[(int)ReadBcd(d, 0, 1)] = Text(d, 1, d.Length - 1).TrimEnd();
                     return OK;
@@ -373,6 +385,20 @@ namespace WatchCommDevices
             return o.ToArray();
         }
 
+        static IEnumerable<byte[]> FaceBlocks(string pis, byte[] template)
+        {
+            int blocks = (template.Length + 959) / 960;
+            for (int k = 1; k <= blocks; k++)
+            {
+                var o = new List<byte>();
+                WriteBcd(o, long.Parse(pis), 6);
+                o.AddRange(new[] { (byte)0, B(k), B(blocks) });
+                if (k == 1) o.AddRange(new[] { (byte)(template.Length >> 8), (byte)template.Length });
+                o.AddRange(template.Skip((k - 1) * 960).Take(960));
+                yield return o.ToArray();
+            }
+        }
+
         static byte[] FingerprintRecord(string pis, byte[] template)
         {
             var o = new List<byte>();
@@ -408,7 +434,7 @@ namespace WatchCommDevices
             listNext += batch.Count;
             var o = new List<byte>();
             if (listRecordCode == 0x31) o.Add(0);
-            if (listRecordCode != 0x2A) o.Add(B(batch.Count));
+            if (listRecordCode != 0x2A && listRecordCode != 0xB2) o.Add(B(batch.Count));
             foreach (byte[] x in batch) o.AddRange(x);
             r = o;
             return listRecordCode;

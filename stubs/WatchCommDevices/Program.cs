@@ -1,5 +1,7 @@
 // Stand-in: starts simulated time clocks on loopback (see Device.cs).
 // Usage: WatchCommDevices.exe Family:port [Family:port ...] [Family@host:port] [--punches N]
+//   Family: PrintPoint, MiniPrint, TimePoint, PrintPointIII, REPC, MicroPoint, MicroPointIp,
+//           HenryPrisma, HenryHexa, Modem
 //   Family:port       serves the clock on 127.0.0.1:port
 //   Family@host:port  the clock dials out to a listener (a modem in front of the clock)
 //   --punches N       each clock starts with N punch records of employee 012345678901

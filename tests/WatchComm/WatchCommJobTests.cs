@@ -246,6 +246,13 @@ namespace Brimeno.Tests.WatchComm
                     Assert.Equal("0123456789012345", fp.FingerPrint);
                     Assert.Equal(EFingerPrintType.RightThumb, fp.FingerprintTypeTwo);
                     w.ExcludeFingerPrint(Pis);
+                    string face = string.Concat(Enumerable.Range(0, 2200).Select(i => (char)('0' + i % 10)));
+                    w.IncludeFace(Pis2, face, EFaceTemplateFormat.Visica, "");
+                    PrintPointFaceTemplateMessage back = w.InquiryFace(InquiryFaceType.All);
+                    Assert.True(back.IsValid);
+                    Assert.Equal(face, back.FaceDataTemplate);
+                    w.ExcludeFace(Pis2);
+                    Assert.Empty(d.Data.Faces);
                 }
                 else
                 {

@@ -5,10 +5,12 @@ using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Threading;
-using BrimeNo.Framework.Comunicacao.REPAFD;
+using static BrimeNo.Framework.Comunicacao.REPAFD;
 using BrimeNo.GerenciadorRep.Bi.Dominio;
 using System.Xml.Serialization;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
+using RepBase = BrimeNo.GerenciadorRep.Bi.Dominio.RepBase;
+using RepBio = BrimeNo.GerenciadorRep.Bi.Dominio.RepBio;
 
 namespace Sdk_Inner_Rep
 {
@@ -1042,6 +1044,7 @@ namespace Sdk_Inner_Rep
                     && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
@@ -1074,6 +1077,7 @@ namespace Sdk_Inner_Rep
                     && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {

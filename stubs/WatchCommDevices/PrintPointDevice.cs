@@ -1,9 +1,12 @@
 // Stand-in for the PrintPoint family of time clocks (PrintPoint, MiniPrint, TimePoint with protocol
 // byte A0; PrintPointIII and REPC with A1): frames F8 proto func ts lenHi lenLo data ck F0, with
-// F8/F0/10 escaped as 10 28 / 10 20 / 10 40 and ck the XOR of proto through data.
+// F8/F0/10 escaped as 10 28 / 10 20 / 10 40 and ck the XOR of proto through data. A1 clocks take
+// the first frame of a link RSA-encrypted with their key (it brings the AES key of the link and
+// the link user), and every frame after it AES-256-ECB encrypted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text;
 
 namespace WatchCommDevices
@@ -19,14 +22,83 @@ namespace WatchCommDevices
         List<byte[]> listRecords;
         byte listRecordCode, listEndCode;
 
+        // A1 clocks: the RSA key pair, the link user and the AES key of the current link.
+        readonly RSACryptoServiceProvider rsa;
+        byte[] aesKey;
+        public string User = "admin", Password = "123456";
+
         public PrintPointDevice(byte proto)
         {
             this.proto = proto;
+            if (Cpf)
+                rsa = new RSACryptoServiceProvider(2048);
         }
 
         bool Cpf { get { return proto == 0xA1; } }
 
+        /// <summary>Public key of an A1 clock, as hex text the library takes (modulus, exponent).</summary>
+        public string RsaModulus { get { return Hex(rsa.ExportParameters(false).Modulus); } }
+        public string RsaExponent { get { return Hex(rsa.ExportParameters(false).Exponent); } }
+
+        static string Hex(byte[] b)
+        {
+            return string.Concat(b.Select(x => x.ToString("X2")));
+        }
+
+        public override void Connected()
+        {
+            aesKey = null;
+        }
+
+        Aes Cipher()
+        {
+            Aes a = Aes.Create();
+            a.Mode = CipherMode.ECB;
+            a.KeySize = 256;
+            a.Key = aesKey;
+            a.Padding = PaddingMode.None;
+            return a;
+        }
+
         public override byte[] Cut(List<byte> b)
+        {
+            if (Cpf)
+                return CutEncrypted(b);
+            return CutPlain(b);
+        }
+
+        byte[] CutEncrypted(List<byte> b)
+        {
+            if (aesKey == null)
+            {
+                int size = rsa.KeySize / 8;
+                if (b.Count < size) return null;
+                byte[] frame = rsa.Decrypt(b.GetRange(0, size).ToArray(), false);
+                b.RemoveRange(0, size);
+                return CutPlain(frame.ToList());
+            }
+            // Each message is whole AES blocks ending in PKCS7 padding after its F0.
+            using (Aes a = Cipher())
+                for (int n = 16; n <= b.Count; n += 16)
+                {
+                    byte[] plain = a.CreateDecryptor().TransformFinalBlock(b.GetRange(0, n).ToArray(), 0, n);
+                    int pad = plain[n - 1];
+                    if (pad < 1 || pad > 16 || plain[0] != 0xF8 || plain[n - pad - 1] != 0xF0) continue;
+                    b.RemoveRange(0, n);
+                    return CutPlain(plain.Take(n - pad).ToList());
+                }
+            return null;
+        }
+
+        byte[] Encrypt(byte[] frame)
+        {
+            int pad = 16 - frame.Length % 16;
+            byte[] plain = frame.Concat(Enumerable.Repeat((byte)pad, pad)).ToArray();
+            using (Aes a = Cipher())
+                return a.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
+        }
+
+        byte[] CutPlain(List<byte> b)
         {
             int start = b.IndexOf(0xF8);
             if (start < 0) { b.Clear(); return null; }
@@ -88,9 +160,11 @@ namespace WatchCommDevices
                 code = Error;
                 reply = new byte[] { 2 };
             }
-            yield return Frame(code, ts, reply);
+            var frames = new List<byte[]> { Frame(code, ts, reply) };
             if (func == 0xD9)
-                yield return Frame(0x10, ts, Data.Mac.Split(':').Select(x => Convert.ToByte(x, 16)).ToArray());
+                frames.Add(Frame(0x10, ts, Data.Mac.Split(':').Select(x => Convert.ToByte(x, 16)).ToArray()));
+            foreach (byte[] frame in frames)
+                yield return Cpf ? Encrypt(frame) : frame;
         }
 
         byte Handle(byte func, byte[] d, out IList<byte> r)
@@ -99,6 +173,11 @@ namespace WatchCommDevices
             DeviceData s = Data;
             switch (func)
             {
+                case 0xF7: // AES key and initial vector of the link, with the link user
+                    if (Text(d, 48, 15).TrimEnd() != User || Text(d, 63, 15).TrimEnd() != Password)
+                        return Error;
+                    aesKey = d.Take(32).ToArray();
+                    return OK;
                 case 0xC1: // set date and time
                     s.Now = new DateTime((int)ReadBcd(d, 2, 2), D(d[1]), D(d[0]), D(d[4]), D(d[5]), D(d[6]));
                     return OK;
@@ -168,6 +247,18 @@ namespace WatchCommDevices
                     return StartList(s.Templates.Select(t => FingerprintRecord(t.Key, t.Value)), 0x2A, 0x2D, 1, out r);
                 case 0xCB: // exclude every template
                     s.Templates.Clear();
+                    return OK;
+                case 0xB1: // include (in blocks of 960 bytes) or exclude a face template
+                    string face = Pis(d, 1);
+                    if (D(d[0]) == 1) { s.Faces.Remove(face); return OK; }
+                    int block = D(d[8]), first = block == 1 ? 12 : 10;
+                    byte[] part = d.Skip(first).Take(d.Length - first - 11).ToArray();
+                    s.Faces[face] = block == 1 ? part : s.Faces[face].Concat(part).ToArray();
+                    return OK;
+                case 0xBA: // face templates, one block per answer
+                    return StartList(s.Faces.SelectMany(f => FaceBlocks(f.Key, f.Value)), 0xB2, 0x2D, 1, out r);
+                case 0xBB: // exclude every face template
+                    s.Faces.Clear();
                     return OK;
                 case 0xD2: // display message
                     s.Texts[(int)ReadBcd(d, 0, 1)] = Text(d, 1, d.Length - 1).TrimEnd();
@@ -294,6 +385,20 @@ namespace WatchCommDevices
             return o.ToArray();
         }
 
+        static IEnumerable<byte[]> FaceBlocks(string pis, byte[] template)
+        {
+            int blocks = (template.Length + 959) / 960;
+            for (int k = 1; k <= blocks; k++)
+            {
+                var o = new List<byte>();
+                WriteBcd(o, long.Parse(pis), 6);
+                o.AddRange(new[] { (byte)0, B(k), B(blocks) });
+                if (k == 1) o.AddRange(new[] { (byte)(template.Length >> 8), (byte)template.Length });
+                o.AddRange(template.Skip((k - 1) * 960).Take(960));
+                yield return o.ToArray();
+            }
+        }
+
         static byte[] FingerprintRecord(string pis, byte[] template)
         {
             var o = new List<byte>();
@@ -329,7 +434,7 @@ namespace WatchCommDevices
             listNext += batch.Count;
             var o = new List<byte>();
             if (listRecordCode == 0x31) o.Add(0);
-            if (listRecordCode != 0x2A) o.Add(B(batch.Count));
+            if (listRecordCode != 0x2A && listRecordCode != 0xB2) o.Add(B(batch.Count));
             foreach (byte[] x in batch) o.AddRange(x);
             r = o;
             return listRecordCode;

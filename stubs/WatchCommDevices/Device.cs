@@ -22,6 +22,17 @@ namespace WatchCommDevices
         /// <summary>The frames the device sends back for one received frame.</summary>
         public abstract IEnumerable<byte[]> Answer(byte[] frame);
 
+        /// <summary>A link to the device opens.</summary>
+        public virtual void Connected()
+        {
+        }
+
+        /// <summary>Frames the device sends by itself on a link the host leaves idle after opening it.</summary>
+        public virtual IEnumerable<byte[]> Greeting()
+        {
+            yield break;
+        }
+
         /// <summary>Identification the modem in front of the clock gives when it dials in.</summary>
         public int WatchId = 1;
         public string ClientId = "CLIENT01";
@@ -34,7 +45,7 @@ namespace WatchCommDevices
                 case "PrintPointIII": case "REPC": return new PrintPointDevice(0xA1);
                 case "MicroPointIp": return new MicroPointIpDevice();
                 case "HenryPrisma": case "HenryHexa": return new HenryDevice();
-                case "MicroPoint": case "MiniPoint": case "BioPoint": return new MicroPointDevice(family);
+                case "MicroPoint": return new MicroPointDevice(family);
                 case "Modem": return new ModemDevice();
                 default: throw new ArgumentException("Unknown device family " + family);
             }
@@ -163,6 +174,14 @@ namespace WatchCommDevices
                 try
                 {
                     NetworkStream s = client.GetStream();
+                    lock (device) device.Connected();
+                    if (!client.Client.Poll(300000, SelectMode.SelectRead))
+                    {
+                        List<byte[]> greeting;
+                        lock (device) greeting = device.Greeting().ToList();
+                        foreach (byte[] g in greeting)
+                            s.Write(g, 0, g.Length);
+                    }
                     var pending = new List<byte>();
                     var chunk = new byte[4096];
                     int n;

@@ -8,8 +8,13 @@ using System.Globalization;
 
 namespace lantavex
 {
+#if INNERREP_PLUS
     public class BrimenoREP : NativeDevice
+#else
+    public class BrimenoREP
+#endif
     {
+#if INNERREP_PLUS
         private static int AGUARDANDO;
         private static int ERRO;
         private string[] status_printer = {
@@ -68,6 +73,7 @@ namespace lantavex
             return innerRep;
         }
 
+#endif
         // IncluirBioResult
         public static int GetResIncluirBio(int ret)
         {
@@ -127,6 +133,7 @@ namespace lantavex
             }
         }
 
+#if INNERREP_PLUS
         /// <summary>
         /// Reads the result of each sent employee by the "index" that InsertUsers stored on it, so
         /// users without an index are skipped and get no entry from here. Returns the count
@@ -855,6 +862,7 @@ namespace lantavex
 
             return count;
         }
+#endif
     }
 
     public class BrimenoOld : NativeDevice
@@ -1000,7 +1008,7 @@ namespace lantavex
         {
             InnerRepSdk innerRep = this.open();
             int status;
-            status = innerRep.EnviaRelogio();
+            status = innerRep.EnviaRelogioComIncremento(diff);
             if (status == 0)
                 return true;
             return false;

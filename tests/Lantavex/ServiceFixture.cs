@@ -11,12 +11,13 @@ using Xunit;
 namespace Brimeno.Tests.Lantavex
 {
     /// <summary>
-    /// Runs `mono lantavex.exe --port P` and the simulated ZK device, and talks to the service as
+    /// Runs `mono lantavex.exe --port P`, the simulated ZK device and REP clock, and talks to the service as
     /// a peer: [command, config JSON, argument JSON] -> [code, result JSON].
     /// </summary>
     public class ServiceFixture : IDisposable
     {
         public readonly ZKDevice.Device Zk = new ZKDevice.Device(0);
+        public readonly Stubs.RelogioRep.SimuladorRep Rep = new Stubs.RelogioRep.SimuladorRep(0);
         private readonly Process proc;
         private readonly int port;
 
@@ -64,6 +65,7 @@ namespace Brimeno.Tests.Lantavex
             if (!proc.WaitForExit(10000))
                 proc.Kill();
             Zk.Stop();
+            Rep.Dispose();
         }
     }
 }

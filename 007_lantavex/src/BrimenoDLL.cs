@@ -8,13 +8,8 @@ using System.Globalization;
 
 namespace lantavex
 {
-#if INNERREP_PLUS
     public class BrimenoREP : NativeDevice
-#else
-    public class BrimenoREP
-#endif
     {
-#if INNERREP_PLUS
         private static int AGUARDANDO;
         private static int ERRO;
         private string[] status_printer = {
@@ -73,7 +68,6 @@ namespace lantavex
             return innerRep;
         }
 
-#endif
         // IncluirBioResult
         public static int GetResIncluirBio(int ret)
         {
@@ -133,7 +127,6 @@ namespace lantavex
             }
         }
 
-#if INNERREP_PLUS
         /// <summary>
         /// Reads the result of each sent employee by the "index" that InsertUsers stored on it, so
         /// users without an index are skipped and get no entry from here. Returns the count
@@ -862,7 +855,6 @@ namespace lantavex
 
             return count;
         }
-#endif
     }
 
     public class BrimenoOld : NativeDevice

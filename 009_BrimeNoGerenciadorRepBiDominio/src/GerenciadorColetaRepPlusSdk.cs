@@ -56,5 +56,14 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             return envelope.Grp == GrupoCMDConstRepPlus.GRP_CMDS_DUMP
                 && envelope.Cmd == (EquipamentoV5 ? CMDConstRepPlus.CMD_RESP_SOLICITA_DUMPV5 : CMDConstRepPlus.CMD_RESP_SOLICITA_DUMP);
         }
+
+        /// <summary>
+        /// An NSR past the last record is not found on a REP Plus (read so by InnerRepPlusSDK and
+        /// its callers), the end of the file on a V5.
+        /// </summary>
+        protected override REPAFD.ResultadoBuscaRegistroNsr AlemDoUltimo
+        {
+            get { return EquipamentoV5 ? REPAFD.ResultadoBuscaRegistroNsr.FIM_ARQUIVO : REPAFD.ResultadoBuscaRegistroNsr.NSR_NAO_ENCONTRADO; }
+        }
     }
 }

@@ -112,6 +112,14 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         }
 
         /// <summary>
+        /// Result for an NSR past the last record.
+        /// </summary>
+        protected virtual REPAFD.ResultadoBuscaRegistroNsr AlemDoUltimo
+        {
+            get { return REPAFD.ResultadoBuscaRegistroNsr.NSR_FINAL_NAO_ENCONTRADO_REP_SEM_REGISTRO; }
+        }
+
+        /// <summary>
         /// Replies: 2/1 with the 17-character serial from byte 2; 0xFA/105 with the last NSR as 4
         /// BCD bytes; 0xFA/102 with the 2048 bytes of memory from byte 2 (a REP Plus answers its own
         /// requests, see GerenciadorColetaRepPlusSdk).
@@ -156,7 +164,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             }
             if (_nsrSolicitado > _ultimoNsr || _nsrSolicitado < 1)
             {
-                Notificar(REPAFD.ResultadoBuscaRegistroNsr.NSR_FINAL_NAO_ENCONTRADO_REP_SEM_REGISTRO, null, 0);
+                Notificar(AlemDoUltimo, null, 0);
                 return;
             }
             int posicao = _nsrSolicitado >= _nsrProximo ? _posicaoProximo : 0;
@@ -165,7 +173,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                 int tamanho = TamanhoRegistro(posicao);
                 if (tamanho == 0)
                 {
-                    Notificar(REPAFD.ResultadoBuscaRegistroNsr.NSR_FINAL_NAO_ENCONTRADO_REP_SEM_REGISTRO, null, 0);
+                    Notificar(AlemDoUltimo, null, 0);
                     return;
                 }
                 if (tamanho < 0)

@@ -138,7 +138,7 @@ namespace Brimeno.Tests.Plus
             }
             Assert.Equal(0, _sdk.SolicitarRegistroNsr(3));
             Assert.Equal(4, AguardarColeta());
-            Assert.Equal(4, _sdk.LerResultadoColeta());
+            Assert.Equal(3, _sdk.LerResultadoColeta());
             _sdk.FinalizarLeitura();
 
             Assert.Equal("0000000023250320241530010987654321", linhas[1]);

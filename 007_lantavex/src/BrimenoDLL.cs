@@ -20,7 +20,13 @@ namespace lantavex
             "~250 marcacoes",
             "~750 marcacoes",
             "~1500 marcacoes",
-            "~4000 marcacoes"
+            "~4000 marcacoes",
+            "papel pela metade",
+            "papel quase vazio",
+            "papel quase cheio",
+            "papel suficiente",
+            "impressora ocupada",
+            "indefinido"
         };
         private string cpf = "10000000019";
         private string chave = "**AUTENTICACAO**";
@@ -128,9 +134,10 @@ namespace lantavex
         }
 
         /// <summary>
-        /// Reads the result of each sent employee by the "index" that InsertUsers stored on it, so
-        /// users without an index are skipped and get no entry from here. Returns the count
-        /// reported by LerQuantidade.
+        /// Reads the result of each sent employee by the "index" (its position in the list sent)
+        /// that InsertUsers or DeleteUsers stored on it, and drops the index once read, so users
+        /// without one are skipped and get no entry from here. Returns the count reported by
+        /// LerQuantidade.
         /// </summary>
         private int handleEnviarLista(InnerRepPlusSDK innerRep, JArray users, string operacao, JArray results)
         {
@@ -156,6 +163,7 @@ namespace lantavex
                 // including, 700 when deleting.
                 int status = err_status;
                 innerRep.LerResultado(int.Parse(index));
+                juser.Remove("index");
                 pis_empregado = innerRep.LerPis();
                 err = innerRep.LerStatus();
                 if (err == 0 && !string.IsNullOrEmpty(pis_empregado))
@@ -258,6 +266,7 @@ namespace lantavex
             InnerRepPlusSDK innerRep = this.open();
             int ret;
             int count = 0;
+            int listed = 0;
 
             if (innerRep == null)
                 return 0;
@@ -347,7 +356,7 @@ namespace lantavex
                 // The index is the user's position in the list sent to the terminal and is later
                 // used by handleEnviarLista to read that user's result.
                 if (ret == 0)
-                    juser.Add("index", count);
+                    juser.Add("index", listed++);
                 else
                 {
                     int res = BrimenoREP.GetResIncluirEmpregado(ret);
@@ -388,6 +397,7 @@ namespace lantavex
             InnerRepPlusSDK innerRep = this.open();
             int ret;
             int count = 0;
+            int listed = 0;
             string msg = "";
             string tipo_operacao = "";
             string brimeno_tipo = "";
@@ -416,6 +426,7 @@ namespace lantavex
                 ret = innerRep.IncluirPisEmpregadoListaExclusao(pis);
                 if (ret == 0)
                 {
+                    juser.Add("index", listed++);
                     msg = MakeResultMsg(juser, "Exclui", 0);
                     AddResult(juser, results, msg, 0);
                     msg = Result.GetMsg(0);
@@ -578,8 +589,7 @@ namespace lantavex
                 return;
 
             ret = innerRep.LerStatusPapel();
-            // The paper status is used as an index into status_printer, so a value outside 0-7
-            // throws.
+            // The paper status (0-13) is used as an index into status_printer.
             info.Add("printer", this.status_printer[ret]);
 
             ret = innerRep.SolicitarInformacoesRep();
@@ -730,7 +740,7 @@ namespace lantavex
             for (int i = 0; i < cnt; i++)
             {
                 innerRep.LerPosicaoListaBio(i);
-                string _pis = innerRep.LerPis();
+                string _pis = innerRep.LerPis().TrimStart('0');
                 if (_pis != pis)
                     continue;
                 ret = innerRep.LerResultadoBiometria();
@@ -810,7 +820,6 @@ namespace lantavex
             int count = 0;
             string vendor = "Brimeno";
 
-            innerRep.InicializarListaBio();
             if (this.config.ContainsKey("modelo_biometrico"))
                 vendor = this.config.GetValue("modelo_biometrico").ToString();
             foreach (JObject juser in users)
@@ -819,19 +828,17 @@ namespace lantavex
                     continue;
                 string pis = juser.GetValue("pis").ToString().TrimStart('0');
 
+                innerRep.InicializarListaBio();
                 innerRep.IncluirPisEmpregadoListaBio(pis);
                 innerRep.SolicitarTemplatesListaBio();
                 int cnt = innerRep.LerQtdeListaBio();
                 if (cnt < 1)
                     continue;
 
-                // Only list position 0 is read, and template2 is read only when the terminal
-                // reports more than one entry.
+                // The list holds this user only; template2 is empty for a single finger.
                 innerRep.LerPosicaoListaBio(0);
                 string template = innerRep.LerTemplate();
-                string template2 = null;
-                if (cnt > 1)
-                    template2 = innerRep.LerTemplate2();
+                string template2 = innerRep.LerTemplate2();
 
                 var templates = new JArray();
                 // Any templates the user already had are replaced by those read from the terminal.
@@ -842,7 +849,7 @@ namespace lantavex
                 templates.Add(jtemplate);
                 jtemplate.Add("template", template);
                 jtemplate.Add("vendor", vendor);
-                if (template2 != null && cnt > 1)
+                if (!string.IsNullOrEmpty(template2))
                 {
                     jtemplate = new JObject();
                     templates.Add(jtemplate);

@@ -17,7 +17,7 @@ namespace Brimeno.Tests.Lantavex
     public class ServiceFixture : IDisposable
     {
         public readonly ZKDevice.Device Zk = new ZKDevice.Device(0);
-        public readonly Stubs.RelogioRep.SimuladorRep Rep = new Stubs.RelogioRep.SimuladorRep(0);
+        public readonly Stubs.RelogioRep.SimuladorRepPlus Rep = new Stubs.RelogioRep.SimuladorRepPlus(0);
         private readonly Process proc;
         private readonly int port;
 

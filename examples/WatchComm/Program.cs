@@ -2,7 +2,7 @@
 // command line, as a program that loads the library would.
 // Usage: WatchCommExample.exe <type> <ip> <port> <job> [access key]
 //   type: a WatchProtocolType: PrintPoint, MiniPrint, TimePointCV9814, PrintPointIII, REPC,
-//         MicroPoint, MicroPointIp, HenryPrisma, HenryHexa, Modem
+//         MicroPoint, MiniPoint, BioPoint, MicroPointIp, HenryPrisma, HenryHexa, Modem
 //   job:  connect, listen, clock, mrp, collect, employees, credentials, templates, settings,
 //         admin, status, relogio
 // PrintPointIII also needs the clock's RSA key and the link user: set WATCHCOMM_RSA to
@@ -47,7 +47,7 @@ namespace WatchCommExample
             string family = Family(type);
             switch (job + " " + family)
             {
-                case "connect PrintPoint": case "connect MicroPointIp": case "connect Henry": case "connect MicroPoint":
+                case "connect PrintPoint": case "connect MicroPointIp": case "connect Henry": case "connect MicroPoint": case "connect MiniPoint":
                     w.OpenConnection();
                     Console.WriteLine("Connected: {0}", Status(w, family));
                     w.CloseConnection();
@@ -72,6 +72,7 @@ namespace WatchCommExample
                     break;
                 case "clock Henry":
                 case "clock MicroPoint":
+                case "clock MiniPoint":
                     w.SetDateTimeAndDST(DateTime.Now, new DateTime(DateTime.Now.Year, 10, 20), new DateTime(DateTime.Now.Year + 1, 2, 16));
                     Console.WriteLine("Clock set: {0}", Status(w, family));
                     break;
@@ -94,6 +95,12 @@ namespace WatchCommExample
                         Console.WriteLine("Current (kept): {0}", Punch(w.CollectWithoutRemoving()));
                     for (AbstractMessage p = w.GetCurrentPunch(); p != null; p = w.RemoveCurrentPunch())
                         Console.WriteLine("Collected {0}", Punch(p));
+                    break;
+                case "collect MiniPoint":
+                    Console.WriteLine("Current: {0}", Punch(w.GetCurrentPunch()));
+                    w.RemoveCurrentPunch();
+                    foreach (AbstractPunchMessage p in w.CollectAll())
+                        Console.WriteLine("Collected {0} {1}", p.ID, p.Date);
                     break;
                 case "employees PrintPoint":
                     w.AddEmployee(Pis, "JOSE DA SILVA", "1234");
@@ -155,6 +162,15 @@ namespace WatchCommExample
                     Console.WriteLine("Face of {0}: {1} digits", Pis, w.InquiryFace(InquiryFaceType.All).FaceDataTemplate.Length);
                     w.ExcludeFace(Pis);
                     break;
+                case "templates MicroPoint" when type == WatchProtocolType.BioPoint:
+                    w.IncludeBioPointFingerPrint("12345", "0123456789", EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb);
+                    w.IncludeBioPointFingerPrint("67890", "9876543210", EFingerPrintType.LeftIndicator, EFingerPrintType.LeftThumb);
+                    for (var bp = w.InquiryBioPointFingerPrint(); bp != null; bp = w.ConfirmationReceiptBioPointFingerPrint())
+                        Console.WriteLine("Card {0}: {1}", bp.Card, bp.FingerPrint);
+                    w.ExcludeBioPointFingerPrint("12345");
+                    w.ExcludeBioPointFingerPrint("67890");
+                    Console.WriteLine("Templates left: {0}", w.InquiryBioPointFingerPrint() == null ? 0 : 1);
+                    break;
                 case "templates Henry":
                     string template = Convert.ToBase64String(Enumerable.Range(0, 384).Select(i => (byte)(i % 250 + 1)).ToArray());
                     w.IncludeFingerPrint("1", EFingerPrintType.RightIndicator, template);
@@ -193,6 +209,10 @@ namespace WatchCommExample
                     w.setHoliday(25, 12);
                     Console.WriteLine("Card format {0}", w.InquiryCardFormat());
                     break;
+                case "settings MiniPoint":
+                    w.ConfigureCard(8, true);
+                    Console.WriteLine("Check type {0}", w.GetStatus().CheckType);
+                    break;
                 case "settings Henry":
                     w.AddConfiguration(EConfigurationType.HenryLoginForAdmSystem, "admin");
                     w.SendSettings();
@@ -221,7 +241,7 @@ namespace WatchCommExample
                     Console.WriteLine("Clock {0}, employees {1}, last NSR {2}", s.DataAndTime, s.EmployeesOccupation, s.FinallyNSR);
                     Console.WriteLine("Immediate: {0}, MAC {1}", w.GetImmediateStatus().MRPState, w.GetMAC().MACAddress);
                     break;
-                case "status MicroPointIp": case "status Henry": case "status MicroPoint":
+                case "status MicroPointIp": case "status Henry": case "status MicroPoint": case "status MiniPoint":
                     Console.WriteLine(Status(w, family));
                     break;
                 default:
@@ -249,7 +269,7 @@ namespace WatchCommExample
                     return "PrintPoint";
                 case WatchProtocolType.HenryPrisma: case WatchProtocolType.HenryHexa:
                     return "Henry";
-                case WatchProtocolType.MicroPoint: case WatchProtocolType.MiniPoint: case WatchProtocolType.BioPoint:
+                case WatchProtocolType.MicroPoint: case WatchProtocolType.BioPoint:
                     return "MicroPoint";
                 default:
                     return type.ToString();
@@ -270,7 +290,7 @@ namespace WatchCommExample
                     var h = (org.pelravio.brividex.watchComm.impl.Henry.HenryStatus)w.GetStatus();
                     return h.DateTimeCurrent + ", login " + h.LoginForAdmSystem + ", " + h.CountRecords + " records";
                 default:
-                    var m = (org.pelravio.brividex.watchComm.impl.micropoint.MicroPointStatusMessage)w.GetStatus();
+                    AbstractStatusMessage m = w.GetStatus();
                     return m.Date + ", " + m.RecordsCount + " records, " + m.CardsInList + " cards";
             }
         }

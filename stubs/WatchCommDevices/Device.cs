@@ -45,7 +45,9 @@ namespace WatchCommDevices
                 case "PrintPointIII": case "REPC": return new PrintPointDevice(0xA1);
                 case "MicroPointIp": return new MicroPointIpDevice();
                 case "HenryPrisma": case "HenryHexa": return new HenryDevice();
-                case "MicroPoint": return new MicroPointDevice(family);
+                case "MicroPoint": return new MicroPointDevice();
+                case "MiniPoint": return new MiniPointDevice();
+                case "BioPoint": return new BioPointDevice();
                 case "Modem": return new ModemDevice();
                 default: throw new ArgumentException("Unknown device family " + family);
             }

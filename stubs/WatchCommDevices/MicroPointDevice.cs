@@ -9,13 +9,9 @@ namespace WatchCommDevices
 {
     public class MicroPointDevice : Device
     {
-        const byte Punch = 0, Done = 15, Invalid = 14;
-        readonly Dictionary<byte, byte[]> stored = new Dictionary<byte, byte[]>();
+        protected const byte Punch = 0, Done = 15, Invalid = 14;
+        protected readonly Dictionary<byte, byte[]> stored = new Dictionary<byte, byte[]>();
         int savedPointer;
-
-        public MicroPointDevice(string family)
-        {
-        }
 
         public override byte[] Cut(List<byte> b)
         {
@@ -28,10 +24,10 @@ namespace WatchCommDevices
             return f;
         }
 
-        byte[] Frame(byte addr, byte func, byte ts, IList<byte> data)
+        protected virtual byte[] Frame(int addr, byte func, byte ts, IList<byte> data)
         {
             data = data ?? new byte[0];
-            var f = new List<byte> { 0xFE, addr, func, ts, (byte)data.Count };
+            var f = new List<byte> { 0xFE, (byte)addr, func, ts, (byte)data.Count };
             f.AddRange(data);
             byte ck = 0;
             for (int i = 1; i < f.Count; i++) ck ^= f[i];
@@ -45,21 +41,29 @@ namespace WatchCommDevices
             yield return PunchOrEnd(B(1), 0);
         }
 
-        byte[] PunchOrEnd(byte addr, byte ts)
+        protected byte[] PunchOrEnd(int addr, byte ts)
         {
             if (Data.CollectPointer >= Data.Punches.Count)
                 return Frame(addr, Done, ts, null);
-            Punch p = Data.Punches[Data.CollectPointer];
+            return Frame(addr, Punch, ts, PunchData(Data.Punches[Data.CollectPointer]));
+        }
+
+        /// <summary>A punch as the MicroPoint family sends it: card (8 BCD), YY MM DD hh mm, event.</summary>
+        protected static byte[] PunchData(Punch p)
+        {
             var d = new List<byte>();
             WriteBcd(d, long.Parse(p.Id), 8);
             d.AddRange(new[] { B(p.Time.Year % 100), B(p.Time.Month), B(p.Time.Day), B(p.Time.Hour), B(p.Time.Minute), (byte)0 });
-            return Frame(addr, Punch, ts, d);
+            return d.ToArray();
         }
 
         public override IEnumerable<byte[]> Answer(byte[] f)
         {
-            byte addr = f[1], func = f[2], ts = f[3];
-            byte[] d = f.Skip(5).Take(f[4]).ToArray();
+            return Handle(f[1], f[2], f[3], f.Skip(5).Take(f[4]).ToArray());
+        }
+
+        protected virtual IEnumerable<byte[]> Handle(int addr, byte func, byte ts, byte[] d)
+        {
             DeviceData s = Data;
             switch (func)
             {
@@ -118,7 +122,7 @@ namespace WatchCommDevices
             yield return Frame(addr, Done, ts, null);
         }
 
-        byte[] Status()
+        protected byte[] Status()
         {
             DeviceData s = Data;
             var o = new List<byte> { B(1), B(0) };

@@ -23,7 +23,7 @@ namespace WatchCommExample
 {
     public static class Program
     {
-        const string Pis = "012345678901", Pis2 = "098765432109";
+        const string Pis = "012345678901", Pis2 = "098765432109", Cpf = "12345678909", Cpf2 = "98765432100";
 
         public static int Main(string[] args)
         {
@@ -59,7 +59,11 @@ namespace WatchCommExample
                     w.CloseConnection();
                     break;
                 case "clock PrintPoint":
-                    w.SetDateTime(DateTime.Now);
+                    // REPC takes the time zone and the CPF of the person who sets the clock.
+                    if (type == WatchProtocolType.REPC)
+                        w.SetDateTime(DateTime.Now, -3, Cpf);
+                    else
+                        w.SetDateTime(DateTime.Now);
                     w.AddConfiguration(EConfigurationType.DST, new DateTime(DateTime.Now.Year, 10, 20), new DateTime(DateTime.Now.Year + 1, 2, 16), "");
                     w.SendSettings();
                     Console.WriteLine("Clock {0}, DST from {1:d}", w.GetPrintPointStatus().DataAndTime, w.GetPrintPointStatus().DSTStart);
@@ -75,6 +79,11 @@ namespace WatchCommExample
                 case "clock MiniPoint":
                     w.SetDateTimeAndDST(DateTime.Now, new DateTime(DateTime.Now.Year, 10, 20), new DateTime(DateTime.Now.Year + 1, 2, 16));
                     Console.WriteLine("Clock set: {0}", Status(w, family));
+                    break;
+                case "mrp PrintPoint" when type == WatchProtocolType.REPC:
+                    for (MRPRecord[] batch = w.InquiryMRPRecords(false, false, true, false); batch != null; batch = w.ConfirmationReceiptMRPRecords())
+                        foreach (MRPRecord_RegistrationMarkingPointWithCpf r in batch)
+                            Console.WriteLine("{0} {1} CPF {2}", r.NSR, r.DateTimeMarkingPoint, r.Cpf);
                     break;
                 case "mrp PrintPoint":
                     for (MRPRecord[] batch = w.InquiryMRPRecords(false, false, true, false); batch != null; batch = w.ConfirmationReceiptMRPRecords())
@@ -102,6 +111,16 @@ namespace WatchCommExample
                     foreach (AbstractPunchMessage p in w.CollectAll())
                         Console.WriteLine("Collected {0} {1}", p.ID, p.Date);
                     break;
+                case "employees PrintPoint" when type == WatchProtocolType.REPC:
+                    w.AddEmployeeWithCpf(Cpf, "JOSE DA SILVA", "1234");
+                    w.AddEmployeeWithCpf(Cpf2, "MARIA SOUZA", "4321");
+                    w.IncludeEmployeesList(true, false);
+                    w.AddEmployeeWithCpf(Cpf2);
+                    w.ExcludeEmployeesList();
+                    foreach (PrintPointEmployee e in w.InquiryEmployeeList())
+                        Console.WriteLine("CPF {0} {1}", e.Cpf, e.Name.Trim());
+                    w.ClearClockEmployeesList();
+                    break;
                 case "employees PrintPoint":
                     w.AddEmployee(Pis, "JOSE DA SILVA", "1234");
                     w.AddEmployee(Pis2, "MARIA SOUZA", "4321");
@@ -120,6 +139,16 @@ namespace WatchCommExample
                     w.ExcludeEmployeesList();
                     foreach (PrintPointEmployee e in w.InquiryEmployeeList())
                         Console.WriteLine("{0} {1} card {2}", e.Pis, e.Name, e.Credentials[0].Credential);
+                    break;
+                case "credentials PrintPoint" when type == WatchProtocolType.REPC:
+                    w.AddCredencialWithCpf("12345678901234567890", Cpf, 1);
+                    w.IncludeCredentialList(false);
+                    foreach (PrintPointCredential c in w.InquiryCredentialsList(InquiryCredentialListSearchType.AllOrderedByCredential))
+                        Console.WriteLine("CPF {0} {1}", c.Cpf, c.Credential);
+                    w.AddMasterWithCpf(Cpf2, "00000000000000001234", "123456", true, true, false, false, Cpf);
+                    w.SendMasterList();
+                    Console.WriteLine("Masters: {0}", w.GetPrintPointStatus().MasterOccupation);
+                    w.ClearClockCredentialsList();
                     break;
                 case "credentials PrintPoint":
                     w.AddCredential("12345678901234567890", Pis, 1);

@@ -42,7 +42,8 @@ namespace WatchCommDevices
             switch (family)
             {
                 case "PrintPoint": case "MiniPrint": case "TimePoint": return new PrintPointDevice(0xA0);
-                case "PrintPointIII": case "REPC": return new PrintPointDevice(0xA1);
+                case "PrintPointIII": return new PrintPointDevice(0xA1);
+                case "REPC": return new PrintPointDevice(0xA1, true);
                 case "MicroPointIp": return new MicroPointIpDevice();
                 case "HenryPrisma": case "HenryHexa": return new HenryDevice();
                 case "MicroPoint": return new MicroPointDevice();

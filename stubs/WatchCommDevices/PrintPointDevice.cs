@@ -2,7 +2,8 @@
 // byte A0; PrintPointIII and REPC with A1): frames F8 proto func ts lenHi lenLo data ck F0, with
 // F8/F0/10 escaped as 10 28 / 10 20 / 10 40 and ck the XOR of proto through data. A1 clocks take
 // the first frame of a link RSA-encrypted with their key (it brings the AES key of the link and
-// the link user), and every frame after it AES-256-ECB encrypted.
+// the link user), and every frame after it AES-256-ECB encrypted. REPC (A1) keeps people by CPF and
+// has its own codes (51..55 in, 58..5B out) for the clock, lists, masters, employer and records.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +16,7 @@ namespace WatchCommDevices
     {
         const byte OK = 0x00, Error = 0x01;
         readonly byte proto;
+        readonly bool repc;
         // Cursors of the lists the library reads in batches, each confirmed by a receipt.
         int mrpNext = -1, mrpType;
         bool mrpByPointer;
@@ -27,9 +29,10 @@ namespace WatchCommDevices
         byte[] aesKey;
         public string User = "admin", Password = "123456";
 
-        public PrintPointDevice(byte proto)
+        public PrintPointDevice(byte proto, bool repc = false)
         {
             this.proto = proto;
+            this.repc = repc;
             if (Cpf)
                 rsa = new RSACryptoServiceProvider(2048);
         }
@@ -167,10 +170,18 @@ namespace WatchCommDevices
                 yield return Cpf ? Encrypt(frame) : frame;
         }
 
+        // REPC's own request codes, and the PrintPoint requests they stand for.
+        static readonly Dictionary<byte, byte> RepcRequests = new Dictionary<byte, byte>
+        {
+            { 0x51, 0xC1 }, { 0x52, 0xC6 }, { 0x53, 0xC8 }, { 0x54, 0xD0 }, { 0x55, 0xD4 }
+        };
+
         byte Handle(byte func, byte[] d, out IList<byte> r)
         {
             r = null;
             DeviceData s = Data;
+            if (repc && RepcRequests.ContainsKey(func))
+                func = RepcRequests[func];
             switch (func)
             {
                 case 0xF7: // AES key and initial vector of the link, with the link user
@@ -188,8 +199,9 @@ namespace WatchCommDevices
                         int field = (int)ReadBcd(d, i, 2), size = D(d[i + 2]);
                         byte[] value = d.Skip(i + 3).Take(size).ToArray();
                         s.Settings[field] = value;
-                        if (field == 1000)
+                        if (field == 1000) // DST; A1 clocks get the sender's CPF after the dates
                         {
+                            s.Settings[field] = value.Take(8).ToArray();
                             s.DstStart = new DateTime((int)ReadBcd(value, 2, 2), D(value[1]), D(value[0]));
                             s.DstEnd = new DateTime((int)ReadBcd(value, 6, 2), D(value[5]), D(value[4]));
                         }
@@ -216,7 +228,7 @@ namespace WatchCommDevices
                     s.Employees.Clear();
                     return OK;
                 case 0x82: // employees list, in batches
-                    return StartList(s.Employees.Values.Select(EmployeeRecord), 0x31, 0x32, 4, out r);
+                    return StartList(s.Employees.Values.Select(EmployeeRecord), repc ? (byte)0x5A : (byte)0x31, 0x32, 4, out r);
                 case 0x83:
                 case 0xE5:
                 case 0xD1:
@@ -232,9 +244,9 @@ namespace WatchCommDevices
                     return OK;
                 case 0xE4: // credentials list, all or of one employee
                     string only = d.Length >= 7 ? Pis(d, 1) : null;
-                    return StartList(s.Credentials.Where(c => only == null || c.Value == only).Select(CredentialRecord), 0x33, 0x34, 4, out r);
+                    return StartList(s.Credentials.Where(c => only == null || c.Value == only).Select(CredentialRecord), repc ? (byte)0x5B : (byte)0x33, 0x34, 4, out r);
                 case 0xD0: // include a master
-                    s.Masters[Pis(d, 0)] = Digits(d, 6, 10);
+                    s.Masters[Id(d, 0)] = Digits(d, 6, 10);
                     return OK;
                 case 0xCF:
                     s.Masters.Clear();
@@ -266,13 +278,13 @@ namespace WatchCommDevices
                 case 0xD3:
                     s.Texts.Clear();
                     return OK;
-                case 0xD4: // change the employer
-                    s.Employer = Text(d, 0, 277);
+                case 0xD4: // change the employer (REPC's record has a longer CEI)
+                    s.Employer = Text(d, 0, EmployerSize);
                     return OK;
                 case 0xD5:
                     if (s.Employer == "") return Error;
-                    r = Latin1(s.Employer, 277);
-                    return 0x2E;
+                    r = Latin1(s.Employer, EmployerSize);
+                    return repc ? (byte)0x59 : (byte)0x2E;
                 case 0xD6: // first activation, and replacement of the MRP: serial number and password
                 case 0xF6:
                     s.RepSerialNumber = Digits(d, 0, 5).Substring(1) + Digits(d, 5, 4);
@@ -330,6 +342,14 @@ namespace WatchCommDevices
             return ReadBcd(d, offset, 6).ToString("D12");
         }
 
+        // A person's 12 digits: the PIS, or on REPC the CPF after the library's leading 9.
+        string Id(byte[] d, int offset)
+        {
+            return repc ? "0" + Pis(d, offset).Substring(1) : Pis(d, offset);
+        }
+
+        int EmployerSize { get { return repc ? 279 : 277; } }
+
         byte HandleEmployees(byte[] d)
         {
             int count = D(d[1]), action = D(d[2]);
@@ -338,7 +358,7 @@ namespace WatchCommDevices
             for (int i = 0; i < count; i++)
             {
                 int p = 5 + i * size;
-                string pis = Pis(d, p);
+                string pis = Id(d, p);
                 if (action == 1) { Data.Employees.Remove(pis); continue; }
                 Data.Employees[pis] = new Employee
                 {
@@ -361,7 +381,7 @@ namespace WatchCommDevices
                 int p = 6 + i * record;
                 string card = Digits(d, p, size / 2).PadLeft(20, '0');
                 if (action == 1) Data.Credentials.Remove(card);
-                else Data.Credentials[card] = Pis(d, p + size / 2);
+                else Data.Credentials[card] = Id(d, p + size / 2);
             }
             return OK;
         }
@@ -433,7 +453,7 @@ namespace WatchCommDevices
             var batch = listRecords.Skip(listNext).Take(listBatch).ToList();
             listNext += batch.Count;
             var o = new List<byte>();
-            if (listRecordCode == 0x31) o.Add(0);
+            if (listRecordCode == 0x31 || listRecordCode == 0x5A) o.Add(0);
             if (listRecordCode != 0x2A && listRecordCode != 0xB2) o.Add(B(batch.Count));
             foreach (byte[] x in batch) o.AddRange(x);
             r = o;
@@ -483,10 +503,12 @@ namespace WatchCommDevices
                 WriteBcd(o, p.Time.Year, 2);
                 o.Add(B(p.Time.Hour));
                 o.Add(B(p.Time.Minute));
+                if (repc) o.Add(0); // time zone of the record
                 WriteBcd(o, long.Parse(p.Id), 6);
+                if (repc) WriteBcd(o, 0, 10); // credential used, none: the punch was typed
             }
             r = o;
-            return 0x2B;
+            return repc ? (byte)0x58 : (byte)0x2B;
         }
 
         IList<byte> Status()

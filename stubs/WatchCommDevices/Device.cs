@@ -45,7 +45,8 @@ namespace WatchCommDevices
                 case "PrintPointIII": return new PrintPointDevice(0xA1);
                 case "REPC": return new PrintPointDevice(0xA1, true);
                 case "MicroPointIp": return new MicroPointIpDevice();
-                case "HenryPrisma": case "HenryHexa": return new HenryDevice();
+                case "HenryPrisma": return new HenryDevice(false);
+                case "HenryHexa": return new HenryDevice(true);
                 case "MicroPoint": return new MicroPointDevice();
                 case "MiniPoint": return new MiniPointDevice();
                 case "BioPoint": return new BioPointDevice();

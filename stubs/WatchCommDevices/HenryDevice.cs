@@ -1,17 +1,35 @@
 // Stand-in for the Henry time clocks (Prisma, Hexa): frames 02 lenLo lenHi payload ck 03 with
 // payload "IDX+CMD+ERR[+DATA]" in text, ck the XOR of the length bytes and the payload. Each
 // answer repeats IDX and CMD; ERR is "00" or one of the clock's numeric error codes.
+// Hexa takes commands only on a link logged in with its user: RA gives its RSA public key
+// (base64 modulus]exponent), EA brings RSA("1]user]password]base64 AES key"), and from then on
+// each payload is a 16-byte IV and the text AES-128-CBC encrypted, zero-filled to whole blocks.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Text;
 
 namespace WatchCommDevices
 {
     public class HenryDevice : Device
     {
-        const string UserNotRegistered = "22", NoRegisteredUsers = "21", IndexNotFound = "26";
+        const string UserNotRegistered = "22", NoRegisteredUsers = "21", IndexNotFound = "26", NotAuthorized = "04", NotLoggedIn = "09";
+        readonly RSACryptoServiceProvider rsa;
+        byte[] aesKey;
+        public string User = "admin", Password = "123456";
+
+        public HenryDevice(bool hexa)
+        {
+            if (hexa)
+                rsa = new RSACryptoServiceProvider(1024);
+        }
+
+        public override void Connected()
+        {
+            aesKey = null;
+        }
         readonly Dictionary<string, string> settings = new Dictionary<string, string>
         {
             { "LEITOR_BIOMETRIA", "M" }, { "LEITOR_CARTAO", "N" }, { "MODELO", "PRISMA" }, { "TIPO_COM", "T" }, { "MODE", "C" }
@@ -34,13 +52,22 @@ namespace WatchCommDevices
 
         public override IEnumerable<byte[]> Answer(byte[] f)
         {
-            string payload = Latin(f.Skip(3).Take(f.Length - 5).ToArray());
-            string[] head = payload.Split(new[] { '+' }, 4);
+            byte[] key = aesKey;
+            byte[] payload = f.Skip(3).Take(f.Length - 5).ToArray();
+            if (key != null)
+                payload = Aes(key, payload.Take(16).ToArray(), false, payload.Skip(16).ToArray()).TakeWhile(b => b != 0).ToArray();
+            string[] head = Latin(payload).Split(new[] { '+' }, 4);
             string data = head.Length > 3 ? head[3] : "";
-            string result;
-            string error = Handle(head[1], data, out result);
+            string result = null;
+            string error = rsa != null && key == null && head[1] != "RA" && head[1] != "EA" ? NotLoggedIn : Handle(head[1], data, out result);
             string reply = head[0] + "+" + head[1] + "+" + error + (result == null ? "" : "+" + result);
             byte[] p = Encoding.GetEncoding(28591).GetBytes(reply);
+            if (key != null)
+            {
+                byte[] iv = new byte[16];
+                new Random().NextBytes(iv);
+                p = iv.Concat(Aes(key, iv, true, p.Concat(new byte[(16 - p.Length % 16) % 16]).ToArray())).ToArray();
+            }
             var o = new List<byte> { 0x02, (byte)p.Length, (byte)(p.Length >> 8) };
             o.AddRange(p);
             byte ck = 0;
@@ -48,6 +75,17 @@ namespace WatchCommDevices
             o.Add(ck);
             o.Add(0x03);
             yield return o.ToArray();
+        }
+
+        static byte[] Aes(byte[] key, byte[] iv, bool encrypt, byte[] data)
+        {
+            using (Aes a = System.Security.Cryptography.Aes.Create())
+            {
+                a.Mode = CipherMode.CBC;
+                a.Padding = PaddingMode.None;
+                ICryptoTransform t = encrypt ? a.CreateEncryptor(key, iv) : a.CreateDecryptor(key, iv);
+                return t.TransformFinalBlock(data, 0, data.Length);
+            }
         }
 
         static string Latin(byte[] b)
@@ -62,6 +100,15 @@ namespace WatchCommDevices
             string[] f = d.Split(']');
             switch (cmd)
             {
+                case "RA": // the public key the AES key of the link comes under
+                    RSAParameters k = rsa.ExportParameters(false);
+                    r = Convert.ToBase64String(k.Modulus) + "]" + Convert.ToBase64String(k.Exponent);
+                    return "00";
+                case "EA": // 1]user]password]AES key, RSA encrypted
+                    string[] login = Latin(rsa.Decrypt(Convert.FromBase64String(d), false)).Split(']');
+                    if (login[1] != User || login[2] != Password) return NotAuthorized;
+                    aesKey = Convert.FromBase64String(login[3]);
+                    return "00";
                 case "EH": // clock and DST: dd/MM/yy HH:mm:ss]dd/MM/yy]dd/MM/yy
                     s.Now = DateTime.ParseExact(f[0], "dd/MM/yy HH:mm:ss", CultureInfo.InvariantCulture);
                     s.DstStart = f[1] == "00/00/00" ? (DateTime?)null : DateTime.ParseExact(f[1], "dd/MM/yy", CultureInfo.InvariantCulture);

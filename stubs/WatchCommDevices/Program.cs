@@ -1,7 +1,7 @@
 // Stand-in: starts simulated time clocks on loopback (see Device.cs).
 // Usage: WatchCommDevices.exe Family:port [Family:port ...] [Family@host:port] [--punches N]
-//   Family: PrintPoint, MiniPrint, TimePoint, PrintPointIII, REPC, MicroPoint, MicroPointIp,
-//           HenryPrisma, HenryHexa, Modem
+//   Family: PrintPoint, MiniPrint, TimePoint, PrintPointIII, REPC, MicroPoint, MiniPoint,
+//           BioPoint, MicroPointIp, HenryPrisma, HenryHexa, Modem
 //   Family:port       serves the clock on 127.0.0.1:port
 //   Family@host:port  the clock dials out to a listener (a modem in front of the clock)
 //   --punches N       each clock starts with N punch records of employee 012345678901
@@ -37,6 +37,9 @@ namespace WatchCommDevices
                     var a1 = device as PrintPointDevice;
                     if (part[0] == "PrintPointIII" || part[0] == "REPC")
                         Console.WriteLine("  WATCHCOMM_RSA={0},{1},{2},{3}", a1.RsaModulus, a1.RsaExponent, a1.User, a1.Password);
+                    var hexa = device as HenryDevice;
+                    if (part[0] == "HenryHexa") // the clock gives its key itself; the link needs its user
+                        Console.WriteLine("  WATCHCOMM_RSA=,,{0},{1}", hexa.User, hexa.Password);
                 }
             }
             foreach (Device d in devices)

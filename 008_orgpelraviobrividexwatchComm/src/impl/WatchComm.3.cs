@@ -144,9 +144,10 @@ namespace org.pelravio.brividex.watchComm.impl
         {
             protocol.Comm.Open();
 
-            // Used in disconnected mode. The set of protocol types that refresh AES parameters
-            // here is PrintPointIII and REPC.
+            // Used in disconnected mode. The protocol types that refresh AES parameters here are
+            // the same as in OpenConnection.
             if (protocol.type == WatchProtocolType.PrintPointIII || 
+                protocol.type == WatchProtocolType.HenryHexa ||
                 protocol.Type == WatchProtocolType.REPC)
             {
                 if (protocol.Comm.OperationType == OperationType.Client)

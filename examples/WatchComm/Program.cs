@@ -80,6 +80,11 @@ namespace WatchCommExample
                     w.SetDateTimeAndDST(DateTime.Now, new DateTime(DateTime.Now.Year, 10, 20), new DateTime(DateTime.Now.Year + 1, 2, 16));
                     Console.WriteLine("Clock set: {0}", Status(w, family));
                     break;
+                case "mrp PrintPoint" when type == WatchProtocolType.TimePointCV9814:
+                    for (var events = w.InquiryTimePointCV9814EventRecords(); events != null; events = w.ConfirmationReceiptTimePointCV9814EventRecords())
+                        foreach (var r in events)
+                            Console.WriteLine("{0} {1} {2} {3}", r.NSR, r.DateTimeMarkingPoint, r.Pis, r.EventRecordType);
+                    break;
                 case "mrp PrintPoint" when type == WatchProtocolType.REPC:
                     for (MRPRecord[] batch = w.InquiryMRPRecords(false, false, true, false); batch != null; batch = w.ConfirmationReceiptMRPRecords())
                         foreach (MRPRecord_RegistrationMarkingPointWithCpf r in batch)
@@ -110,6 +115,19 @@ namespace WatchCommExample
                     w.RemoveCurrentPunch();
                     foreach (AbstractPunchMessage p in w.CollectAll())
                         Console.WriteLine("Collected {0} {1}", p.ID, p.Date);
+                    break;
+                case "employees PrintPoint" when type == WatchProtocolType.TimePointCV9814:
+                    // Weekdays 08:00-12:00 under permission 1; no removal period.
+                    var morning = new[] { new TimeSlot { InitialTime = DateTime.Today.AddHours(8), FinalTime = DateTime.Today.AddHours(12) } };
+                    var none = new TimeSlot[0];
+                    foreach (string pis in new[] { Pis, Pis2 })
+                        w.AddTimePointCV9814Employee(pis, "JOSE " + pis, "1234", DateTime.MinValue, DateTime.MinValue, 1, 1, 1, 1, true,
+                            none, morning, morning, morning, morning, morning, none);
+                    w.IncludeTimePointCV9814EmployeesList();
+                    w.AddTimePointCV9814Employee(Pis2, "JOSE " + Pis2, "1234", DateTime.MinValue, DateTime.MinValue, 1, 1, 1, 1, true,
+                        none, none, none, none, none, none, none);
+                    w.ExcludeTimePointCV9814EmployeesList();
+                    Console.WriteLine("Employees: {0}", w.GetPrintPointStatus().EmployeesOccupation);
                     break;
                 case "employees PrintPoint" when type == WatchProtocolType.REPC:
                     w.AddEmployeeWithCpf(Cpf, "JOSE DA SILVA", "1234");
@@ -205,6 +223,14 @@ namespace WatchCommExample
                     w.IncludeFingerPrint("1", EFingerPrintType.RightIndicator, template);
                     Console.WriteLine("Templates of 1: {0}", w.InquiryFingerPrint("1").Length);
                     w.ExcludeFingerPrint("1");
+                    break;
+                case "settings PrintPoint" when type == WatchProtocolType.TimePointCV9814:
+                    w.IncludeHolidaysList(new[] { new DateTime(DateTime.Now.Year, 12, 25), new DateTime(DateTime.Now.Year, 11, 15) });
+                    var slot = new[] { new TimeSlot { InitialTime = DateTime.Today.AddHours(8), FinalTime = DateTime.Today.AddHours(18) } };
+                    w.IncludePermission(1, slot);
+                    w.IncludePermission(2, slot);
+                    w.RemovePermission(2);
+                    Console.WriteLine("Holidays and permission 1 sent, permission 2 removed");
                     break;
                 case "settings PrintPoint":
                     w.AddConfiguration(EConfigurationType.EnabledWiegand26Bits, true);

@@ -41,9 +41,8 @@ namespace WatchCommDevices
         {
             switch (family)
             {
-                case "PrintPoint": case "MiniPrint": case "TimePoint": return new PrintPointDevice(0xA0);
-                case "PrintPointIII": return new PrintPointDevice(0xA1);
-                case "REPC": return new PrintPointDevice(0xA1, true);
+                case "PrintPoint": case "MiniPrint": case "TimePoint": case "PrintPointIII": case "REPC":
+                    return new PrintPointDevice(family);
                 case "MicroPointIp": return new MicroPointIpDevice();
                 case "HenryPrisma": return new HenryDevice(false);
                 case "HenryHexa": return new HenryDevice(true);

@@ -4,6 +4,8 @@
 // the first frame of a link RSA-encrypted with their key (it brings the AES key of the link and
 // the link user), and every frame after it AES-256-ECB encrypted. REPC (A1) keeps people by CPF and
 // has its own codes (51..55 in, 58..5B out) for the clock, lists, masters, employer and records.
+// TimePoint (A0) also keeps holidays, access permissions (time slots by code) and employees with
+// their permissions (40..45), and gives its punches as access events (43/44 in, 51/52 out).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +18,9 @@ namespace WatchCommDevices
     {
         const byte OK = 0x00, Error = 0x01;
         readonly byte proto;
-        readonly bool repc;
+        readonly bool repc, timePoint;
+        /// <summary>TimePoint's access permissions: code to its 14 time slots (hh mm hh mm each).</summary>
+        public readonly SortedDictionary<int, byte[]> Permissions = new SortedDictionary<int, byte[]>();
         // Cursors of the lists the library reads in batches, each confirmed by a receipt.
         int mrpNext = -1, mrpType;
         bool mrpByPointer;
@@ -29,10 +33,11 @@ namespace WatchCommDevices
         byte[] aesKey;
         public string User = "admin", Password = "123456";
 
-        public PrintPointDevice(byte proto, bool repc = false)
+        public PrintPointDevice(string family)
         {
-            this.proto = proto;
-            this.repc = repc;
+            proto = family == "PrintPointIII" || family == "REPC" ? (byte)0xA1 : (byte)0xA0;
+            repc = family == "REPC";
+            timePoint = family == "TimePoint";
             if (Cpf)
                 rsa = new RSACryptoServiceProvider(2048);
         }
@@ -331,6 +336,29 @@ namespace WatchCommDevices
                 case 0xF2:
                     s.CostCenters.Clear();
                     return OK;
+                case 0x40 when timePoint: // holidays, the whole list: DD MM YYYY each, zeros unused
+                    s.Holidays.Clear();
+                    for (int i = 0; i + 4 <= d.Length && d[i] != 0; i += 4)
+                        s.Holidays.Add(new DateTime((int)ReadBcd(d, i + 2, 2), D(d[i + 1]), D(d[i])));
+                    return OK;
+                case 0x41 when timePoint: // include (0) or remove (1) a permission: code, 14 time slots
+                    if (D(d[0]) == 1) Permissions.Remove((int)ReadBcd(d, 1, 3));
+                    else Permissions[(int)ReadBcd(d, 1, 3)] = d.Skip(4).ToArray();
+                    return OK;
+                case 0x45 when timePoint:
+                    Permissions.Clear();
+                    return OK;
+                case 0x42 when timePoint: // include (0) or exclude (1) one employee, with permissions and slots
+                    if (D(d[0]) == 1) s.Employees.Remove(Pis(d, 1));
+                    else s.Employees[Pis(d, 1)] = new Employee { Id = Pis(d, 1), Name = Text(d, 7, 52), Password = ReadBcd(d, 59, 3).ToString("D6") };
+                    return OK;
+                case 0x43 when timePoint: // access events from the pointer, each batch confirmed by a receipt
+                    mrpNext = s.CollectPointer;
+                    return EventBatch(out r);
+                case 0x44 when timePoint:
+                    if (mrpNext < 0) return Error;
+                    s.CollectPointer = mrpNext;
+                    return EventBatch(out r);
                 default:
                     r = new byte[] { 1 };
                     return Error;
@@ -509,6 +537,31 @@ namespace WatchCommDevices
             }
             r = o;
             return repc ? (byte)0x58 : (byte)0x2B;
+        }
+
+        // Access events: NSR (5), DD MM YYYY hh mm, PIS (6), event 1 (access granted).
+        byte EventBatch(out IList<byte> r)
+        {
+            r = null;
+            if (mrpNext >= Data.Punches.Count)
+            {
+                mrpNext = -1;
+                return 0x52;
+            }
+            var batch = Data.Punches.Skip(mrpNext).Take(20).ToList();
+            mrpNext += batch.Count;
+            var o = new List<byte> { 0, B(batch.Count) };
+            foreach (Punch p in batch)
+            {
+                WriteBcd(o, p.Nsr, 5);
+                o.AddRange(new[] { B(p.Time.Day), B(p.Time.Month) });
+                WriteBcd(o, p.Time.Year, 2);
+                o.AddRange(new[] { B(p.Time.Hour), B(p.Time.Minute) });
+                WriteBcd(o, long.Parse(p.Id), 6);
+                o.Add(1);
+            }
+            r = o;
+            return 0x51;
         }
 
         IList<byte> Status()

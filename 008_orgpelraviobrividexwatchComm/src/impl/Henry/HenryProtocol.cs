@@ -1034,7 +1034,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
             int numeroMarcacoesNoEquipamento = 0;
             long maxNsr = 0;
 
-            long nrsInicial = 0;
+            long nrsInicial = 1;
             if (startDate.HasValue)
             {
                 nrsInicial = GetNsrNextFromDateTime(startDate.Value); 
@@ -1054,7 +1054,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
             }
 
             //numeroDeInicio de consultas por equipamento
-            numeroMarcacoesNoEquipamento = (int)((maxNsr - nrsInicial) / cantNrs);
+            numeroMarcacoesNoEquipamento = (int)((maxNsr - nrsInicial) / cantNrs) + 1;
 
             int inicio = 0;
             do

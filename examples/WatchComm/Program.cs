@@ -221,8 +221,11 @@ namespace WatchCommExample
                 case "templates Henry":
                     string template = Convert.ToBase64String(Enumerable.Range(0, 384).Select(i => (byte)(i % 250 + 1)).ToArray());
                     w.IncludeFingerPrint("1", EFingerPrintType.RightIndicator, template);
+                    w.IncludeFingerPrint("2", EFingerPrintType.LeftIndicator, template);
                     Console.WriteLine("Templates of 1: {0}", w.InquiryFingerPrint("1").Length);
                     w.ExcludeFingerPrint("1");
+                    w.ExcludeFingerPrintList();
+                    Console.WriteLine("Every template excluded");
                     break;
                 case "settings PrintPoint" when type == WatchProtocolType.TimePointCV9814:
                     w.IncludeHolidaysList(new[] { new DateTime(DateTime.Now.Year, 12, 25), new DateTime(DateTime.Now.Year, 11, 15) });

@@ -461,22 +461,30 @@ namespace org.pelravio.brividex.watchComm.impl {
         /// Excludes all fingerprints from the clock.
         /// </summary>
         public void ExcludeFingerPrintList() {
-            // The default and MicroPoint protocol types get PRE_DEFINED_CLEARLIST_TIMEOUT instead
-            // of generalTimeout, because wiping a whole list on those clocks can take longer than
-            // an ordinary request.
-            if ( this.protocol.type == default(WatchProtocolType) ||
-                 this.protocol.type == WatchProtocolType.MicroPoint )
-                this.protocol.Comm.SetTimeOut(PRE_DEFINED_CLEARLIST_TIMEOUT);
-            else
-                this.protocol.Comm.SetTimeOut(this.generalTimeout);
-
             // Only the default, HenryHexa and HenryPrisma protocol types call the protocol
             // directly, with no responsible CPF. Every other type goes through the overload below,
             // which passes ResponsibleCPFOrEmpty.
             if ( this.protocol.Type == default(WatchProtocolType) ||
                  this.protocol.type == WatchProtocolType.HenryHexa ||
                  this.protocol.type == WatchProtocolType.HenryPrisma )
-                this.protocol.ExcludeFingerPrintList();
+                try {
+                    if ( this.connectionType == WatchConnectionType.DisconnectedMode )
+                        this.OpenConnectionDisconnectedMode();
+
+                    // The default and MicroPoint protocol types get PRE_DEFINED_CLEARLIST_TIMEOUT
+                    // instead of generalTimeout, because wiping a whole list on those clocks can
+                    // take longer than an ordinary request.
+                    if ( this.protocol.type == default(WatchProtocolType) ||
+                         this.protocol.type == WatchProtocolType.MicroPoint )
+                        this.protocol.Comm.SetTimeOut(PRE_DEFINED_CLEARLIST_TIMEOUT);
+                    else
+                        this.protocol.Comm.SetTimeOut(this.generalTimeout);
+                    this.protocol.ExcludeFingerPrintList();
+                }
+                finally {
+                    if ( this.connectionType == WatchConnectionType.DisconnectedMode )
+                        this.CloseConnectionDisconnectedMode();
+                }
             else {
                 // This path goes through the CPF overload, which performs its own null check and
                 // opens and closes the connection in disconnected mode.

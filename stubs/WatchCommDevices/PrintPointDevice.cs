@@ -39,7 +39,7 @@ namespace WatchCommDevices
             repc = family == "REPC";
             timePoint = family == "TimePoint";
             if (Cpf)
-                rsa = new RSACryptoServiceProvider(2048);
+                rsa = new RSACryptoServiceProvider(1024);
         }
 
         bool Cpf { get { return proto == 0xA1; } }

@@ -6,9 +6,11 @@ using System.Threading;
 using org.pelravio.brividex.watchComm.api;
 using org.pelravio.brividex.watchComm.business;
 using org.pelravio.brividex.watchComm.impl;
+using org.pelravio.brividex.watchComm.impl.biopoint;
 using org.pelravio.brividex.watchComm.impl.Henry;
 using org.pelravio.brividex.watchComm.impl.micropoint;
 using org.pelravio.brividex.watchComm.impl.micropointip;
+using org.pelravio.brividex.watchComm.impl.minipoint;
 using org.pelravio.brividex.watchComm.impl.printpoint;
 using WatchCommDevices;
 using Xunit;
@@ -24,14 +26,18 @@ namespace Brimeno.Tests.WatchComm
     public class WatchCommJobTests
     {
         const string Key = "FA260434-A8F7-4c22-885C-2CD8391D7AAD";
-        const string Pis = "012345678901", Pis2 = "098765432109";
+        const string Pis = "012345678901", Pis2 = "098765432109", Cpf = "12345678909";
 
         static WC Connect(WatchProtocolType type, DeviceHost host, Device device, string key = Key)
         {
             var a1 = device as PrintPointDevice;
-            if (type == WatchProtocolType.PrintPointIII)
+            if (type == WatchProtocolType.PrintPointIII || type == WatchProtocolType.REPC)
                 return new WC(type, new TCPComm("127.0.0.1", host.Port), 1, key, WatchConnectionType.DisconnectedMode, "1.0.0",
-                    a1.RsaModulus, a1.RsaExponent, a1.User, a1.Password);
+                    a1.RsaModulus, a1.RsaExponent, a1.User, a1.Password, Cpf);
+            var hexa = device as HenryDevice;
+            if (type == WatchProtocolType.HenryHexa)
+                return new WC(type, new TCPComm("127.0.0.1", host.Port), 1, key, WatchConnectionType.DisconnectedMode, "1.0.0",
+                    "", "", hexa.User, hexa.Password);
             return new WC(type, new TCPComm("127.0.0.1", host.Port), 1, key, WatchConnectionType.DisconnectedMode, "1.0.0");
         }
 
@@ -92,15 +98,19 @@ namespace Brimeno.Tests.WatchComm
         [InlineData("MicroPointIp", WatchProtocolType.MicroPointIp)]
         [InlineData("HenryPrisma", WatchProtocolType.HenryPrisma)]
         [InlineData("MicroPoint", WatchProtocolType.MicroPoint)]
+        [InlineData("BioPoint", WatchProtocolType.BioPoint)]
+        [InlineData("MiniPoint", WatchProtocolType.MiniPoint)]
+        [InlineData("REPC", WatchProtocolType.REPC)]
+        [InlineData("HenryHexa", WatchProtocolType.HenryHexa)]
         public void SetsTheClockAndDst(string family, WatchProtocolType type)
         {
             var now = new DateTime(2024, 3, 15, 8, 30, 0);
             DateTime dstStart = new DateTime(2024, 10, 20), dstEnd = new DateTime(2024, 12, 16);
             WithDevice(family, type, (w, d) =>
             {
-                if (type == WatchProtocolType.PrintPoint)
+                if (type == WatchProtocolType.PrintPoint || type == WatchProtocolType.REPC)
                 {
-                    w.SetDateTime(now);
+                    if (type == WatchProtocolType.REPC) w.SetDateTime(now, -3, Cpf); else w.SetDateTime(now);
                     w.AddConfiguration(EConfigurationType.DST, dstStart, dstEnd);
                     w.SendSettings();
                     Assert.Equal(dstEnd, w.GetPrintPointStatus().DSTEnd);
@@ -113,42 +123,65 @@ namespace Brimeno.Tests.WatchComm
                 else
                     w.SetDateTimeAndDST(now, dstStart, dstEnd);
                 Assert.Equal(now, d.Data.Now, TimeSpan.FromSeconds(5));
-                Assert.Equal(dstStart, d.Data.DstStart);
-                Assert.Equal(dstEnd, d.Data.DstEnd);
+                // MiniPoint takes the day and month of the DST dates only.
+                string day = type == WatchProtocolType.MiniPoint ? "dd/MM" : "d";
+                Assert.Equal(dstStart.ToString(day), d.Data.DstStart.Value.ToString(day));
+                Assert.Equal(dstEnd.ToString(day), d.Data.DstEnd.Value.ToString(day));
             });
         }
 
         [Theory]
         [InlineData("PrintPoint", WatchProtocolType.PrintPoint)]
         [InlineData("PrintPointIII", WatchProtocolType.PrintPointIII)]
+        [InlineData("REPC", WatchProtocolType.REPC)]
         [InlineData("HenryPrisma", WatchProtocolType.HenryPrisma)]
         public void ReadsMrpRecords(string family, WatchProtocolType type)
         {
             WithDevice(family, type, (w, d) =>
             {
-                AddPunches(d, 3);
-                var read = w.InquiryMRPRecords(false, false, true, false).Cast<MRPRecord_RegistrationMarkingPoint>().ToList();
+                AddPunches(d, 7);
+                var read = w.InquiryMRPRecords(false, false, true, false).ToList();
                 if (type != WatchProtocolType.HenryPrisma)
                 {
                     for (MRPRecord[] batch = w.ConfirmationReceiptMRPRecords(); batch != null; batch = w.ConfirmationReceiptMRPRecords())
-                        read.AddRange(batch.Cast<MRPRecord_RegistrationMarkingPoint>());
+                        read.AddRange(batch);
                     Assert.Empty(w.InquiryMRPRecords(false, false, true, false) ?? new MRPRecord[0]);
                 }
+                Assert.Equal(Enumerable.Range(1, 7).Select(n => (long)n), read.Select(r => long.Parse(r.NSR)));
+                // REPC keeps people by CPF and gives its records in its own layout.
+                var repc = read.OfType<MRPRecord_RegistrationMarkingPointWithCpf>().ToList();
+                var pis = read.OfType<MRPRecord_RegistrationMarkingPoint>().ToList();
+                Assert.Equal(new DateTime(2024, 3, 15, 8, 6, 0), repc.Count > 0 ? repc[6].DateTimeMarkingPoint : pis[6].DateTimeMarkingPoint);
+                Assert.All(repc.Select(r => r.Cpf).Concat(pis.Select(r => r.Pis)), id => Assert.Equal(Pis, id));
+            });
+        }
+
+        [Fact]
+        public void ReadsTimePointAccessEvents()
+        {
+            WithDevice("TimePoint", WatchProtocolType.TimePointCV9814, (w, d) =>
+            {
+                AddPunches(d, 3);
+                var read = w.InquiryTimePointCV9814EventRecords().ToList();
+                for (var batch = w.ConfirmationReceiptTimePointCV9814EventRecords(); batch != null; batch = w.ConfirmationReceiptTimePointCV9814EventRecords())
+                    read.AddRange(batch);
                 Assert.Equal(new[] { 1L, 2L, 3L }, read.Select(r => long.Parse(r.NSR)));
                 Assert.Equal(new DateTime(2024, 3, 15, 8, 2, 0), read[2].DateTimeMarkingPoint);
                 Assert.All(read, r => Assert.Equal(Pis, r.Pis));
+                Assert.Null(w.InquiryTimePointCV9814EventRecords());
             });
         }
 
         [Theory]
         [InlineData("MicroPointIp", WatchProtocolType.MicroPointIp)]
         [InlineData("MicroPoint", WatchProtocolType.MicroPoint)]
+        [InlineData("BioPoint", WatchProtocolType.BioPoint)]
         public void CollectsPunchesOneByOneAndAgainFromTheStart(string family, WatchProtocolType type)
         {
             WithDevice(family, type, (w, d) =>
             {
                 AddPunches(d, 2);
-                if (type == WatchProtocolType.MicroPoint)
+                if (type != WatchProtocolType.MicroPointIp)
                 {
                     Assert.Equal(2, w.CollectAll().Count);
                     w.StartBackupCollect();
@@ -160,6 +193,19 @@ namespace Brimeno.Tests.WatchComm
                 Assert.Null(w.GetCurrentPunch());
                 w.StartBackupCollect();
                 Assert.Equal(12345678901UL, ((AbstractPunchMessage)w.GetCurrentPunch()).ID);
+            });
+        }
+
+        [Fact]
+        public void MiniPointGivesTheCurrentPunchThenCollectsTheRest()
+        {
+            WithDevice("MiniPoint", WatchProtocolType.MiniPoint, (w, d) =>
+            {
+                AddPunches(d, 3);
+                Assert.Equal(d.Data.Punches[0].Time, ((AbstractPunchMessage)w.GetCurrentPunch()).Date);
+                w.RemoveCurrentPunch();
+                Assert.Equal(d.Data.Punches.Skip(1).Select(p => p.Time), w.CollectAll().Cast<AbstractPunchMessage>().Select(p => p.Date));
+                Assert.IsNotType<ConcretePunchMessage>(w.GetCurrentPunch());
             });
         }
 
@@ -188,6 +234,43 @@ namespace Brimeno.Tests.WatchComm
                     w.ClearClockEmployeesList();
                     Assert.Empty(d.Data.Employees);
                 }
+            });
+        }
+
+        [Fact]
+        public void RepcKeepsEmployeesByCpf()
+        {
+            WithDevice("REPC", WatchProtocolType.REPC, (w, d) =>
+            {
+                w.AddEmployeeWithCpf(Cpf, "JOSE DA SILVA", "1234");
+                w.AddEmployeeWithCpf("98765432100", "MARIA SOUZA", "4321");
+                w.IncludeEmployeesList(true, false);
+                w.AddEmployeeWithCpf("98765432100");
+                w.ExcludeEmployeesList();
+                PrintPointEmployee only = Assert.Single(w.InquiryEmployeeList());
+                Assert.Equal("0" + Cpf, only.Cpf);
+                Assert.Equal("JOSE DA SILVA", only.Name.Trim());
+                w.ClearClockEmployeesList();
+                Assert.Empty(d.Data.Employees);
+            });
+        }
+
+        [Fact]
+        public void TimePointTakesEmployeesWithTheirTimeSlots()
+        {
+            WithDevice("TimePoint", WatchProtocolType.TimePointCV9814, (w, d) =>
+            {
+                var none = new TimeSlot[0];
+                foreach (string pis in new[] { Pis, Pis2 })
+                    w.AddTimePointCV9814Employee(pis, "JOSE " + pis, "1234", DateTime.MinValue, DateTime.MinValue, 1, 1, 1, 1, true,
+                        none, none, none, none, none, none, none);
+                w.IncludeTimePointCV9814EmployeesList();
+                w.AddTimePointCV9814Employee(Pis2, "JOSE " + Pis2, "1234", DateTime.MinValue, DateTime.MinValue, 1, 1, 1, 1, true,
+                    none, none, none, none, none, none, none);
+                w.ExcludeTimePointCV9814EmployeesList();
+                Employee only = Assert.Single(d.Data.Employees.Values);
+                Assert.Equal("JOSE " + Pis, only.Name.Trim());
+                Assert.Equal("001234", only.Password);
             });
         }
 
@@ -222,6 +305,23 @@ namespace Brimeno.Tests.WatchComm
                 w.setCardList(cards);
                 Assert.Equal(1U, ((MicroPointStatusMessage)w.GetStatus()).CardsInList);
             });
+            WithDevice("REPC", WatchProtocolType.REPC, (w, d) =>
+            {
+                w.AddCredencialWithCpf("12345678901234567890", Cpf, 1);
+                w.IncludeCredentialList(false);
+                PrintPointCredential back = Assert.Single(w.InquiryCredentialsList(InquiryCredentialListSearchType.AllOrderedByCredential));
+                Assert.Equal("0" + Cpf, back.Cpf);
+                w.AddMasterWithCpf(Cpf, "00000000000000001234", "123456", true, true, false, false, Cpf);
+                w.SendMasterList();
+                Assert.Equal("00000000000000001234", d.Data.Masters["0" + Cpf]);
+            });
+            WithDevice("BioPoint", WatchProtocolType.BioPoint, (w, d) =>
+            {
+                var cards = new CardCollection();
+                cards.Add(new Card { Code = "12345" });
+                w.setCardList(cards);
+                Assert.Equal(1U, w.GetStatus().CardsInList);
+            });
             WithDevice("HenryPrisma", WatchProtocolType.HenryPrisma, (w, d) =>
             {
                 w.AddMaster("12345678909", "supervisor", "1234", "1", true, true, true, true, true, true);
@@ -235,6 +335,7 @@ namespace Brimeno.Tests.WatchComm
         [Theory]
         [InlineData("PrintPoint", WatchProtocolType.PrintPoint)]
         [InlineData("HenryPrisma", WatchProtocolType.HenryPrisma)]
+        [InlineData("BioPoint", WatchProtocolType.BioPoint)]
         public void IncludesInquiresAndExcludesTemplates(string family, WatchProtocolType type)
         {
             WithDevice(family, type, (w, d) =>
@@ -254,12 +355,25 @@ namespace Brimeno.Tests.WatchComm
                     w.ExcludeFace(Pis2);
                     Assert.Empty(d.Data.Faces);
                 }
+                else if (type == WatchProtocolType.BioPoint)
+                {
+                    w.IncludeBioPointFingerPrint("12345", "0123456789", EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb);
+                    w.IncludeBioPointFingerPrint("67890", "9876543210", EFingerPrintType.LeftIndicator, EFingerPrintType.LeftThumb);
+                    BioPointFingerPrintMessage first = w.InquiryBioPointFingerPrint();
+                    Assert.Equal(new[] { "12345", "9876543210" }, new[] { first.Card, w.ConfirmationReceiptBioPointFingerPrint().FingerPrint });
+                    Assert.Equal(EFingerPrintType.RightThumb, first.FingerprintTypeTwo);
+                    Assert.Null(w.ConfirmationReceiptBioPointFingerPrint());
+                    w.ExcludeBioPointFingerPrint("12345");
+                    w.ExcludeBioPointFingerPrint("67890");
+                }
                 else
                 {
                     string template = Convert.ToBase64String(Enumerable.Range(0, 384).Select(i => (byte)(i % 250 + 1)).ToArray());
                     w.IncludeFingerPrint("1", EFingerPrintType.RightIndicator, template);
+                    w.IncludeFingerPrint("2", EFingerPrintType.LeftIndicator, template);
                     Assert.Equal(template, Assert.Single(w.InquiryFingerPrint("1")).Digital);
                     w.ExcludeFingerPrint("1");
+                    w.ExcludeFingerPrintList();
                 }
                 Assert.Empty(d.Data.Templates);
             });
@@ -301,6 +415,23 @@ namespace Brimeno.Tests.WatchComm
                 w.ConfigureCard("NNNNNNNNXXXX");
                 Assert.Equal("NNNNNNNNXXXX", w.InquiryCardFormat());
             });
+            WithDevice("MiniPoint", WatchProtocolType.MiniPoint, (w, d) =>
+            {
+                w.ConfigureCard(8, true);
+                Assert.Equal(1, w.GetStatus().CheckType);
+            });
+            WithDevice("TimePoint", WatchProtocolType.TimePointCV9814, (w, d) =>
+            {
+                w.IncludeHolidaysList(new[] { new DateTime(2024, 12, 25) });
+                var slot = new[] { new TimeSlot { InitialTime = new DateTime(2024, 1, 1, 8, 0, 0), FinalTime = new DateTime(2024, 1, 1, 18, 30, 0) } };
+                w.IncludePermission(1, slot);
+                w.IncludePermission(2, slot);
+                w.RemovePermission(2);
+                Assert.Equal(new DateTime(2024, 12, 25), Assert.Single(d.Data.Holidays));
+                var permissions = ((PrintPointDevice)d).Permissions;
+                Assert.Equal(new byte[] { 0x08, 0x00, 0x18, 0x30 }, permissions[1].Take(4));
+                Assert.Equal(new[] { 1 }, permissions.Keys);
+            });
         }
 
         [Fact]
@@ -328,6 +459,14 @@ namespace Brimeno.Tests.WatchComm
                 Assert.Equal("01020003", s.FirmwareVersion);
                 Assert.Equal("9012", s.MRPSealNumber);
             }
+            // REPC's employer record has its own codes and a longer CEI.
+            WithDevice("REPC", WatchProtocolType.REPC, (w, d) =>
+            {
+                w.ChangeEmployer(EmployeerType.CNPJ, "12345678000190", "123456789012", "EMPRESA EXEMPLO", "RUA DAS FLORES 10");
+                PrintPointEmployerMessage employer = w.InquiryEmployeer();
+                Assert.Equal("EMPRESA EXEMPLO", employer.Name.Trim());
+                Assert.Equal("123456789012", employer.CEI.Trim());
+            });
         }
 
         [Fact]
@@ -350,6 +489,14 @@ namespace Brimeno.Tests.WatchComm
                 AddPunches(d, 2);
                 Assert.Equal(2, ((HenryStatus)w.GetStatus()).CountRecords);
             });
+            foreach (string family in new[] { "MiniPoint", "BioPoint" })
+                WithDevice(family, (WatchProtocolType)Enum.Parse(typeof(WatchProtocolType), family), (w, d) =>
+                {
+                    AddPunches(d, 2);
+                    AbstractStatusMessage s = w.GetStatus();
+                    Assert.Equal(2U, s.RecordsCount);
+                    Assert.Equal(d.Data.Now, s.Date, TimeSpan.FromMinutes(1));
+                });
         }
 
         [Fact]

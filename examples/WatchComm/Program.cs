@@ -5,8 +5,9 @@
 //         MicroPoint, MiniPoint, BioPoint, MicroPointIp, HenryPrisma, HenryHexa, Modem
 //   job:  connect, listen, clock, mrp, collect, employees, credentials, templates, settings,
 //         admin, status, relogio
-// PrintPointIII also needs the clock's RSA key and the link user: set WATCHCOMM_RSA to
-// "modulus,exponent,user,password" (hex modulus and exponent).
+// PrintPointIII and REPC also need the clock's RSA key and the link user: set WATCHCOMM_RSA to
+// "modulus,exponent,user,password" (hex modulus and exponent); HenryHexa needs the user only
+// (",,user,password"), as it gives its key itself.
 using System;
 using System.Collections;
 using System.IO;

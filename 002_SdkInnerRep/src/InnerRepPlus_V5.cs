@@ -5,7 +5,10 @@ using System.Threading;
 using BrimeNo.GerenciadorRep.Bi.Entidade;
 using BrimeNo.GerenciadorRep.Bi.Dominio;
 using System.IO;
-using BrimeNo.Framework.Comunicacao.REPAFD;
+using static BrimeNo.Framework.Comunicacao.REPAFD;
+using RepBase = BrimeNo.GerenciadorRep.Bi.Dominio.RepBase;
+using RepBio = BrimeNo.GerenciadorRep.Bi.Dominio.RepBio;
+using Empregador = BrimeNo.GerenciadorRep.Bi.Entidade.Empregador;
 using System.Net;
 using System.Runtime.InteropServices;
 
@@ -2062,7 +2065,7 @@ namespace Sdk_Inner_Rep
         {
             // The collection manager and its handlers are created once and reused by later calls,
             // so the subscriptions are not duplicated across reads.
-            if (_repBase == null)
+            if (_gerenciadorColetaSdk == null)
             {
                 _repBase = new RepBio(_ipAddress, _port, _repId, _chaveComunicacao, _empregador, _local, _senhaRelogio, _senhaComunic,
                     _senhaBio, _repClient, _portaServidor, _tempoespera, _cpfResponsavel, _hostDNS, _DNS, _nomeRep, _HostHabilitado, _host, _tipoConexao, _TipoTerminal, _tempoEsperaConexao);

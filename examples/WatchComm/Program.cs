@@ -2,11 +2,12 @@
 // command line, as a program that loads the library would.
 // Usage: WatchCommExample.exe <type> <ip> <port> <job> [access key]
 //   type: a WatchProtocolType: PrintPoint, MiniPrint, TimePointCV9814, PrintPointIII, REPC,
-//         MicroPoint, MicroPointIp, HenryPrisma, HenryHexa, Modem
+//         MicroPoint, MiniPoint, BioPoint, MicroPointIp, HenryPrisma, HenryHexa, Modem
 //   job:  connect, listen, clock, mrp, collect, employees, credentials, templates, settings,
 //         admin, status, relogio
-// PrintPointIII also needs the clock's RSA key and the link user: set WATCHCOMM_RSA to
-// "modulus,exponent,user,password" (hex modulus and exponent).
+// PrintPointIII and REPC also need the clock's RSA key and the link user: set WATCHCOMM_RSA to
+// "modulus,exponent,user,password" (hex modulus and exponent); HenryHexa needs the user only
+// (",,user,password"), as it gives its key itself.
 using System;
 using System.Collections;
 using System.IO;
@@ -23,7 +24,7 @@ namespace WatchCommExample
 {
     public static class Program
     {
-        const string Pis = "012345678901", Pis2 = "098765432109";
+        const string Pis = "012345678901", Pis2 = "098765432109", Cpf = "12345678909", Cpf2 = "98765432100";
 
         public static int Main(string[] args)
         {
@@ -47,7 +48,7 @@ namespace WatchCommExample
             string family = Family(type);
             switch (job + " " + family)
             {
-                case "connect PrintPoint": case "connect MicroPointIp": case "connect Henry": case "connect MicroPoint":
+                case "connect PrintPoint": case "connect MicroPointIp": case "connect Henry": case "connect MicroPoint": case "connect MiniPoint":
                     w.OpenConnection();
                     Console.WriteLine("Connected: {0}", Status(w, family));
                     w.CloseConnection();
@@ -59,7 +60,11 @@ namespace WatchCommExample
                     w.CloseConnection();
                     break;
                 case "clock PrintPoint":
-                    w.SetDateTime(DateTime.Now);
+                    // REPC takes the time zone and the CPF of the person who sets the clock.
+                    if (type == WatchProtocolType.REPC)
+                        w.SetDateTime(DateTime.Now, -3, Cpf);
+                    else
+                        w.SetDateTime(DateTime.Now);
                     w.AddConfiguration(EConfigurationType.DST, new DateTime(DateTime.Now.Year, 10, 20), new DateTime(DateTime.Now.Year + 1, 2, 16), "");
                     w.SendSettings();
                     Console.WriteLine("Clock {0}, DST from {1:d}", w.GetPrintPointStatus().DataAndTime, w.GetPrintPointStatus().DSTStart);
@@ -72,8 +77,19 @@ namespace WatchCommExample
                     break;
                 case "clock Henry":
                 case "clock MicroPoint":
+                case "clock MiniPoint":
                     w.SetDateTimeAndDST(DateTime.Now, new DateTime(DateTime.Now.Year, 10, 20), new DateTime(DateTime.Now.Year + 1, 2, 16));
                     Console.WriteLine("Clock set: {0}", Status(w, family));
+                    break;
+                case "mrp PrintPoint" when type == WatchProtocolType.TimePointCV9814:
+                    for (var events = w.InquiryTimePointCV9814EventRecords(); events != null; events = w.ConfirmationReceiptTimePointCV9814EventRecords())
+                        foreach (var r in events)
+                            Console.WriteLine("{0} {1} {2} {3}", r.NSR, r.DateTimeMarkingPoint, r.Pis, r.EventRecordType);
+                    break;
+                case "mrp PrintPoint" when type == WatchProtocolType.REPC:
+                    for (MRPRecord[] batch = w.InquiryMRPRecords(false, false, true, false); batch != null; batch = w.ConfirmationReceiptMRPRecords())
+                        foreach (MRPRecord_RegistrationMarkingPointWithCpf r in batch)
+                            Console.WriteLine("{0} {1} CPF {2}", r.NSR, r.DateTimeMarkingPoint, r.Cpf);
                     break;
                 case "mrp PrintPoint":
                     for (MRPRecord[] batch = w.InquiryMRPRecords(false, false, true, false); batch != null; batch = w.ConfirmationReceiptMRPRecords())
@@ -95,6 +111,35 @@ namespace WatchCommExample
                     for (AbstractMessage p = w.GetCurrentPunch(); p != null; p = w.RemoveCurrentPunch())
                         Console.WriteLine("Collected {0}", Punch(p));
                     break;
+                case "collect MiniPoint":
+                    Console.WriteLine("Current: {0}", Punch(w.GetCurrentPunch()));
+                    w.RemoveCurrentPunch();
+                    foreach (AbstractPunchMessage p in w.CollectAll())
+                        Console.WriteLine("Collected {0} {1}", p.ID, p.Date);
+                    break;
+                case "employees PrintPoint" when type == WatchProtocolType.TimePointCV9814:
+                    // Weekdays 08:00-12:00 under permission 1; no removal period.
+                    var morning = new[] { new TimeSlot { InitialTime = DateTime.Today.AddHours(8), FinalTime = DateTime.Today.AddHours(12) } };
+                    var none = new TimeSlot[0];
+                    foreach (string pis in new[] { Pis, Pis2 })
+                        w.AddTimePointCV9814Employee(pis, "JOSE " + pis, "1234", DateTime.MinValue, DateTime.MinValue, 1, 1, 1, 1, true,
+                            none, morning, morning, morning, morning, morning, none);
+                    w.IncludeTimePointCV9814EmployeesList();
+                    w.AddTimePointCV9814Employee(Pis2, "JOSE " + Pis2, "1234", DateTime.MinValue, DateTime.MinValue, 1, 1, 1, 1, true,
+                        none, none, none, none, none, none, none);
+                    w.ExcludeTimePointCV9814EmployeesList();
+                    Console.WriteLine("Employees: {0}", w.GetPrintPointStatus().EmployeesOccupation);
+                    break;
+                case "employees PrintPoint" when type == WatchProtocolType.REPC:
+                    w.AddEmployeeWithCpf(Cpf, "JOSE DA SILVA", "1234");
+                    w.AddEmployeeWithCpf(Cpf2, "MARIA SOUZA", "4321");
+                    w.IncludeEmployeesList(true, false);
+                    w.AddEmployeeWithCpf(Cpf2);
+                    w.ExcludeEmployeesList();
+                    foreach (PrintPointEmployee e in w.InquiryEmployeeList())
+                        Console.WriteLine("CPF {0} {1}", e.Cpf, e.Name.Trim());
+                    w.ClearClockEmployeesList();
+                    break;
                 case "employees PrintPoint":
                     w.AddEmployee(Pis, "JOSE DA SILVA", "1234");
                     w.AddEmployee(Pis2, "MARIA SOUZA", "4321");
@@ -113,6 +158,16 @@ namespace WatchCommExample
                     w.ExcludeEmployeesList();
                     foreach (PrintPointEmployee e in w.InquiryEmployeeList())
                         Console.WriteLine("{0} {1} card {2}", e.Pis, e.Name, e.Credentials[0].Credential);
+                    break;
+                case "credentials PrintPoint" when type == WatchProtocolType.REPC:
+                    w.AddCredencialWithCpf("12345678901234567890", Cpf, 1);
+                    w.IncludeCredentialList(false);
+                    foreach (PrintPointCredential c in w.InquiryCredentialsList(InquiryCredentialListSearchType.AllOrderedByCredential))
+                        Console.WriteLine("CPF {0} {1}", c.Cpf, c.Credential);
+                    w.AddMasterWithCpf(Cpf2, "00000000000000001234", "123456", true, true, false, false, Cpf);
+                    w.SendMasterList();
+                    Console.WriteLine("Masters: {0}", w.GetPrintPointStatus().MasterOccupation);
+                    w.ClearClockCredentialsList();
                     break;
                 case "credentials PrintPoint":
                     w.AddCredential("12345678901234567890", Pis, 1);
@@ -155,11 +210,31 @@ namespace WatchCommExample
                     Console.WriteLine("Face of {0}: {1} digits", Pis, w.InquiryFace(InquiryFaceType.All).FaceDataTemplate.Length);
                     w.ExcludeFace(Pis);
                     break;
+                case "templates MicroPoint" when type == WatchProtocolType.BioPoint:
+                    w.IncludeBioPointFingerPrint("12345", "0123456789", EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb);
+                    w.IncludeBioPointFingerPrint("67890", "9876543210", EFingerPrintType.LeftIndicator, EFingerPrintType.LeftThumb);
+                    for (var bp = w.InquiryBioPointFingerPrint(); bp != null; bp = w.ConfirmationReceiptBioPointFingerPrint())
+                        Console.WriteLine("Card {0}: {1}", bp.Card, bp.FingerPrint);
+                    w.ExcludeBioPointFingerPrint("12345");
+                    w.ExcludeBioPointFingerPrint("67890");
+                    Console.WriteLine("Templates left: {0}", w.InquiryBioPointFingerPrint() == null ? 0 : 1);
+                    break;
                 case "templates Henry":
                     string template = Convert.ToBase64String(Enumerable.Range(0, 384).Select(i => (byte)(i % 250 + 1)).ToArray());
                     w.IncludeFingerPrint("1", EFingerPrintType.RightIndicator, template);
+                    w.IncludeFingerPrint("2", EFingerPrintType.LeftIndicator, template);
                     Console.WriteLine("Templates of 1: {0}", w.InquiryFingerPrint("1").Length);
                     w.ExcludeFingerPrint("1");
+                    w.ExcludeFingerPrintList();
+                    Console.WriteLine("Every template excluded");
+                    break;
+                case "settings PrintPoint" when type == WatchProtocolType.TimePointCV9814:
+                    w.IncludeHolidaysList(new[] { new DateTime(DateTime.Now.Year, 12, 25), new DateTime(DateTime.Now.Year, 11, 15) });
+                    var slot = new[] { new TimeSlot { InitialTime = DateTime.Today.AddHours(8), FinalTime = DateTime.Today.AddHours(18) } };
+                    w.IncludePermission(1, slot);
+                    w.IncludePermission(2, slot);
+                    w.RemovePermission(2);
+                    Console.WriteLine("Holidays and permission 1 sent, permission 2 removed");
                     break;
                 case "settings PrintPoint":
                     w.AddConfiguration(EConfigurationType.EnabledWiegand26Bits, true);
@@ -193,6 +268,10 @@ namespace WatchCommExample
                     w.setHoliday(25, 12);
                     Console.WriteLine("Card format {0}", w.InquiryCardFormat());
                     break;
+                case "settings MiniPoint":
+                    w.ConfigureCard(8, true);
+                    Console.WriteLine("Check type {0}", w.GetStatus().CheckType);
+                    break;
                 case "settings Henry":
                     w.AddConfiguration(EConfigurationType.HenryLoginForAdmSystem, "admin");
                     w.SendSettings();
@@ -221,7 +300,7 @@ namespace WatchCommExample
                     Console.WriteLine("Clock {0}, employees {1}, last NSR {2}", s.DataAndTime, s.EmployeesOccupation, s.FinallyNSR);
                     Console.WriteLine("Immediate: {0}, MAC {1}", w.GetImmediateStatus().MRPState, w.GetMAC().MACAddress);
                     break;
-                case "status MicroPointIp": case "status Henry": case "status MicroPoint":
+                case "status MicroPointIp": case "status Henry": case "status MicroPoint": case "status MiniPoint":
                     Console.WriteLine(Status(w, family));
                     break;
                 default:
@@ -249,7 +328,7 @@ namespace WatchCommExample
                     return "PrintPoint";
                 case WatchProtocolType.HenryPrisma: case WatchProtocolType.HenryHexa:
                     return "Henry";
-                case WatchProtocolType.MicroPoint: case WatchProtocolType.MiniPoint: case WatchProtocolType.BioPoint:
+                case WatchProtocolType.MicroPoint: case WatchProtocolType.BioPoint:
                     return "MicroPoint";
                 default:
                     return type.ToString();
@@ -270,7 +349,7 @@ namespace WatchCommExample
                     var h = (org.pelravio.brividex.watchComm.impl.Henry.HenryStatus)w.GetStatus();
                     return h.DateTimeCurrent + ", login " + h.LoginForAdmSystem + ", " + h.CountRecords + " records";
                 default:
-                    var m = (org.pelravio.brividex.watchComm.impl.micropoint.MicroPointStatusMessage)w.GetStatus();
+                    AbstractStatusMessage m = w.GetStatus();
                     return m.Date + ", " + m.RecordsCount + " records, " + m.CardsInList + " cards";
             }
         }

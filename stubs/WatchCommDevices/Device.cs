@@ -41,11 +41,14 @@ namespace WatchCommDevices
         {
             switch (family)
             {
-                case "PrintPoint": case "MiniPrint": case "TimePoint": return new PrintPointDevice(0xA0);
-                case "PrintPointIII": case "REPC": return new PrintPointDevice(0xA1);
+                case "PrintPoint": case "MiniPrint": case "TimePoint": case "PrintPointIII": case "REPC":
+                    return new PrintPointDevice(family);
                 case "MicroPointIp": return new MicroPointIpDevice();
-                case "HenryPrisma": case "HenryHexa": return new HenryDevice();
-                case "MicroPoint": return new MicroPointDevice(family);
+                case "HenryPrisma": return new HenryDevice(false);
+                case "HenryHexa": return new HenryDevice(true);
+                case "MicroPoint": return new MicroPointDevice();
+                case "MiniPoint": return new MiniPointDevice();
+                case "BioPoint": return new BioPointDevice();
                 case "Modem": return new ModemDevice();
                 default: throw new ArgumentException("Unknown device family " + family);
             }

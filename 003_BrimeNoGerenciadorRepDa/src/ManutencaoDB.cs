@@ -25,7 +25,8 @@ namespace BrimeNo.GerenciadorRep.Da
                 string sPass = "<DATABASE_PASSWORD>";
                 object[] oParams = new object[2];
                 object objJetEngine;
-                Type type = Type.GetTypeFromProgID("JRO.JetEngine");
+                // The type of the JRO interop (ProgId JRO.JetEngine): Mono has no COM activation by ProgId.
+                Type type = typeof(JRO.JetEngineClass);
                 objJetEngine = Activator.CreateInstance(type);
 
                 //Caso já exista o arquivo certifique que ele será deletado antes da criação do DB
@@ -63,7 +64,8 @@ namespace BrimeNo.GerenciadorRep.Da
                 }
 
                 File.Move("tempdb.mdb", mdwfilename);
-                Marshal.ReleaseComObject(objJetEngine);
+                if (Marshal.IsComObject(objJetEngine))
+                    Marshal.ReleaseComObject(objJetEngine);
                 objJetEngine = null;
             }
             catch (System.Exception ex)

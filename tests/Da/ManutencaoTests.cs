@@ -30,6 +30,20 @@ namespace Brimeno.Tests.Da
             }
             Assert.Single(Directory.GetFiles(Pasta, "bkp_*.mdb"));
 
+            // Compaction writes a compacted copy of the database into the backup folder.
+            string compactada = Path.Combine(Pasta, "compactada");
+            Directory.CreateDirectory(compactada);
+            Environment.CurrentDirectory = Pasta;
+            try
+            {
+                manutencao.CompactAccessDB(compactada);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = pastaAnterior;
+            }
+            Assert.Single(Directory.GetFiles(compactada, "bkp_*.mdb"));
+
             var gerais = new ConfiguracoesGerais();
             var configuracoes = gerais.PesquisarConfigGerais();
             configuracoes.TempoStatusPapel = 30;

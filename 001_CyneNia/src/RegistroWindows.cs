@@ -27,7 +27,7 @@ namespace CyneNia
             {
                 try
                 {
-                    _chave = Registry.CurrentUser.OpenSubKey(_local, true);
+                    _chave = Registry.CurrentUser.CreateSubKey(_local);
                     _chave.SetValue(aplicacao, programa);
                     _chave.Close();
                 }

@@ -13,7 +13,6 @@ namespace Brimeno.Tests.CyneNia
         {
             string local = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
             string aplicacao = "CyneNiaTeste" + Guid.NewGuid().ToString("N");
-            Registry.CurrentUser.CreateSubKey(local).Close();  // present in every Windows profile
 
             Assert.Equal("", RegistroWindows.IniciarPrograma(aplicacao, @"C:\Ponto\Ponto.exe", true));
             using (RegistryKey chave = Registry.CurrentUser.OpenSubKey(local))

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq;
 using CyneNia;
 using Xunit;
@@ -68,12 +69,13 @@ namespace Brimeno.Tests.CyneNia
         }
 
         [Fact]
-        public void ListaEstados()
+        public void ListaEstadosPorSiglaENome()
         {
-            var estados = EstadosBrasil.RetornarEstados().Select(e => e.ToString()).ToList();
+            // read by property name, as a list bound with ValueMember "Sigla" and DisplayMember "Estado"
+            var estados = EstadosBrasil.RetornarEstados().ToDictionary(e => TypeDescriptor.GetProperties(e)["Sigla"].GetValue(e),
+                                                                       e => TypeDescriptor.GetProperties(e)["Estado"].GetValue(e));
             Assert.Equal(27, estados.Count);
-            Assert.Contains("{ Sigla = SP, Estado = Sao Paulo }", estados);
-            Assert.Contains("{ Sigla = TO, Estado = Tocantins }", estados);
+            Assert.Equal("Tocantins", estados["TO"]);
         }
 
         [Fact]

@@ -25,6 +25,9 @@ namespace WatchCommExample
     public static class Program
     {
         const string Pis = "012345678901", Pis2 = "098765432109", Cpf = "12345678909", Cpf2 = "98765432100";
+        // A Sagem template of two fingers: each part is its length byte and its bytes.
+        const string Template = "03112233024455";
+        static readonly string Face = string.Concat(Enumerable.Range(0, 2200).Select(i => (char)('0' + i % 10)));
 
         public static int Main(string[] args)
         {
@@ -201,14 +204,25 @@ namespace WatchCommExample
                     w.ClearMasterList();
                     Console.WriteLine("Supervisors sent and cleared");
                     break;
+                case "templates PrintPoint" when type == WatchProtocolType.REPC:
+                    w.IncludeFingerPrintWithCpf(Cpf, Template, EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb, EfingerPrintSensor.Sagem, Cpf);
+                    PrintPointFingerPrintMessage fpc = w.InquiryFingerPrint(InquiryFingerPrintType.All);
+                    Console.WriteLine("CPF {0} {1}", fpc.Cpf, fpc.FingerPrint);
+                    w.ExcludeFingerPrintWithCpf(Cpf, EfingerPrintSensor.Sagem, Cpf);
+                    w.IncludeFaceWithCpf(Cpf, Face, EFaceTemplateFormat.Visica, Cpf);
+                    Console.WriteLine("Face of CPF {0}: {1} digits", Cpf, w.InquiryFaceWithCpf(InquiryFaceType.All).FaceDataTemplate.Length);
+                    w.ExcludeFaceWithCpf(Cpf);
+                    Console.WriteLine("Templates left: {0}", w.GetPrintPointStatus().FingerPrintOccupation);
+                    break;
                 case "templates PrintPoint":
-                    w.IncludeFingerPrint(Pis, "0123456789012345", EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb, EfingerPrintSensor.Sagem);
+                    w.IncludeFingerPrint(Pis, Template, EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb, EfingerPrintSensor.Sagem);
                     PrintPointFingerPrintMessage fp = w.InquiryFingerPrint(InquiryFingerPrintType.All);
                     Console.WriteLine("{0} {1}", fp.PIS, fp.FingerPrint);
                     w.ExcludeFingerPrint(Pis);
-                    w.IncludeFace(Pis, string.Concat(Enumerable.Range(0, 2200).Select(i => (char)('0' + i % 10))), EFaceTemplateFormat.Visica, "");
+                    w.IncludeFace(Pis, Face, EFaceTemplateFormat.Visica, "");
                     Console.WriteLine("Face of {0}: {1} digits", Pis, w.InquiryFace(InquiryFaceType.All).FaceDataTemplate.Length);
                     w.ExcludeFace(Pis);
+                    Console.WriteLine("Templates left: {0}", w.GetPrintPointStatus().FingerPrintOccupation);
                     break;
                 case "templates MicroPoint" when type == WatchProtocolType.BioPoint:
                     w.IncludeBioPointFingerPrint("12345", "0123456789", EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb);
@@ -278,18 +292,22 @@ namespace WatchCommExample
                     Console.WriteLine("Status: {0}", Status(w, family));
                     break;
                 case "admin PrintPoint":
-                    w.FirstActivation("00004003650012345", "123456");
-                    w.Activation("123456");
                     w.ChangeEmployer(EmployeerType.CNPJ, "12345678000190", "", "EMPRESA EXEMPLO", "RUA DAS FLORES 10");
                     Console.WriteLine("Employer: {0}", w.InquiryEmployeer().Name.Trim());
-                    w.SendSerialNumber(12345, 678, 9012);
-                    w.ExchangeSealREP("123456");
-                    w.ReplaceMRP("00004003650012345", "123456");
                     string firmware = Path.GetTempFileName();
                     File.WriteAllBytes(firmware, Enumerable.Repeat((byte)0xAA, 1000).Concat(new byte[] { 0x01, 0x02, 0x00, 0x03 }).ToArray());
                     w.UpdateFirmware(firmware);
                     File.Delete(firmware);
-                    Console.WriteLine("Serial {0}, firmware {1}", w.InquirySerialNumberOfREPAndMemory().SerialNumber, w.GetPrintPointStatus().FirmwareVersion);
+                    Console.WriteLine("Firmware {0}", w.GetPrintPointStatus().FirmwareVersion);
+                    // Activation, serial numbers, seal and MRP need the owner's key and refuse without it.
+                    if (key == "")
+                        break;
+                    w.FirstActivation("00004003650012345", "123456");
+                    w.Activation("123456");
+                    w.SendSerialNumber(12345, 678, 9012);
+                    w.ExchangeSealREP("123456");
+                    w.ReplaceMRP("00004003650012345", "123456");
+                    Console.WriteLine("Serial {0}", w.InquirySerialNumberOfREPAndMemory().SerialNumber);
                     break;
                 case "admin Henry":
                     w.ChangeEmployer(EmployeerType.CNPJ, "12345678000190", "", "EMPRESA EXEMPLO", "RUA DAS FLORES 10");
@@ -370,7 +388,11 @@ namespace WatchCommExample
             listener.Listening();
             Console.WriteLine("Waiting for clock 1 on {0}:{1}", ip, port);
             connected.WaitOne();
-            var w = new WatchComm(type, link, 1, key, WatchConnectionType.ConnectedMode, "1.0.0");
+            // PrintPointIII, REPC and HenryHexa: the link's AES key is agreed with the RSA key and user.
+            string rsa = Environment.GetEnvironmentVariable("WATCHCOMM_RSA");
+            string[] r = string.IsNullOrEmpty(rsa) ? null : rsa.Split(',');
+            var w = r == null ? new WatchComm(type, link, 1, key, WatchConnectionType.ConnectedMode, "1.0.0")
+                : new WatchComm(type, link, 1, key, WatchConnectionType.ConnectedMode, "1.0.0", r[0], r[1], r[2], r[3]);
             Console.WriteLine("Clock 1 connected in: {0}", Status(w, Family(type)));
             listener.StopListening();
             return 0;

@@ -162,12 +162,18 @@ namespace WatchCommDevices
             catch (ObjectDisposedException) { }
         }
 
-        /// <summary>Connects to a listener as the device would, then answers on that link.</summary>
+        /// <summary>Connects to a listener as the device would (again each second until one
+        /// listens), then answers on that link.</summary>
         public static void Dial(Device device, string host, int port)
         {
-            var c = new TcpClient();
-            c.Connect(host, port);
-            new Thread(() => Serve(device, c)) { IsBackground = true }.Start();
+            new Thread(() =>
+            {
+                TcpClient c;
+                while (true)
+                    try { c = new TcpClient(); c.Connect(host, port); break; }
+                    catch (SocketException) { Thread.Sleep(1000); }
+                Serve(device, c);
+            }) { IsBackground = true }.Start();
         }
 
         static void Serve(Device device, TcpClient client)

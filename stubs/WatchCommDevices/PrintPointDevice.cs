@@ -3,7 +3,8 @@
 // F8/F0/10 escaped as 10 28 / 10 20 / 10 40 and ck the XOR of proto through data. A1 clocks take
 // the first frame of a link RSA-encrypted with their key (it brings the AES key of the link and
 // the link user), and every frame after it AES-256-ECB encrypted. REPC (A1) keeps people by CPF and
-// has its own codes (51..55 in, 58..5B out) for the clock, lists, masters, employer and records.
+// has its own codes (51..57 in, 58..5D out) for the clock, lists, masters, employer, records and
+// templates. MiniPrint and A1 clocks take fingerprints by the generic messages (E1; E2 answered by 35).
 // TimePoint (A0) also keeps holidays, access permissions (time slots by code) and employees with
 // their permissions (40..45), and gives its punches as access events (43/44 in, 51/52 out).
 using System;
@@ -18,7 +19,7 @@ namespace WatchCommDevices
     {
         const byte OK = 0x00, Error = 0x01;
         readonly byte proto;
-        readonly bool repc, timePoint;
+        readonly bool repc, timePoint, generic;
         /// <summary>TimePoint's access permissions: code to its 14 time slots (hh mm hh mm each).</summary>
         public readonly SortedDictionary<int, byte[]> Permissions = new SortedDictionary<int, byte[]>();
         // Cursors of the lists the library reads in batches, each confirmed by a receipt.
@@ -38,6 +39,7 @@ namespace WatchCommDevices
             proto = family == "PrintPointIII" || family == "REPC" ? (byte)0xA1 : (byte)0xA0;
             repc = family == "REPC";
             timePoint = family == "TimePoint";
+            generic = family == "MiniPrint" || proto == 0xA1;
             if (Cpf)
                 rsa = new RSACryptoServiceProvider(1024);
         }
@@ -178,7 +180,7 @@ namespace WatchCommDevices
         // REPC's own request codes, and the PrintPoint requests they stand for.
         static readonly Dictionary<byte, byte> RepcRequests = new Dictionary<byte, byte>
         {
-            { 0x51, 0xC1 }, { 0x52, 0xC6 }, { 0x53, 0xC8 }, { 0x54, 0xD0 }, { 0x55, 0xD4 }
+            { 0x51, 0xC1 }, { 0x52, 0xC6 }, { 0x53, 0xC8 }, { 0x54, 0xD0 }, { 0x55, 0xD4 }, { 0x56, 0xE1 }, { 0x57, 0xB1 }
         };
 
         byte Handle(byte func, byte[] d, out IList<byte> r)
@@ -257,11 +259,13 @@ namespace WatchCommDevices
                     s.Masters.Clear();
                     return OK;
                 case 0xC9: // include or exclude a fingerprint template
+                case 0xE1: // the same by the generic message (type, sensor, block, blocks, template)
                     if (D(d[0]) == 0) s.Templates[Pis(d, 1)] = d.Skip(7).Take(d.Length - 7 - (Cpf ? 11 : 0)).ToArray();
                     else s.Templates.Remove(Pis(d, 1));
                     return OK;
-                case 0xCA: // fingerprint templates, one per answer
-                    return StartList(s.Templates.Select(t => FingerprintRecord(t.Key, t.Value)), 0x2A, 0x2D, 1, out r);
+                case 0xCA: // fingerprint templates, one per answer; MiniPrint and A1 clocks keep
+                case 0xE2: // them as the generic message brought them and answer in its layout
+                    return StartList(s.Templates.Select(t => FingerprintRecord(t.Key, t.Value)), !generic ? (byte)0x2A : repc ? (byte)0x5C : (byte)0x35, 0x2D, 1, out r);
                 case 0xCB: // exclude every template
                     s.Templates.Clear();
                     return OK;
@@ -273,7 +277,7 @@ namespace WatchCommDevices
                     s.Faces[face] = block == 1 ? part : s.Faces[face].Concat(part).ToArray();
                     return OK;
                 case 0xBA: // face templates, one block per answer
-                    return StartList(s.Faces.SelectMany(f => FaceBlocks(f.Key, f.Value)), 0xB2, 0x2D, 1, out r);
+                    return StartList(s.Faces.SelectMany(f => FaceBlocks(f.Key, f.Value)), repc ? (byte)0x5D : (byte)0xB2, 0x2D, 1, out r);
                 case 0xBB: // exclude every face template
                     s.Faces.Clear();
                     return OK;
@@ -482,7 +486,7 @@ namespace WatchCommDevices
             listNext += batch.Count;
             var o = new List<byte>();
             if (listRecordCode == 0x31 || listRecordCode == 0x5A) o.Add(0);
-            if (listRecordCode != 0x2A && listRecordCode != 0xB2) o.Add(B(batch.Count));
+            if (listBatch > 1) o.Add(B(batch.Count));
             foreach (byte[] x in batch) o.AddRange(x);
             r = o;
             return listRecordCode;

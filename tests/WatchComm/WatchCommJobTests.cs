@@ -20,25 +20,25 @@ namespace Brimeno.Tests.WatchComm
 {
     /// <summary>
     /// One test per job of the watchComm library, through WatchComm against the simulated clocks
-    /// on loopback. The library keeps state in statics, so these run one at a time.
+    /// on loopback, as a caller without the library owner's private-functions key. The library
+    /// keeps state in statics, so these run one at a time.
     /// </summary>
     [Collection("WatchComm")]
     public class WatchCommJobTests
     {
-        const string Key = "FA260434-A8F7-4c22-885C-2CD8391D7AAD";
         const string Pis = "012345678901", Pis2 = "098765432109", Cpf = "12345678909";
 
-        static WC Connect(WatchProtocolType type, DeviceHost host, Device device, string key = Key)
+        static WC Connect(WatchProtocolType type, DeviceHost host, Device device)
         {
             var a1 = device as PrintPointDevice;
             if (type == WatchProtocolType.PrintPointIII || type == WatchProtocolType.REPC)
-                return new WC(type, new TCPComm("127.0.0.1", host.Port), 1, key, WatchConnectionType.DisconnectedMode, "1.0.0",
+                return new WC(type, new TCPComm("127.0.0.1", host.Port), 1, "", WatchConnectionType.DisconnectedMode, "1.0.0",
                     a1.RsaModulus, a1.RsaExponent, a1.User, a1.Password, Cpf);
             var hexa = device as HenryDevice;
             if (type == WatchProtocolType.HenryHexa)
-                return new WC(type, new TCPComm("127.0.0.1", host.Port), 1, key, WatchConnectionType.DisconnectedMode, "1.0.0",
+                return new WC(type, new TCPComm("127.0.0.1", host.Port), 1, "", WatchConnectionType.DisconnectedMode, "1.0.0",
                     "", "", hexa.User, hexa.Password);
-            return new WC(type, new TCPComm("127.0.0.1", host.Port), 1, key, WatchConnectionType.DisconnectedMode, "1.0.0");
+            return new WC(type, new TCPComm("127.0.0.1", host.Port), 1, "", WatchConnectionType.DisconnectedMode, "1.0.0");
         }
 
         static void WithDevice(string family, WatchProtocolType type, Action<WC, Device> job)
@@ -60,7 +60,7 @@ namespace Brimeno.Tests.WatchComm
             Device device = Device.Create("PrintPoint");
             using (var host = new DeviceHost(device, 0))
             {
-                var w = new WC(WatchProtocolType.PrintPoint, new TCPComm("127.0.0.1", host.Port), 1, Key, WatchConnectionType.ConnectedMode, "1.0.0");
+                var w = new WC(WatchProtocolType.PrintPoint, new TCPComm("127.0.0.1", host.Port), 1, "", WatchConnectionType.ConnectedMode, "1.0.0");
                 w.OpenConnection();
                 w.SetDateTime(new DateTime(2024, 3, 15, 8, 30, 0));
                 Assert.Equal(new DateTime(2024, 3, 15, 8, 30, 0), w.GetPrintPointStatus().DataAndTime, TimeSpan.FromSeconds(5));
@@ -83,7 +83,7 @@ namespace Brimeno.Tests.WatchComm
                 dialling.WatchId = 7;
                 DeviceHost.Dial(dialling, "127.0.0.1", port);
                 Assert.True(connected.WaitOne(20000));
-                var w = new WC(WatchProtocolType.PrintPoint, link, 1, Key, WatchConnectionType.ConnectedMode, "1.0.0");
+                var w = new WC(WatchProtocolType.PrintPoint, link, 1, "", WatchConnectionType.ConnectedMode, "1.0.0");
                 w.SetDateTime(new DateTime(2024, 3, 15, 9, 0, 0));
                 Assert.Equal(new DateTime(2024, 3, 15, 9, 0, 0), dialling.Data.Now, TimeSpan.FromSeconds(5));
             }
@@ -334,25 +334,31 @@ namespace Brimeno.Tests.WatchComm
 
         [Theory]
         [InlineData("PrintPoint", WatchProtocolType.PrintPoint)]
+        [InlineData("MiniPrint", WatchProtocolType.MiniPrint)]
+        [InlineData("PrintPointIII", WatchProtocolType.PrintPointIII)]
+        [InlineData("REPC", WatchProtocolType.REPC)]
         [InlineData("HenryPrisma", WatchProtocolType.HenryPrisma)]
         [InlineData("BioPoint", WatchProtocolType.BioPoint)]
         public void IncludesInquiresAndExcludesTemplates(string family, WatchProtocolType type)
         {
             WithDevice(family, type, (w, d) =>
             {
-                if (type == WatchProtocolType.PrintPoint)
+                if (d is PrintPointDevice)
                 {
-                    w.IncludeFingerPrint(Pis, "0123456789012345", EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb, EfingerPrintSensor.Sagem);
+                    // A Sagem template of two fingers (MiniPrint and A1 clocks send it in two parts);
+                    // REPC keeps people by CPF.
+                    const string template = "03112233024455";
+                    bool repc = type == WatchProtocolType.REPC;
+                    if (repc) w.IncludeFingerPrintWithCpf(Cpf, template, EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb, EfingerPrintSensor.Sagem, Cpf);
+                    else w.IncludeFingerPrint(Pis, template, EFingerPrintType.RightIndicator, EFingerPrintType.RightThumb, EfingerPrintSensor.Sagem);
                     PrintPointFingerPrintMessage fp = w.InquiryFingerPrint(InquiryFingerPrintType.All);
-                    Assert.Equal("0123456789012345", fp.FingerPrint);
+                    Assert.Equal(template, fp.FingerPrint);
                     Assert.Equal(EFingerPrintType.RightThumb, fp.FingerprintTypeTwo);
-                    w.ExcludeFingerPrint(Pis);
+                    if (repc) w.ExcludeFingerPrintWithCpf(Cpf, EfingerPrintSensor.Sagem, Cpf); else w.ExcludeFingerPrint(Pis);
                     string face = string.Concat(Enumerable.Range(0, 2200).Select(i => (char)('0' + i % 10)));
-                    w.IncludeFace(Pis2, face, EFaceTemplateFormat.Visica, "");
-                    PrintPointFaceTemplateMessage back = w.InquiryFace(InquiryFaceType.All);
-                    Assert.True(back.IsValid);
-                    Assert.Equal(face, back.FaceDataTemplate);
-                    w.ExcludeFace(Pis2);
+                    if (repc) w.IncludeFaceWithCpf(Cpf, face, EFaceTemplateFormat.Visica, Cpf); else w.IncludeFace(Pis2, face, EFaceTemplateFormat.Visica, "");
+                    Assert.Equal(face, repc ? w.InquiryFaceWithCpf(InquiryFaceType.All).FaceDataTemplate : w.InquiryFace(InquiryFaceType.All).FaceDataTemplate);
+                    if (repc) w.ExcludeFaceWithCpf(Cpf); else w.ExcludeFace(Pis2);
                     Assert.Empty(d.Data.Faces);
                 }
                 else if (type == WatchProtocolType.BioPoint)
@@ -435,30 +441,27 @@ namespace Brimeno.Tests.WatchComm
         }
 
         [Fact]
-        public void RepAdministrationNeedsTheAccessKey()
+        public void RepAdministrationRefusesTheKeyCheckedFunctionsWithoutTheKey()
         {
-            Device device = Device.Create("PrintPoint");
-            using (var host = new DeviceHost(device, 0))
+            WithDevice("PrintPoint", WatchProtocolType.PrintPoint, (w, d) =>
             {
-                Assert.Throws<InvalidOperationException>(() => Connect(WatchProtocolType.PrintPoint, host, device, "").FirstActivation("00004003650012345", "123456"));
-                WC w = Connect(WatchProtocolType.PrintPoint, host, device);
-                w.FirstActivation("00004003650012345", "123456");
-                Assert.Throws<InvalidOperationException>(() => w.Activation("654321"));
-                w.Activation("123456");
+                // Activation, serial numbers, seal and MRP need the library owner's key.
+                Assert.Throws<InvalidOperationException>(() => w.FirstActivation("00004003650012345", "123456"));
+                Assert.Throws<InvalidOperationException>(() => w.Activation("123456"));
+                Assert.Throws<InvalidOperationException>(() => w.SendSerialNumber(12345, 678, 9012));
+                Assert.Throws<InvalidOperationException>(() => w.ExchangeSealREP("123456"));
+                Assert.Throws<InvalidOperationException>(() => w.ReplaceMRP("00004003650012346", "123456"));
+                Assert.False(d.Data.Activated);
+                Assert.Equal("", d.Data.RepSerialNumber);
+                Assert.Equal(0L, d.Data.SealNumber);
                 w.ChangeEmployer(EmployeerType.CNPJ, "12345678000190", "", "EMPRESA EXEMPLO", "RUA DAS FLORES 10");
                 Assert.Equal("EMPRESA EXEMPLO", w.InquiryEmployeer().Name.Trim());
-                w.SendSerialNumber(12345, 678, 9012);
-                w.ExchangeSealREP("123456");
-                w.ReplaceMRP("00004003650012346", "123456");
                 string firmware = Path.GetTempFileName();
                 File.WriteAllBytes(firmware, Enumerable.Repeat((byte)0xAA, 1000).Concat(new byte[] { 0x01, 0x02, 0x00, 0x03 }).ToArray());
                 w.UpdateFirmware(firmware);
                 File.Delete(firmware);
-                Assert.Equal("4003650012346", w.InquirySerialNumberOfREPAndMemory().SerialNumber);
-                PrintPointStatusMessage s = w.GetPrintPointStatus();
-                Assert.Equal("01020003", s.FirmwareVersion);
-                Assert.Equal("9012", s.MRPSealNumber);
-            }
+                Assert.Equal("01020003", w.GetPrintPointStatus().FirmwareVersion);
+            });
             // REPC's employer record has its own codes and a longer CEI.
             WithDevice("REPC", WatchProtocolType.REPC, (w, d) =>
             {

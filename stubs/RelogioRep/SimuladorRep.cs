@@ -1,8 +1,9 @@
 // Stand-in for the REP time clock (the device the SDK drives over TCP): a simulated clock on
 // loopback. It is not the device's firmware: it keeps a clock, the employer, the employee list,
-// the printers' paper status, the biometric users and an AFD record memory (MRP), and answers
-// every request of the 009 tasks. Reply layouts that the PC code does not fix are the ones the
-// 009 tasks read (see each case in Responder).
+// the printers' paper status, the biometric users, the settings and an AFD record memory (MRP),
+// and answers every request of the 009 tasks; set as a REP client, it also dials the server it is
+// given (loopback only). Reply layouts that the PC code does not fix are the ones the 009 tasks
+// read (see each case in Responder).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -23,6 +24,7 @@ namespace Stubs.RelogioRep
         private readonly Thread _threadAceite;
         private readonly List<TcpClient> _clientes = new List<TcpClient>();
         private volatile bool _encerrado;
+        private int _geracaoCliente;
         private TimeSpan _diferenca;
 
         protected readonly object Sync = new object();
@@ -80,6 +82,12 @@ namespace Stubs.RelogioRep
         public List<byte[]> Empregados { get; private set; } = new List<byte[]>();
 
         public Dictionary<string, byte[]> UsuariosBio { get; private set; } = new Dictionary<string, byte[]>();
+
+        /// <summary>
+        /// The last settings body received per command of group 3 (1 general, 3 TLM buffer, 4 REP
+        /// client), as sent.
+        /// </summary>
+        public Dictionary<int, byte[]> Configuracoes { get; private set; } = new Dictionary<int, byte[]>();
 
         public byte[] Memoria { get; private set; }
         public int FimMemoria { get; private set; }
@@ -141,6 +149,47 @@ namespace Stubs.RelogioRep
             public byte[] Terminal = new byte[2];
             public List<byte[]> EmpregadosPendentes;
             public List<byte[]> LogPendente;
+        }
+
+        /// <summary>
+        /// REP client mode (3/4 with mode 1 or 2): the clock dials the server at IP (bytes 3-6)
+        /// and port (7-8, low byte first), retrying each second while refused, and again the
+        /// interval (byte 17, minutes) after each connection ends. New settings restart the
+        /// dialling; mode 0 stops it. Only loopback servers are dialled.
+        /// </summary>
+        private void DefinirModoCliente(byte[] m)
+        {
+            IPEndPoint servidor = new IPEndPoint(new IPAddress(new[] { m[3], m[4], m[5], m[6] }), m[7] | (m[8] << 8));
+            int geracao = Interlocked.Increment(ref _geracaoCliente);
+            if (m[2] != 0 && IPAddress.IsLoopback(servidor.Address))
+            {
+                new Thread(() => Discar(servidor, Math.Max(1, (int)m[17]), geracao)) { IsBackground = true }.Start();
+            }
+        }
+
+        private void Discar(IPEndPoint servidor, int intervalo, int geracao)
+        {
+            while (!_encerrado && geracao == Volatile.Read(ref _geracaoCliente))
+            {
+                TcpClient cliente = new TcpClient();
+                try
+                {
+                    cliente.Connect(servidor);
+                }
+                catch (SocketException)
+                {
+                    cliente.Close();
+                    Thread.Sleep(1000);
+                    continue;
+                }
+                Registrar("Conectado ao servidor " + servidor);
+                lock (_clientes)
+                {
+                    _clientes.Add(cliente);
+                }
+                Atender(cliente);
+                Thread.Sleep(TimeSpan.FromMinutes(intervalo));
+            }
         }
 
         private void Atender(TcpClient cliente)
@@ -302,10 +351,15 @@ namespace Stubs.RelogioRep
         }
 
         /// <summary>
-        /// Group 3 (settings): every command is answered 3/0 with the command and 0 (done).
+        /// Group 3 (settings): every command is answered 3/0 with the command and 0 (done); the
+        /// clock (3/2) is set and an adjustment record written, the others are kept as sent.
         /// </summary>
         private byte[] ResponderConfiguracao(byte[] m)
         {
+            if (m[1] != 2)
+            {
+                Configuracoes[m[1]] = m;
+            }
             switch (m[1])
             {
                 case 1:
@@ -324,6 +378,7 @@ namespace Stubs.RelogioRep
                     Registrar("Buffer CFG TLM recebido");
                     break;
                 case 4:
+                    DefinirModoCliente(m);
                     Registrar("Configuração REP client recebida");
                     break;
             }

@@ -202,9 +202,11 @@ namespace Brimeno.Tests.Plus
                 _sdk.DefinirLocal("MATRIZ");
                 _sdk.DefinirEmpregador("EMPRESA TESTE", "72041049000101", "522068660101", 1);
                 _sdk.IncluirEmpregadosLista("MARIA SOUZA", "10987654321", "1002", "0", "0", "MARIA", "1234", false);
+                _sdk.DefinirHorarioVerao(4, 11, 2029, 0, 0, 17, 2, 2030, 0, 0);
 
                 Assert.Equal(0, _sdk.GerarArquivoRB1("123", pasta, 2));
                 Assert.Equal(0, _sdk.GerarArquivoRB2("123", pasta, 33));
+                Assert.Equal(0, _sdk.GerarArquivoRB2("123", pasta, 32));
 
                 InnerRepPlusSDK leitor = new InnerRepPlusSDK();
                 Assert.Equal(0, leitor.ImportarArquivoRB1("123", Path.Combine(pasta, "BASE_IMPORTA_EMPREGADOS_REP_123.RB1"), 2));
@@ -215,6 +217,8 @@ namespace Brimeno.Tests.Plus
                 Assert.Equal(0, leitor.ImportarArquivoRB2("123", Path.Combine(pasta, "EMPREGADOR_123.RB2"), 33));
                 Assert.Equal("EMPRESA TESTE", leitor.LerRazaoSocial());
                 Assert.Equal("72041049000101", leitor.LerCNPJ());
+                Assert.Equal(0, leitor.ImportarArquivoRB2("123", Path.Combine(pasta, "CONFIGURACOES_123.RB2"), 32));
+                Assert.Equal("04/11/2029 00:00:00", leitor.LerInicioHorarioVerao());
 
                 Assert.Equal(1, leitor.ImportarArquivoRB2("999", Path.Combine(pasta, "EMPREGADOR_123.RB2"), 33));
                 Assert.Equal(1, leitor.ImportarArquivoRB1("123", Path.Combine(pasta, "EMPREGADOR_123.RB2"), 2));

@@ -791,6 +791,23 @@ namespace BrimeNo.GerenciadorRep.Da
 
         }
 
+        public int ExcluirTemplatesREPAtualizado(int repId, string acao)
+        {
+            int retorno = 0;
+            string strSql = "DELETE FROM TemplatesREPAtualizado WHERE Rep = @Rep";
+            try
+            {
+                using (DbCommand objCommand = ConexaoDao.getInstance().Provedor.Comando(strSql))
+                {
+                    objCommand.Parameters.Add(ValidaInteiro("@Rep", repId));
+                    retorno = ExecuteNonQuery(objCommand);
+                }
+            }
+            catch (OleDbException oleEx) { TratarOleExcepTion(oleEx); }
+            catch (Exception ex) { TratarExceptionBase(ex); }
+            return retorno;
+        }
+
         public int ExcluirTemplatesEnvioREP(EnvioRepEntidade envioRep)
         {
             string strSql = "";
@@ -798,6 +815,26 @@ namespace BrimeNo.GerenciadorRep.Da
             // Removes only sent rows. Pending rows for this rep stay queued.
             strSql = "DELETE FROM TemplatesEnvioREP WHERE Rep = @Rep AND Enviado = 1";
 
+            try
+            {
+                using (DbCommand objCommand = ConexaoDao.getInstance().Provedor.Comando(strSql))
+                {
+                    objCommand.Parameters.Add(ValidaInteiro("@Rep", (int)envioRep.Rep));
+                    retorno = ExecuteNonQuery(objCommand);
+                }
+            }
+            catch (OleDbException oleEx) { TratarOleExcepTion(oleEx); }
+            catch (Exception ex) { TratarExceptionBase(ex); }
+            return retorno;
+        }
+
+        /// <summary>
+        /// Deletes every template work row of the clock, sent or not.
+        /// </summary>
+        public int ExcluirTemplatesEnviados(EnvioRepEntidade envioRep)
+        {
+            int retorno = 0;
+            string strSql = "DELETE FROM TemplatesEnvioREP WHERE Rep = @Rep";
             try
             {
                 using (DbCommand objCommand = ConexaoDao.getInstance().Provedor.Comando(strSql))

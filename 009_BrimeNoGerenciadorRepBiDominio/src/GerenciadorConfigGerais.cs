@@ -279,7 +279,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                         temp[1] = envelope.MsgAplicacaoEmBytes[5];
                         temp[0] = envelope.MsgAplicacaoEmBytes[6];
                         index = BitConverter.ToUInt16(temp, 0);
-                        if (index > 0 && index < _totRegUsuarios)
+                        if (index > 0 && index <= _totRegUsuarios)
                         {
                             EnviarLstUsuarios(index / NUM_USUARIO_POR_LISTA);
                         }

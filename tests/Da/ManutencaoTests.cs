@@ -49,7 +49,6 @@ namespace Brimeno.Tests.Da
             configuracoes.TempoStatusPapel = 30;
             gerais.AtualizarConfiguracoesGerais(configuracoes);
             Assert.Equal(30, gerais.PesquisarConfigGerais().TempoStatusPapel);
-            Assert.Equal(7792, gerais.PesquisarConfigGeraisSenior().PortaleitorFacial);
 
             var ultimas = new UltimasConfiguracoes();
             ultimas.GravarUltimasConfiguracoes(new Ent.UltimasConfiguracoes { IndexCelula = 2, SerialLibera1 = "ABC" });

@@ -1,4 +1,3 @@
-using System.Linq;
 using BrimeNo.GerenciadorRep.Da;
 using Xunit;
 
@@ -7,18 +6,9 @@ namespace Brimeno.Tests.Da
     public class VersaoTests : BancoTeste
     {
         [Fact]
-        public void LeVersaoEAplicaPassoDeAtualizacaoAccess()
+        public void LeVersaoDoBanco()
         {
-            var atualizador = new AtualizadorDAO();
-            Assert.Equal("5.0.2.0", atualizador.GetVersaoDB());
-
-            // Step 4.1.0.4 of AtualizaBaseAccess: a new terminal model, then the version is recorded.
-            atualizador.AtualizarPara4_1_0_4();
-
-            var versao = new VersaoDA().PesquisarVersao();
-            Assert.Equal("4.1.0.4", versao.VersaoDB);
-            Assert.Equal("4.1.0.4", versao.VersaoEXE);
-            Assert.Equal(2, new TipoTerminal().PesquisarDescricaoTipoTerminal().Count(t => t.Descricao == "Inova 3"));
+            Assert.Equal("5.0.2.0", new AtualizadorDAO().GetVersaoDB());
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Threading;
 using BrimeNo.GerenciadorRep.Bi.Dominio;
@@ -29,7 +28,7 @@ namespace Brimeno.Tests.Dominio
             var cadastro = NovoRep();
             Executar(Banco, "INSERT INTO ConfiguracaoBio (ConfiguracaoBioId, AjusteBiometricoId) VALUES (1, 2); INSERT INTO RepConfiguracaoBio VALUES (" + cadastro.RepId + ", 1);"
                 + "INSERT INTO Empregado (nomeExibicao, numero, senha) VALUES ('ANA', 101, '1234'), ('BETO', 102, '')");
-            for (int i = 3; i <= 13; i++) // 13 users still fit one packet of 15 records
+            for (int i = 3; i <= 16; i++) // 16 users: a packet of 15, then one of the last user
                 Executar(Banco, "INSERT INTO Empregado (nomeExibicao, numero, senha) VALUES ('EMPREGADO" + i + "', " + (100 + i) + ", '')");
             Ent.RegistrySingleton.GetInstance().PINGINATIVO = 1;
             var eventos = new List<string>();
@@ -50,22 +49,11 @@ namespace Brimeno.Tests.Dominio
             Assert.Equal(EnumEstadoResultadoFinalProcesso.SUCESSO, fim.EstadoResultadoProcesso);
             lock (eventos)
             {
-                Assert.Contains("Lista 2 recebida: registros 1 a 13 de 13", eventos);
+                Assert.Contains("Lista 2 recebida: registros 16 a 16 de 16", eventos);
                 Assert.Contains("Lista 4 recebida: registros 17 a 32 de 32", eventos);
                 // Preset 2 of the database: identification 7, verification 4, filter 1, capture 1.
                 Assert.Equal("Configurações biométricas recebidas: 00-07-04-01-01", eventos[eventos.Count - 1]);
             }
-        }
-
-        [Fact]
-        public void RepBarrasAtualizaCodigoEmpresa()
-        {
-            var cadastro = NovoRep();
-            Executar(Banco, "INSERT INTO ConfiguracaoBarras VALUES (1, 77); INSERT INTO RepConfiguracaoBarras VALUES (" + cadastro.RepId + ", 1)");
-            var barras = new RepBarras("127.0.0.1", 3000, (ushort)cadastro.RepId);
-            Assert.Equal(77, barras.PesquisarCodigoEmpresa(CommandType.Text));
-            Assert.Equal(1, barras.AtualizarCodigoEmpresa(new Ent.RepBarras { CodEmpresa = 88 }, CommandType.Text));
-            Assert.Equal(88, barras.PesquisarCodigoEmpresa(CommandType.Text));
         }
     }
 

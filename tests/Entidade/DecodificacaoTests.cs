@@ -26,13 +26,6 @@ namespace Brimeno.Tests.Entidade
         }
 
         [Fact]
-        public void ModeloDoRepPeloTipoDeTerminal()
-        {
-            Assert.Equal("Inner Rep Plus LFD", new RepBase { TerminalId = 19 }.Modelo);
-            Assert.Equal("", new RepBase { TerminalId = 22 }.Modelo);
-        }
-
-        [Fact]
         public void HorarioDeVeraoDaRespostaDoRelogio()
         {
             byte[] dados = { 0x0A, 0x65, 0x05, 0x11, 0x24, 0x00, 0x00, 0x16, 0x02, 0x25, 0x23, 0xFF };

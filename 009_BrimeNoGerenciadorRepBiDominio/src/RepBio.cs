@@ -98,11 +98,12 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         public string CpfResponsavel { get; set; }
 
         /// <summary>
-        /// The biometric adjustment preset (0 to 4) stored in the database.
+        /// The biometric adjustment preset (0 to 4) stored in the database for this clock (the
+        /// one RepBase.InserirConfiguracoesBio writes with its configuration).
         /// </summary>
         public int PesquisarAjusteBiometrico(CommandType cmdType)
         {
-            return new Da.RepBio().PesquisarAjusteBiometrico();
+            return new Da.RepBio().RecuperaAjusteBiometricoPorRep(RepId).AjusteBiometricoId;
         }
     }
 }

@@ -26,8 +26,8 @@ namespace Brimeno.Tests.Dominio
         public void ConfigGeraisChegaAoFimNoRelogio()
         {
             var cadastro = NovoRep();
-            Executar(Banco, "INSERT INTO ConfiguracaoBio (ConfiguracaoBioId, AjusteBiometricoId) VALUES (1, 2); INSERT INTO RepConfiguracaoBio VALUES (" + cadastro.RepId + ", 1);"
-                + "INSERT INTO Empregado (nomeExibicao, numero, senha) VALUES ('ANA', 101, '1234'), ('BETO', 102, '')");
+            new Dal.RepBase().InserirConfiguracoesBio(cadastro.ConfiguracaoId, 2, new Ent.AjusteBiometrico());
+            Executar(Banco, "INSERT INTO Empregado (nomeExibicao, numero, senha) VALUES ('ANA', 101, '1234'), ('BETO', 102, '')");
             for (int i = 3; i <= 16; i++) // 16 users: a packet of 15, then one of the last user
                 Executar(Banco, "INSERT INTO Empregado (nomeExibicao, numero, senha) VALUES ('EMPREGADO" + i + "', " + (100 + i) + ", '')");
             Ent.RegistrySingleton.GetInstance().PINGINATIVO = 1;

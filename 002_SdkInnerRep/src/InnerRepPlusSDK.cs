@@ -2290,6 +2290,7 @@ namespace Sdk_Inner_Rep
                 while (this._resultadoComunicacao == (int)ResultadoComunicacaoEnum.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo = countTempo + 5;
                 }
 
                 if (countTempo >= TEMPO_ESPERA_ERRO)
@@ -2321,6 +2322,7 @@ namespace Sdk_Inner_Rep
                 while (this._resultadoComunicacao == (int)ResultadoComunicacaoEnum.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo = countTempo + 5;
                 }
 
                 if (countTempo >= TEMPO_ESPERA_ERRO)
@@ -2353,6 +2355,7 @@ namespace Sdk_Inner_Rep
                 while (this._resultadoComunicacao == (int)ResultadoComunicacaoEnum.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo = countTempo + 5;
                 }
 
                 if (countTempo >= TEMPO_ESPERA_ERRO)
@@ -2493,13 +2496,18 @@ namespace Sdk_Inner_Rep
             configGerais.ChamadaSDK = true;
             try
             {
+                countTempo = 0;
                 this._resultadoComunicacao = (int)ResultadoComunicacaoEnum.AGUARDANDO;
                 configGerais.IniciarProcesso();
 
-                while (this._resultadoComunicacao == (int)ResultadoComunicacaoEnum.AGUARDANDO)
+                while (this._resultadoComunicacao == (int)ResultadoComunicacaoEnum.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo = countTempo + 5;
                 }
+
+                if (countTempo >= TEMPO_ESPERA_ERRO)
+                    _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
             catch
             {
@@ -2738,13 +2746,18 @@ namespace Sdk_Inner_Rep
             configGerais.ChamadaSDK = true;
             try
             {
+                countTempo = 0;
                 this._resultadoComunicacao = (int)ResultadoComunicacaoEnum.AGUARDANDO;
                 configGerais.IniciarProcesso();
 
-                while (this._resultadoComunicacao == (int)ResultadoComunicacaoEnum.AGUARDANDO)
+                while (this._resultadoComunicacao == (int)ResultadoComunicacaoEnum.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo = countTempo + 5;
                 }
+
+                if (countTempo >= TEMPO_ESPERA_ERRO)
+                    _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
             catch
             {
@@ -2777,13 +2790,18 @@ namespace Sdk_Inner_Rep
             configGerais.ChamadaSDK = true;
             try
             {
+                countTempo = 0;
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.AGUARDANDO;
                 configGerais.IniciarProcesso();
 
-                while (_resultadoComunicacao == (int)ResultadoComunicacaoEnum.AGUARDANDO)
+                while (_resultadoComunicacao == (int)ResultadoComunicacaoEnum.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo = countTempo + 5;
                 }
+
+                if (countTempo >= TEMPO_ESPERA_ERRO)
+                    _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
             catch
             {

@@ -1779,11 +1779,17 @@ namespace Sdk_Inner_Rep
             configRepPlus.ChamadaSDK = true;
             try
             {
+                countTempo = 0;
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 configRepPlus.IniciarProcesso();
-                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     Thread.Sleep(5);
+                    countTempo = countTempo + 5;
+                }
+                if (countTempo >= TEMPO_ESPERA_ERRO)
+                {
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch

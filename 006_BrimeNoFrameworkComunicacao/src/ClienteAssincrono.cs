@@ -560,9 +560,9 @@ namespace BrimeNo.Framework.Comunicacao
             {
                 // Retrieve the socket from the state object.
                 Socket client = (Socket)ar.AsyncState;
-                _timerTimeoutConexao.Stop();
                 // Complete the connection.
                 client.EndConnect(ar);                
+                _timerTimeoutConexao.Stop();
                 NotificarEnvioPingEventArgs notificacao = new NotificarEnvioPingEventArgs("", EnumEstadoEnvioPing.comSucesso);
                 if (OnNotificarEnvioPing != null)
                 {

@@ -683,7 +683,9 @@ namespace lantavex
                 return users;
 
             innerRep.InicializarListaEmpregados();
-            innerRep.SolicitarListaEmpregados();
+            // A failed read is answered as a failure (null), not as an empty clock.
+            if (innerRep.SolicitarListaEmpregados() != 0)
+                return null;
 
             int count = innerRep.LerQtdeEmpregados();
             for (int i = 0; i < count; i++)

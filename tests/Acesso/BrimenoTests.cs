@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Stubs.RelogioRep;
 using Stubs.SistemaWeb;
@@ -133,23 +134,43 @@ namespace Brimeno.Tests.Acesso
         }
 
         [Fact]
+        public void RelogioFechadoFalhaNoTempoDeConexao()
+        {
+            TcpListener livre = new TcpListener(IPAddress.Loopback, 0);
+            livre.Start();
+            int porta = ((IPEndPoint)livre.LocalEndpoint).Port;
+            livre.Stop();
+            Sdk_Inner_Rep.InnerRepSdk sdk = new Sdk_Inner_Rep.InnerRepSdk();
+            sdk.DefineParametrosComunicacao("127.0.0.1", "**AUTENTICACAO**");
+            sdk.DefinePortaComunicacao(porta);
+            sdk.DefinirTempoEsperaConexao(1);
+            Assert.Equal(0, sdk.ConfiguraEmpregador("EMPRESA TESTE", "72041049000101", "522068660101", 1));
+
+            Task<int> envio = Task.Run(() => sdk.EnviaConfiguracoes());
+
+            Assert.True(envio.Wait(3000));
+            Assert.Equal(1, envio.Result);
+        }
+
+        [Fact]
         public void ListaDeEmpregadosVaiAoRelogioEAsMensagensAoSistema()
         {
             File.WriteAllText(Path.Combine("log", "list_1_001.json"),
                 "[{\"nome\":\"JOSE DA SILVA\",\"pis\":\"12345678901\",\"cracha\":\"1001\",\"verifica_bio\":\"0\",\"tipo_operacao\":\"1\"}," +
-                "{\"nome\":\"MARIA SOUZA\",\"pis\":\"10987654321\",\"cracha\":\"1002\",\"verifica_bio\":\"1\",\"tipo_operacao\":\"1\"}," +
                 "{\"nome\":\"CARTAO REPETIDO\",\"pis\":\"11111111111\",\"cracha\":\"1001\",\"verifica_bio\":\"0\",\"tipo_operacao\":\"1\"}]");
+            File.WriteAllText(Path.Combine("log", "list_1_002.json"),
+                "[{\"nome\":\"MARIA SOUZA\",\"pis\":\"10987654321\",\"cracha\":\"1002\",\"verifica_bio\":\"1\",\"tipo_operacao\":\"1\"}]");
             global::acesso.Brimeno brimeno = new global::acesso.Brimeno(Argumentos());
 
             Assert.Equal(2, Chamar(brimeno, "sendList"));
 
             Assert.Contains("EMPRESA TESTE", System.Text.Encoding.Default.GetString(_relogio.Empregador));
-            Assert.Equal(new[] { "12345678901", "10987654321" }, new[] { _relogio.PisEmpregado(0), _relogio.PisEmpregado(1) });
-            Assert.Equal("MARIA SOUZA", _relogio.NomeEmpregado(1));
+            Assert.Equal(new[] { "10987654321", "12345678901" }, new[] { _relogio.PisEmpregado(0), _relogio.PisEmpregado(1) }.OrderBy(p => p));
+            Assert.Contains("MARIA SOUZA", new[] { _relogio.NomeEmpregado(0), _relogio.NomeEmpregado(1) });
             List<Dictionary<string, string>> salvos = JsonConvert.DeserializeObject<List<Dictionary<string, string>>>(
                 File.ReadAllText(Path.Combine("conf", "empregados_1.json")));
-            Assert.Equal(new[] { "JOSE DA SILVA", "MARIA SOUZA" }, salvos.Select(e => e["nome"]));
-            Assert.False(File.Exists(Path.Combine("log", "list_1_001.json")));
+            Assert.Equal(new[] { "JOSE DA SILVA", "MARIA SOUZA" }, salvos.Select(e => e["nome"]).OrderBy(n => n));
+            Assert.Empty(Directory.GetFiles("log", "list_1_*.json"));
             string mensagens = string.Join("\n", _web.Recebidos.Where(r => r.Key == "/online.php").Select(r => r.Value));
             Assert.Contains("Falha ao tentar incluir empregado 'CARTAO REPETIDO': ERRO CARTAO REPETIDO", mensagens);
             Assert.Contains("Cartao cadastrado: 1001 - (JOSE DA SILVA)", mensagens);

@@ -362,12 +362,11 @@ namespace acesso
         }
 
         /// <summary>
-        /// Returns null when the file is unreadable or is not a JSON array; otherwise the merged
-        /// saved list.
+        /// Returns null when the file is unreadable or is not a JSON array; otherwise the file
+        /// merged into listEmps (the saved list when listEmps is null).
         /// </summary>
-        private List<Dictionary<string, string>> processListFile(string fullname)
+        private List<Dictionary<string, string>> processListFile(string fullname, List<Dictionary<string, string>> listEmps)
         {
-            List<Dictionary<string, string>> listEmps;
             Dictionary<string, string> emp;
             JsonTextReader reader;
             string json;
@@ -392,7 +391,10 @@ namespace acesso
             {
                 return null;
             }
-            listEmps = loadListEmpregados();
+            if (listEmps == null)
+            {
+                listEmps = loadListEmpregados();
+            }
             while (reader.Read())
             {
                 if(reader.TokenType != JsonToken.StartObject)
@@ -411,9 +413,8 @@ namespace acesso
         }
 
         /// <summary>
-        /// Merges every log/list_&lt;nro&gt;_*.json file and deletes each one after it is
-        /// processed. Each file is merged into the saved list, so only the result from the last
-        /// file is returned.
+        /// Merges every log/list_&lt;nro&gt;_*.json file, each into the list merged so far
+        /// (starting from the saved list), and deletes each one after it is processed.
         /// </summary>
         protected  List<Dictionary<string, string>> processList()
         {
@@ -432,7 +433,7 @@ namespace acesso
                         continue;
                     }
                     verboseINFO("Processa '" + fn + "'.");
-                    listEmps = processListFile(fi.FullName);
+                    listEmps = processListFile(fi.FullName, listEmps) ?? listEmps;
                     verboseINFO("Deleta '" + fn + "'.");
                     File.Delete(fi.FullName);
 

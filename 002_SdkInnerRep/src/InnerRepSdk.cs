@@ -151,6 +151,12 @@ namespace Sdk_Inner_Rep
         int DefinirArquivoTLM(string caminhoArquivoTLM);
         [DispId(64)]
         int EnviarArquivoTLM();
+        [DispId(65)]
+        int GerenciamentoBio(int processoBio);
+        [DispId(66)]
+        int SolicitaRelogio();
+        [DispId(67)]
+        string LeRelogio();
     }
 
     [ClassInterface(ClassInterfaceType.None)]
@@ -1128,13 +1134,20 @@ namespace Sdk_Inner_Rep
 
             try
             {
+                countTempo = 0;
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorGerais.IniciarProcesso();
-                // These loops have no time limit. They end only when a handler moves
-                // _resultadoComunicacao off AGUARDANDO, or when IniciarProcesso throws.
-                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
+                // These loops end when a handler moves _resultadoComunicacao off AGUARDANDO, when
+                // IniciarProcesso throws, or with ERRO after TEMPO_ESPERA_ERRO ms.
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO
+                    && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
+                }
+                if (countTempo >= TEMPO_ESPERA_ERRO)
+                {
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
@@ -1159,11 +1172,18 @@ namespace Sdk_Inner_Rep
 
             try
             {
+                countTempo = 0;
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciamento.IniciarProcesso();
-                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO
+                    && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
+                }
+                if (countTempo >= TEMPO_ESPERA_ERRO)
+                {
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
@@ -1194,11 +1214,18 @@ namespace Sdk_Inner_Rep
 
             try
             {
+                countTempo = 0;
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciamento.IniciarProcesso();
-                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO
+                    && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
+                }
+                if (countTempo >= TEMPO_ESPERA_ERRO)
+                {
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
@@ -1231,11 +1258,18 @@ namespace Sdk_Inner_Rep
             gerenciadorEmpregador.ChamadaSDK = true;
             try
             {
+                countTempo = 0;
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorEmpregador.IniciarProcesso();
-                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO
+                    && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
+                }
+                if (countTempo >= TEMPO_ESPERA_ERRO)
+                {
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
@@ -1255,11 +1289,18 @@ namespace Sdk_Inner_Rep
             gerenciadorEmpregados.ChamadaSDK = true;
             try
             {
+                countTempo = 0;
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorEmpregados.IniciarProcesso();
-                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO
+                    && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
+                }
+                if (countTempo >= TEMPO_ESPERA_ERRO)
+                {
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
@@ -1280,11 +1321,18 @@ namespace Sdk_Inner_Rep
             gerenciadorGerais.ChamadaSDK = true;
             try
             {
+                countTempo = 0;
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciadorGerais.IniciarProcesso();
-                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
+                while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO
+                    && countTempo < TEMPO_ESPERA_ERRO)
                 {
                     System.Threading.Thread.Sleep(5);
+                    countTempo += 5;
+                }
+                if (countTempo >= TEMPO_ESPERA_ERRO)
+                {
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch

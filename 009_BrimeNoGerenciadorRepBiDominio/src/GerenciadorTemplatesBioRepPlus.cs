@@ -204,7 +204,11 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
             {
                 LerTemplates(d, processado);
             }
-            _listaProcessada.Add(processado);
+            // Templates read back list only the users the reader holds.
+            if (_processo != ProcessoTemplates.RECEBE_TEMPLATES_USUARIO_BIO || d[2] == RESULTADO_SUCESSO)
+            {
+                _listaProcessada.Add(processado);
+            }
             _indice++;
             EnviarProximo();
         }

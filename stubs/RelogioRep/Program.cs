@@ -3,8 +3,9 @@
 //   mono RelogioRep.exe [--porta 51000] [--marcacoes PIS,PIS,...] [--papel 1,1] [--chave 16-char-key]
 //                       [--empregador CNPJ,RAZAO SOCIAL]
 // Each --marcacoes PIS becomes one punch in the record memory at start; --papel sets the status of
-// printer 1 and 2 (0 no paper, 1 paper, 2 not installed); --empregador registers an employer at
-// start, as a REP Plus in use has (employees are refused without one). Runs until killed.
+// printer 1 and 2 (0 no paper, 1 paper, 2 not installed), on the REP and the REP Plus side alike;
+// --empregador registers an employer at start, as a REP Plus in use has (employees are refused
+// without one). Runs until killed.
 using System;
 using System.Threading;
 
@@ -43,6 +44,10 @@ namespace Stubs.RelogioRep
                 string[] status = papel.Split(',');
                 simulador.Impressora1 = byte.Parse(status[0]);
                 simulador.Impressora2 = byte.Parse(status[1]);
+                // The same states in REP Plus codes: 0 no paper, 7 paper, 1 not installed.
+                byte[] repPlus = { 0, 7, 1 };
+                simulador.StatusPapel1 = repPlus[simulador.Impressora1];
+                simulador.StatusPapel2 = repPlus[simulador.Impressora2];
             }
             if (marcacoes != null)
             {

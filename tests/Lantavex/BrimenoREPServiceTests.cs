@@ -81,10 +81,11 @@ namespace Brimeno.Tests.Lantavex
             JArray users = new JArray(Bio("01234567890", Template(3), Template(5)), Bio("22222222222", Template(7)),
                 new JObject { { "pis", "55555555555" }, { "templates", new JArray(new JObject { { "vendor", "Outro" }, { "template", "00" } }) } });
             Assert.Equal(new[] { 0, 0, 302 }, JArray.Parse(f.Call("sendBio", cfg, users.ToString())[1]).Select(x => (int)x["status"]));
-            string[] r = f.Call("getBio", cfg, "[{\"pis\":\"01234567890\"},{\"pis\":\"22222222222\"}]");
+            // A PIS with no templates on the clock is skipped.
+            string[] r = f.Call("getBio", cfg, "[{\"pis\":\"01234567890\"},{\"pis\":\"22222222222\"},{\"pis\":\"33333333333\"}]");
             Assert.Equal("2", r[0]);
-            Assert.Equal(new[] { new[] { Template(3), Template(5) }, new[] { Template(7) } },
-                JArray.Parse(r[1]).Select(u => u["templates"].Select(t => (string)t["template"]).ToArray()));
+            Assert.Equal(new[] { new[] { Template(3), Template(5) }, new[] { Template(7) }, new string[0] },
+                JArray.Parse(r[1]).Select(u => (u["templates"] ?? new JArray()).Select(t => (string)t["template"]).ToArray()));
         }
     }
 }

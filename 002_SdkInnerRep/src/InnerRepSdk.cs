@@ -1418,7 +1418,7 @@ namespace Sdk_Inner_Rep
         public int SolicitaRegistroDoNsr(int nsrSolicitado)
         {
             // Instancia gerenciador
-            if (_repBase == null)
+            if (_gerenciadorColetaSdk == null)
             {
                 _repBase = new RepBio(_ipAddress, _port, _repId,
                 _chaveComunicacao, _empregador, _local,
@@ -1792,10 +1792,9 @@ namespace Sdk_Inner_Rep
                     break;
             }
 
-            // The device object and the template manager are created together, only once, and
-            // reused across calls. The template manager exists only if this method is the one that
-            // created _repBase.
-            if (_repBase == null)
+            // The device object and the template manager are created together, on the first call
+            // of this method, and reused across calls.
+            if (_gerenciadorTemplate == null)
             {
                 _repBase = new RepBio(_ipAddress, _port, _repId,
                 _chaveComunicacao, _empregador, _local,

@@ -153,6 +153,20 @@ namespace Brimeno.Tests.Acesso
         }
 
         [Fact]
+        public void MesmoSdkLeAListaBioEColetaDepoisDoPapel()
+        {
+            Sdk_Inner_Rep.InnerRepSdk sdk = new Sdk_Inner_Rep.InnerRepSdk();
+            sdk.DefineParametrosComunicacao("127.0.0.1", "**AUTENTICACAO**");
+            sdk.DefinePortaComunicacao(_relogio.Porta);
+            sdk.DefineModeloBio((int)Sdk_Inner_Rep.InnerRepSdk.ModeloBio.MODELO_BIO_4000_USUARIOS);
+
+            Assert.Equal(0, sdk.SolicitaStatusPapel());
+            Assert.Equal(0, sdk.GerenciamentoBio((int)Sdk_Inner_Rep.InnerRepSdk.TipoProcessoBio.RECEBER_LISTA_USUARIOS_BIO));
+            Assert.Equal(0, sdk.SolicitaRegistroDoNsr(1));
+            sdk.FinalizaLeitura();
+        }
+
+        [Fact]
         public void ListaDeEmpregadosVaiAoRelogioEAsMensagensAoSistema()
         {
             File.WriteAllText(Path.Combine("log", "list_1_001.json"),

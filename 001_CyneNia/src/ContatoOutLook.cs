@@ -23,8 +23,7 @@ namespace CyneNia
             MAPIFolder _Folder = _AppOutLook.Session.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
             ContactItem _Contato = (ContactItem)_Folder.Items.Add(OlItemType.olContactItem);
 
-            _Contato.FirstName = nome.Trim().ToString();
-            _Contato.LastName = nome.Trim().ToString();
+            _Contato.FullName = nome.Trim().ToString();
             _Contato.Email1Address = email.Trim().ToString();
 
             try

@@ -77,13 +77,12 @@ namespace Microsoft.Office.Interop.Outlook
 
     public class ContactItem
     {
-        public string FirstName { get; set; }
-        public string LastName { get; set; }
+        public string FullName { get; set; }
         public string Email1Address { get; set; }
 
         public void Save()
         {
-            Application.Write("Contacts", "FirstName: " + FirstName + "\r\nLastName: " + LastName + "\r\nEmail1Address: " + Email1Address + "\r\n");
+            Application.Write("Contacts", "FullName: " + FullName + "\r\nEmail1Address: " + Email1Address + "\r\n");
         }
     }
 }

@@ -74,7 +74,7 @@ namespace Brimeno.Tests.CyneNia
                 string enviado = File.ReadAllText(Directory.GetFiles(Path.Combine(pasta, "Sent")).Single());
                 Assert.Contains("To: rh@exemplo.com.br\r\nSubject: Ponto\r\nBodyFormat: olFormatHTML\r\n\r\n<b>corpo</b>", enviado);
                 Assert.Contains("Subject: Rascunho", File.ReadAllText(Directory.GetFiles(Path.Combine(pasta, "Displayed")).Single()));
-                Assert.Equal("FirstName: Ana Maria Souza\r\nLastName: Ana Maria Souza\r\nEmail1Address: ana@exemplo.com.br\r\n",
+                Assert.Equal("FullName: Ana Maria Souza\r\nEmail1Address: ana@exemplo.com.br\r\n",
                              File.ReadAllText(Directory.GetFiles(Path.Combine(pasta, "Contacts")).Single()));
             }
             finally

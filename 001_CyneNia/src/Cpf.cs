@@ -22,6 +22,13 @@ namespace CyneNia
             if (cpf.Length != 11)
                 return false;
 
+            foreach (char c in cpf)
+                if (c < '0' || c > '9')
+                    return false;
+
+            if (cpf.Replace(cpf[0].ToString(), "").Length == 0)
+                return false;
+
             string tempCpf = cpf.Substring(0, 9);
 
             int soma = 0;

@@ -32,7 +32,7 @@ namespace CyneNia
                 _cripto.Mode = CipherMode.ECB; //Modo ECB - Codigo Livro Eletrônico
 
                 //converte a string a ser criptografada em um array de bytes
-                byte[] _criptografar = System.Text.Encoding.ASCII.GetBytes(cripto);
+                byte[] _criptografar = System.Text.Encoding.UTF8.GetBytes(cripto);
 
                 //retorna a string criptografada
                 return Convert.ToBase64String(_cripto.CreateEncryptor().TransformFinalBlock(_criptografar, 0, _criptografar.Length));
@@ -68,7 +68,7 @@ namespace CyneNia
                 byte[] _descriptografar = Convert.FromBase64String(criptografada);
 
                 //retorna a string descriptografada
-                string Retorno = System.Text.Encoding.ASCII.GetString(_cripto.CreateDecryptor().TransformFinalBlock(_descriptografar, 0, _descriptografar.Length));
+                string Retorno = System.Text.Encoding.UTF8.GetString(_cripto.CreateDecryptor().TransformFinalBlock(_descriptografar, 0, _descriptografar.Length));
                 _cripto = null;
 
                 return Retorno;

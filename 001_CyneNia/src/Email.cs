@@ -216,7 +216,7 @@ namespace CyneNia
             //Email inválido caso possua mais de um arroba 
             if (arroba1 > 0 && arroba2 == arroba1 && arroba1 < email.Length - 1)
             {
-                return Regex.IsMatch(email, @"(\w+)@(\w+)\.(\w+)");
+                return Regex.IsMatch(email, @"^[^@\s]+@[\w-]+(\.[\w-]+)+\z");
             }
 
             return false;

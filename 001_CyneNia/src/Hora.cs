@@ -74,15 +74,23 @@ namespace CyneNia
             int _intervalo = _minutoAtual / fracao;
             int _novoMinuto = (_intervalo + 1) * fracao;
 
+            System.DateTime _dataAtual = System.DateTime.Now;
+
             if (_novoMinuto > 59)
             {
                 _novoMinuto = 0;
                 _horaAtual++;
+
+                if (_horaAtual > 23)
+                {
+                    _horaAtual = 0;
+                    _dataAtual = _dataAtual.AddDays(1);
+                }
             }
 
             string _hora = _horaAtual.ToString() + ":" + _novoMinuto.ToString();
             
-            return Data.ConverterDataHoraParaDateTime(System.DateTime.Now.ToString("dd/MM/yyyy"), _hora);
+            return Data.ConverterDataHoraParaDateTime(_dataAtual.ToString("dd/MM/yyyy"), _hora);
         }
         #endregion
     }

@@ -1820,8 +1820,8 @@ namespace Sdk_Inner_Rep
             try
             {
                 // The three sends run one after another over the same RepBio. Each resets the
-                // result, so only the outcome of the password send (the last) is returned; earlier
-                // failures are overwritten.
+                // result, so the first failure is kept aside and returned instead of the last
+                // outcome.
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 configRepPlus.IniciarProcesso();
                 while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO)
@@ -1833,6 +1833,8 @@ namespace Sdk_Inner_Rep
             {
                 _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
+
+            Int32 vrResultadoGeral = _resultadoComunicacao;
 
             // Envia Horario De Verão
             GerenciadorConfigHorarioVeraoREPRepPlus configRepPlusHV = GerenciadorConfigHorarioVeraoREPRepPlus.getInstance(repBase, _entRelogio);
@@ -1852,6 +1854,11 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
+            if (vrResultadoGeral == ResultadoComunicacao.SUCESSO)
+            {
+                vrResultadoGeral = _resultadoComunicacao;
+            }
+
             // Envia Senhas
             GerenciadorConfigSenhasREPRepPlus configRepPlusSenha = GerenciadorConfigSenhasREPRepPlus.getInstance(repBase, true);
             configRepPlusSenha.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(configGerais_OnNotificarParaUsuario);
@@ -1869,7 +1876,11 @@ namespace Sdk_Inner_Rep
             {
                 _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
-            return _resultadoComunicacao;
+            if (vrResultadoGeral == ResultadoComunicacao.SUCESSO)
+            {
+                vrResultadoGeral = _resultadoComunicacao;
+            }
+            return vrResultadoGeral;
         }
 
         /// <summary>
@@ -3783,14 +3794,14 @@ namespace Sdk_Inner_Rep
                 configRepPlus.ChamadaSDK = true;
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 configRepPlus.IniciarProcesso();
-                // The loop allows up to 30000 ms, but the error check afterwards compares with
-                // TEMPO_ESPERA_ERRO.
+                // The loop allows up to 30000 ms, and the error check afterwards uses the same
+                // limit.
                 while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < 30000)
                 {
                     Thread.Sleep(5);
                     countTempo = countTempo + 5;
                 }
-                if (countTempo >= TEMPO_ESPERA_ERRO)
+                if (countTempo >= 30000)
                 {
                     _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
@@ -4275,7 +4286,7 @@ namespace Sdk_Inner_Rep
                 _ajusteBiometrico.TimeoutSagem = 0;
                 _ajusteBiometrico.DedoDuplicadoSagem = 0;
                 _ajusteBiometrico.AdvancedMadchine = 0x00;
-                _ajusteBiometrico.BioFiltro = 0;
+                _ajusteBiometrico.BioFiltro = filtro;
                 _ajusteBiometrico.FFD = 0;
             }
             return vrResultado;
@@ -4423,7 +4434,7 @@ namespace Sdk_Inner_Rep
                 _ajusteBiometrico.BioFiltro = filtro;
                 _ajusteBiometrico.FFD = FFD;
                 _ajusteBiometrico.BioCaptura = 0;
-                _ajusteBiometrico.BioFiltro = 0;
+                _ajusteBiometrico.BioFiltro = filtro;
                 _ajusteBiometrico.BioIdent = 0;
                 _ajusteBiometrico.BioVerif = 0;
                 _ajusteBiometrico.BioTimeOut = 0;
@@ -4729,14 +4740,14 @@ namespace Sdk_Inner_Rep
                 configRepPlus.ChamadaSDK = true;
                 _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 configRepPlus.IniciarProcesso();
-                // The device-info wait allows up to 30000 ms of polling, but the error check below
-                // compares with TEMPO_ESPERA_ERRO.
+                // The device-info wait allows up to 30000 ms of polling, and the error check below
+                // uses the same limit.
                 while (_resultadoComunicacao == ResultadoComunicacao.AGUARDANDO && countTempo < 30000)
                 {
                     Thread.Sleep(5);
                     countTempo = countTempo + 5;
                 }
-                if (countTempo >= TEMPO_ESPERA_ERRO)
+                if (countTempo >= 30000)
                 {
                     _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
@@ -5168,9 +5179,8 @@ namespace Sdk_Inner_Rep
                     Thread.Sleep(5);
                     countTempo = countTempo + 5;
                 }
-                // The wait allows up to 30000 ms, while the error check compares with
-                // TEMPO_ESPERA_ERRO.
-                if (countTempo >= TEMPO_ESPERA_ERRO)
+                // The wait allows up to 30000 ms, and the error check uses the same limit.
+                if (countTempo >= 30000)
                 {
                     _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }

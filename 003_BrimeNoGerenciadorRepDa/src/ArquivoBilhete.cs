@@ -228,10 +228,15 @@ namespace BrimeNo.GerenciadorRep.Da
                         Comando.Parameters.Add(ValidaString("@usuarioServidor", arquivo.UsuarioServidor,50));
                         Comando.Parameters.Add(ValidaString("@senhaServidor", arquivo.SenhaServidor,50));
 
-                        ExecuteNonQuery(Comando);
+                        try
+                        {
+                            ExecuteNonQuery(Comando);
+                        }
+                        finally
+                        {
+                            HabilitarAutonumeracao("ArquivoAFD");
+                        }
                     }
-
-                    HabilitarAutonumeracao("ArquivoAFD");
                 }
                 catch (OleDbException err)
                 {
@@ -1032,24 +1037,27 @@ namespace BrimeNo.GerenciadorRep.Da
                 using (DbCommand Comando = ConexaoDao.getInstance().Provedor.Comando(script))
                 {
                     dr = ExecuteDataReader(Comando);
-                    // The results of Read are not checked. Each field is read from whatever row
-                    // the reader is on after the call.
-                    dr.Read();
+                    // Each row's fields are read only when Read found that row; missing rows
+                    // leave the remaining fields at their defaults.
+                    if (dr.Read())
+                    {
+                        arquivoBilhetes.ArquivoBilheteId = dr[0] is DBNull ? 0 : dr.GetInt32(0);
+                        arquivoBilhetes.TipoArquivo = dr[1] is DBNull ? 0 : dr.GetInt32(1);
+                        arquivoBilhetes.Formato = dr[2] is DBNull ? "" : dr.GetString(2);
+                        arquivoBilhetes.LocalBilhete = dr[3] is DBNull ? "" : dr.GetString(3);
 
-                    arquivoBilhetes.ArquivoBilheteId = dr[0] is DBNull ? 0 : dr.GetInt32(0);
-                    arquivoBilhetes.TipoArquivo = dr[1] is DBNull ? 0 : dr.GetInt32(1);
-                    arquivoBilhetes.Formato = dr[2] is DBNull ? "" : dr.GetString(2);
-                    arquivoBilhetes.LocalBilhete = dr[3] is DBNull ? "" : dr.GetString(3);
+                        if (dr.Read())
+                        {
+                            arquivoBilhetes.Arquivo2BilheteId = dr[0] is DBNull ? 0 : dr.GetInt32(0);
+                            arquivoBilhetes.LocalBilhete2 = dr[3] is DBNull ? "" : dr.GetString(3);
 
-                    dr.Read();
-
-                    arquivoBilhetes.Arquivo2BilheteId = dr[0] is DBNull ? 0 : dr.GetInt32(0);
-                    arquivoBilhetes.LocalBilhete2 = dr[3] is DBNull ? "" : dr.GetString(3);
-
-                    dr.Read();
-
-                    arquivoBilhetes.Arquivo3BilheteId = dr[0] is DBNull ? 0 : dr.GetInt32(0);
-                    arquivoBilhetes.LocalBilhete3 = dr[3] is DBNull ? "" : dr.GetString(3);
+                            if (dr.Read())
+                            {
+                                arquivoBilhetes.Arquivo3BilheteId = dr[0] is DBNull ? 0 : dr.GetInt32(0);
+                                arquivoBilhetes.LocalBilhete3 = dr[3] is DBNull ? "" : dr.GetString(3);
+                            }
+                        }
+                    }
                 }
             }
             catch (OleDbException err)

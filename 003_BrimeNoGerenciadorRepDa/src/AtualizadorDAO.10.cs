@@ -623,8 +623,8 @@ namespace BrimeNo.GerenciadorRep.Da
             string mensagem = string.Empty;
             CommandType tipoCommando = CommandType.Text;
 
-            // Access and SQL Server need different ADD syntax; any other connection leaves SQL
-            // empty, and the empty command is still executed.
+            // Access and SQL Server need different ADD syntax; any other connection returns
+            // without running a command.
             switch ((TipoConexao)configBD.tipoConexao)
             {
                 case TipoConexao.Access:
@@ -654,7 +654,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     }
                     break;
                 default:
-                    break;
+                    return;
             }
             
             try
@@ -746,8 +746,8 @@ namespace BrimeNo.GerenciadorRep.Da
                     }
                 }
 
-                // The schema move runs while the reader is still open; it is closed only in the
-                // finally block.
+                // The reader is closed before the schema move so the connection is free for it.
+                reader.Close();
                 if (lstUSR_GERENCIADOR.Count > 0)
                     AlteraSchema(lstUSR_GERENCIADOR);
             }

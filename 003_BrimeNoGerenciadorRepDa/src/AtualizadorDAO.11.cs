@@ -1340,8 +1340,8 @@ namespace BrimeNo.GerenciadorRep.Da
         }
 
         /// <summary>
-        /// This is the only provider step whose failure is not rethrown. The message goes to the
-        /// console, and the caller goes on as if the step succeeded.
+        /// A failure in this provider step is written to the console and then rethrown to the
+        /// caller.
         /// </summary>
         public void AtualizarPara5_0_0_21()
         {
@@ -1352,6 +1352,7 @@ namespace BrimeNo.GerenciadorRep.Da
             catch (Exception er)
             {
                 Console.WriteLine(er.Message);
+                throw;
             }
 
         }

@@ -32,7 +32,8 @@ namespace BrimeNo.GerenciadorRep.Da
             try
             {
                 // The trigger is dropped before any table it may depend on is changed. Each step
-                // below wraps its own work, so one that fails does not stop the ones after it.
+                // below except the EmpregadoId copy wraps its own work, so one that fails does not
+                // stop the ones after it.
                 RemoverTrigger1_0_1_0();                
                 CriarTabelaTemplates1_0_1_0();                
                 AtualizarAjusteBioTimeOut1_0_1_0();
@@ -915,7 +916,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     ExecuteNonQuery(dbCommand);
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         /// <summary>

@@ -518,7 +518,7 @@ namespace BrimeNo.GerenciadorRep.Da
 		}
 
 		/// <summary>
-		/// This change is made on Access only. For SQL Server sql stays empty and is still sent to
+		/// This change is made on Access only. For SQL Server sql stays empty and nothing is sent to
 		/// the provider.
 		/// </summary>
 		public void AtualizarTabelaVersaoFW2_0_0_2()
@@ -544,6 +544,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
 			try
 			{
+				if (!sql.Equals(""))
 				using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
 				{
 					base.ExecuteNonQuery(cmd);
@@ -569,7 +570,7 @@ namespace BrimeNo.GerenciadorRep.Da
 		}
 
 		/// <summary>
-		/// Creates UltimasConfiguracoes on Access only. For SQL Server an empty statement is
+		/// Creates UltimasConfiguracoes on Access only. For SQL Server no statement is
 		/// executed.
 		/// </summary>
 		public void CriarTabelaUltimasConfiguracoes2_0_0_2()
@@ -597,6 +598,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
 			try
 			{
+				if (!sql.Equals(""))
 				using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
 				{
 					base.ExecuteNonQuery(cmd);
@@ -796,16 +798,21 @@ namespace BrimeNo.GerenciadorRep.Da
 			try
 			{
 				// Autonumbering is turned off so that terminalId 13 is stored as given. When the
-				// INSERT throws, HabilitarAutonumeracao is not reached, because the exception goes
+				// INSERT throws, HabilitarAutonumeracao still runs before the exception goes
 				// to the handlers below.
 				DesabilitarAutonumeracao("TipoTerminalMetaDado");
 
-				using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(command))
+				try
 				{
-					base.ExecuteNonQuery(cmd);
+					using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(command))
+					{
+						base.ExecuteNonQuery(cmd);
+					}
 				}
-
-				HabilitarAutonumeracao("TipoTerminalMetaDado");
+				finally
+				{
+					HabilitarAutonumeracao("TipoTerminalMetaDado");
+				}
 			}
 			catch (OleDbException ex)
 			{
@@ -857,12 +864,17 @@ namespace BrimeNo.GerenciadorRep.Da
 			{
 				DesabilitarAutonumeracao("TipoTerminalMetaDado");
 
-				using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(command))
+				try
 				{
-					base.ExecuteNonQuery(cmd);
+					using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(command))
+					{
+						base.ExecuteNonQuery(cmd);
+					}
 				}
-
-				HabilitarAutonumeracao("TipoTerminalMetaDado");
+				finally
+				{
+					HabilitarAutonumeracao("TipoTerminalMetaDado");
+				}
 			}
 			catch (OleDbException ex)
 			{
@@ -914,12 +926,17 @@ namespace BrimeNo.GerenciadorRep.Da
 			{
 				DesabilitarAutonumeracao("TipoTerminalMetaDado");
 
-				using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(command))
+				try
 				{
-					base.ExecuteNonQuery(cmd);
+					using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(command))
+					{
+						base.ExecuteNonQuery(cmd);
+					}
 				}
-
-				HabilitarAutonumeracao("TipoTerminalMetaDado");
+				finally
+				{
+					HabilitarAutonumeracao("TipoTerminalMetaDado");
+				}
 			}
 			catch (OleDbException ex)
 			{

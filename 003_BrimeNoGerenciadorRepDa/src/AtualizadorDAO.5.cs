@@ -194,9 +194,8 @@ namespace BrimeNo.GerenciadorRep.Da
             }
             try
             {
-                // Autonumbering is turned off before the insert and back on after it. If the
-                // insert throws, line 173 is skipped and HabilitarAutonumeracao does not run for
-                // this table.
+                // Autonumbering is turned off before the insert and back on after it. The finally
+                // block below runs HabilitarAutonumeracao for this table even if the insert throws.
                 this.DesabilitarAutonumeracao("TipoTerminalMetaDado");
                 DbCommand DbCommand = ConexaoDao.getInstance().Provedor.Comando(strSQL);
                 try
@@ -210,10 +209,6 @@ namespace BrimeNo.GerenciadorRep.Da
                         ((IDisposable)DbCommand).Dispose();
                     }
                 }
-
-                // This runs only when the insert succeeded, because an exception jumps straight to
-                // the catch blocks.
-                this.HabilitarAutonumeracao("TipoTerminalMetaDado");
             }
             catch (System.Data.OleDb.OleDbException odbEx)
             {
@@ -230,6 +225,10 @@ namespace BrimeNo.GerenciadorRep.Da
                 {
                     throw;
                 }
+            }
+            finally
+            {
+                this.HabilitarAutonumeracao("TipoTerminalMetaDado");
             }
         }
 

@@ -789,6 +789,7 @@ namespace BrimeNo.GerenciadorRep.Da
             String sql = "";
             String sql2 = "";
             String sql3 = "";
+            Boolean copiado = false;
 
             CommandType commandType = CommandType.Text;
             switch (commandType)
@@ -824,7 +825,8 @@ namespace BrimeNo.GerenciadorRep.Da
             {
                 using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
                 {
-                    ExecuteNonQuery(cmd);
+                    // ExecuteNonQuery reports a failed copy as 0 rows instead of throwing.
+                    copiado = ExecuteNonQuery(cmd) > 0;
                 }
             }
             catch (OleDbException e)
@@ -869,7 +871,11 @@ namespace BrimeNo.GerenciadorRep.Da
                 }
             }
             // This drop is the last step, so the old data in Templates is removed only after the
-            // copy into TemplatesNitgen has been attempted.
+            // copy into TemplatesNitgen has succeeded.
+            if (!copiado)
+            {
+                return;
+            }
             try
             {
                 using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql3))

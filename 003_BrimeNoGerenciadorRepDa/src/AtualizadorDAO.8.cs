@@ -141,7 +141,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         // The SET columns stay unqualified and refer to the target table. E is an
                         // alias of that same Empregado, so each employee is updated from its own
                         // joined card.
-                        sql = "UPDATE Empregado ";
+                        sql = "UPDATE E ";
                         sql += "SET  numero = C.numero, ";
                         sql += "     numeroProx = C.numeroProx, ";
                         sql += "     numeroBarras = C.numeroBarras ";
@@ -334,9 +334,8 @@ namespace BrimeNo.GerenciadorRep.Da
                     {
                         // Type 'D' selects default constraints. In LIKE, '_' matches any single
                         // character, so each "__" matches two characters of the generated name.
-                        // Only the first match is read. The pattern has no table name, so a match
-                        // can belong to either Templates table.
-                        sql = "SELECT name FROM dbo.sysobjects WHERE type = 'D' and name like '%Templates__IdBio%'";
+                        // Only the first match is read. parent_obj limits the match to this table.
+                        sql = "SELECT name FROM dbo.sysobjects WHERE type = 'D' and name like '%Templates__IdBio%' and parent_obj = OBJECT_ID('dbo.TemplatesCama')";
                     }
                     if (configBD.tipoConexao == (int)TipoConexao.Access)
                     {
@@ -482,7 +481,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 case CommandType.Text:
                     if (configBD.tipoConexao == (int)TipoConexao.SqlServer)
                     {
-                        sql = "SELECT name FROM dbo.sysobjects WHERE type = 'D' and name like '%Templates__IdBio%'";
+                        sql = "SELECT name FROM dbo.sysobjects WHERE type = 'D' and name like '%Templates__IdBio%' and parent_obj = OBJECT_ID('dbo.TemplatesNitgen')";
                     }
                     if (configBD.tipoConexao == (int)TipoConexao.Access)
                     {

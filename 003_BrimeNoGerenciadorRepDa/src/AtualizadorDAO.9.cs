@@ -227,12 +227,11 @@ namespace BrimeNo.GerenciadorRep.Da
                                 "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + caminhoBanco.ToLower() + ";Jet OLEDB:Database Password=<DB_PASSWORD>",
                                 "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + caminhoBanco.ToLower().Replace(".mdb", "tmp.mdb") + ";Jet OLEDB:Database Password=<DB_PASSWORD>");
 
-                                // The original must be deleted before the move, because File.Move
-                                // throws when the destination already exists.
-                                System.IO.File.Delete(caminhoBanco.ToLower());
+                                // File.Replace swaps the compacted copy in over the original in one
+                                // step, so the original stays in place if the swap fails.
                                 // The destination is the un-lowercased path, so the final file
                                 // keeps the original name casing.
-                                System.IO.File.Move(caminhoBanco.ToLower().Replace(".mdb", "tmp.mdb"), caminhoBanco);
+                                System.IO.File.Replace(caminhoBanco.ToLower().Replace(".mdb", "tmp.mdb"), caminhoBanco, null);
                                 break;
                             case TipoConexao.SqlServer:
                                 break;
@@ -463,14 +462,20 @@ namespace BrimeNo.GerenciadorRep.Da
             try
             {
                 // Autonumbering is switched off only around this insert and switched back on right
-                // after it succeeds.
+                // after it, whether or not it succeeds.
                 DesabilitarAutonumeracao("TipoTerminalMetaDado");
-                using (DbCommand command = ConexaoDao.getInstance().Provedor.Comando(comando))
+                try
                 {
-                    command.Parameters.Add(ValidaString("@ModeloRep", "Inner Rep Plus LC"));
-                    ExecuteNonQuery(command);
+                    using (DbCommand command = ConexaoDao.getInstance().Provedor.Comando(comando))
+                    {
+                        command.Parameters.Add(ValidaString("@ModeloRep", "Inner Rep Plus LC"));
+                        ExecuteNonQuery(command);
+                    }
                 }
-                HabilitarAutonumeracao("TipoTerminalMetaDado");
+                finally
+                {
+                    HabilitarAutonumeracao("TipoTerminalMetaDado");
+                }
             }
             catch (OleDbException eOLE)
             {

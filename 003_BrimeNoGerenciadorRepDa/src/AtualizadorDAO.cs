@@ -589,8 +589,8 @@ namespace BrimeNo.GerenciadorRep.Da
         }
 
 		/// <summary>
-		/// All six steps share one try. The first failing step skips every step after it, and the
-		/// version is still recorded as 1.0.16.0.
+		/// All six steps share one try. The first failing step skips every step after it and is
+		/// rethrown, so the version is not recorded as 1.0.16.0.
 		/// </summary>
 		public void AtualizarPara1_0_16_0()
         {
@@ -604,7 +604,9 @@ namespace BrimeNo.GerenciadorRep.Da
                 AtualizarVerificarStatusPapelColetaAutomatica1_0_16_0();
             }
             catch (Exception ex)
-            { }
+            {
+                throw;
+            }
 
             try
             {
@@ -618,8 +620,8 @@ namespace BrimeNo.GerenciadorRep.Da
         }
 
         /// <summary>
-        /// The three steps share one try. A failure skips the remaining steps but does not stop the
-        /// version from being recorded.
+        /// The three steps share one try. A failure skips the remaining steps and is rethrown, so
+        /// the version is not recorded.
         /// </summary>
         public void AtualizarPara1_0_17_0()
         {
@@ -630,7 +632,9 @@ namespace BrimeNo.GerenciadorRep.Da
                 InserirTipoTerminalMetaDado1_0_17_0();
             }
             catch (Exception ex)
-            { }
+            {
+                throw;
+            }
 
             try
             {

@@ -302,10 +302,10 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
             _script.Append(" INSERT INTO AjusteBiometrico (captura,filtro,ident,verif,descricao,timeout,dedoduplicado,identCama,timeOutCama) VALUES (1,1,9,6,'Nível Muito Alto',5,0,4,5); ");
 
             _script.Append(" INSERT INTO TipoTerminalMetaDado (terminalId,Descricao) VALUES (21,'Inova 3');");
-            // This statement and the next lack a closing ';', so the split joins them with the
-            // following UPDATE into one command text.
-            _script.Append(" INSERT INTO TipoTerminalMetaDado (terminalId,Descricao) VALUES (22,'Inova 3 Bio Prox')");
-            _script.Append(" INSERT INTO TipoTerminalMetaDado (terminalId,Descricao) VALUES (23,'Inova 3 Bio Barras')");
+            // This statement and the next end with ';', so the split keeps them apart from the
+            // following UPDATE.
+            _script.Append(" INSERT INTO TipoTerminalMetaDado (terminalId,Descricao) VALUES (22,'Inova 3 Bio Prox');");
+            _script.Append(" INSERT INTO TipoTerminalMetaDado (terminalId,Descricao) VALUES (23,'Inova 3 Bio Barras');");
             _script.Append(" UPDATE AjusteBiometrico SET IdentCama = 5 where descricao = 'Nível Muito Alto';");
 
             _script.Append(" ALTER TABLE ArquivoAFD ADD urlServidor Nvarchar2(50) NULL;");
@@ -429,9 +429,9 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
             _script.Append("CREATE SEQUENCE TemplatesSagem_seq START WITH 1 INCREMENT BY 1;");
             _script.Append("CREATE OR REPLACE TRIGGER TemplatesSagem_seq_tr BEFORE INSERT ON TemplatesSagem FOR EACH ROW ");
             _script.Append("WHEN (NEW.templatesId IS NULL) BEGIN ");
-            // This copy of the trigger text sits in a driver script, but it still uses '&';
-            // AtualizaDriver restores only '#', so the '&' characters reach Oracle unchanged.
-            _script.Append("SELECT TemplatesSagem_seq.NEXTVAL INTO :NEW.templatesId FROM DUAL& END&; ");
+            // This copy of the trigger text sits in a driver script, so it uses '#', which
+            // AtualizaDriver restores to ';'.
+            _script.Append("SELECT TemplatesSagem_seq.NEXTVAL INTO :NEW.templatesId FROM DUAL# END#; ");
             _script.Append("INSERT INTO TipoTerminalMetaDado (terminalId,Descricao) VALUES (26,'Inner Rep Plus LM');");
             _script.Append("INSERT INTO TipoTerminalMetaDado (terminalId,Descricao) VALUES (27,'Inner Rep Plus LM Demonstração');");
             _script.Append("Alter Table AjusteBiometrico ADD indentSagem Number(10);");
@@ -992,32 +992,32 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
             var _script = new StringBuilder();
             _script.Append(@"
                 DECLARE
-                    v_count NUMBER;
+                    v_count NUMBER&
                 BEGIN
                     -- Senior
-                    SELECT COUNT(*) INTO v_count FROM user_tab_cols WHERE upper(table_name) = 'SENIOR' AND upper(column_name) = 'EXCLUSAOCARTAOSENIOR';
+                    SELECT COUNT(*) INTO v_count FROM user_tab_cols WHERE upper(table_name) = 'SENIOR' AND upper(column_name) = 'EXCLUSAOCARTAOSENIOR'&
                     IF v_count = 0 THEN
-                        EXECUTE IMMEDIATE 'ALTER TABLE senior ADD ExclusaoCartaoSenior NUMBER(1) DEFAULT 0 NOT NULL';
-                    END IF;
+                        EXECUTE IMMEDIATE 'ALTER TABLE senior ADD ExclusaoCartaoSenior NUMBER(1) DEFAULT 0 NOT NULL'&
+                    END IF&
 
                     -- TemplatesNitgen
-                    SELECT COUNT(*) INTO v_count FROM user_tab_cols WHERE upper(table_name) = 'TEMPLATESNITGEN' AND upper(column_name) = 'DATAHORACADASTROTEMPLATE';
+                    SELECT COUNT(*) INTO v_count FROM user_tab_cols WHERE upper(table_name) = 'TEMPLATESNITGEN' AND upper(column_name) = 'DATAHORACADASTROTEMPLATE'&
                     IF v_count = 0 THEN
-                        EXECUTE IMMEDIATE 'ALTER TABLE TemplatesNitgen ADD DataHoraCadastroTemplate DATE DEFAULT SYSDATE NOT NULL';
-                    END IF;
+                        EXECUTE IMMEDIATE 'ALTER TABLE TemplatesNitgen ADD DataHoraCadastroTemplate DATE DEFAULT SYSDATE NOT NULL'&
+                    END IF&
 
                     -- TemplatesCama
-                    SELECT COUNT(*) INTO v_count FROM user_tab_cols WHERE upper(table_name) = 'TEMPLATESCAMA' AND upper(column_name) = 'DATAHORACADASTROTEMPLATE';
+                    SELECT COUNT(*) INTO v_count FROM user_tab_cols WHERE upper(table_name) = 'TEMPLATESCAMA' AND upper(column_name) = 'DATAHORACADASTROTEMPLATE'&
                     IF v_count = 0 THEN
-                        EXECUTE IMMEDIATE 'ALTER TABLE TemplatesCama ADD DataHoraCadastroTemplate DATE DEFAULT SYSDATE NOT NULL';
-                    END IF;
+                        EXECUTE IMMEDIATE 'ALTER TABLE TemplatesCama ADD DataHoraCadastroTemplate DATE DEFAULT SYSDATE NOT NULL'&
+                    END IF&
 
                     -- TemplatesSagem
-                    SELECT COUNT(*) INTO v_count FROM user_tab_cols WHERE upper(table_name) = 'TEMPLATESSAGEM' AND upper(column_name) = 'DATAHORACADASTROTEMPLATE';
+                    SELECT COUNT(*) INTO v_count FROM user_tab_cols WHERE upper(table_name) = 'TEMPLATESSAGEM' AND upper(column_name) = 'DATAHORACADASTROTEMPLATE'&
                     IF v_count = 0 THEN
-                        EXECUTE IMMEDIATE 'ALTER TABLE TemplatesSagem ADD DataHoraCadastroTemplate DATE DEFAULT SYSDATE NOT NULL';
-                    END IF;
-                END;
+                        EXECUTE IMMEDIATE 'ALTER TABLE TemplatesSagem ADD DataHoraCadastroTemplate DATE DEFAULT SYSDATE NOT NULL'&
+                    END IF&
+                END&;
             ");
             _script.Append("UPDATE Versao SET VersaoDB = '2.0.4.02', VersaoEXE = '2.0.4.02';");
             

@@ -343,8 +343,8 @@ namespace BrimeNo.GerenciadorRep.Da
 
         /// <summary>
         /// Sets processado to -1 on every record that matches the card and date filters, so those
-        /// records no longer match the processado = 0 listing. No clock filter is applied, so all
-        /// clocks in the range are affected.
+        /// records no longer match the processado = 0 listing. In multi-clock mode only the clocks
+        /// selected for the export are affected.
         /// </summary>
         public int AtualizarBilhetesRepProcessadosAposExportacao(Bi.Entidade.Bilhete bilheteEnt)
         {
@@ -383,6 +383,13 @@ namespace BrimeNo.GerenciadorRep.Da
             // This is an INNER JOIN, unlike the LEFT JOIN in the export query. Records whose pis
             // has no Empregado row are never marked here.
             strFiltroEmpreg = @"Update BilheteRep INNER JOIN Empregado ON BilheteRep.pis = Empregado.Pis  set processado=-1 where 1=1 " + strFiltro;
+            if (bilheteEnt.MultiRep)
+            {
+                if (bilheteEnt.TodosRepPorEmpregador)
+                    strFiltroEmpreg += " and BilheteRep.repId IN " + FiltrarListaIds(bilheteEnt.RepIds);
+                else
+                    strFiltroEmpreg += " and BilheteRep.repId=" + bilheteEnt.RepId;
+            }
 
             try
             {

@@ -128,7 +128,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     reader = ExecuteDataReader(cmd);
                     while (reader.Read())
                     {
-                        lista.Add(reader[0] is DBNull ? "" : reader.GetString(0));
+                        lista.Add(reader[0] is DBNull ? "" : Convert.ToString(reader[0]));
                     }
                 }
             }

@@ -45,13 +45,13 @@ namespace BrimeNo.GerenciadorRep.Da
                     {
                         BrimeNo.GerenciadorRep.Bi.Entidade.CartaoEmpregado cartaoEmpregado = new BrimeNo.GerenciadorRep.Bi.Entidade.CartaoEmpregado();
                         cartaoEmpregado.CartaoId = SqlDataReader.GetInt32(0);
-                        cartaoEmpregado.EmpregadoId = SqlDataReader.GetInt32(1);
+                        cartaoEmpregado.EmpregadoId = SqlDataReader.GetInt32(0);
                         // The card number is stored as a decimal and widened to ulong, with NULL
                         // giving 0. Convert.ToUInt64 rounds a fraction (12.6 gives 13) and throws
                         // OverflowException for negatives.
-                        cartaoEmpregado.CartaoNum = Convert.ToUInt64(SqlDataReader[2] is DBNull ? 0 : SqlDataReader.GetDecimal(2));
-                        cartaoEmpregado.NomeExibicao = SqlDataReader[3] is DBNull ? "" : SqlDataReader.GetString(3);
-                        cartaoEmpregado.Senha = SqlDataReader[4] is DBNull ? "" : SqlDataReader.GetString(4);
+                        cartaoEmpregado.CartaoNum = Convert.ToUInt64(SqlDataReader[1] is DBNull ? 0 : SqlDataReader.GetDecimal(1));
+                        cartaoEmpregado.NomeExibicao = SqlDataReader[2] is DBNull ? "" : SqlDataReader.GetString(2);
+                        cartaoEmpregado.Senha = SqlDataReader[3] is DBNull ? "" : SqlDataReader.GetString(3);
                         lista.Add(cartaoEmpregado);
                     }
                 }
@@ -140,7 +140,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     while (SqlDataReader.Read())
                     {
-                        lista.Add(SqlDataReader[0] is DBNull ? "" : SqlDataReader.GetString(0));
+                        lista.Add(SqlDataReader[0] is DBNull ? "" : SqlDataReader.GetValue(0).ToString());
                     }
                 }
             }

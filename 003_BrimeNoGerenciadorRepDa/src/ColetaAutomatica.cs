@@ -125,7 +125,7 @@ namespace BrimeNo.GerenciadorRep.Da
             Bi.Entidade.ColetaAutomatica _objColetaAuto = new Bi.Entidade.ColetaAutomatica();
 
             // Propiedade do Sql que passa Comando da Dao.getInstance().Provedor.Comando(Sql)
-            Sql = @" SELECT coletaAutoHabilitada, coletaAutoIntervaloIndex,coletaProgHabilitada,coletaAutoUltimaColeta,coletaProgHorario1,coletaProgHorario2,coletaProgHorario3,coletaProgHorario4,nomeMaquina,servidor,VerificarStatusPapel,GerarArquivoAFD,TempoEnvioStatusPapel FROM ColetaAutomatica";
+            Sql = @" SELECT coletaAutoHabilitada, coletaAutoIntervaloIndex,coletaProgHabilitada,coletaAutoUltimaColeta,coletaProgHorario1,coletaProgHorario2,coletaProgHorario3,coletaProgHorario4,nomeMaquina,servidor,VerificarStatusPapel,GerarArquivoAFD,GerarLog,TempoEnvioStatusPapel FROM ColetaAutomatica";
 
             //Separar em Tratamento de exceção.
             try
@@ -136,8 +136,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 {
 
                     // Same read as PesquisarColetaAutomatica, but without the lock and with
-                    // TempoEnvioStatusPapel selected in place of GerarLog. GerarLog is never set
-                    // here.
+                    // TempoEnvioStatusPapel also selected.
                     dr = ExecuteDataReader(Comando);
                     while (dr.Read())
                     {
@@ -153,6 +152,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         _objColetaAuto.Servidor = !(dr[dr.GetOrdinal("servidor")] is DBNull) && System.Convert.ToBoolean(dr.GetValue(dr.GetOrdinal("servidor")));
                         _objColetaAuto.VerificarStatusPapel = !(dr[dr.GetOrdinal("VerificarStatusPapel")] is DBNull) && System.Convert.ToBoolean(dr.GetValue(dr.GetOrdinal("VerificarStatusPapel")));
                         _objColetaAuto.GerarArquivoAFD = !(dr[dr.GetOrdinal("GerarArquivoAFD")] is DBNull) && System.Convert.ToBoolean(dr.GetValue(dr.GetOrdinal("GerarArquivoAFD")));
+                        _objColetaAuto.GerarLog = !(dr[dr.GetOrdinal("GerarLog")] is DBNull) && System.Convert.ToBoolean(dr.GetValue(dr.GetOrdinal("GerarLog")));
                         // A NULL TempoEnvioStatusPapel becomes 1, unlike the 0 used for a NULL
                         // interval index.
                         _objColetaAuto.TempoEnvioStatusPapel = dr[dr.GetOrdinal("TempoEnvioStatusPapel")] is DBNull ? 1 : dr.GetInt32(dr.GetOrdinal("TempoEnvioStatusPapel"));

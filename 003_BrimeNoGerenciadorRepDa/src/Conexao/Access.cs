@@ -151,7 +151,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
 
         public override string DiferencaEntreDatas(string campoData)
         {
-            return " DateDiff(minute, " + campoData + " , getDate()) ";
+            return " DateDiff('n', " + campoData + " , Now()) ";
         }
 
         public override void AtualizarBanco(string versao)

@@ -184,7 +184,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
             // TimeSpan.MinValue marks "no value".
             if (conteudo == TimeSpan.MinValue)
             {
-                p.Value = null;
+                p.Value = DBNull.Value;
             }
             else
             {
@@ -521,6 +521,8 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
                 {
                     CancelarTransacao();
                 }
+
+                throw;
             }
         }
 
@@ -602,6 +604,9 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
                 }
 
             }
+
+            if (transacaoUso == null)
+                conexaoUso.Close();
 
             return table;
         }

@@ -114,8 +114,8 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
 
             // Points the shared provider at the type now in the configuration. An unknown type
             // throws KeyNotFoundException.
-            if (conexoes.provedor != conexoes.provedores[_objArquivoINI.tipoConexao])
-                conexoes.provedor = conexoes.provedores[_objArquivoINI.tipoConexao];
+            if (getInstance().provedor != getInstance().provedores[_objArquivoINI.tipoConexao])
+                getInstance().provedor = getInstance().provedores[_objArquivoINI.tipoConexao];
 
             if (_objconexao == null || (!provedor.ValidarConfiguracaoBanco(_objArquivoINI.serverDB,
                 _objArquivoINI.NomeBD, _objArquivoINI.userDB, _objArquivoINI.passwordDB,_objArquivoINI.Porta)))

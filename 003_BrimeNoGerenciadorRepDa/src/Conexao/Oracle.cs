@@ -2,6 +2,7 @@ using System;
 using BrimeNo.Framework.Core;
 using System.Data.OracleClient;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Data.Common;
 
 namespace BrimeNo.GerenciadorRep.Da.Conexao
@@ -70,17 +71,19 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
 
         /// <summary>
         /// Turns "TOP n" into a ROWNUM filter. For example, "SELECT TOP 5 A FROM T ORDER BY A"
-        /// becomes "SELECT A FROM T Where ROWNUM &lt;= 5 ORDER BY A". The ROWNUM filter is placed
-        /// before GROUP and ORDER, so rows are limited before sorting. The whole query is matched
-        /// as text, so "TOP" inside a column name or literal also triggers this rewrite.
+        /// becomes "SELECT * FROM (SELECT A FROM T ORDER BY A) WHERE ROWNUM &lt;= 5". Without ORDER BY
+        /// the ROWNUM filter is placed before GROUP; with ORDER BY the sorted query is wrapped, so
+        /// rows are limited after sorting. The whole query is matched as text, so a "TOP n " inside
+        /// a literal also triggers this rewrite.
         /// </summary>
         private string VerificaTop(string query)
         {
 
             var query2 = query.ToUpper();
-            if (query2.Contains("TOP"))
+            var topMatch = Regex.Match(query2, @"\bTOP \d+ ");
+            if (topMatch.Success)
             {
-                var indicetop = query2.IndexOf("TOP");
+                var indicetop = topMatch.Index;
                 // This expects exactly one space on each side of the count, as in "TOP 5 ".
                 var indspace1 = query2.IndexOf(' ', indicetop + 1);
                 var indspace2 = query2.IndexOf(' ', indspace1 + 1);
@@ -110,11 +113,13 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
                 if (query2.Contains("ORDER"))
                 {
                     indicetop = query2.IndexOf("ORDER");
-                    group = query2.Substring(indicetop, query2.Length - indicetop);
+                    order = query2.Substring(indicetop, query2.Length - indicetop);
                     query2 = query2.Substring(0, indicetop);
                 }
 
-                query2 = query2 + " " + txtwhere + " " + group + " " + order;
+                query2 = (group + order).Contains("ORDER BY")
+                    ? "SELECT * FROM (" + query2 + " " + group + " " + order + ") WHERE ROWNUM <= " + substring
+                    : query2 + " " + txtwhere + " " + group + " " + order;
 
             }
             return query2;

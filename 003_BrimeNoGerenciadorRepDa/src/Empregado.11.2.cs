@@ -281,10 +281,9 @@ namespace BrimeNo.GerenciadorRep.Da
 				{
 					return true;
 				}
-				// Compares against the padded string, but the entries in listaLog keep the raw Pis
-				// read from the database. Only a raw value already 12 characters long matches
-				// here.
-				indexRetorno = listaLog.FindIndex(empregadoRepetido => empregadoRepetido.Pis == stringTeste);
+				// Compares against the padded string, padding each raw Pis in listaLog the same
+				// way so values with or without a leading zero match.
+				indexRetorno = listaLog.FindIndex(empregadoRepetido => empregadoRepetido.Pis != null && empregadoRepetido.Pis.Trim().PadLeft(12, '0') == stringTeste);
 
 				if (indexRetorno >= 0)
 				{

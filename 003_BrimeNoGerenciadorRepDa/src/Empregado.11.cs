@@ -602,9 +602,9 @@ namespace BrimeNo.GerenciadorRep.Da
                 }
 
 
-                // Compares the padded value against Pis exactly as held in each list entry, with
-                // ordinal string equality.
-                result = listaLog.FindIndex(empregadoRepetido => empregadoRepetido.Pis == stringTeste);
+                // Compares the padded value against each list entry's Pis, padded the same way,
+                // with ordinal string equality.
+                result = listaLog.FindIndex(empregadoRepetido => empregadoRepetido.Pis.Trim().PadLeft(12, '0') == stringTeste);
 
                 if (result >= 0)
                 {

@@ -1028,9 +1028,9 @@ namespace BrimeNo.GerenciadorRep.Da
             SortableBindingList<BrimeNo.GerenciadorRep.Bi.Entidade.Empregado> retorno = new SortableBindingList<BrimeNo.GerenciadorRep.Bi.Entidade.Empregado>();
             // Eight columns are read by index. CPF and the extra card numbers are not loaded, so
             // they stay at their defaults.
-            string sql = "SELECT Empregado.empregadoId,nome,Pis, nomeExibicao,numero, senha,verificaBIO,PersonId " +
+            string sql = "SELECT Empregado.empregadoId,nome,Pis, nomeExibicao,Cartao.numero, senha,verificaBIO,PersonId " +
                           "FROM Empregado INNER JOIN Cartao ON Empregado.empregadoId = Cartao.empregadoId " +
-                          " ORDER BY numero";
+                          " ORDER BY Cartao.numero";
 
             #endregion
 

@@ -309,11 +309,12 @@ namespace BrimeNo.GerenciadorRep.Da
                 using (var comando = ConexaoDao.getInstance().Provedor.Comando(sSql))
                 {
                     comando.Parameters.Add(ValidaObjeto("@GrupoRepId", grupoRepId));
-                    var reader = ExecuteDataReader(comando);
-
-                    while (reader.Read())
+                    using (var reader = ExecuteDataReader(comando))
                     {
-                        retorno.Add(reader.GetValue(0) is DBNull ? "Nome vazio" : reader.GetString(0));
+                        while (reader.Read())
+                        {
+                            retorno.Add(reader.GetValue(0) is DBNull ? "Nome vazio" : reader.GetString(0));
+                        }
                     }
                 }
             }

@@ -225,8 +225,8 @@ namespace BrimeNo.GerenciadorRep.Da
                         empregado.EmpregadorId = dr.GetInt32(11);
                         empregado.DuplaVerificacao = (dr[12] is DBNull) ? false : Convert.ToBoolean(dr.GetValue(12));
 
-                        // The digits-only CPF is passed through FormatarPis, as the PIS is.
-                        empregado.Cpf = FormatarPis(dr[13] is DBNull ? "" : empregado.somentenumeros(dr.GetString(13)));
+                        // The CPF is reduced to digits, as in the other queries.
+                        empregado.Cpf = dr[13] is DBNull ? "" : empregado.somentenumeros(dr.GetString(13));
 
                         listaEmpregado.Add(empregado);
                     }

@@ -49,6 +49,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 // Get call throws.
                 using (var dbCmd = ConexaoDao.getInstance().Provedor.Comando(sql))
                 {
+                    dbCmd.Parameters.Add(ValidaObjeto("@GrupoRepId", grupoRepId));
                     dbCmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId.ToString(), 23));
                     dbCmd.Parameters.Add(ValidaObjeto("@empregadorid", empregadoEnt.EmpregadorId));
                     dbCmd.Parameters.Add(ValidaObjeto("@numero", empregadoEnt.Cartao.ToString()));

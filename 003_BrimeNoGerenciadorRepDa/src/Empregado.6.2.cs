@@ -72,7 +72,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 using (DbCommand comando = Conexao.ConexaoDao.getInstance().Provedor.Comando(strSql))
                 {
                     comando.Parameters.Add(ValidaObjeto("@GrupoRepId", grupoRepId));
-                    DbDataReader dr = ExecuteDataReader(comando);
+                    using (DbDataReader dr = ExecuteDataReader(comando))
                     while (dr.Read())
                         retorno.Add((dr.GetValue(0) is DBNull) ? "Nome vazio" : dr.GetString(0));
                 }

@@ -99,6 +99,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                 if (!File.Exists(path))
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
                     FileStream stream;
                     // Opening with FileMode.Append and disposing right away creates an empty file.
                     // FileShare.ReadWrite lets other readers keep it open meanwhile.

@@ -269,7 +269,7 @@ namespace BrimeNo.GerenciadorRep.Da
                              UNION ALL 
                             SELECT Cpf
                              FROM Empregado  LEFT JOIN GrupoRepXusuario ON Empregado.empregadoId = GrupoRepXusuario.empregadoId 
-                             WHERE EmpregadorId=1 AND GrupoRepXusuario.empregadoId IS NULL AND
+                             WHERE EmpregadorId=@empregadorid AND GrupoRepXusuario.empregadoId IS NULL AND
 								(not CPF is null AND CPF <> '' and not CPF like '%00000000000%')
                              ORDER BY Cpf";
 

@@ -562,7 +562,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
             try
             {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlReader))
+                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlReseedIdentity))
                 {
                     ExecuteNonQuery(cmd);
                 }

@@ -195,7 +195,9 @@ namespace BrimeNo.GerenciadorRep.Da
                         listaEmpregadoAux = lstEmpregado;
                         if (!BrimeNo.GerenciadorRep.Bi.Entidade.RegistrySingleton.GetInstance().COLETA_ARQUIVO_AFD)
                         {
-                            ValidaParametrosEmpregadoRepPlus(empregado.Nome, empregado.Pis, empregado.CartaoBarras.ToString(), empregado.CartaoProx.ToString(), empregado.Teclado.ToString(), empregado.NomeExibicao, false, empregado.Senha, empregado.VerificaBiometria);
+                            string mensagemErro = ValidaParametrosEmpregadoRepPlus(empregado.Nome, empregado.Pis, empregado.CartaoBarras.ToString(), empregado.CartaoProx.ToString(), empregado.Teclado.ToString(), empregado.NomeExibicao, false, empregado.Senha, empregado.VerificaBiometria);
+                            // As in the base method, a failed validation is only logged.
+                            if (mensagemErro != "") { CreateLogFile(mensagemErro); }
                         }
 
                         lstEmpregado.Add(empregado);

@@ -1707,9 +1707,9 @@ namespace BrimeNo.GerenciadorRep.Da
                         usb.Cpf = DBR[5] is DBNull ? "" : DBR.GetValue(5).ToString();
                         // Convert.ToUInt64 throws on an empty or non-numeric string, and on values
                         // beyond ulong's range. A row whose chosen PIS or CPF is NULL (read as "")
-                        // therefore ends the loop in the catch handlers. If those return, only the
-                        // rows read so far are returned.
-                        usb.IdBiometria = Convert.ToUInt64(utilizaCpf ? usb.Cpf : usb.Pis);
+                        // or empty gets 0 instead. A non-numeric value still ends the loop in the
+                        // catch handlers. If those return, only the rows read so far are returned.
+                        usb.IdBiometria = string.IsNullOrEmpty(utilizaCpf ? usb.Cpf : usb.Pis) ? 0 : Convert.ToUInt64(utilizaCpf ? usb.Cpf : usb.Pis);
                         usb.Selecionado = false;
                         retorno.Add(usb);
                     }
@@ -2315,7 +2315,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 strSql.Append(" Inner Join Rep on Rep.GrupoRepID = GrupoRepXusuario.GrupoRepId ");
                 strSql.Append(" LEFT join TemplatesRepAtualizado usuarios ");
                 strSql.Append(" On  usuarios.EmpregadoId = Empregado.EmpregadoId And usuarios.Rep = Rep.repId ");
-                strSql.Append(" WHERE TemplatesSagem.EmpregadorId = @EmpregadorId and Rep.repId = @repID ");
+                strSql.Append(" WHERE TemplatesSagem.EmpregadorId = @EmpregadorId and Rep.repId = @repID and usuarios.EmpregadoId is null ");
             }
             else if (tecnologiaBio == 4)
             {
@@ -2327,7 +2327,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 strSql.Append(" Inner Join Rep on Rep.GrupoRepID = GrupoRepXusuario.GrupoRepId ");
                 strSql.Append(" LEFT join TemplatesRepAtualizado usuarios ");
                 strSql.Append(" On  usuarios.EmpregadoId = Empregado.EmpregadoId And usuarios.Rep = Rep.repId ");
-                strSql.Append(" WHERE TemplatesCama.EmpregadorId = @EmpregadorId and Rep.repId = @repID ");
+                strSql.Append(" WHERE TemplatesCama.EmpregadorId = @EmpregadorId and Rep.repId = @repID and usuarios.EmpregadoId is null ");
             }
             else
             {
@@ -2339,7 +2339,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 strSql.Append(" Inner Join Rep on Rep.GrupoRepID = GrupoRepXusuario.GrupoRepId ");
                 strSql.Append(" LEFT join TemplatesRepAtualizado usuarios ");
                 strSql.Append(" On  usuarios.EmpregadoId = Empregado.EmpregadoId And usuarios.Rep = Rep.repId ");
-                strSql.Append(" WHERE TemplatesNitgen.EmpregadorId = @EmpregadorId and Rep.repId = @repID ");
+                strSql.Append(" WHERE TemplatesNitgen.EmpregadorId = @EmpregadorId and Rep.repId = @repID and usuarios.EmpregadoId is null ");
             }
             
             try

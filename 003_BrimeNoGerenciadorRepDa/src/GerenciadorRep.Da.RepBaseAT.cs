@@ -162,7 +162,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         item.FormatoCartaoId = dataReader[13] is DBNull ? 0 : dataReader.GetInt32(13);
                         item.RepIdSenior = dataReader[14] is DBNull ? 0 : dataReader.GetInt32(14);
                         item.RepIdLeitoraSenior = dataReader[15] is DBNull ? 0 : dataReader.GetInt32(15);
-                        item.Sincronizado = Convert.ToBoolean(dataReader.GetValue(0x10));
+                        item.Sincronizado = !(dataReader[0x10] is DBNull) && Convert.ToBoolean(dataReader.GetValue(0x10));
                         // NULL maps to true here, the same as in PesquisarRepPorID.
                         item.repClient = (dataReader[0x11] is DBNull) || Convert.ToBoolean(dataReader.GetValue(0x11));
                         item.EmpregadorId = dataReader[0x12] is DBNull ? 0 : dataReader.GetInt32(0x12);

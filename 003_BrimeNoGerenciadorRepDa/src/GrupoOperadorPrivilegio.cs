@@ -85,12 +85,11 @@ namespace BrimeNo.GerenciadorRep.Da {
                     {
                         cmd.Parameters.Add(ValidaInteiro("@grupoOperadorPrivilegioId", operador.PrivilegioId));
                         cmd.Parameters.Add(ValidaInteiro("@grupoOperadorId", operador.GrupoOperadorId));
-                        // The Int64 masks are narrowed to Int32 without a check, so bits above 31
-                        // are lost. For example, 4294967296 becomes 0.
-                        cmd.Parameters.Add(ValidaInteiro("@privilegioCadastro", (Int32)operador.PrivilegioCadastro));
-                        cmd.Parameters.Add(ValidaInteiro("@privilegioConfiguracao", (Int32)operador.PrivilegioConfiguracao));
-                        cmd.Parameters.Add(ValidaInteiro("@privilegioComunicacao", (Int32)operador.PrivilegioComunicacao));
-                        cmd.Parameters.Add(ValidaInteiro("@privilegioRelatorio", (Int32)operador.PrivilegioRelatorio));
+                        // The Int64 masks are passed whole, so bits above 31 are kept.
+                        cmd.Parameters.Add(ValidaDecimal("@privilegioCadastro", operador.PrivilegioCadastro));
+                        cmd.Parameters.Add(ValidaDecimal("@privilegioConfiguracao", operador.PrivilegioConfiguracao));
+                        cmd.Parameters.Add(ValidaDecimal("@privilegioComunicacao", operador.PrivilegioComunicacao));
+                        cmd.Parameters.Add(ValidaDecimal("@privilegioRelatorio", operador.PrivilegioRelatorio));
                         this.ExecuteNonQuery(cmd);
                     }
                 }

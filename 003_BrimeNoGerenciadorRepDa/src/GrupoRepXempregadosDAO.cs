@@ -1578,7 +1578,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     return "Pis de empregado maior que 12 dígitos";
 
                 //verifica se o Pis a ser enviado no momento já foi enviado por outro empregado
-                index = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis == stringTeste);
+                index = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis.Trim().PadLeft(12, '0') == stringTeste);
                 // The word "duplicado" in this message sends it to the separate duplicate log in
                 // the callers. Keep that word if the text changes.
                 if (index >= 0)
@@ -1710,7 +1710,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                 // An empty PIS is also checked for duplicates. A second employee with no PIS in
                 // the same load is therefore rejected as duplicate here.
-                index = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis == stringTeste);
+                index = listaEmpregadoAux.FindIndex(empregadoRepetido => (empregadoRepetido.Pis.Equals("") ? "" : empregadoRepetido.Pis.Trim().PadLeft(12, '0')) == stringTeste);
                 if (index >= 0)
                     return "Pis " + stringTeste + " duplicado";
 

@@ -1304,8 +1304,10 @@ namespace BrimeNo.GerenciadorRep.Da
                     }
                 }
 
-                // Unlike PesquisarRegistrosRepAFD, the reader is still open here while
-                // ExisteTabelaREPAFD runs its own queries.
+                // As in PesquisarRegistrosRepAFD, the reader is closed before the loop because
+                // ExisteTabelaREPAFD opens its own reader on the same connection.
+                if (oDataReader != null) { oDataReader.Close(); }
+
                 foreach (GerenciadorRep.Bi.Entidade.RepAFD _objrepAFD in _objrepAFDLista)
                 {
                     if (ExisteTabelaREPAFD(_objrepAFD))

@@ -505,8 +505,8 @@ namespace BrimeNo.GerenciadorRep.Da
             return result;
         }
         /// <summary>
-        /// Inserts a new Rep row. The insert runs only when
-        /// ExisteRepPorIDRepSenior(RepBaseEnt.RepId) is false or RepIdSenior is 0. Otherwise
+        /// Inserts a new Rep row. The insert runs only when RepIdSenior is 0 or no Rep row with
+        /// that repIdSenior is found by PesquisarRepPorIDSenior. Otherwise
         /// nothing is written and 0 is returned. The existence check goes through its own error
         /// policy, so a swallowed failure there counts as "absent" and the insert proceeds.
         /// </summary>
@@ -514,7 +514,7 @@ namespace BrimeNo.GerenciadorRep.Da
         {
             string sql = "";
             int result = 0;
-            if (!ExisteRepPorIDRepSenior(RepBaseEnt.RepId) || RepBaseEnt.RepIdSenior == 0)
+            if (RepBaseEnt.RepIdSenior == 0 || PesquisarRepPorIDSenior(RepBaseEnt.RepIdSenior).RepIdSenior != RepBaseEnt.RepIdSenior)
             {
 
             // Column and parameter names pair up by position in the VALUES list. With OLE DB,

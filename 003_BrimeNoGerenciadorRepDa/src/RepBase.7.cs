@@ -69,6 +69,7 @@ namespace BrimeNo.GerenciadorRep.Da
                       // Autonumbering is disabled around each insert and enabled again after it.
                       // ComitarTransacao then runs for every item, so each device is committed
                       // separately.
+                      this.IniciarTransacao();
                       this.DesabilitarAutonumeracao("Rep");
                       using (DbCommand commandoRep = ConexaoDao.getInstance().Provedor.Comando(sqlCommand))
                       {
@@ -125,6 +126,7 @@ namespace BrimeNo.GerenciadorRep.Da
                   }
                   catch (OleDbException ex)
                   {
+                      this.CancelarTransacao();
                       string mensagemOle = Properties.Resources.errACONTECEU_ERRO_DB;
                       // The resource message is attached under the "mensagem" key of ex.Data for
                       // whatever handler the policy runs. Data.Add throws if that key is already
@@ -142,6 +144,7 @@ namespace BrimeNo.GerenciadorRep.Da
                   }
                   catch (Exception ex)
                   {
+                      this.CancelarTransacao();
                       string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                       ex.Data.Add("mensagem", mensagem);
                       bool rethrow = ExceptionPolicy.HandleException(ex, "Politica Da");

@@ -188,6 +188,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 }
                 catch (OleDbException ole)
                 {
+                    this.HabilitarAutonumeracao("ConfiguracaoGeral");
                     string mensaDB = Resources.errACONTECEU_ERRO_DB;
                     ole.Data.Add("mensagem", mensaDB);
                     bool relancar = ExceptionPolicy.HandleException(ole, "Politica Da");
@@ -199,6 +200,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 }
                 catch (Exception e)
                 {
+                    this.HabilitarAutonumeracao("ConfiguracaoGeral");
                     string mensagem = Resources.errACONTECEU_ERRO_INESPERADO;
                     e.Data.Add("mensagem", mensagem);
 

@@ -301,7 +301,7 @@ namespace BrimeNo.GerenciadorRep.Da
             Empregado EmpregadoPD = new Empregado();
             SortableBindingList<UsuarioBio> colecao = new SortableBindingList<UsuarioBio>();
 
-            string strComando = "SELECT empregadorId,senha,template1,template2,TemplatesId,EmpregadoId FROM TemplatesNitgen ";
+            string strComando = "SELECT TemplatesNitgen.empregadorId,TemplatesNitgen.senha,template1,template2,TemplatesId,TemplatesNitgen.EmpregadoId,CartaoSemEmpregado,numero FROM TemplatesNitgen LEFT JOIN Empregado ON Empregado.EmpregadoId = TemplatesNitgen.EmpregadoId ";
 
             // Termina a montagem do comando
             try
@@ -311,10 +311,11 @@ namespace BrimeNo.GerenciadorRep.Da
                     Leitor = ExecuteDataReader(Comando);
                     while (Leitor.Read())
                     {
-                        // Column 0 is empregadorId, read as decimal. The same value is passed as
-                        // the employee key to AssociarEmpregadoBio and stored in IdBiometria.
-                        UsuarioBio usuarioBio = EmpregadoPD.AssociarEmpregadoBio(Convert.ToUInt64(Leitor.GetDecimal(0)), 0);
-                        usuarioBio.IdBiometria = Convert.ToUInt64(Leitor.GetDecimal(0));
+                        // Column 5 is EmpregadoId, passed as the employee key with the employer
+                        // from column 0. IdBiometria is the pending card in column 6, else the
+                        // employee's card in column 7.
+                        UsuarioBio usuarioBio = EmpregadoPD.AssociarEmpregadoBio(Convert.ToUInt64(Leitor[5] is DBNull ? 0 : Leitor.GetInt32(5)), Leitor[0] is DBNull ? 0 : Leitor.GetInt32(0));
+                        usuarioBio.IdBiometria = Leitor[6] is DBNull || Leitor.GetDecimal(6) == 0 ? (Leitor[7] is DBNull ? 0 : Convert.ToUInt64(Leitor.GetDecimal(7))) : Convert.ToUInt64(Leitor.GetDecimal(6));
 
                         if (usuarioBio.Nome == "")
                         {
@@ -323,7 +324,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                         // Assigned again after the name fallback with the same value as the line
                         // above.
-                        usuarioBio.IdBiometria = Convert.ToUInt64(Leitor.GetDecimal(0));
+                        usuarioBio.IdBiometria = Leitor[6] is DBNull || Leitor.GetDecimal(6) == 0 ? (Leitor[7] is DBNull ? 0 : Convert.ToUInt64(Leitor.GetDecimal(7))) : Convert.ToUInt64(Leitor.GetDecimal(6));
                         // senha is read without a DBNull check, so a NULL raises and stops the
                         // read with the rows added so far.
                         usuarioBio.Senha = Leitor.GetString(1);

@@ -46,8 +46,9 @@ namespace BrimeNo.GerenciadorRep.Da
                     // The number is cast to ushort with no range check; values outside 0 to 65535
                     // wrap around.
                     TipoTerminalEnt.Numero = leitor[3] is DBNull ? (ushort)0 : (ushort)leitor.GetInt32(3);
-                    // Column 4, repId, is selected but never read; column 5 is read by position,
-                    // so changing the column order of the SELECT breaks these reads.
+                    // Columns 4 and 5 are read by position, so changing the column order of the
+                    // SELECT breaks these reads.
+                    TipoTerminalEnt.RepId = leitor.GetInt32(4);
                     TipoTerminalEnt.Sincronizado = Convert.ToBoolean(leitor.GetValue(5));
                 }
             }

@@ -100,7 +100,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     strSql =
                         @"UPDATE Versao SET " +
-                        " VersaoDB = @VersaoDB, VersaoEXE = @VersaoDB";
+                        " VersaoDB = @VersaoDB, VersaoEXE = @VersaoEXE";
 
                     break;
                 case CommandType.StoredProcedure:

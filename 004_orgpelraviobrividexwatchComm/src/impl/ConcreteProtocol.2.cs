@@ -142,7 +142,7 @@ namespace org.pelravio.brividex.watchComm.impl
                             // PrintPoint, MiniPoint and Modem packets get a buffer of
                             // beaglePassagesBufferSizeInBytes. All other types get
                             // gvtWatchBuferSizeInBytes.
-                            if (typeof(PrintPointPacket).Equals(sendPacket.GetType()) || typeof(MiniPointPacket).Equals(sendPacket.GetType()) || typeof(ModemPacket).Equals(sendPacket.GetType())){
+                            if (sendPacket != null && (typeof(PrintPointPacket).Equals(sendPacket.GetType()) || typeof(MiniPointPacket).Equals(sendPacket.GetType()) || typeof(ModemPacket).Equals(sendPacket.GetType()))){
                                 buffer = new byte[beaglePassagesBufferSizeInBytes];
                             }else{
                                 buffer = new byte[gvtWatchBuferSizeInBytes];

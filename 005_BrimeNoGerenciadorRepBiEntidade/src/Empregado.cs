@@ -223,9 +223,15 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
                     {
                         _hexa.Append(_valor[i].ToString("X").PadLeft(2, '0'));
                     }
-                    // This layout has a single card field. There is no B0 check here, so padding
-                    // bytes would make the parse throw.
-                    _cartao = Convert.ToUInt64(_hexa.ToString());
+                    // This layout has a single card field. All-B0 bytes mark an empty card slot.
+                    if (_hexa.ToString().Equals("B0B0B0B0B0B0B0B0"))
+                    {
+                        _cartao = 0;
+                    }
+                    else
+                    {
+                        _cartao = Convert.ToUInt64(_hexa.ToString());
+                    }
 
                     // The one card number fills all three card kinds, so they compare equal with
                     // repPlus records.
@@ -241,11 +247,11 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
                     // De 0826 a 0835 Nome exibição
                     _valor = new byte[16];
                     Array.Copy(dados, 66, _valor, 0, 16);
-                    // A first byte of 176 means the display name is unset. Otherwise the bytes are
-                    // kept as decoded, without replacing 176 or NUL.
+                    // A first byte of 176 means the display name is unset. Otherwise 176 padding
+                    // becomes a space before trimming, and NUL is kept.
                     if (_valor[0] != 176)
                     {
-                        _nomeExibicao = System.Text.Encoding.Default.GetString(_valor).Trim();
+                        _nomeExibicao = System.Text.Encoding.Default.GetString(_valor).Replace(Convert.ToChar(176), ' ').Trim();
                     }
                     else
                     {

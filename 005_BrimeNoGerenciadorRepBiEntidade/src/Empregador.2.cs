@@ -38,6 +38,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
         /// </summary>
         public Empregador(byte[] dados, int produto)
         {
+            InicializaListas();
             byte[] byteAux = null;
             if (produto.Equals(0))
             {

@@ -504,7 +504,7 @@ namespace BrimeNo.Framework.Comunicacao
             _timerAguardaConexaoRep.Stop();
             try
             {
-                _cliente = _listener.EndAcceptSocket(_asynResultClient);
+                _cliente = _listener.EndAcceptSocket(asyn);
                 _listener.Stop();
                 string[] endpointCliente = _cliente.RemoteEndPoint.ToString().Split(':'); //Pega o host client
                 _conectado = true;
@@ -689,11 +689,11 @@ namespace BrimeNo.Framework.Comunicacao
                 }
                 
                 ltmp = theSockId.dataBuffer;
-                byte[] dadosBuffer = new byte[iRx + 1];
+                byte[] dadosBuffer = new byte[iRx];
                 Array.Copy(ltmp, 0, dadosBuffer, 0, dadosBuffer.Length);
                 ltmp = dadosBuffer;
 
-                if (ltmp[0] == 0x00 && ltmp.Length == 1)
+                if (ltmp.Length == 0)
                 {
 
                     if (socketIsConnected(handle))
@@ -894,7 +894,7 @@ namespace BrimeNo.Framework.Comunicacao
                 _deveTratarBufferIncompleto = false;
                 byte[] ltmp = new byte[dadosBuffer.Length + _bufferIncompleto.Length];
                 Array.Copy(_bufferIncompleto, 0, ltmp, 0, _bufferIncompleto.Length);
-                Array.Copy(dadosBuffer, 0, ltmp, _bufferIncompleto.Length - 1, dadosBuffer.Length);
+                Array.Copy(dadosBuffer, 0, ltmp, _bufferIncompleto.Length, dadosBuffer.Length);
                 dadosBuffer = new byte[ltmp.Length];
                 dadosBuffer = ltmp;
             }
@@ -1389,7 +1389,7 @@ namespace BrimeNo.Framework.Comunicacao
                     return dadosParaDesCriptografar;
                 }
 
-                String plaintext = "";
+                byte[] plaintext = new byte[0];
                 // Create an RijndaelManaged object
                 // with the specified key and IV.
                 using (var rijAlg = new RijndaelManaged())
@@ -1405,18 +1405,24 @@ namespace BrimeNo.Framework.Comunicacao
                     {
                         using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
                         {
-                            using (StreamReader srDecrypt = new StreamReader(csDecrypt))
+                            using (MemoryStream msPlain = new MemoryStream())
                             {
                                 // Read the decrypted bytes from the decrypting stream
-                                // and place them in a string.
-                                plaintext = srDecrypt.ReadToEnd();
+                                // and place them in a byte array.
+                                byte[] bloco = new byte[256];
+                                int lidos;
+                                while ((lidos = csDecrypt.Read(bloco, 0, bloco.Length)) > 0)
+                                {
+                                    msPlain.Write(bloco, 0, lidos);
+                                }
+                                plaintext = msPlain.ToArray();
                             }
                         }
                     }
                 }
-                byte[] dadosCriptografados = new byte[(System.Text.Encoding.Default.GetBytes(plaintext).Length + 15)];
+                byte[] dadosCriptografados = new byte[(plaintext.Length + 15)];
                 Array.Copy(dadosParaDesCriptografar, 0, dadosCriptografados, 0, 15);
-                Array.Copy(System.Text.Encoding.Default.GetBytes(plaintext), 0, dadosCriptografados, (int)15, System.Text.Encoding.Default.GetBytes(plaintext).Length);
+                Array.Copy(plaintext, 0, dadosCriptografados, (int)15, plaintext.Length);
                 return dadosCriptografados;
             }
             catch (Exception e)

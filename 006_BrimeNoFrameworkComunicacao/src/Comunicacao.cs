@@ -31,7 +31,7 @@ namespace BrimeNo.Framework.Comunicacao
         public MsgTcpAplicacaoSolicitaInclusaoUsuarioBioRepPlusSagem(byte grupo, byte comando)  {
             Grupo = grupo;
             Comando = comando;
-            TamanhoMsg = 531;
+            TamanhoMsg = 530;
         }
 
         public byte Grupo

@@ -92,9 +92,9 @@ namespace BrimeNo.Framework.Comunicacao
         public MsgTcpAplicacaoConfigBio()
         {
             _grp = GRP;
-            _cmd = CMD;
+            _cmd = 4;
             dummyBytes = new byte[0];
-            _tamanhoMsg = 7;
+            _tamanhoMsg = 9;
         }
 
         /// <summary>

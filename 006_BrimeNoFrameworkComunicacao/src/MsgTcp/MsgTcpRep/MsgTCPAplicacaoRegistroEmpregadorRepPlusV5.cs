@@ -111,7 +111,7 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp.MsgTcpRep
             // number.
             if (_cno.Trim().Length > 0)
             {
-                _cno = _cno.PadLeft(14, '0');
+                _cno = _cno.Trim().Replace(",", string.Empty).Replace(".", string.Empty).Replace("-", string.Empty).Replace("/", string.Empty).PadLeft(14, '0');
                 for (int i = 0; i < 7; i++)
                 {
                     string digito = _cno.Substring(i * 2, 2);

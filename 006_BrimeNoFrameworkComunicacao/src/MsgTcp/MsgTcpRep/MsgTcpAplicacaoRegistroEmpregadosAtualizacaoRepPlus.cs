@@ -291,6 +291,7 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp.MsgTcpRep
                 {
                     if (_senha.Length > 0)
                     {
+                        _senha = _senha.PadLeft(4, '0');
                         #region carregando Senha
                         for (int i = 0; i < 2; i++)
                         {
@@ -384,6 +385,7 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp.MsgTcpRep
                 {
                     if (_senha.Length > 0)
                     {
+                        _senha = _senha.PadLeft(4, '0');
                         #region carregando Senha
                         for (int i = 0; i < 2; i++)
                         {

@@ -4,7 +4,7 @@ using System.Globalization;
 namespace BrimeNo.Framework.Comunicacao
 {
     /// <summary>
-    /// Request to enroll a biometric user on the clock, group 6 command 22. The body is a fixed 829
+    /// Request to enroll a biometric user on the clock, group 6 command 22. The body is a fixed 830
     /// bytes: 3+1+1+9+16+400+400.
     /// </summary>
     public class MsgTcpAplicacaoSolicitaInclusaoUsuarioBioRep : MsgTcpAplicacaoBase
@@ -98,7 +98,8 @@ namespace BrimeNo.Framework.Comunicacao
                 yield return byte.Parse(bytesStr, NumberStyles.HexNumber);
             }
 
-            // A ninth zero byte fills out the 9 bytes that the size reserves for the user number.
+            // Two zero bytes follow the user number, so the password starts at byte 14.
+            yield return (byte)0;
             yield return (byte)0;
 
             foreach (byte b in _senhaUsuario)

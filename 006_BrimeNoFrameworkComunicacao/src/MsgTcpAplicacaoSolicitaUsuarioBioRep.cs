@@ -23,7 +23,7 @@ namespace BrimeNo.Framework.Comunicacao
            _grp = MsgTcpAplicacaoSolicitaUsuarioBioRep.GRP;
            _cmd = MsgTcpAplicacaoSolicitaUsuarioBioRep.CMD;
            dummyBytes = new byte[0];
-           // Thirteen bytes: group, command, reader, 8 user-ID bytes and one trailing zero byte.
+           // Thirteen bytes: group, command, reader, 8 user-ID bytes and two trailing zero bytes.
            _tamanhoMsg = 13;
         }
 
@@ -52,6 +52,7 @@ namespace BrimeNo.Framework.Comunicacao
                 string substring = _numUsuario.Substring(i * 2, 2);
                 yield return Byte.Parse(substring, System.Globalization.NumberStyles.HexNumber); 
             }
+            yield return (byte)0x00;
             yield return (byte)0x00;
 
             //{06, 20, 00, 11, 22, 33, 44, 00, 00, 00, 00, 00, 00}

@@ -114,9 +114,9 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
 
 
             
-            // PadRight fills up to the field size with 0xB0 but never shortens a longer text.
-            _razaoSocial = _razaoSocial.PadRight(150, Convert.ToChar(0xB0));
-            _local = _local.PadRight(100, Convert.ToChar(0xB0));
+            // PadRight fills up to the field size with 0xB0; a longer text is cut to the field size.
+            _razaoSocial = _razaoSocial.PadRight(150, Convert.ToChar(0xB0)).Substring(0, 150);
+            _local = _local.PadRight(100, Convert.ToChar(0xB0)).Substring(0, 100);
 
             this.Identificador = Convert.ToByte(this._identificador);
 

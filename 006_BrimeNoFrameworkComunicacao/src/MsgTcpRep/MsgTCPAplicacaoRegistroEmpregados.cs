@@ -156,11 +156,11 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
                 // The card is padded to 16 digits, which gives 8 bytes. Non-hex characters make
                 // Byte.Parse throw.
                 _cartao = _cartao.PadLeft(16, '0');
-                // The name is padded with 0xB0 to fill 52 bytes. A longer name produces more than
-                // 52 bytes and shifts every field after it.
-                _nome = _nome.PadRight(52, Convert.ToChar(0xB0));
+                // The name is padded with 0xB0 to fill 52 bytes. A longer name is cut to 52
+                // characters.
+                _nome = _nome.PadRight(52, Convert.ToChar(0xB0)).Substring(0, 52);
                 _nome_exibicao = CentralizaNomeExibicao(_nome_exibicao);
-                _nome_exibicao = _nome_exibicao.PadRight(16, ' ');
+                _nome_exibicao = _nome_exibicao.PadRight(16, ' ').Substring(0, 16);
 
 
                 for (int i = 0; i < 6; i++)

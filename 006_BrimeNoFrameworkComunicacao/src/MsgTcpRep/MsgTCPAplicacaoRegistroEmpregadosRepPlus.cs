@@ -301,12 +301,13 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
                 {
                     if (_versaoFW == 2)
                     {
-                        Nome_exibicao = System.Text.Encoding.Default.GetBytes(_nome_exibicao.ToCharArray());
+                        Byte[] NM_EXIB = System.Text.Encoding.Default.GetBytes(_nome_exibicao.ToCharArray());
+                        Array.Copy(NM_EXIB, 0, Nome_exibicao, 0, Math.Min(NM_EXIB.Length, Nome_exibicao.Length));
                     }
                     else
                     {
                         Byte[] NM_EXIB = System.Text.Encoding.Default.GetBytes(_nome_exibicao.ToCharArray());
-                        Array.Copy(NM_EXIB, 0, Nome_exibicao, 0, NM_EXIB.Length);
+                        Array.Copy(NM_EXIB, 0, Nome_exibicao, 0, Math.Min(NM_EXIB.Length, Nome_exibicao.Length));
                     }                                        
                 }
                                   

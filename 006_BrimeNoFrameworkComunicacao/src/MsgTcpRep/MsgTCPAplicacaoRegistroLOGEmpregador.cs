@@ -113,7 +113,7 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
             _razaoSocial = _razaoSocial.PadRight(150,Convert.ToChar(0xB0));
             _local = _local.PadRight(100, Convert.ToChar(0xB0));
 
-            Identificador = Convert.ToByte(_identificador);
+            Identificador = _utiliza_cnpj ? (byte)0x01 : (byte)0x02;
 
             // Each two-digit pair is parsed as hex, so decimal digits are packed as nibbles:
             // "12345678000195" becomes 12 34 56 78 00 01 95. Only the first 14 characters are

@@ -92,8 +92,7 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
             yield return _index[0];
 
 
-            // Each entry is written as operation, PIS, then name. The NOME byte count depends on
-            // the encoding, so a name with multibyte characters can run past 52 bytes.
+            // Each entry is written as operation, PIS, then name (52 bytes).
             foreach (ConfigLOG configLOG in _lstConfigLOG)
             {
                 yield return configLOG.Operacao;
@@ -204,9 +203,10 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
                     PIS[i] = byte.Parse(bytesStr, NumberStyles.HexNumber);
                 }
 
-                // The name is padded to 52 characters but not truncated. A longer name produces
-                // more than 52 bytes.
-                _nome = Encoding.Default.GetBytes(nome.PadRight(52, ' ').ToCharArray());
+                // The name is padded to 52 characters and its encoded bytes are cut to exactly
+                // 52 bytes.
+                byte[] nomeBytes = Encoding.Default.GetBytes(nome.PadRight(52, ' ').ToCharArray());
+                Array.Copy(nomeBytes, _nome, 52);
 
                 
             }

@@ -263,8 +263,8 @@ namespace BrimeNo.Framework.Comunicacao
 
             if (sizeEnvelopNovo <= sizeNovoArray)
             {
-                actual = sizeEnvelopeOrig;
-                newActual = sizeEnvelopNovo;
+                actual = sizeEnvelopeOrig - 1;
+                newActual = sizeEnvelopNovo - 1;
 
                 somaBytesNaEnvelope = 0xF1;
                 while (actual > 0)

@@ -139,7 +139,7 @@ namespace org.pelravio.brividex.watchComm.api
 
         public virtual bool isPacketValid()
         {
-            if (data == null && data.GetData() != null)
+            if (data == null || data.GetData() == null)
             {
                 return false;
             }

@@ -343,6 +343,7 @@ namespace org.pelravio.brividex.watchComm.api
                     if (_zd2911DeviceConnectionObject.Open() > 0)
                     {
                         flag = true;
+                        _connected = flag;
                         return;
                     }
                     else
@@ -362,6 +363,7 @@ namespace org.pelravio.brividex.watchComm.api
                     if (NU1100SBXPCDLLImport.ConnectTcpip(_deviceNumber, ip, port, comPassword))
                     {
                         flag = true;
+                        _connected = flag;
                         return;
                     }
                     else
@@ -379,6 +381,7 @@ namespace org.pelravio.brividex.watchComm.api
                     if (_inBioPtrObject != IntPtr.Zero)
                     {
                         flag = true;
+                        _connected = flag;
                         return;
                     }
                     else
@@ -455,11 +458,13 @@ namespace org.pelravio.brividex.watchComm.api
                     _zd2911DeviceConnectionObject.Close();
                     _zd2911DeviceObject = null;
                     _zd2911DeviceConnectionObject = null;
+                    _connected = false;
                     return;
                 }
                 else if (_nu1100)
                 {
                     NU1100SBXPCDLLImport.Disconnect(_deviceNumber);
+                    _connected = false;
                 }
                 else if (_inBio)
                 {
@@ -467,6 +472,7 @@ namespace org.pelravio.brividex.watchComm.api
                     {
                         InBioDLLImport.Disconnect(_inBioPtrObject);
                         _inBioPtrObject = IntPtr.Zero;
+                        _connected = false;
                     }
                 }
 

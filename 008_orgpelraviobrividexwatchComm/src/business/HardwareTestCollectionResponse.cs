@@ -199,7 +199,10 @@ namespace org.pelravio.brividex.watchComm.business
                 // form. A byte whose value is not valid BCD depends on how Util handles it. A
                 // record cut off after its type byte throws IndexOutOfRangeException here.
                 int deviceResultLength = (int.Parse(Util.BCDtoInt64(new byte[1] { data[pos++] }).ToString()));
+                int deviceDataStart = pos;
 
+                // A record with a length of zero holds no result byte, so nothing is read for it.
+                if (deviceResultLength > 0)
                 switch (deviceType)
                 {
                     // In every case the result byte is read as BCD and cast to the result enum
@@ -207,8 +210,8 @@ namespace org.pelravio.brividex.watchComm.business
                     // number.
                     case EPrintPointHardwareTestDeviceType.Display:
                         this._displayTestResult = (EPrintPointHardwareTestResultType)Util.BCDtoInt32(new byte[1] { data[pos++] });
-                        // This step and the later pos += deviceResultLength must stay in pairs.
-                        // Removing only one of them shifts every following record.
+                        // The position is set from the record's start after the switch, so this
+                        // step does not move where the next record begins.
                         pos -= deviceResultLength;
                         break;
                     case EPrintPointHardwareTestDeviceType.Keyboard:
@@ -281,12 +284,10 @@ namespace org.pelravio.brividex.watchComm.business
                         break;
                 }
 
-                // For a known device the case has already read one result byte and moved pos back
-                // by the length, so this step nets out and the record takes exactly three bytes:
-                // type, length and result. For example, with a length of 1, pos goes from p to
-                // p+3. For a device type with no case, no result is read and pos skips the length
-                // byte's value, so the record takes two bytes plus that length.
-                pos += deviceResultLength;
+                // pos is set to the start of the device's data plus the length, whatever the case
+                // read, so every record takes two bytes plus that length. For example, with a
+                // length of 1, pos goes from p to p+3.
+                pos = deviceDataStart + deviceResultLength;
             }
         }
 

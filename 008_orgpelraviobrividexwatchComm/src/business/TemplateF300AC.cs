@@ -38,9 +38,9 @@ namespace org.pelravio.brividex.watchComm.business
             String buf = "";
 
             StringBuilder sb = new StringBuilder();
-            // The loop stops one short of the end, so the last byte of data is never included in
+            // The loop covers every byte of data, so the whole template is included in
             // the hex text; a null data throws here rather than with NotSupportedException.
-            for (int i = 0; i < this.data.Length - 1; i++)
+            for (int i = 0; i < this.data.Length; i++)
                 sb.AppendFormat("{0:X2}", this.data[i]);
 
             buf = sb.ToString();

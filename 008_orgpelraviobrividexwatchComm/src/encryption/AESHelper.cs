@@ -20,7 +20,7 @@ namespace org.pelravio.brividex.watchComm.encryption {
                     using (CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write)) {
                         using (StreamWriter swEncrypt = new StreamWriter(csEncrypt, Encoding.Default)) {
                             //Write all data to the stream.
-                            swEncrypt.Write(Encoding.Default.GetString(plainText));
+                            csEncrypt.Write(plainText, 0, plainText.Length);
                         }
                         encrypted = msEncrypt.ToArray();
                     }

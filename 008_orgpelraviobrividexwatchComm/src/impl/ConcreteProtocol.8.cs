@@ -22,9 +22,10 @@ namespace org.pelravio.brividex.watchComm.impl
             typeExpected.Add(MessageType.Invalid);
             AbstractPacket pktToSend = ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.UpdateAESParameters, watchAddress);
             PrintPointUpdateAESParametersMessage updateAESParametersMessage = (PrintPointUpdateAESParametersMessage)pktToSend.Data;
-            // Overwrites the AESKey and AESVectorIV fields in place before anything is sent, so
-            // they already hold the new values even if the device then answers Invalid and the
-            // method throws.
+            // Overwrites the AESKey and AESVectorIV fields in place before anything is sent. The
+            // previous values are put back if the device answers Invalid or the exchange fails.
+            var previousAESKey = AESKey;
+            var previousAESVectorIV = AESVectorIV;
             AESHelper.GeneratePublicKey(ref AESKey, ref AESVectorIV);
             updateAESParametersMessage.Key = AESKey;
             updateAESParametersMessage.VectorIV = AESVectorIV;
@@ -32,11 +33,23 @@ namespace org.pelravio.brividex.watchComm.impl
             // UpdateCommunicationUser is not used here, because that method does not store it.
             updateAESParametersMessage.User = this.user;
             updateAESParametersMessage.Password = this.password;
-            AbstractPacket pktReceived = SendReceiveData(pktToSend, typeExpected, false, 8192L, pktToSend.TimeStamp);
+            AbstractPacket pktReceived;
+            try
+            {
+                pktReceived = SendReceiveData(pktToSend, typeExpected, false, 8192L, pktToSend.TimeStamp);
+            }
+            catch
+            {
+                AESKey = previousAESKey;
+                AESVectorIV = previousAESVectorIV;
+                throw;
+            }
             // Any reply other than OK, in practice Invalid, is reported as an exception. The key
             // change is never treated as a silent failure.
             if (pktReceived.Function != MessageType.OK)
             {
+                AESKey = previousAESKey;
+                AESVectorIV = previousAESVectorIV;
                 throw new InvalidOperationException("Watch has returned an Invalid Message response for this attempt");
             }
         }

@@ -148,8 +148,8 @@ namespace org.pelravio.brividex.watchComm.impl
             data[cont++] = (byte)((_memoryFormat.HasWork) ? 1 : 0);
             data[cont++] = (byte)((_memoryFormat.HasMessage) ? 1 : 0);
             data[cont++] = (byte)((_memoryFormat.HasWay) ? 1 : 0);
-            // Written as a raw byte, not BCD, unlike the other counts.
-            data[cont++] = (byte)_memoryFormat.CounterAccess;
+            // Written in BCD, like the other counts.
+            data[cont++] = Util.Int64ToBCD(_memoryFormat.CounterAccess)[0];
             data[cont++] = (byte)((_memoryFormat.HasPassword) ? 1 : 0);
             aux = null;
 

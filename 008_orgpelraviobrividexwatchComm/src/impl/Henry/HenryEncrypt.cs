@@ -183,11 +183,11 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                 {
                     using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
                     {
-                        using (StreamReader srDecrypt = new StreamReader(csDecrypt))
+                        using (StreamReader srDecrypt = new StreamReader(csDecrypt, Encoding.Default))
                         {
                             // Trailing zero bytes used as fill remain in the text as '\0'
-                            // characters. StreamReader decodes the bytes as UTF-8 unless a
-                            // byte-order mark says otherwise.
+                            // characters. StreamReader decodes the bytes with Encoding.Default
+                            // unless a byte-order mark says otherwise.
                             plaintext = srDecrypt.ReadToEnd();
                         }
                     }
@@ -227,8 +227,11 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                 {
                     using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
                     {
-                        // A single Read is issued for the whole length.
-                        csDecrypt.Read(plaintext, 0, plaintext.Length);
+                        // Reads repeat until the whole length is filled or the stream ends.
+                        int offset = 0;
+                        int read;
+                        while (offset < plaintext.Length && (read = csDecrypt.Read(plaintext, offset, plaintext.Length - offset)) > 0)
+                            offset += read;
                     }
                 }
             }

@@ -71,7 +71,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
 
             int i = 0;
 
-            while (msg[i] != HEADER_SEP_1)
+            while (i < msg.Length && msg[i] != HEADER_SEP_1)
             {
                 idx += msg[i];
                 i++;
@@ -81,7 +81,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
 
             i++;
 
-            while (msg[i] != HEADER_SEP_1)
+            while (i < msg.Length && msg[i] != HEADER_SEP_1)
             {
                 cmd += msg[i];
                 i++;

@@ -37,9 +37,9 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
 
                         do
                         {
-                            // Receive blocks until some bytes arrive, so the real wait can be
-                            // longer than timeoutMs.
-                            hasRead = tcpClient.Client.Receive(packageReceived);
+                            // Receive is only called once bytes are available, so the wait stays
+                            // bounded by timeoutMs.
+                            hasRead = tcpClient.Client.Available > 0 ? tcpClient.Client.Receive(packageReceived) : 0;
                             if (hasRead > 0)
                             {
                                 Byte[] auxPackage = new Byte[hasRead];
@@ -49,7 +49,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                                 if (StartPosition == -1)
                                     StartPosition = lstDataRecieved.IndexOf((Byte)2);
 
-                                if (StartPosition != -1)
+                                if (StartPosition != -1 && lstDataRecieved.Count > StartPosition + 2)
                                 {
                                     packageSize = lstDataRecieved[StartPosition + 1];
                                     packageSize += lstDataRecieved[StartPosition + 2] << 8;

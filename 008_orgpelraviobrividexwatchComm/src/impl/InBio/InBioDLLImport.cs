@@ -6,6 +6,7 @@ namespace org.pelravio.brividex.watchComm.impl.InBio {
     public class InBioDLLImport : IDisposable
     {
         static IntPtr pointer;
+        static string pointerParameters;
         const String Dll64 = @"ZkemkeeperAnyCpu//X64//plcommpro.dll";
         const String Dll32 = @"ZkemkeeperAnyCpu//X86//plcommpro.dll";
 
@@ -112,7 +113,8 @@ namespace org.pelravio.brividex.watchComm.impl.InBio {
 
         public static IntPtr Connect(string Parameters) {
             try {
-                if (pointer == IntPtr.Zero) {
+                if (pointer == IntPtr.Zero || Parameters != pointerParameters) {
+                    pointerParameters = Parameters;
                     if (Is64BitProcess()) {
                         pointer = InBioDLLImport._Connect64(Parameters);
 

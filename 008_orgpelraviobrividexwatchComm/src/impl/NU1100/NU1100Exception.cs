@@ -23,6 +23,7 @@ namespace org.pelravio.brividex.watchComm.impl.NU1100
         public NU1100Exception(string message, int errorCode)
             : base(message, errorCode)
         {
+            this.ErrorType = (TypeErrorCode)errorCode;
         }
 
         public enum TypeErrorCode

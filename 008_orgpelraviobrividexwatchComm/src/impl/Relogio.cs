@@ -94,6 +94,7 @@ namespace org.pelravio.brividex.watchComm.impl
                     cards.Add(card);
                 }
             }
+            sr.Close();
 
             //adiciona lista branca
             if (cards.Count() > 0)

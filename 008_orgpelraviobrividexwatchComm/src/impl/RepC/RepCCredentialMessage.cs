@@ -120,7 +120,7 @@ namespace org.pelravio.brividex.watchComm.impl.RepC {
                     auxData = new byte[(this._credentialSize / 2) + 1];
                     auxData = Util.Int64ToBCD(Int64.Parse(withDefaultNumber + credential.CardCode));
                     Array.Reverse(auxData);
-                    for (int j = 1; j < 11; j++) {
+                    for (int j = 1; j < (this._credentialSize / 2) + 1; j++) {
                         data[aux++] = auxData[j];
                     }
                 }
@@ -150,7 +150,7 @@ namespace org.pelravio.brividex.watchComm.impl.RepC {
         }
 
         private int GetDataAreaSize() {
-            return Convert.ToInt32((this._credentialSize / 2)) + 6 + (this._usesVersion ? 1 : 0);
+            return Convert.ToInt32(((this._credentialSize + 1) / 2)) + 6 + (this._usesVersion ? 1 : 0);
         }
 
         public int GetCredentialsNumberInThisMessage() {

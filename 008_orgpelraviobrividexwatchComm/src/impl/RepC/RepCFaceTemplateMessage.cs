@@ -192,7 +192,7 @@ namespace org.pelravio.brividex.watchComm.impl.RepC
             
             int j = 0;
 
-            byte[] faceDataTemplateTextBytes = System.Text.Encoding.ASCII.GetBytes(_faceDataTemplate.ToCharArray());
+            byte[] faceDataTemplateTextBytes = _faceDataTemplate != null ? System.Text.Encoding.ASCII.GetBytes(_faceDataTemplate.ToCharArray()) : new byte[0];
             
             byte[] cpfBytes = new byte[0];
             string tipoCredencial = "99";
@@ -333,7 +333,7 @@ namespace org.pelravio.brividex.watchComm.impl.RepC
                 }
                 else
                 {
-                    vChunkNumberAndTotalChunks = vChunkNumberAndTotalChunks + (this._faceDataTemplate.Length / 2 + (this._faceDataTemplate.Length % 2 > 0 ? 1 : 0));                    
+                    vChunkNumberAndTotalChunks = vChunkNumberAndTotalChunks + (_blockNumber == 1 ? 2 + 2 : 2) + (this._faceDataTemplate.Length / 2 + (this._faceDataTemplate.Length % 2 > 0 ? 1 : 0));                    
                 }        
             }            
             

@@ -535,7 +535,7 @@ namespace org.pelravio.brividex.watchComm.impl.RepC
                         this._fingerPrint = this._fingerPrint.Substring(0, this._fingerPrint.Length - 4);
                     }
 
-                    if (size < this._blockSize * 2)
+                    if (size < this._blockSize * 2 + ((this._fingerPrintSensor == 0) ? 4 : 0))
                     {
                         // Two hex characters make one byte, and an odd count rounds up. Example: 7
                         // characters give 4 bytes.
@@ -544,7 +544,7 @@ namespace org.pelravio.brividex.watchComm.impl.RepC
                     }
                     else
                     {
-                        total += (short)this._blockSize;
+                        total += (short)(this._blockSize + ((this._fingerPrintSensor == 0) ? 2 : 0));
                     }
                 }
                 else

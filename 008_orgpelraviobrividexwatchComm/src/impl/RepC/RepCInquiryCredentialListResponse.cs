@@ -62,9 +62,10 @@ namespace org.pelravio.brividex.watchComm.impl.RepC
                 buffer[2] = data[posicao++];
                 buffer[1] = data[posicao++];
                 buffer[0] = data[posicao++];
-                // Twenty BCD digits can exceed Int64 range, so very large credentials may fail to
-                // convert.
-                credential.Credential = Util.BCDtoInt64(buffer).ToString().PadLeft(20, char.Parse("0"));
+                // Twenty BCD digits can exceed Int64 range, so the field is converted as two
+                // ten-digit halves, the high half (buffer[5..9]) first.
+                credential.Credential = Util.BCDtoInt64(new byte[] { buffer[5], buffer[6], buffer[7], buffer[8], buffer[9] }).ToString().PadLeft(10, char.Parse("0"))
+                    + Util.BCDtoInt64(new byte[] { buffer[0], buffer[1], buffer[2], buffer[3], buffer[4] }).ToString().PadLeft(10, char.Parse("0"));
 
                 _credentials.Add(credential);
             }

@@ -231,11 +231,12 @@ namespace org.pelravio.brividex.watchComm.impl
                 // Sorted by PIS before sending, like the other PrintPoint-family transfers.
                 printPointCardQueue = PrintPointEmployeeOrderedByPis(printPointCardQueue, false);
 
-                protocol.employeesListTransmissionProgress -= handler;
                 protocol.HandlesCardListWithCostCenter(EmployeeListActionType.Exclude, printPointCardQueue);
             }
             finally
             {
+                protocol.employeesListTransmissionProgress -= handler;
+
                 //Modo desconectado ativado??
                 if (connectionType == WatchConnectionType.DisconnectedMode)
                 {
@@ -405,21 +406,32 @@ namespace org.pelravio.brividex.watchComm.impl
         /// <exception cref="InvalidOperationException">throw in case of error during comunication</exception>
         public void excludeFingerPrintBioLite(string cardCode, Template template)
         {
-            // The BioLite methods below open the disconnected-mode connection without a
-            // try/finally. Only the steps shown in each method run.
+            // The BioLite methods below open the disconnected-mode connection inside a
+            // try/finally that closes it. Only the steps shown in each method run.
             if (protocol == null || protocol.Comm == null)
             {
                 throw new InvalidOperationException("Protocol or comunication interface is null.");
             }
 
-            //Modo desconectado ativado??
-            if (connectionType == WatchConnectionType.DisconnectedMode)
+            try
             {
-                OpenConnectionDisconnectedMode();
-            }
-            protocol.Comm.SetTimeOut(generalTimeout);
+                //Modo desconectado ativado??
+                if (connectionType == WatchConnectionType.DisconnectedMode)
+                {
+                    OpenConnectionDisconnectedMode();
+                }
+                protocol.Comm.SetTimeOut(generalTimeout);
 
-            protocol.excludeFingerPrintBioLite(cardCode, template);
+                protocol.excludeFingerPrintBioLite(cardCode, template);
+            }
+            finally
+            {
+                //Modo desconectado ativado??
+                if (connectionType == WatchConnectionType.DisconnectedMode)
+                {
+                    CloseConnectionDisconnectedMode();
+                }
+            }
         }
 
         /// <summary>
@@ -435,14 +447,25 @@ namespace org.pelravio.brividex.watchComm.impl
                 throw new InvalidOperationException("Protocol or comunication interface is null.");
             }
 
-            //Modo desconectado ativado??
-            if (connectionType == WatchConnectionType.DisconnectedMode)
+            try
             {
-                OpenConnectionDisconnectedMode();
-            }
-            protocol.Comm.SetTimeOut(generalTimeout);
+                //Modo desconectado ativado??
+                if (connectionType == WatchConnectionType.DisconnectedMode)
+                {
+                    OpenConnectionDisconnectedMode();
+                }
+                protocol.Comm.SetTimeOut(generalTimeout);
 
-            protocol.includeFingerPrintBioLite(myCard, template);
+                protocol.includeFingerPrintBioLite(myCard, template);
+            }
+            finally
+            {
+                //Modo desconectado ativado??
+                if (connectionType == WatchConnectionType.DisconnectedMode)
+                {
+                    CloseConnectionDisconnectedMode();
+                }
+            }
         }
 
         /// <summary>
@@ -461,31 +484,42 @@ namespace org.pelravio.brividex.watchComm.impl
                 throw new InvalidOperationException("Protocol or comunication interface is null.");
             }
 
-            //Modo desconectado ativado??
-            if (connectionType == WatchConnectionType.DisconnectedMode)
+            try
             {
-                OpenConnectionDisconnectedMode();
+                //Modo desconectado ativado??
+                if (connectionType == WatchConnectionType.DisconnectedMode)
+                {
+                    OpenConnectionDisconnectedMode();
+                }
+                protocol.Comm.SetTimeOut(generalTimeout);
+
+                // A null collection throws here, after the connection is opened.
+                foreach (Card myCard in CardCollection)
+                {
+                    // Each card is erased before its progress events fire. A throw ends the loop, and
+                    // the cards erased before it stay erased.
+                    protocol.eraseCardList(myCard);
+
+                    Contador++;
+
+                    // Monta os dados para disparar o evento
+                    CredentialsListTransmissionProgressListener(CardCollection.Count(), Contador,
+                            CredentialListActionType.Exclude,
+                            protocol.ConvertToStringArray(myCard));
+
+                    // Monta os dados para disparar o evento
+                    EmployeesListTransmissionProgressListener(CardCollection.Count(), Contador,
+                            EmployeeListActionType.Exclude,
+                            protocol.ConvertToStringArray(myCard));
+                }
             }
-            protocol.Comm.SetTimeOut(generalTimeout);
-
-            // A null collection throws here, after the connection is opened.
-            foreach (Card myCard in CardCollection)
+            finally
             {
-                // Each card is erased before its progress events fire. A throw ends the loop, and
-                // the cards erased before it stay erased.
-                protocol.eraseCardList(myCard);
-
-                Contador++;
-
-                // Monta os dados para disparar o evento
-                CredentialsListTransmissionProgressListener(CardCollection.Count(), Contador,
-                        CredentialListActionType.Exclude,
-                        protocol.ConvertToStringArray(myCard));
-
-                // Monta os dados para disparar o evento
-                EmployeesListTransmissionProgressListener(CardCollection.Count(), Contador,
-                        EmployeeListActionType.Exclude,
-                        protocol.ConvertToStringArray(myCard));
+                //Modo desconectado ativado??
+                if (connectionType == WatchConnectionType.DisconnectedMode)
+                {
+                    CloseConnectionDisconnectedMode();
+                }
             }
         }
 
@@ -501,14 +535,25 @@ namespace org.pelravio.brividex.watchComm.impl
                 throw new InvalidOperationException("Protocol or comunication interface is null.");
             }
 
-            //Modo desconectado ativado??
-            if (connectionType == WatchConnectionType.DisconnectedMode)
+            try
             {
-                OpenConnectionDisconnectedMode();
-            }
-            protocol.Comm.SetTimeOut(generalTimeout);
+                //Modo desconectado ativado??
+                if (connectionType == WatchConnectionType.DisconnectedMode)
+                {
+                    OpenConnectionDisconnectedMode();
+                }
+                protocol.Comm.SetTimeOut(generalTimeout);
 
-            return protocol.getCard();
+                return protocol.getCard();
+            }
+            finally
+            {
+                //Modo desconectado ativado??
+                if (connectionType == WatchConnectionType.DisconnectedMode)
+                {
+                    CloseConnectionDisconnectedMode();
+                }
+            }
         }
 
         /// <summary>
@@ -537,35 +582,46 @@ namespace org.pelravio.brividex.watchComm.impl
                 throw new InvalidOperationException("Protocol or comunication interface is null.");
             }
 
-            //Modo desconectado ativado??
-            if (connectionType == WatchConnectionType.DisconnectedMode)
+            try
             {
-                OpenConnectionDisconnectedMode();
-            }
-            protocol.Comm.SetTimeOut(generalTimeout);
-
-            foreach (Card myCard in CardCollection)
-            {
-                // The card is sent before its printer ticket. If this call throws, no ticket is
-                // programmed for that card.
-                protocol.setCardList(myCard);
-                if (usesPrinter)
+                //Modo desconectado ativado??
+                if (connectionType == WatchConnectionType.DisconnectedMode)
                 {
-                    // Only when usesPrinter is true. The ticket is built from the card's Code,
-                    // Name and Document.
-                    protocol.ProgrammPrinterTicket(myCard.Code, myCard.Name, myCard.Document);
+                    OpenConnectionDisconnectedMode();
                 }
-                Contador++;
+                protocol.Comm.SetTimeOut(generalTimeout);
 
-                // Monta os dados para disparar o evento
-                CredentialsListTransmissionProgressListener(CardCollection.Count(), Contador,
-                        CredentialListActionType.Include,
-                        protocol.ConvertToStringArray(myCard));
+                foreach (Card myCard in CardCollection)
+                {
+                    // The card is sent before its printer ticket. If this call throws, no ticket is
+                    // programmed for that card.
+                    protocol.setCardList(myCard);
+                    if (usesPrinter)
+                    {
+                        // Only when usesPrinter is true. The ticket is built from the card's Code,
+                        // Name and Document.
+                        protocol.ProgrammPrinterTicket(myCard.Code, myCard.Name, myCard.Document);
+                    }
+                    Contador++;
 
-                // Monta os dados para disparar o evento
-                EmployeesListTransmissionProgressListener(CardCollection.Count(), Contador,
-                        EmployeeListActionType.Include,
-                        protocol.ConvertToStringArray(myCard));
+                    // Monta os dados para disparar o evento
+                    CredentialsListTransmissionProgressListener(CardCollection.Count(), Contador,
+                            CredentialListActionType.Include,
+                            protocol.ConvertToStringArray(myCard));
+
+                    // Monta os dados para disparar o evento
+                    EmployeesListTransmissionProgressListener(CardCollection.Count(), Contador,
+                            EmployeeListActionType.Include,
+                            protocol.ConvertToStringArray(myCard));
+                }
+            }
+            finally
+            {
+                //Modo desconectado ativado??
+                if (connectionType == WatchConnectionType.DisconnectedMode)
+                {
+                    CloseConnectionDisconnectedMode();
+                }
             }
         }
 

@@ -107,9 +107,9 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
 
         public static bool isValidIP(string ip)
         {
-            // The pattern is not anchored, so the split below must also find exactly four parts,
-            // each from 0 to 255.
-            if (Regex.IsMatch(ip, @"[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}"))
+            // The pattern is anchored (surrounding blanks allowed, as callers trim), so the split below
+            // finds exactly four parts, each of which must be from 0 to 255.
+            if (Regex.IsMatch(ip, @"^\s*[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\s*$"))
             {
                 //IP 各段集合要求在0-255之间.            
                 string[] ips = ip.Split('.');
@@ -209,14 +209,14 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
             int sum = 0;
             int i = 0;
             // A 498-byte fingerprint block holds 496 data bytes followed by a little-endian 16-bit
-            // checksum, which is the plain byte sum. The source must have at least 498 bytes.
+            // checksum, which is the byte sum kept to its low 16 bits. The source must have at least 498 bytes.
             // Example: if the data bytes sum to 0x1234, bytes 496 and 497 must be 0x34 and 0x12.
             for (; i < 496; i++)
             {
                 sum += source[i];
             }
             int checksum = MakeWord((int)source[i], (int)source[i + 1]);
-            return sum == checksum;
+            return (ushort)sum == checksum;
         }
 
         /// <summary>

@@ -93,7 +93,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
             index++;
 			packet[index] = (byte) packetData;
             index++;
-			byte[] dataSended = data.GetData();
+			byte[] dataSended = data == null ? null : data.GetData();
 			//MRQ: Copy the payload to send on the bytes array of the data
 			if (dataSended != null)
 				foreach(byte b in dataSended)
@@ -128,8 +128,8 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                                 ^ (byte)timeStamp
                                 ^ (byte)(packetData >> 8)
                                 ^ (byte)packetData);
-            // data is dereferenced here without a null check, unlike GetPacketSize.
-            byte[] payload = data.GetData();
+            // A null data contributes no payload bytes, as in GetPacketSize.
+            byte[] payload = data == null ? null : data.GetData();
             if (payload != null)
                 for (int i = 0; i < payload.Length; i++)
                     calculatedCheckSum ^= payload[i];
@@ -419,6 +419,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
             int contInicio = 0;
             byte[] packet = null;
             bool validMessageNumber = false;
+            byte[] lastPacket = null;
             string log = "";
 
             ms = new MemoryStream();
@@ -537,16 +538,25 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                             }
                             else
                             {
-                                // Bytes after the stop byte become the new data. If they hold both
-                                // a start byte and a stop byte, the parse starts over on them. i =
-                                // -1 becomes 0 after the loop increment, and ms is replaced at the
-                                // next Start state. The packet found so far is then discarded, so
-                                // only the last complete packet in the buffer is returned.
+                                // Bytes after the stop byte become the new data. A packet with the
+                                // message number asked for is returned at once. Otherwise, if they
+                                // hold both a start byte and a stop byte, the parse starts over on
+                                // them, keeping this packet in case no later one is complete.
+                                // i = -1 becomes 0 after the loop increment, and ms is replaced at
+                                // the next Start state.
                                 packet = new byte[data.Length - i - 1];
                                 Array.Copy(data, i + 1, packet, 0, packet.Length);
                                 data = packet;
+                                if (validMessageNumber && checkMessageNumber > 0)
+                                {
+                                    packet = new byte[ms.Length];
+                                    Array.Copy(ms.GetBuffer(), 0, packet, 0, ms.Length);
+                                    return packet;
+                                }
                                 if (BioPointPacket.Find(data, START_ID) > -1 && BioPointPacket.Find(data, StopID) > -1)
                                 {
+                                    if (validMessageNumber)
+                                        lastPacket = ms.ToArray();
                                     //Reinicia as variáveis
                                     payloadSize = 0;
                                     positionPacket = PositionPacketType.Start;
@@ -556,10 +566,11 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                                 }
                                 else
                                 {
-                                    // The leftover bytes cannot hold another frame, so they are
-                                    // dropped (data = null) and the packet just parsed is
-                                    // returned.
-                                    data = null;
+                                    // The leftover bytes cannot hold another complete frame. They
+                                    // are kept when they contain a start byte, otherwise dropped
+                                    // (data = null), and the packet just parsed is returned.
+                                    if (BioPointPacket.Find(data, START_ID) == -1)
+                                        data = null;
                                     packet = new byte[ms.Length];
                                     Array.Copy(ms.GetBuffer(), 0, packet, 0, ms.Length);
                                     if (validMessageNumber)
@@ -580,6 +591,8 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                 }
             }
             log += "--7";
+            if (lastPacket != null)
+                return lastPacket;
             // Every call that ends without a complete packet blocks the calling thread for one
             // second before returning null.
             System.Threading.Thread.Sleep(1000);

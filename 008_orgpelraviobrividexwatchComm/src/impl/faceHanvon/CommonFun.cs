@@ -320,11 +320,12 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon
             if (Regex.IsMatch(ip, @"[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}"))
             {
                 // The regex is not anchored, so the split count and the per-part range check
-                // decide; a part that is not a number makes int.Parse throw.
+                // decide; a part that is not a number fails the check.
                 string[] ipstr = ip.Split(new char[] { '.' });
                 if (ipstr.Length == 4)
                 {
-                    if (int.Parse(ipstr[0]) >= 0 && int.Parse(ipstr[0]) <= 255 && int.Parse(ipstr[1]) >= 0 && int.Parse(ipstr[1]) <= 255 && int.Parse(ipstr[2]) >= 0 && int.Parse(ipstr[2]) <= 255 && int.Parse(ipstr[3]) >= 0 && int.Parse(ipstr[3]) <= 255)
+                    int p0, p1, p2, p3;
+                    if (int.TryParse(ipstr[0], out p0) && p0 >= 0 && p0 <= 255 && int.TryParse(ipstr[1], out p1) && p1 >= 0 && p1 <= 255 && int.TryParse(ipstr[2], out p2) && p2 >= 0 && p2 <= 255 && int.TryParse(ipstr[3], out p3) && p3 >= 0 && p3 <= 255)
                     {
                         return true;
                     }

@@ -129,8 +129,8 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                         function.Append(param.Parameter);
                     }
                     function.Append("=\"");
-                    // Values are inserted as given, between double quotes.
-                    function.Append(param.Value);
+                    // Values are inserted between double quotes, with any double quote removed.
+                    function.Append(param.Value == null ? null : param.Value.Replace("\"", ""));
                     function.Append("\"");
                     function.Append(" ");
                 }
@@ -2381,7 +2381,7 @@ namespace org.pelravio.brividex.watchComm.impl.faceHanvon{
                         if (lp.IndexOf(FaceHanvonParamsTagsType.mac2.ToString()) > -1) {
                             result.Mac = reg[index + 1];
                         }
-                        if (lp.IndexOf(FaceHanvonParamsTagsType.managernum.ToString()) > -1) {
+                        if (lp.IndexOf(FaceHanvonParamsTagsType.managernum.ToString()) > -1 && lp.IndexOf(FaceHanvonParamsTagsType.max_managernum.ToString()) == -1) {
                             result.Managernum = reg[index + 1].Equals("") ? 0 : int.Parse(reg[index + 1]);
                         }
                         if (lp.IndexOf(FaceHanvonParamsTagsType.max_managernum.ToString()) > -1) {

@@ -611,6 +611,8 @@ namespace org.pelravio.brividex.watchComm.impl.micropoint
             int lenght = 0;
             int dataCount = 0;
             byte[] dataFinal = null;
+            byte[] lastFrame = null;
+            bool lastFrameCorrect = false;
 
             // A Resposta do messageNumber
             bool isCorrectMessageNumber = false;
@@ -747,7 +749,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropoint
                                 {
                                     return dataFinal;
                                 }
-                                return null;
+                                return lastFrameCorrect ? lastFrame : null;
                             }
 
                             // retorna o restante do buffer
@@ -758,11 +760,14 @@ namespace org.pelravio.brividex.watchComm.impl.micropoint
                             
                             // When the rest of the buffer contains both a start byte and a stop
                             // byte, the scan restarts on that remainder with i = -1 and the frame
-                            // just found is thrown away. Only the last complete frame is returned,
-                            // and isCorrectMessageNumber reflects that frame alone.
+                            // just found is kept in case no further complete frame follows. The
+                            // last complete frame is returned when its message number is accepted,
+                            // else the kept one when its number was.
                             if (AbstractPacket.Find(data, StartID) > -1
                                 && AbstractPacket.Find(data, StopID) > -1)
                             {
+                                lastFrame = packetStream.ToArray();
+                                lastFrameCorrect = isCorrectMessageNumber;
                                 lenght = 0;
                                 postionPacket = PositionPacketType.Start;
                                 s = "";
@@ -782,7 +787,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropoint
                                     return dataFinal;
                                 }
 
-                                return null;
+                                return lastFrameCorrect ? lastFrame : null;
 
                             }
 
@@ -802,6 +807,10 @@ namespace org.pelravio.brividex.watchComm.impl.micropoint
             }
 
             s += "--7";
+            if (lastFrame != null)
+            {
+                return lastFrameCorrect ? lastFrame : null;
+            }
             // Running out of bytes without a complete frame waits one second before returning
             // null. Calling this in a loop is therefore throttled to about once per second.
             System.Threading.Thread.Sleep(1000);

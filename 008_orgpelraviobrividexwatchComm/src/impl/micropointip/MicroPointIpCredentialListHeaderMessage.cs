@@ -57,9 +57,8 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
             {
                 if (this.CredentialListHeader.BlackListBothGrantType == EGrantType.GrantedCheckJourneyWorking || this.CredentialListHeader.BlackListBothGrantType == EGrantType.GrantedCheckShiftTable)
                 {
-                    // This slot is filled with InquiryFieldLength, the same value written by the
-                    // next block.
-                    dataString += this.CredentialListHeader.InquiryFieldLength.ToString("00");    // 2 bytes     
+                    // This slot is filled with the shift table / journey working ID.
+                    dataString += this.CredentialListHeader.ShiftTableJourneyWorkingId.ToString("00");    // 2 bytes     
                 }
                 else
                 {

@@ -1351,10 +1351,11 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
 							data = tmpData;
 							// Scanning restarts over the remainder only if it holds both a start
 							// byte and a stop byte. Setting i to -1 makes the loop's increment
-							// begin again at index 0. The stream is not reset, so bytes from the
-							// next frame are appended after the current one.
+							// begin again at index 0. The stream is cleared, so the next frame is
+							// collected on its own.
 							if (Find(data, START_ID) > -1 && Find(data, StopID) > -1)
 							{
+								packetMemoryStream.SetLength(0);
 								positionPacket = PositionPacketType.Start;
 								i = -1;
 							}
@@ -1378,6 +1379,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
 						}
 						else
 						{
+							packetMemoryStream.SetLength(0);
 							positionPacket = PositionPacketType.Start;
 						}
 						break;

@@ -252,7 +252,9 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
                 this.SendFinalizeCollect();
                 return null; //OK
             }
-            else if (response.Function != MessageType.Punch || typeof(NoDataMessage).Equals(response.Data.GetType()))
+            else if (response.Function != MessageType.Punch)
+                throw new InvalidOperationException(EXCEPTION_INVALID_OPERATION);
+            else if (typeof(NoDataMessage).Equals(response.Data.GetType()))
                 return null; //no data in current packet
 
             return ((MicroPointIpPunchMessage)response.Data);
@@ -281,7 +283,9 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
                 this.SendFinalizeCollect();
                 return null; //OK
             }
-            else if (response.Function != MessageType.Punch || typeof(NoDataMessage).Equals(response.Data.GetType()))
+            else if (response.Function != MessageType.Punch)
+                throw new InvalidOperationException(EXCEPTION_INVALID_OPERATION);
+            else if (typeof(NoDataMessage).Equals(response.Data.GetType()))
                 return null; //no data in current packet
 
             return ((MicroPointIpPunchMessage)response.Data);

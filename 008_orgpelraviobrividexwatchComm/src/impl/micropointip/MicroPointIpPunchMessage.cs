@@ -48,6 +48,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
             // Assumed valid until any conversion below throws.
             IsValid = true;
             DataArea = data;
+            _data = data;
             WatchEvent = 0;
             _function = 0;
 

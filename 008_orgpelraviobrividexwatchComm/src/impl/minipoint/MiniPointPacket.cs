@@ -89,7 +89,7 @@ namespace org.pelravio.brividex.watchComm.impl.minipoint
         {
             // XOR runs over address, function, data size and every data byte. For address 1,
             // function 2, size 0 the result is 1 ^ 2 ^ 0 = 3, which the mask leaves as 3.
-            byte temp = (byte)watchAddress;
+            byte temp = ToBCD((byte)watchAddress);
 
             //CRC = Address XOR FunctionCode XOR FunctionSize XOR Data1 XOR........DataN
             temp ^= this.GetFunction();
@@ -129,7 +129,7 @@ namespace org.pelravio.brividex.watchComm.impl.minipoint
 
             packet[count++] = START_ID;
             
-            packet[count++] = (byte)this.watchAddress;
+            packet[count++] = ToBCD((byte)this.watchAddress);
             
             packet[count++] = this.GetFunction();
             
@@ -150,6 +150,14 @@ namespace org.pelravio.brividex.watchComm.impl.minipoint
             packet[count++] = STOP_ID;
 
             return packet;
+        }
+
+        /// <summary>
+        /// Encodes a value from 0 to 99 as a BCD byte, as the address is carried on the wire.
+        /// </summary>
+        private static byte ToBCD(byte value)
+        {
+            return (byte)(((value / 10) << 4) | (value % 10));
         }
 
         /// <summary>

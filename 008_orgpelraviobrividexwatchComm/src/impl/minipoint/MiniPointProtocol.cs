@@ -80,11 +80,13 @@ namespace org.pelravio.brividex.watchComm.impl.minipoint
                     return pd;
                 pd.Add(r.Data);
 
-                // A null reply from the remove step ends the loop and throws, but the punches
-                // collected so far are lost with the exception.
+                // A null reply from the remove step ends the loop and throws; the punches
+                // collected so far are carried in the exception's Data.
                 r = SendReceiveData(packetRemove, tcp);
             } while (r != null);
-            throw new OperationCanceledException("Watch can't remove current punch.");
+            OperationCanceledException ex = new OperationCanceledException("Watch can't remove current punch.");
+            ex.Data["Punches"] = pd;
+            throw ex;
         }
         
         /// <summary>

@@ -90,7 +90,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         #region AbstractMessage
         public override byte[] GetData()
         {
-            byte[] data = new byte[GetSize()];
+            byte[] data = new byte[GetSize() + (GetCredentialsNumberInThisMessage() * (_credentialSize % 2))];
 
             int cont = 0;
             data[cont++] = _blockNumber;
@@ -147,9 +147,9 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     aux = new byte[(_credentialSize / 2) + 1];
                     aux = Util.Int64ToBCD(System.Int64.Parse(indexCredential + credential.CardCode));
                     Array.Reverse(aux);
-                    // Writes 10 bytes whatever the credential size, so only a size of 16 matches
-                    // the data area computed in GetDataAreaSize.
-                    for (int j = 1; j < 11; j++)
+                    // Writes half the credential size in bytes, matching the data area computed
+                    // in GetDataAreaSize.
+                    for (int j = 1; j < ((_credentialSize / 2) + 1); j++)
                     {
                         data[cont++] = aux[j];
                     }

@@ -198,7 +198,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             else
             {
                 int posicao = 0;
-                byte[] bufferDataStampBioData = Encoding.ASCII.GetBytes(this._faceDataTemplate.ToCharArray());
+                byte[] bufferDataStampBioData = (this._faceDataTemplate == null) ? new byte[0] : Encoding.ASCII.GetBytes(this._faceDataTemplate.ToCharArray());
 
                 #region PIS
                 byte[] pisArray = new byte[0];

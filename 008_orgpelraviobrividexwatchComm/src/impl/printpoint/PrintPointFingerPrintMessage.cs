@@ -506,7 +506,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             string aux_d = "99";
             string tituloEleitor = string.Empty;
 
-            if (this._pis.Length > 0)
+            if ((this._protocolType == WatchProtocolType.REPC ? this._cpf : this._pis).Length > 0)
             {
                 autIDData = new byte[7];
 
@@ -619,7 +619,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         /// <returns>The size.</returns>
         public override int GetSize()
         {
-            int result = 1 + ((this._pis.Length > 0) ? 6 : 0) + (((short)this._fingerPrintHandlesType == 0) ? 1 : 0);
+            int result = 1 + (((this._protocolType == WatchProtocolType.REPC ? this._cpf : this._pis).Length > 0) ? 6 : 0) + (((short)this._fingerPrintHandlesType == 0) ? 1 : 0);
 
             if (this._fingerPrintHandlesType == CredentialListActionType.Include)
             {

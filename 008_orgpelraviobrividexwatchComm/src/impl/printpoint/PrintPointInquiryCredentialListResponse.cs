@@ -71,7 +71,11 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                 paramByte[1] = data[currentIndex++];
                 paramByte[0] = data[currentIndex++];
                 // Ten BCD bytes give up to 20 digits, which is padded back to 20 characters.
-                pc.Credential = Util.BCDtoInt64(paramByte).ToString().PadLeft(20, Char.Parse("0"));
+                byte[] lowPart = new byte[5];
+                byte[] highPart = new byte[5];
+                Array.Copy(paramByte, 0, lowPart, 0, 5);
+                Array.Copy(paramByte, 5, highPart, 0, 5);
+                pc.Credential = (Util.BCDtoInt64(highPart).ToString() + Util.BCDtoInt64(lowPart).ToString().PadLeft(10, Char.Parse("0"))).PadLeft(20, Char.Parse("0"));
 
                 _credentials.Add(pc);
             }

@@ -24,8 +24,8 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
         public override int GetSize()
         {
-            // _data is only filled by GetData, so call GetData before GetSize or this throws.
-            return _data.Count;
+            // _data is only filled by GetData, so the size is taken from a fresh GetData call.
+            return GetData().Length;
         }
 
         public override byte[] GetData()

@@ -45,6 +45,14 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             byte[] data = new byte[GetSize()];
             foreach (ParcialConfiguration p in _configurationList)
             {
+                if (p.ConfigurationType != ParcialConfigurationType.DST
+                    && p.ConfigurationType != ParcialConfigurationType.PrinterAdvanceSize
+                    && p.ConfigurationType != ParcialConfigurationType.PrinterCutType
+                    && p.ConfigurationType != ParcialConfigurationType.EnergyPrinter
+                    && p.ConfigurationType != ParcialConfigurationType.LenghtBobbin)
+                {
+                    continue;
+                }
                 data[count++] = Util.Int64ToBCD((int)p.ConfigurationType)[1];
                 data[count++] = Util.Int64ToBCD((int)p.ConfigurationType)[0];
                 switch (p.ConfigurationType)
@@ -79,6 +87,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                             string tmpDSTCPF = (string)p.Field3;
                             //acerta para 11 caracteres
                             tmpDSTCPF = tmpDSTCPF.PadLeft(11, '0');
+                            tmpDSTCPF = tmpDSTCPF.Substring(tmpDSTCPF.Length - 11);
 
                             for (int j = 0; j < tmpDSTCPF.Length; j++)//CPF
                             {

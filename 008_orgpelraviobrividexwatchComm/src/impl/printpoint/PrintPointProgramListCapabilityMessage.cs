@@ -23,6 +23,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         #endregion
 
         public PrintPointProgramListCapabilityMessage(WatchProtocolType protocolType)
+            : base(MessageType.ProgramListCapability)
         {
             this._protocolType = protocolType;
         }

@@ -68,6 +68,11 @@ namespace BrimeNo.GerenciadorRep.Ferramentas
             {
                 String[] dataSplit = data.Split('/');
 
+                if (dataSplit.Length < 3)
+                {
+                    return false;
+                }
+
                 // A part made of exactly two spaces counts as an unfilled field and is rejected
                 // before any parsing.
                 if (dataSplit[0].Equals("  ") || dataSplit[1].Equals("  ") || dataSplit[2].Equals("  "))
@@ -82,9 +87,12 @@ namespace BrimeNo.GerenciadorRep.Ferramentas
                     return false;
                 }
 
-                int dia = int.Parse(dataSplit[0].Trim());
-                int mes = int.Parse(dataSplit[1].Trim());
-                int anoInt = int.Parse(dataSplit[2].Trim());
+                int dia, mes, anoInt;
+                if (!int.TryParse(dataSplit[0].Trim(), out dia) || !int.TryParse(dataSplit[1].Trim(), out mes)
+                    || !int.TryParse(dataSplit[2].Trim(), out anoInt))
+                {
+                    return false;
+                }
 
                 // Verifica o mês
                 if (mes < 1 || mes > 12)

@@ -2695,6 +2695,8 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
 
+            int resultadoGeral = _resultadoComunicacao;
+
             BrimeNo.GerenciadorRep.Bi.Dominio.GerenciadorConfigHorarioVeraoREPRepPlus configGerais2 = BrimeNo.GerenciadorRep.Bi.Dominio.GerenciadorConfigHorarioVeraoREPRepPlus.getInstance(repBio, _entRelogio);
             configGerais2.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(configGerais_OnNotificarParaUsuario);
             configGerais2.ChamadaSDK = true;
@@ -2712,6 +2714,8 @@ namespace Sdk_Inner_Rep
             {
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
+            if (resultadoGeral == (int)ResultadoComunicacaoEnum.SUCESSO)
+                resultadoGeral = _resultadoComunicacao;
 
             BrimeNo.GerenciadorRep.Bi.Dominio.GerenciadorConfigSenhasREPRepPlus configGerais3 = BrimeNo.GerenciadorRep.Bi.Dominio.GerenciadorConfigSenhasREPRepPlus.getInstance(repBio, true);
             configGerais3.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(configGerais_OnNotificarParaUsuario);
@@ -2730,8 +2734,10 @@ namespace Sdk_Inner_Rep
             {
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
+            if (resultadoGeral == (int)ResultadoComunicacaoEnum.SUCESSO)
+                resultadoGeral = _resultadoComunicacao;
 
-            return _resultadoComunicacao;
+            return resultadoGeral;
         }
 
         public int EnviarEmpregador()

@@ -47,8 +47,8 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
             // Decodes a fixed-layout employer block. Bytes 0 and 1 are not read. Byte 2 picks CNPJ
             // or CPF. Bytes 3 to 9 hold the identifier. The CEI starts at byte 10, followed by the
             // 150-byte name and the 100-byte location. The buffer must hold at least 266 bytes, or
-            // 267 for EpRep, or Array.Copy throws. This constructor does not call
-            // InicializaListas, so all three lists stay null.
+            // 267 for EpRep, or Array.Copy throws.
+            InicializaListas();
             byte[] arrayDado = null;
 
             if (!produto.Equals((int)ProdutoERep.Genesis))

@@ -30,6 +30,8 @@ namespace Brimeno.Tests.CyneNia
             Assert.True(Cpf.ValidarCpf("529.982.247-25"));
             Assert.False(Cpf.ValidarCpf("529.982.247-24"));
             Assert.False(Cpf.ValidarCpf("5299822472"));
+            Assert.False(Cpf.ValidarCpf("111.111.111-11"));
+            Assert.False(Cpf.ValidarCpf("529.982.247-2X"));
             Assert.True(Cnpj.ValidarCnpj("11.222.333/0001-81"));
             Assert.False(Cnpj.ValidarCnpj("11.222.333/0001-80"));
             Assert.False(Cnpj.ValidarCnpj("11.222.333/0001-8X"));
@@ -42,6 +44,7 @@ namespace Brimeno.Tests.CyneNia
             Assert.NotEqual("senha do banco", cifrado);
             Assert.Equal("senha do banco", Criptografia.Descriptografar(cifrado, "chave"));
             Assert.StartsWith("Dados Incorretos", Criptografia.Descriptografar(cifrado, "outra"));
+            Assert.Equal("ação", Criptografia.Descriptografar(Criptografia.Criptografar("ação", "chave"), "chave"));
         }
 
         [Fact]

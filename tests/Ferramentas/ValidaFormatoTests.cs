@@ -11,6 +11,7 @@ namespace Brimeno.Tests.Ferramentas
         {
             Assert.True(ValidaFormato.IsDate("29/02/2024"));
             Assert.False(ValidaFormato.IsDate("29/02/2023"));
+            Assert.False(ValidaFormato.IsDate("2024-02-29"));
             Assert.True(ValidaFormato.IsHour("09:05"));
             Assert.False(ValidaFormato.IsHour("24:00"));
             Assert.Equal("05/03/2024", ValidaFormato.ConvertDateTimeToDate(new System.DateTime(2024, 3, 5, 9, 7, 0)));

@@ -90,8 +90,8 @@ namespace BrimeNo.GerenciadorRep.Da
         }
 
         /// <summary>
-        /// Same read as PesquisarColetaAutomatica without the lock, selecting TempoEnvioStatusPapel
-        /// in place of GerarLog, so GerarLog keeps its default here.
+        /// Same read as PesquisarColetaAutomatica without the lock, with TempoEnvioStatusPapel also
+        /// selected.
         /// </summary>
         public BiEntidade.ColetaAutomatica PesquisarColetaAutomaticaSenior()
         {
@@ -101,7 +101,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
             strQuerySql = " SELECT coletaAutoHabilitada, coletaAutoIntervaloIndex," +
                                        "coletaProgHabilitada,coletaAutoUltimaColeta,coletaProgHorario1,coletaProgHorario2," +
-                                       "coletaProgHorario3,coletaProgHorario4,nomeMaquina,servidor,VerificarStatusPapel,GerarArquivoAFD,TempoEnvioStatusPapel" +
+                                       "coletaProgHorario3,coletaProgHorario4,nomeMaquina,servidor,VerificarStatusPapel,GerarArquivoAFD,GerarLog,TempoEnvioStatusPapel" +
                           " FROM ColetaAutomatica";
             try
             {
@@ -122,6 +122,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         Retorno.Servidor = !(reader[reader.GetOrdinal("servidor")] is System.DBNull) && Convert.ToBoolean(reader.GetValue(reader.GetOrdinal("servidor")));
                         Retorno.VerificarStatusPapel = !(reader[reader.GetOrdinal("VerificarStatusPapel")] is System.DBNull) && Convert.ToBoolean(reader.GetValue(reader.GetOrdinal("VerificarStatusPapel")));
                         Retorno.GerarArquivoAFD = !(reader[reader.GetOrdinal("GerarArquivoAFD")] is System.DBNull) && Convert.ToBoolean(reader.GetValue(reader.GetOrdinal("GerarArquivoAFD")));
+                        Retorno.GerarLog = !(reader[reader.GetOrdinal("GerarLog")] is System.DBNull) && Convert.ToBoolean(reader.GetValue(reader.GetOrdinal("GerarLog")));
                         // A NULL TempoEnvioStatusPapel defaults to 1, not 0.
                         Retorno.TempoEnvioStatusPapel = reader[reader.GetOrdinal("TempoEnvioStatusPapel")] is System.DBNull ? 1 : reader.GetInt32(reader.GetOrdinal("TempoEnvioStatusPapel"));
                     }

@@ -403,6 +403,19 @@ namespace BrimeNo.GerenciadorRep.Da
             // INNER JOIN means only records whose pis matches an Empregado row are marked. The -1
             // keeps rows out of PesquisarBilhetesRep, which reads only processado = 0.
             CommandText = "Update BilheteRep INNER JOIN Empregado ON BilheteRep.pis = Empregado.Pis  set processado=-1 where 1=1 " + GenericoWhere;
+            // In multi-clock mode only the clocks of the export are marked, as in
+            // PesquisarBilhetesRepParaExportacao; the ids are bound after the card and date values.
+            var repIdsValores = new List<string>();
+            if (bilheteEnt.MultiRep)
+            {
+                repIdsValores = bilheteEnt.TodosRepPorEmpregador ? SepararRepIds(bilheteEnt.RepIds) : new List<string> { bilheteEnt.RepId.ToString() };
+                var marcadores = new List<string>();
+                for (var i = 0; i < repIdsValores.Count; i++)
+                {
+                    marcadores.Add("@repId" + i);
+                }
+                CommandText += " and BilheteRep.repId IN (" + string.Join(", ", marcadores.ToArray()) + ")";
+            }
             try
             {
                 using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
@@ -424,6 +437,10 @@ namespace BrimeNo.GerenciadorRep.Da
                             break;
                         case possibilidadeFiltro.nenhumFiltro:
                             break;
+                    }
+                    for (var i = 0; i < repIdsValores.Count; i++)
+                    {
+                        cmd.Parameters.Add(ValidaObjeto("@repId" + i, int.Parse(repIdsValores[i])));
                     }
                     rowsAffected = ExecuteNonQuery(cmd);
                 }

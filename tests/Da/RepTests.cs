@@ -45,8 +45,9 @@ namespace Brimeno.Tests.Da
             Assert.Equal(Ent.Constantes.STATUS_IMPRESSORA_REP_PLUS.SEM_PAPEL, papel.PesquisarStatusPapelById(rep.RepId).StatusImpressoraRepPlus1);
 
             var coleta = new ColetaAutomatica();
-            coleta.InserirColetaAutomatica(new Ent.ColetaAutomatica { ColetaAutoHabilitada = true, ColetaProgHorario1 = "08:00", ColetaAutoUltimaColeta = DateTime.Today });
+            coleta.InserirColetaAutomatica(new Ent.ColetaAutomatica { ColetaAutoHabilitada = true, ColetaProgHorario1 = "08:00", ColetaAutoUltimaColeta = DateTime.Today, GerarLog = true });
             Assert.True(coleta.PesquisarColetaAutomatica().ColetaAutoHabilitada);
+            Assert.True(coleta.PesquisarColetaAutomaticaSenior().GerarLog);
 
             var cfg = new ArquivoCFGDA();
             cfg.InserirArquivoCFG(new Ent.ArquivoCFGEntity { RepId = rep.RepId, CFG = "a=b", NomeEmpresa = "Alfa" });

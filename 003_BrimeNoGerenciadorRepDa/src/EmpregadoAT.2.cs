@@ -205,9 +205,9 @@ namespace BrimeNo.GerenciadorRep.Da
 
                         if (!RegistrySingleton.GetInstance().COLETA_ARQUIVO_AFD)
                         {
-                            // The validation message is ignored here, so records that fail the
-                            // clock's limits are still added to the result.
-                            ValidaParametrosEmpregadoRepPlus(
+                            // As in the base method, a failed validation is only logged, so
+                            // records that fail the clock's limits are still added to the result.
+                            string mensagemErro = ValidaParametrosEmpregadoRepPlus(
                                        empregado.Nome,
                                        empregado.Pis,
                                        empregado.CartaoBarras.ToString(),
@@ -217,6 +217,7 @@ namespace BrimeNo.GerenciadorRep.Da
                                        false,
                                        empregado.Senha,
                                        empregado.VerificaBiometria);
+                            if (mensagemErro != "") { CreateLogFile(mensagemErro); }
                         }
 
                         resultado.Add(empregado);

@@ -645,8 +645,8 @@ namespace BrimeNo.GerenciadorRep.Da
             // INNER JOIN Cartao leaves out employees with no card row and repeats an employee once
             // per card row. The password is the MAX over GrupoRepXusuario, so every repeat carries
             // the same one.
-            var strSql = "SELECT Empregado.empregadoId,nome,Pis, nomeExibicao,numero, (SELECT MAX(G.senha) FROM GrupoRepXusuario G WHERE G.EmpregadoId = Empregado.empregadoId) AS senha,verificaBIO,PersonId FROM Empregado " +
-                     "INNER JOIN Cartao ON Empregado.empregadoId = Cartao.empregadoId ORDER BY numero";
+            var strSql = "SELECT Empregado.empregadoId,nome,Pis, nomeExibicao,Cartao.numero, (SELECT MAX(G.senha) FROM GrupoRepXusuario G WHERE G.EmpregadoId = Empregado.empregadoId) AS senha,verificaBIO,PersonId FROM Empregado " +
+                     "INNER JOIN Cartao ON Empregado.empregadoId = Cartao.empregadoId ORDER BY Cartao.numero";
 
             try
             {

@@ -926,8 +926,8 @@ namespace BrimeNo.GerenciadorRep.Da
                         empregadoEnt.CartaoBarras = Convert.ToUInt64((reader[10] is DBNull) ? 0 : reader.GetDecimal(10));
                         empregadoEnt.EmpregadorId = reader.GetInt32(11);
                         empregadoEnt.DuplaVerificacao = !(reader[12] is DBNull) && (Convert.ToBoolean(reader.GetValue(12)));
-                        // The CPF is reduced to digits before it is formatted.
-                        empregadoEnt.Cpf = FormatarPis((reader[13] is DBNull) ? "" : empregadoEnt.somentenumeros(reader.GetString(13)));
+                        // The CPF is reduced to digits, as in the other queries.
+                        empregadoEnt.Cpf = (reader[13] is DBNull) ? "" : empregadoEnt.somentenumeros(reader.GetString(13));
 
 
 

@@ -412,15 +412,14 @@ namespace BrimeNo.GerenciadorRep.Da
             try
             {
                 // The file goes in a folder named yyyyMMdd under LOG in the current directory, and
-                // its name carries the same day as dd.MM. The folders are not created here. If
-                // they are missing, the file calls throw and the method returns false after the
-                // event-log entry.
+                // its name carries the same day as dd.MM. The folders are created when missing.
                 string filePath = Environment.CurrentDirectory + "\\LOG\\" + DateTime.Now.Date.ToString("yyyyMMdd") + "\\LOG_" + DateTime.Now.Date.ToString("dd.MM") + "_TOPDRIVER_EXCEPTION.txt";
                 FileStream fs;
                 // Creates an empty file when none exists. The StreamWriter below opens in append
                 // mode and adds one line per call.
                 if (!File.Exists(filePath))
                 {
+                    Directory.CreateDirectory(Path.GetDirectoryName(filePath));
                     using (fs = new FileStream(filePath, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
                     { }
                     fs.Close();

@@ -1783,8 +1783,9 @@ namespace BrimeNo.GerenciadorRep.Da
                     path = Environment.CurrentDirectory + "\\LOG\\" + DateTime.Now.Date.ToString("yyyyMMdd") + "\\LOG_" + DateTime.Now.ToString("dd.MM") + "_CPF_PisDuplicado" + RepIdSenior + ".txt";
                     if (!System.IO.File.Exists(path))
                     {
-                        // Opening with FileMode.Append creates an empty file if it does not exist.
-                        // It does not create the folder.
+                        // Opening with FileMode.Append creates an empty file if it does not exist;
+                        // the folder is created first.
+                        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
                         using (fs = new System.IO.FileStream(path, System.IO.FileMode.Append, System.IO.FileAccess.Write, FileShare.ReadWrite)) { };
                         fs.Close();
                     }
@@ -1800,6 +1801,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 path = Environment.CurrentDirectory + "\\LOG\\" + DateTime.Now.Date.ToString("yyyyMMdd") + "\\LOG_" + DateTime.Now.Date.ToString("dd.MM") + "_TOPDRIVER_EXCEPTION.txt";
                 if (!System.IO.File.Exists(path))
                 {
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
                     using (fs = new System.IO.FileStream(path, System.IO.FileMode.Append, System.IO.FileAccess.Write, FileShare.ReadWrite)) { };
                     fs.Close();
                 }

@@ -1892,7 +1892,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 if (stringTeste.Length > 12)
                     return "Pis de empregado maior que 12 dígitos";
 
-                index = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis == stringTeste);
+                index = listaEmpregadoAux.FindIndex(empregadoRepetido => (empregadoRepetido.Pis.Equals("") ? "" : empregadoRepetido.Pis.Trim().PadLeft(12, '0')) == stringTeste);
                 if (index >= 0)
                     return "PIS - O empregado " + nome.Trim().ToUpper() + " está com o pis duplicado: " + Convert.ToUInt64(stringTeste).ToString("000\\.00000\\.00\\-0") + ", favor verificar";
 

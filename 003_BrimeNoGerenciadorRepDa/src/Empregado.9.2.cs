@@ -276,8 +276,8 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     // Padding to 12 means a PIS of up to 12 digits is always compared and checked
                     // as 12 characters, with leading zeros. The duplicate search below compares
-                    // this padded text, so the Pis values in listaEmpregadoAux must use the same
-                    // padding to match.
+                    // this padded text with the Pis values in listaEmpregadoAux, padded the same
+                    // way.
                     stringTeste = pis.Trim().PadLeft(12, '0');
                     resultado = UInt64.TryParse(stringTeste, out retorno3);
                     //Valida a quantidade de caracteres/dígitos do PIS
@@ -302,7 +302,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     if( validaCpf && cpf.Trim().Equals(""))
                         return "CPF do empregado está em branco";
 
-                    retorno = listaEmpregadoAux.FindIndex(delegate(BrimeNo.GerenciadorRep.Bi.Entidade.Empregado empregadoRepetido) { return empregadoRepetido.Pis == stringTeste; });
+                    retorno = listaEmpregadoAux.FindIndex(delegate(BrimeNo.GerenciadorRep.Bi.Entidade.Empregado empregadoRepetido) { return empregadoRepetido.Pis.Trim().PadLeft(12, '0') == stringTeste; });
                     if (retorno >= 0)
                         return "Pis de empregado duplicado" ;
 
@@ -477,7 +477,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         return "Pis de empregado maior que 12 dígitos: " + nome + "!";
 
 
-                    retorno = listaEmpregadoAux.FindIndex(delegate(BrimeNo.GerenciadorRep.Bi.Entidade.Empregado empregadoRepetido) { return empregadoRepetido.Pis == stringTeste; });
+                    retorno = listaEmpregadoAux.FindIndex(delegate(BrimeNo.GerenciadorRep.Bi.Entidade.Empregado empregadoRepetido) { return empregadoRepetido.Pis.Trim().PadLeft(12, '0') == stringTeste; });
                     if (retorno >= 0)
                         return "Pis de empregado duplicado: " + nome + "!";
 

@@ -124,10 +124,10 @@ namespace BrimeNo.GerenciadorRep.Da
                 }
 
                 //EVITA BATER EM INDICES JÁ EXISTENTES
-                indice = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis == nomeTeste);
+                indice = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis.Trim().PadLeft(12, '0') == nomeTeste);
 
-                // The comparison uses the padded 12-character string. Entries in listaEmpregadoAux
-                // only match if they hold the PIS in that same form.
+                // The comparison uses the padded 12-character string, and pads the entries in
+                // listaEmpregadoAux the same way.
                 if (indice >= 0)
                 {
                     Msg = "Pis de empregado duplicado";
@@ -359,7 +359,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     return "Pis de empregado maior que 12 dígitos: " + nome + "!";
 
                 //EVITA BATER EM INDICES JÁ EXISTENTES
-                indice = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis == stringTeste);
+                indice = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis.Trim().PadLeft(12, '0') == stringTeste);
 
                 if (indice >= 0)
                     return "Pis de empregado duplicado: " + nome + "!";

@@ -1886,10 +1886,10 @@ namespace BrimeNo.GerenciadorRep.Da
                         ent.Cpf = Dr[5] is DBNull ? "" : Dr.GetValue(5).ToString();
 
                         // Convert.ToUInt64 needs plain digits. For example, "12345678901" becomes
-                        // 12345678901, but an empty string or "123.456.789-00" throws
+                        // 12345678901, and an empty string gives 0, but "123.456.789-00" throws
                         // FormatException. The generic handler then ends the loop, and the list
                         // keeps only the rows read so far.
-                        ent.IdBiometria = Convert.ToUInt64(utilizaCpf ? ent.Cpf : ent.Pis);
+                        ent.IdBiometria = string.IsNullOrEmpty(utilizaCpf ? ent.Cpf : ent.Pis) ? 0 : Convert.ToUInt64(utilizaCpf ? ent.Cpf : ent.Pis);
                         ent.Selecionado = false;
                         retorno.Add(ent);
                     }

@@ -172,9 +172,7 @@ namespace BrimeNo.GerenciadorRep.Da {
                         rep.FormatoCartaoId = (reader[13] is DBNull) ? 0 : reader.GetInt32(13);
                         rep.RepIdSenior = (reader[14] is DBNull) ? 0 : reader.GetInt32(14);
                         rep.RepIdLeitoraSenior = (reader[15] is DBNull) ? 0 : reader.GetInt32(15);
-                        // Column 16 has no DBNull check. A null here makes Convert.ToBoolean throw
-                        // InvalidCastException, which goes to the general handler.
-                        rep.Sincronizado = Convert.ToBoolean(reader.GetValue(16));
+                        rep.Sincronizado = (reader[16] is DBNull) ? false : Convert.ToBoolean(reader.GetValue(16));
                         // A null repClient reads as true, unlike the other flags, which default to
                         // false.
                         rep.repClient = (reader[17] is DBNull) || Convert.ToBoolean(reader.GetValue(17)); 

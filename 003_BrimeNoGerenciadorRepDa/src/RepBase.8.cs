@@ -162,6 +162,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 // Autonumbering is disabled before each entry and re-enabled after that entry's
                 // INSERT, and each entry is committed on its own. An entry that fails does not
                 // undo the entries already committed.
+                this.IniciarTransacao();
                 this.DesabilitarAutonumeracao("ConfiguracaoGeral");
 
                 try
@@ -189,6 +190,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 catch (OleDbException ole)
                 {
                     this.HabilitarAutonumeracao("ConfiguracaoGeral");
+                    this.CancelarTransacao();
                     string mensaDB = Resources.errACONTECEU_ERRO_DB;
                     ole.Data.Add("mensagem", mensaDB);
                     bool relancar = ExceptionPolicy.HandleException(ole, "Politica Da");
@@ -201,6 +203,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 catch (Exception e)
                 {
                     this.HabilitarAutonumeracao("ConfiguracaoGeral");
+                    this.CancelarTransacao();
                     string mensagem = Resources.errACONTECEU_ERRO_INESPERADO;
                     e.Data.Add("mensagem", mensagem);
 

@@ -108,9 +108,9 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
             }
 
             // The text fields are padded with the character 0xB0 up to their fixed widths of 150
-            // and 100.
-            _razaoSocial = _razaoSocial.PadRight(150, Convert.ToChar(0xb0));
-            _local = _local.PadRight(100, Convert.ToChar(0xb0));
+            // and 100, and a longer text is cut to them.
+            _razaoSocial = _razaoSocial.PadRight(150, Convert.ToChar(0xb0)).Substring(0, 150);
+            _local = _local.PadRight(100, Convert.ToChar(0xb0)).Substring(0, 100);
 
             this.Identificador = Convert.ToByte(_identificador);
 

@@ -92,10 +92,9 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp.MsgTcpRep
                 this._identificador = 0x2;
             }
 
-            // Fields are padded with char 176 to their fixed sizes; longer input is not cut, so
-            // the byte arrays and the message would grow past 267.
-            _razaoSocial = _razaoSocial.PadRight(150, Convert.ToChar(176));
-            _local = _local.PadRight(100, Convert.ToChar(176));
+            // Fields are padded with char 176 to their fixed sizes; longer input is cut to them.
+            _razaoSocial = _razaoSocial.PadRight(150, Convert.ToChar(176)).Substring(0, 150);
+            _local = _local.PadRight(100, Convert.ToChar(176)).Substring(0, 100);
 
             this.Identificador = Convert.ToByte(this._identificador);
 

@@ -108,10 +108,10 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
             // 12 digits packed into 6 bytes, two digits per byte.
             _cei = _cei.PadLeft(12, '0');
 
-            // Text fields are padded with char 0xB0 to their fixed widths. Longer input is not
-            // cut, so it would make the message exceed 266 bytes.
-            _razaoSocial = _razaoSocial.PadRight(150,Convert.ToChar(0xB0));
-            _local = _local.PadRight(100, Convert.ToChar(0xB0));
+            // Text fields are padded with char 0xB0 to their fixed widths. Longer input is cut
+            // to them.
+            _razaoSocial = _razaoSocial.PadRight(150,Convert.ToChar(0xB0)).Substring(0, 150);
+            _local = _local.PadRight(100, Convert.ToChar(0xB0)).Substring(0, 100);
 
             Identificador = _utiliza_cnpj ? (byte)0x01 : (byte)0x02;
 

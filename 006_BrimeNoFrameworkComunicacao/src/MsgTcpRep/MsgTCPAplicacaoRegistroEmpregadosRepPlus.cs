@@ -224,10 +224,9 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
                 _cartao = _cartao.PadLeft(16, '0');
                 _cartaoProx = _cartaoProx.PadLeft(16, '0');
                 _teclado = _teclado.PadLeft(16, '0');
-                // The name is padded to 52 with char 176; the encoded bytes fill Nome only when
-                // the name is at most 52 characters and each is a single byte in the default
-                // encoding.
-                _nome = _nome.PadRight(52, Convert.ToChar(176));
+                // The name is padded to 52 with char 176 and a longer name is cut to 52
+                // characters.
+                _nome = _nome.PadRight(52, Convert.ToChar(176)).Substring(0, 52);
                 // tratamento do nome para exibição 
                 if(_versaoFW == 2){
                     _nome_exibicao = CentralizaNomeExibicao(_nome_exibicao);

@@ -185,7 +185,7 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp.MsgTcpRep
 
                 // The name is padded to 52 characters with 0xB0, which fills the unused bytes of
                 // the 52-byte Nome field.
-                _nome = _nome.PadRight(52, Convert.ToChar(0xB0));
+                _nome = _nome.PadRight(52, Convert.ToChar(0xB0)).Substring(0, 52);
 
                 #region carregando PIS
 
@@ -267,19 +267,18 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp.MsgTcpRep
 
                 #region Nome
                 // Encoding.Default is the system ANSI code page, so the resulting bytes depend on
-                // the machine. A name longer than 52 characters gives a longer array and lengthens
-                // the record.
+                // the machine. The name was cut to 52 characters above.
                 Nome = Encoding.Default.GetBytes(_nome.ToCharArray());
                 #endregion
 
                 #region Nome Exibicao
                 // Only as many bytes as the display name has are copied; the rest of the 16-byte
-                // field stays zero. More than 16 bytes makes Array.Copy throw.
+                // field stays zero. Only the first 16 bytes are copied.
                 if (_nome_exibicao.ToString().Trim().Length > 0)
                 {
                     byte[] b_nome_exibicao = Encoding.Default.GetBytes(_nome_exibicao.ToCharArray());
 
-                    Array.Copy(b_nome_exibicao, 0, Nome_exibicao, 0, b_nome_exibicao.Length);
+                    Array.Copy(b_nome_exibicao, 0, Nome_exibicao, 0, Math.Min(b_nome_exibicao.Length, Nome_exibicao.Length));
                 }
                 #endregion
 
@@ -332,10 +331,10 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp.MsgTcpRep
                 _pis = _pis.Replace(".", String.Empty).Replace("-", String.Empty).PadLeft(12, '0');
                 _cartao = _cartao.PadLeft(16, '0');
                 _cartaoProx = _cartaoProx.PadLeft(16, '0');
-                _nome = _nome.PadRight(52, Convert.ToChar(0xB0));
+                _nome = _nome.PadRight(52, Convert.ToChar(0xB0)).Substring(0, 52);
                 _teclado = _teclado.PadLeft(16, '0');
                 _nome_exibicao = CentralizaNomeExibicao(_nome_exibicao);
-                _nome_exibicao = _nome_exibicao.PadRight(16, ' ');
+                _nome_exibicao = _nome_exibicao.PadRight(16, ' ').Substring(0, 16);
                 #region carregando PIS
                 for (int i = 0; i < 6; i++)
                 {

@@ -78,6 +78,19 @@ namespace Brimeno.Tests.Plus
         }
 
         [Fact]
+        public void LocalMaiorQueOCampoCortadoEmCemCaracteres()
+        {
+            string local = "AVENIDA PRESIDENTE JUSCELINO KUBITSCHEK, 1830 - TORRE 2, SALA 1504 - VILA NOVA CONCEICAO - SAO PAULO/SP - 04543-900";
+            Assert.Equal(0, _sdk.DefinirLocal(local));
+            Assert.Equal(0, _sdk.DefinirEmpregador("EMPRESA TESTE", "72041049000101", "522068660101", 1));
+            Assert.Equal(0, _sdk.EnviarEmpregador());
+
+            Assert.Equal(0, _sdk.SolicitarDadosEmpregador());
+            Assert.Equal("EMPRESA TESTE", _sdk.LerRazaoSocial());
+            Assert.Equal(local.Substring(0, 100).Trim(), _sdk.LerLocal());
+        }
+
+        [Fact]
         public void EmpregadosIncluidosListadosEExcluidos()
         {
             EnviarEmpregador();

@@ -19,7 +19,7 @@ namespace org.pelravio.brividex.watchComm.impl.NU1100
         /// The error code becomes the COMException HResult, which COM callers receive in place of
         /// the message.
         /// </summary>
-        public NU1100Exception(string message, int errorCode) : base(message, errorCode) { }
+        public NU1100Exception(string message, int errorCode) : base(message, errorCode) { this.ErrorType = (TypeErrorCode)errorCode; }
 
         /// <summary>
         /// Values 1 to 8 and 100 come from the device layer, while 101 and 102 belong to biometric
@@ -43,8 +43,8 @@ namespace org.pelravio.brividex.watchComm.impl.NU1100
         };
 
         /// <summary>
-        /// Only settable from inside this class, and none of the constructors shown set it, so it
-        /// stays at its default value.
+        /// Only settable from inside this class; the constructor with an error code sets it from
+        /// that code.
         /// </summary>
         public TypeErrorCode ErrorType { get; private set; }
         /// <summary>

@@ -311,6 +311,11 @@ namespace Brimeno.Tests.WatchComm
                 w.IncludeCredentialList(false);
                 PrintPointCredential back = Assert.Single(w.InquiryCredentialsList(InquiryCredentialListSearchType.AllOrderedByCredential));
                 Assert.Equal("0" + Cpf, back.Cpf);
+                // Twenty digits, above the range of a 64-bit integer, come back whole and in order.
+                w.AddCredencialWithCpf("98765432100123456789", Cpf, 1);
+                w.IncludeCredentialList(false);
+                Assert.Equal(new[] { "12345678901234567890", "98765432100123456789" },
+                    w.InquiryCredentialsList(InquiryCredentialListSearchType.AllOrderedByCredential).Select(c => c.Credential));
                 w.AddMasterWithCpf(Cpf, "00000000000000001234", "123456", true, true, false, false, Cpf);
                 w.SendMasterList();
                 Assert.Equal("00000000000000001234", d.Data.Masters["0" + Cpf]);

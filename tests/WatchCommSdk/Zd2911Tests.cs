@@ -110,6 +110,11 @@ namespace Brimeno.Tests.WatchCommSdk
                 Assert.Equal(5ul, db.EmployeeId);
                 Assert.Equal(new[] { ZD2911FingerPrintType.Finger0 }, db.FingerPrintExisting.ToArray());
                 Assert.Equal(fp, db.FingerPrintList.Single().FingerPrint);
+
+                // A template whose bytes sum past 16 bits (the stored word keeps the low 16) reads back.
+                emp.FingerPrintList[0].FingerPrint = Template(200);
+                w.ConvertListZd2911EmployeeFingerPrintListToPenDriveFpsFile(Path.Combine(dir, "v.fps"), new List<Zd2911EmployeeFingerPrintList> { emp });
+                Assert.Equal(Template(200), w.ConvertPenDriveFpsFileToListZd2911EmployeeFingerPrintList(Path.Combine(dir, "v.fps")).Single().FingerPrintList.Single().FingerPrint);
             }
             finally
             {

@@ -178,10 +178,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         if (_protocolType == WatchProtocolType.PrintPointIII || _protocolType == WatchProtocolType.REPC)
                         {
                             // Field3 must be a string, or the cast throws. Values longer than 11
-                            // characters are not cut, so they would write past the 11 bytes
-                            // GetSize reserves.
+                            // characters keep their last 11, the 11 bytes GetSize reserves.
                             string numeroDst = (string)configuration.Field3;
                             numeroDst = numeroDst.PadLeft(11, '0');
+                            numeroDst = numeroDst.Substring(numeroDst.Length - 11);
                             for (int i = 0; i < numeroDst.Length; i++)
                             {
                                 // Takes the first byte of the UTF-16 little-endian encoding, which

@@ -280,8 +280,10 @@ namespace Brimeno.Tests.WatchComm
             WithDevice("PrintPoint", WatchProtocolType.PrintPoint, (w, d) =>
             {
                 w.AddCredential("12345678901234567890", Pis, 1);
+                w.AddCredential("98765432109876543210", Pis2, 1);
                 w.IncludeCredentialList(false);
                 Assert.Equal("12345678901234567890", Assert.Single(w.InquiryCredentialsList(Pis)).Credential);
+                Assert.Equal("98765432109876543210", Assert.Single(w.InquiryCredentialsList(Pis2)).Credential);
                 w.AddMaster(Pis2, "00000000000000001234", "123456", true, true, false);
                 w.SendMasterList();
                 Assert.Equal("00000000000000001234", d.Data.Masters[Pis2]);

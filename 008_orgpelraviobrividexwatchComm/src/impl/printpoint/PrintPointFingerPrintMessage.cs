@@ -640,7 +640,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     }
 
                     // Se o length for menor que o block size quer dizer que esta na ultima mensagem.
-                    if (teste < (this._blockSize * 2))
+                    if (teste < (this._blockSize * 2) + ((this._fingerPrintSensor == 0) ? 4 : 0))
                     {
                         teste = teste + (teste % 2 > 0 ? 1 : 0);
 
@@ -648,7 +648,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                     }
                     else
                     {
-                        result = result + this._blockSize;
+                        result = result + this._blockSize + ((this._fingerPrintSensor == 0) ? 2 : 0);
                     }
                 }
                 else

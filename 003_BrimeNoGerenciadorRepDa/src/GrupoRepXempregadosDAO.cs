@@ -1578,7 +1578,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     return "Pis de empregado maior que 12 dígitos";
 
                 //verifica se o Pis a ser enviado no momento já foi enviado por outro empregado
-                index = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis == stringTeste);
+                index = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis.Trim().PadLeft(12, '0') == stringTeste);
                 // The word "duplicado" in this message sends it to the separate duplicate log in
                 // the callers. Keep that word if the text changes.
                 if (index >= 0)
@@ -1710,7 +1710,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                 // An empty PIS is also checked for duplicates. A second employee with no PIS in
                 // the same load is therefore rejected as duplicate here.
-                index = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis == stringTeste);
+                index = listaEmpregadoAux.FindIndex(empregadoRepetido => (empregadoRepetido.Pis.Equals("") ? "" : empregadoRepetido.Pis.Trim().PadLeft(12, '0')) == stringTeste);
                 if (index >= 0)
                     return "Pis " + stringTeste + " duplicado";
 
@@ -1783,8 +1783,9 @@ namespace BrimeNo.GerenciadorRep.Da
                     path = Environment.CurrentDirectory + "\\LOG\\" + DateTime.Now.Date.ToString("yyyyMMdd") + "\\LOG_" + DateTime.Now.ToString("dd.MM") + "_CPF_PisDuplicado" + RepIdSenior + ".txt";
                     if (!System.IO.File.Exists(path))
                     {
-                        // Opening with FileMode.Append creates an empty file if it does not exist.
-                        // It does not create the folder.
+                        // Opening with FileMode.Append creates an empty file if it does not exist;
+                        // the folder is created first.
+                        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
                         using (fs = new System.IO.FileStream(path, System.IO.FileMode.Append, System.IO.FileAccess.Write, FileShare.ReadWrite)) { };
                         fs.Close();
                     }
@@ -1800,6 +1801,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 path = Environment.CurrentDirectory + "\\LOG\\" + DateTime.Now.Date.ToString("yyyyMMdd") + "\\LOG_" + DateTime.Now.Date.ToString("dd.MM") + "_TOPDRIVER_EXCEPTION.txt";
                 if (!System.IO.File.Exists(path))
                 {
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
                     using (fs = new System.IO.FileStream(path, System.IO.FileMode.Append, System.IO.FileAccess.Write, FileShare.ReadWrite)) { };
                     fs.Close();
                 }
@@ -1890,7 +1892,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 if (stringTeste.Length > 12)
                     return "Pis de empregado maior que 12 dígitos";
 
-                index = listaEmpregadoAux.FindIndex(empregadoRepetido => empregadoRepetido.Pis == stringTeste);
+                index = listaEmpregadoAux.FindIndex(empregadoRepetido => (empregadoRepetido.Pis.Equals("") ? "" : empregadoRepetido.Pis.Trim().PadLeft(12, '0')) == stringTeste);
                 if (index >= 0)
                     return "PIS - O empregado " + nome.Trim().ToUpper() + " está com o pis duplicado: " + Convert.ToUInt64(stringTeste).ToString("000\\.00000\\.00\\-0") + ", favor verificar";
 

@@ -280,8 +280,10 @@ namespace Brimeno.Tests.WatchComm
             WithDevice("PrintPoint", WatchProtocolType.PrintPoint, (w, d) =>
             {
                 w.AddCredential("12345678901234567890", Pis, 1);
+                w.AddCredential("98765432109876543210", Pis2, 1);
                 w.IncludeCredentialList(false);
                 Assert.Equal("12345678901234567890", Assert.Single(w.InquiryCredentialsList(Pis)).Credential);
+                Assert.Equal("98765432109876543210", Assert.Single(w.InquiryCredentialsList(Pis2)).Credential);
                 w.AddMaster(Pis2, "00000000000000001234", "123456", true, true, false);
                 w.SendMasterList();
                 Assert.Equal("00000000000000001234", d.Data.Masters[Pis2]);
@@ -311,6 +313,11 @@ namespace Brimeno.Tests.WatchComm
                 w.IncludeCredentialList(false);
                 PrintPointCredential back = Assert.Single(w.InquiryCredentialsList(InquiryCredentialListSearchType.AllOrderedByCredential));
                 Assert.Equal("0" + Cpf, back.Cpf);
+                // Twenty digits, above the range of a 64-bit integer, come back whole and in order.
+                w.AddCredencialWithCpf("98765432100123456789", Cpf, 1);
+                w.IncludeCredentialList(false);
+                Assert.Equal(new[] { "12345678901234567890", "98765432100123456789" },
+                    w.InquiryCredentialsList(InquiryCredentialListSearchType.AllOrderedByCredential).Select(c => c.Credential));
                 w.AddMasterWithCpf(Cpf, "00000000000000001234", "123456", true, true, false, false, Cpf);
                 w.SendMasterList();
                 Assert.Equal("00000000000000001234", d.Data.Masters["0" + Cpf]);

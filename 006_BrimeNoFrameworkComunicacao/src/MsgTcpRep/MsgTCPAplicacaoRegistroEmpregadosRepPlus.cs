@@ -224,10 +224,9 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
                 _cartao = _cartao.PadLeft(16, '0');
                 _cartaoProx = _cartaoProx.PadLeft(16, '0');
                 _teclado = _teclado.PadLeft(16, '0');
-                // The name is padded to 52 with char 176; the encoded bytes fill Nome only when
-                // the name is at most 52 characters and each is a single byte in the default
-                // encoding.
-                _nome = _nome.PadRight(52, Convert.ToChar(176));
+                // The name is padded to 52 with char 176 and a longer name is cut to 52
+                // characters.
+                _nome = _nome.PadRight(52, Convert.ToChar(176)).Substring(0, 52);
                 // tratamento do nome para exibição 
                 if(_versaoFW == 2){
                     _nome_exibicao = CentralizaNomeExibicao(_nome_exibicao);
@@ -301,12 +300,13 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
                 {
                     if (_versaoFW == 2)
                     {
-                        Nome_exibicao = System.Text.Encoding.Default.GetBytes(_nome_exibicao.ToCharArray());
+                        Byte[] NM_EXIB = System.Text.Encoding.Default.GetBytes(_nome_exibicao.ToCharArray());
+                        Array.Copy(NM_EXIB, 0, Nome_exibicao, 0, Math.Min(NM_EXIB.Length, Nome_exibicao.Length));
                     }
                     else
                     {
                         Byte[] NM_EXIB = System.Text.Encoding.Default.GetBytes(_nome_exibicao.ToCharArray());
-                        Array.Copy(NM_EXIB, 0, Nome_exibicao, 0, NM_EXIB.Length);
+                        Array.Copy(NM_EXIB, 0, Nome_exibicao, 0, Math.Min(NM_EXIB.Length, Nome_exibicao.Length));
                     }                                        
                 }
                                   

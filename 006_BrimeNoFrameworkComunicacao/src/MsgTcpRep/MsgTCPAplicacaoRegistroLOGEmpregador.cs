@@ -108,12 +108,12 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
             // 12 digits packed into 6 bytes, two digits per byte.
             _cei = _cei.PadLeft(12, '0');
 
-            // Text fields are padded with char 0xB0 to their fixed widths. Longer input is not
-            // cut, so it would make the message exceed 266 bytes.
-            _razaoSocial = _razaoSocial.PadRight(150,Convert.ToChar(0xB0));
-            _local = _local.PadRight(100, Convert.ToChar(0xB0));
+            // Text fields are padded with char 0xB0 to their fixed widths. Longer input is cut
+            // to them.
+            _razaoSocial = _razaoSocial.PadRight(150,Convert.ToChar(0xB0)).Substring(0, 150);
+            _local = _local.PadRight(100, Convert.ToChar(0xB0)).Substring(0, 100);
 
-            Identificador = Convert.ToByte(_identificador);
+            Identificador = _utiliza_cnpj ? (byte)0x01 : (byte)0x02;
 
             // Each two-digit pair is parsed as hex, so decimal digits are packed as nibbles:
             // "12345678000195" becomes 12 34 56 78 00 01 95. Only the first 14 characters are

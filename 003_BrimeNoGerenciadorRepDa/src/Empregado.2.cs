@@ -1,696 +1,981 @@
+#region NameSpace
 using System;
+using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.OleDb;
-using System.Text;
-using BrimeNo.GerenciadorRep.Ferramentas;
-using BrimeNo.GerenciadorRep.Da.Conexao;
+using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
+
 using BrimeNo.GerenciadorRep.Bi.Entidade;
-using System.Collections.Generic;
-using System.Linq;
-using DExceptionPolicy = Microsoft.Practices.EnterpriseLibrary.ExceptionHandling.ExceptionPolicy;
+using BrimeNo.GerenciadorRep.Da.Conexao;
+using BrimeNo.GerenciadorRep.Da.Properties;
+
+using BrimeNo.Framework.Core.EventArgsCustomizados;
+using BrimeNo.GerenciadorRep.Ferramentas;
+
+#endregion
 
 namespace BrimeNo.GerenciadorRep.Da
 {
     public partial class Empregado : AcessoBanco
     {
         /// <summary>
-        /// Lists the staff linked to rep.grupoId, narrowed by optional name, badge and PIS filters.
-        /// Each filter is a substring match, so "123" finds badge 91234. An empty or null filter
-        /// adds no condition.
+        /// Raised by the batch methods with the 1-based position of the item being processed.
+        /// Handlers get one call per item, plus an extra call each time the thousand-item counter
+        /// rolls over.
         /// </summary>
-        public SortableBindingList<Bi.Entidade.Empregado> PesquisarEmpregadosPorEmpregadorComFiltroSenior(RepBase rep, string nome, string cartao, string pis)
+        public event EventHandler<NotificarProgressBarEventArgs> OnNotificarProgressBar;
+
+        public List<Bi.Entidade.Empregado> listaEmpregadoAux = new List<Bi.Entidade.Empregado>();
+
+        #region InserirEmpregadoPorEmpregador
+        /// <summary>
+        /// Método utilizado para inserir o empregado para o empregador informado
+        /// </summary>
+        public int InserirEmpregadoPorEmpregador(Bi.Entidade.Empregado empregadoEnt)
         {
-            var sSql = "";
-            DbDataReader reader = null;
+            int reg = 0;
+            string sql = "";
 
-            var retorno = new SortableBindingList<Bi.Entidade.Empregado>();
-            var filtro = new StringBuilder();
+            sql = "INSERT INTO Empregado (nome, nomeExibicao, Pis,empregadorId,verificaBIO,PersonId,Teclado, Matricula, duplaVerificacao, cpf) VALUES( @nome, @nomeexibicao,@pis,@empregadorid,@verificabio,@personid,@teclado, @Matricula, @duplaVerificacao,@cpf)";
 
-            // Only fixed text is appended here; user values go in as parameters. Parameters are
-            // added below in the same order their placeholders appear, so keep the two in step.
-            if (!string.IsNullOrEmpty(nome)) {filtro.Append(" AND E.Nome like @nome ");}
-            // One badge value is searched in three columns. Each column gets its own placeholder
-            // and parameter, all with the same value.
-            if (!string.IsNullOrEmpty(cartao)) {filtro.Append(" AND (G.Numero like @Numero OR G.NumeroProx like @NumeroProx OR G.NumeroBarras like @NumeroBarras)"); }
-            if (!string.IsNullOrEmpty(pis)) {filtro.Append(" AND E.Pis like @pis ");}
-
-            sSql = @"SELECT E.empregadoId, E.nome, E.Pis,
-                            E.nomeExibicao, G.numero, G.senha, 
-                            E.verificaBIO, E.PersonId,E.Teclado,
-                            G.NumeroProx,G.NumeroBarras, E.EmpregadorId 
-                            FROM Empregado E 
-                            Inner join GrupoRepXusuario G
-                            ON E.empregadoId = G.empregadoId
-                          where G.GrupoRepId = @GrupoRepId " + filtro.ToString();
-
-            try
+            using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
             {
-                using (var comando = ConexaoDao.getInstance().Provedor.Comando(sSql))
+                try
                 {
-                    comando.Parameters.Add(ValidaObjeto("@GrupoRepId", rep.grupoId));
-                    if (!string.IsNullOrEmpty(nome)) { comando.Parameters.Add(ValidaObjeto("@nome", "%"+nome+"%")); }
-                    if (!string.IsNullOrEmpty(cartao)) {
-                        comando.Parameters.Add(ValidaObjeto("@Numero", "%"+cartao+"%"));
-                        comando.Parameters.Add(ValidaObjeto("@NumeroProx", "%"+cartao+"%"));
-                        comando.Parameters.Add(ValidaObjeto("@NumeroBarras", "%"+cartao+"%"));
-                    }
-                    if (!string.IsNullOrEmpty(pis)) {comando.Parameters.Add(ValidaObjeto("@pis", "%"+pis+"%"));}
+                    cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
+                    cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
+                    cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
+                    cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
+                    cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
+                    cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
+                    cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
+                    cmd.Parameters.Add(ValidaString("@Matricula", empregadoEnt.Matricula));                    
+                    cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
+                    cmd.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf));
+                    reg = ExecuteNonQuery(cmd);
 
-                    reader = ExecuteDataReader(comando);
-
-                    while (reader.Read())
+                    if (reg > 0)
                     {
-                        var empregadoEnt = new Bi.Entidade.Empregado();
-                        empregadoEnt.EmpregadoId = reader.GetInt32(0);
-                        empregadoEnt.Nome = reader[1] is DBNull ? "" : reader.GetString(1).ToUpper();
-                        empregadoEnt.Pis = FormatarPis(reader[2] is DBNull ? "" : reader.GetString(2));
-                        empregadoEnt.NomeExibicao = reader[3] is DBNull ? "" : reader.GetString(3).ToUpper();
-                        // A NULL badge becomes 0. Convert.ToUInt64 rounds a fractional decimal and
-                        // throws OverflowException on a negative one, which the catch below
-                        // handles.
-                        empregadoEnt.Cartao = Convert.ToUInt64(reader[4] is DBNull ? 0 : reader.GetDecimal(4));
-                        empregadoEnt.Senha = reader[5] is DBNull ? "" : reader.GetString(5);
-                        // A NULL verificaBIO reads as false.
-                        empregadoEnt.VerificaBiometria = !(reader[6] is DBNull) && Convert.ToBoolean(reader.GetValue(6));
-                        empregadoEnt.PersonId = reader[7] is DBNull ? "" : reader.GetString(7);
-                        // Keeps only the last 9 characters of a longer PersonId. For example,
-                        // "12345678901" becomes "345678901". Only this search trims it.
-                        empregadoEnt.PersonId = empregadoEnt.PersonId.Length > 9 ? empregadoEnt.PersonId.Substring(empregadoEnt.PersonId.Length - 9, 9) : empregadoEnt.PersonId;
-                        empregadoEnt.Teclado = Convert.ToUInt64(reader[8] is DBNull ? 0 : reader.GetDecimal(8));
-                        empregadoEnt.CartaoProx = Convert.ToUInt64(reader[9] is DBNull ? 0 : reader.GetDecimal(9));
-                        empregadoEnt.CartaoBarras = Convert.ToUInt64(reader[10] is DBNull ? 0 : reader.GetDecimal(10));
-                        empregadoEnt.EmpregadorId = reader.GetInt32(11);
-                        retorno.Add(empregadoEnt);
+                        // The new key is read back by PIS and employer rather than returned by the
+                        // INSERT, and only when a row was written. Otherwise EmpregadoId keeps
+                        // whatever the entity held before.
+                        empregadoEnt.EmpregadoId = PesquisarUltimoIdEmpregado(empregadoEnt.Pis, empregadoEnt.EmpregadorId);
                     }
+
+
                 }
-            }
-            catch (OleDbException ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", errorMessage);
-                // The policy decides whether to rethrow. If it does not, the method returns the
-                // rows read before the failure.
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            catch (Exception ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            finally
-            {
-                if (reader != null) reader.Close();
+                catch (OleDbException ex)
+                {
+                    TratarOleExcepTion(ex);
+                }
+                catch (Exception ex)
+                {
+                    TratarExceptionBase(ex);
+                }
+
             }
 
-            return retorno;
+            return reg;
+
         }
+        #endregion
+
+        #region Métodos Utilizados no Importador
+
+
+        #region InserirListaEmpregados
         /// <summary>
-        /// Removes this group's link rows for every employee with the given PersonId, but only
-        /// where all three badge numbers are 0 or NULL. Zero and NULL count alike. Returns the rows
-        /// deleted, or 0 when none match or a swallowed error occurred.
+        /// Método que insere lista de empregados
         /// </summary>
-        public int ExcluirEmpregadoZeradoSenior(Bi.Entidade.Empregado empregadoEnt,int grupoRepId)
+        public int InserirListaEmpregados(List<Bi.Entidade.Empregado> listaEmpregados)
         {
-            int retorno = 0;
 
-            var sSql = @"DELETE FROM GrupoRepXusuario 
-    	                          WHERE 
-	                                GrupoRepId = @grupoRepId 
-	                                AND EmpregadoID IN (Select EmpregadoID FROM EMPREGADO WHERE personId  = @personId) 	
-	                                AND (numero = 0 OR numero IS NULL) 
-                                    AND (numeroBarras = 0 OR numeroBarras IS NULL) 
-                                    AND (numeroProx = 0 OR numeroProx IS NULL)";
+            int reg = 0;
+            int totalInseridos = 0;
+            int progressBar = 0;
+            int intFlagBar = 0;
 
-
+            string sql = "INSERT INTO Empregado (nome, nomeExibicao, Pis,empregadorId,verificaBIO,personId,Teclado,matricula, duplaVerificacao, Cpf) VALUES( @nome, @nomeexibicao,@pis,@empregadorid,@verificabio,@personid,@teclado,@matricula, @duplaVerificacao, @Cpf)";
             try
             {
-                using (var comando = ConexaoDao.getInstance().Provedor.Comando(sSql))
+                foreach (Bi.Entidade.Empregado empregadoEnt in listaEmpregados)
                 {
-                    comando.Parameters.Add(ValidaInteiro("@grupoRepId", grupoRepId));
-                    comando.Parameters.Add(ValidaString("@personId", empregadoEnt.PersonId));                    
-                    retorno = ExecuteNonQuery(comando);
-                }
-            }
-            catch (OleDbException ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            catch (Exception ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
+                    // The position is counted before the item is tried, so items whose insert
+                    // fails still advance the value reported to the progress handlers.
+                    progressBar++;
 
-            return retorno;
-        }
-
-        /// <summary>
-        /// Clears one badge column for this employee in the group. tecnologia 3 clears Numero, 2
-        /// clears NumeroProx, and any other value clears NumeroBarras. The row changes only if the
-        /// stored number still equals cartaoBaixado, so a badge already replaced stays as it is.
-        /// Returns the rows updated.
-        /// </summary>
-        public int ZerarCartaoTecnologiaSenior(Bi.Entidade.Empregado empregadoEnt, string cartaoBaixado, int tecnologia, int grupoRepId)
-        {
-            var retorno = 0;
-
-            StringBuilder sSql = new StringBuilder();
-            sSql.Append(" Update GrupoRepXusuario Set ");
-
-            switch (tecnologia)
-            {
-                case 3:
-                    sSql.Append(" Numero = 0 ");
-                    sSql.Append(" Where  GrupoRepId = @grupoRepId  AND EmpregadoId = @empregadoid AND Numero = @Cartao ");
-                    break;
-                case 2:
-                    sSql.Append(" NumeroProx = 0 ");
-                    sSql.Append(" Where GrupoRepId = @grupoRepId  AND EmpregadoId = @empregadoid AND NumeroProx = @Cartao ");
-                    break;
-                default:
-                    sSql.Append(" NumeroBarras = 0 ");
-                    sSql.Append(" Where GrupoRepId = @grupoRepId  AND EmpregadoId = @empregadoid AND NumeroBarras = @Cartao ");
-                    break;
-            }
-
-            try
-            {
-                using (var comando = ConexaoDao.getInstance().Provedor.Comando(sSql.ToString()))
-                {
-                    comando.Parameters.Add(ValidaObjeto("@grupoRepId", grupoRepId));
-                    comando.Parameters.Add(ValidaObjeto("@empregadoid", empregadoEnt.EmpregadoId));
-                    comando.Parameters.Add(ValidaObjeto("@Cartao", cartaoBaixado));
-
-                    retorno = ExecuteNonQuery(comando);
-                }
-            }
-            catch (OleDbException ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            catch (Exception ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-
-            return retorno;
-        }
-        /// <summary>
-        /// Looks for a different employee of the same employer in the group who holds this badge.
-        /// It uses the same tecnologia-to-column mapping as ZerarCartaoTecnologiaSenior. Only the
-        /// first row is read. When nothing matches, a new, unfilled entity is returned.
-        /// </summary>
-        public Bi.Entidade.Empregado PesquisarEmpregadoPorCartaoTecnologiaSenior(Bi.Entidade.Empregado empregadoEnt, string cartao, int tecnologia, int grupoRepId)
-        {
-            DbDataReader reader = null;
-            var retorno = new Bi.Entidade.Empregado();
-            var  sSql = @"SELECT E.empregadoId,E.nome,E.Pis, 
-                                         E.nomeExibicao,
-                                         G.numero, 
-                                         G.numeroBarras, 
-                                         G.numeroProx, 
-                                         G.senha,
-                                         E.verificaBIO,
-                                         E.PersonId 
-                                 FROM Empregado E 
-                                 Inner join GrupoRepXusuario G 
-                                 ON E.empregadoId = G.empregadoId
-                                 WHERE G.GrupoRepId = @grupoRepId ";
-
-            switch (tecnologia)
-            {
-                case 3:
-                    // Keep these branches in step with ZerarCartaoTecnologiaSenior, so the lookup
-                    // checks the same column that gets cleared.
-                    sSql += " AND E.EmpregadoId <> @empregadoid AND G.Numero = @Cartao AND E.empregadorId = @empregadorid ";
-                    break;
-                case 2:
-                    sSql += " AND E.EmpregadoId <> @empregadoid AND G.NumeroProx = @Cartao AND E.empregadorId = @empregadorid ";
-                    break;
-                default:
-                    sSql += " AND E.EmpregadoId <> @empregadoid AND G.NumeroBarras = @Cartao AND E.empregadorId = @empregadorid ";
-                    break;
-            }
-
-            try
-            {
-                using (var comando = ConexaoDao.getInstance().Provedor.Comando(sSql.ToString()))
-                {
-                    comando.Parameters.Add(ValidaObjeto("@grupoRepId", grupoRepId));
-                    comando.Parameters.Add(ValidaObjeto("@empregadoid", empregadoEnt.EmpregadoId));
-                    comando.Parameters.Add(ValidaObjeto("@Cartao", cartao));
-                    comando.Parameters.Add(ValidaObjeto("@empregadorId", empregadoEnt.EmpregadorId));
-                    reader = ExecuteDataReader(comando);
-                    if (reader.Read())
+                    // Each item has its own handlers, so the outer catch only sees what
+                    // TratarOleExcepTion or TratarExceptionBase let through.
+                    try
                     {
-                        retorno.EmpregadoId = reader.GetInt32(0);
-                        retorno.Nome = reader[1] is DBNull ? "" : reader.GetString(1).ToUpper();
-                        retorno.Pis = FormatarPis(reader[2] is DBNull ? "" : reader.GetString(2));
-                        retorno.NomeExibicao = reader[3] is DBNull ? "" : reader.GetString(3).ToUpper();
-                        retorno.Cartao = Convert.ToUInt64(reader[4] is DBNull ? 0 : reader.GetDecimal(4));
-                        retorno.CartaoBarras = Convert.ToUInt64(reader[5] is DBNull ? 0 : reader.GetDecimal(5));
-                        retorno.CartaoProx = Convert.ToUInt64(reader[6] is DBNull ? 0 : reader.GetDecimal(6));
-                        retorno.Senha = reader[7] is DBNull ? "" : reader.GetString(7);
-                        retorno.VerificaBiometria = !(reader[8] is DBNull) && Convert.ToBoolean(reader.GetValue(8));
-                        retorno.PersonId = reader[9] is DBNull ? "" : reader.GetString(9);
-                        // EmpregadorId is not selected; it is copied from the input, which the
-                        // query already required to match.
-                        retorno.EmpregadorId = empregadoEnt.EmpregadorId;
-                    }
-                }
-            }
-            catch (OleDbException ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            catch (Exception ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            finally
-            {
-                if (reader != null) reader.Close();
-            }
-            return retorno;
-        }
-        /// <summary>
-        /// Returns the names of the group's employees whose CPF is empty, NULL or contains eleven
-        /// zeros in a row. A NULL name is listed as "Nome vazio". An empty list means every CPF is
-        /// filled.
-        /// </summary>
-        public List<string> VerificarSeExisteCpfEmBrancoSenior(int grupoRepId)
-        {
-            var retorno = new List<string>();
-            var sSql = @"SELECT nome FROM Empregado WHERE (cpf = '' or cpf is null or CPF like '%00000000000%') 
-                                        AND empregadoId in 
-                                                (select empregadoId from GrupoRepXusuario Where GrupoRepId = @GrupoRepId) ";
-            try
-            {
-                using (var comando = ConexaoDao.getInstance().Provedor.Comando(sSql))
-                {
-                    comando.Parameters.Add(ValidaObjeto("@GrupoRepId", grupoRepId));
-                    using (var reader = ExecuteDataReader(comando))
-                    {
-                        while (reader.Read())
+                        using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
                         {
-                            retorno.Add(reader.GetValue(0) is DBNull ? "Nome vazio" : reader.GetString(0));
-                        }
-                    }
-                }
-            }
-            catch (OleDbException ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            catch (Exception ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
 
-            return retorno;
-        }
+                            cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
+                            cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
+                            cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
+                            cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
+                            cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
+                            cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
+                            cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
+                            cmd.Parameters.Add(ValidaDecimal("@matricula", empregadoEnt.Matricula));
+                            cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
+                            cmd.Parameters.Add(ValidaString("@Cpf", empregadoEnt.Cpf, 11));
 
-        /// <summary>
-        /// Loads an employer's staff in the group for sending to a clock. Card and Teclado are set
-        /// for the terminal type, and rows are sorted by the matching badge column.
-        /// </summary>
-        public List<Bi.Entidade.Empregado> RecuperarEmpregadosDBByEmpregadorSenior(int empregadorId, int TerminalId, int grupoRepId)
-        {
-            DbDataReader reader = null;
-            var retorno = new List<Bi.Entidade.Empregado>();
-            // Declared outside the loop so the catch below can see the last validation text.
-            string erroLogFile = "";
 
-            var sSql = @"SELECT E.empregadoId,
-                                    E.nome,
-                                    E.Pis,
-                                    E.nomeExibicao,
-                                    G.numero, 
-                                    G.senha, 
-                                    E.verificaBIO,
-                                    E.Teclado,
-                                    G.numeroProx,
-                                    G.numeroBarras 
-                              FROM Empregado E Inner Join GrupoRepXusuario G
-                              ON E.empregadoId = G.empregadoId                                  
-                              WHERE 
-                                    G.GrupoRepId = @grupoRepId AND
-                                    E.empregadorId = @empregadorid  " + OrdernarCartao(TerminalId);
+                            reg = ExecuteNonQuery(cmd);
 
-            try
-            {
-                using (var comando = ConexaoDao.getInstance().Provedor.Comando(sSql))
-                {
-                    comando.Parameters.Add(ValidaObjeto("@grupoRepId", grupoRepId));
-                    comando.Parameters.Add(ValidaObjeto("@empregadorid", empregadorId));
-                    reader = ExecuteDataReader(comando);
-
-                    while (reader.Read())
-                    {
-                        var empregadoEnt = new Bi.Entidade.Empregado
-                        {
-                            EmpregadoId = reader.GetInt32(0),
-                            Nome = reader[1] is DBNull ? "" : RemoveCaracteresInvalidos(reader.GetString(1)).ToUpper(),
-                            Pis = reader[2] is DBNull ? "" : reader.GetString(2),
-                            NomeExibicao = reader[3] is DBNull ? "" : RemoveCaracteresInvalidos(reader.GetString(3)).ToUpper(),
-                            Cartao = Convert.ToUInt64(reader[4] is DBNull ? 0 : reader.GetDecimal(4)),
-                            Senha = reader[5] is DBNull ? "" : reader.GetString(5),
-                            VerificaBiometria = !(reader[6] is DBNull) && Convert.ToBoolean(reader.GetValue(6)),
-                            Teclado = Convert.ToUInt64(reader[7] is DBNull ? 0 : reader.GetDecimal(7)),
-                            CartaoProx = Convert.ToUInt64(reader[8] is DBNull ? 0 : reader.GetDecimal(8)),
-                            CartaoBarras = Convert.ToUInt64(reader[9] is DBNull ? 0 : reader.GetDecimal(9))
-                        };
-                        // This must run before validation, so validation sees the badge chosen for
-                        // this terminal type rather than the raw numero column.
-                        CarregarCartao(TerminalId, empregadoEnt);
-
-                        // The field points at the list being built. At this moment it holds the
-                        // earlier rows, not the current one.
-                        listaEmpregadoAux = retorno;
-                        //Caso não esteja no modo via arquivo verificar os parametros o empregado
-                        if (!RegistrySingleton.GetInstance().COLETA_ARQUIVO_AFD)
-                        {
-                            // erroLogFile is overwritten on every row, so it holds the result for
-                            // the latest validated row.
-                            erroLogFile = ValidaParametrosEmpregado(empregadoEnt, false);
-
-                            if (erroLogFile != "")
+                            if (reg > 0)
                             {
-                                CreateLogFile(erroLogFile);
+                                totalInseridos++;
+                                // The new key is read back by PIS and employer rather than
+                                // returned by the INSERT, and only when a row was written.
+                                // Otherwise EmpregadoId keeps whatever the entity held before.
+                                empregadoEnt.EmpregadoId = PesquisarUltimoIdEmpregado(empregadoEnt.Pis, empregadoEnt.EmpregadorId);
                             }
+
+                            #region Progress Bar
+
+                            // intFlagBar reaches 1000 on the 1000th item, so this extra
+                            // notification fires on the next item and the counter then resets.
+                            // With 2500 items it fires at positions 1001 and 2002, in addition to
+                            // the per-item call below.
+                            if (intFlagBar == 1000)
+                            {
+                                if (OnNotificarProgressBar != null)
+                                {
+                                    NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
+
+                                    OnNotificarProgressBar(OnNotificarProgressBar, args);
+                                }
+
+                                intFlagBar = 0;
+                            }
+                            else
+                            {
+                                intFlagBar++;
+                            }
+
+                            #endregion
+                        }
+                    }
+                    catch (OleDbException ex)
+                    {
+                        TratarOleExcepTion(ex);
+                    }
+                    catch (Exception ex)
+                    {
+                        TratarExceptionBase(ex);
+                    }
+
+
+
+                    #region Progress Bar
+
+                    // Runs for every item after its own try, whether or not the insert affected a
+                    // row.
+                    if (OnNotificarProgressBar != null)
+                    {
+                        NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
+
+                        OnNotificarProgressBar(OnNotificarProgressBar, args);
+                    }
+
+                    #endregion
+                }
+            }
+            catch (Exception)
+            {
+                CancelarTransacao();
+                throw;
+            }
+            finally
+            {
+                ComitarTransacao();
+            }
+            return totalInseridos;
+        }
+        #endregion
+
+        #region AlterarListaEmpregados
+        public int AlterarListaEmpregados(List<Bi.Entidade.Empregado> listaEmpregados)
+        {
+            int reg = 0;
+            int totalAlterados = 0;
+            int progressBar = 0;
+            int intFlagBar = 0;
+
+            string sql = "";
+
+            // Rows are matched on the PIS and employer the entity carries, and SET writes that
+            // same PIS back. So this method cannot change an employee's PIS, and Matricula is left
+            // untouched.
+            sql = "UPDATE Empregado SET nome = @nome, nomeExibicao = @nomeexibicao , Pis = @pis ,empregadorId = @empregadorid,verificaBIO = @verificabio,personId = @personid,Teclado = @teclado, duplaVerificacao = @duplaVerificacao, Cpf = @Cpf" +
+                   "  WHERE Pis = @pisWhere and EmpregadorId = @empregadoridWhere";
+            try
+            {
+
+                foreach (Bi.Entidade.Empregado empregadoEnt in listaEmpregados)
+                {
+                    progressBar++;
+                    try
+                    {
+                        using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+                        {
+                            cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
+                            cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
+                            cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
+                            cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
+                            cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
+                            cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
+                            cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
+                            cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
+                            cmd.Parameters.Add(ValidaString("@Cpf", empregadoEnt.Cpf, 11));
+                            cmd.Parameters.Add(ValidaString("@pisWhere", empregadoEnt.Pis, 20));
+                            cmd.Parameters.Add(ValidaObjeto("@empregadoridWhere", empregadoEnt.EmpregadorId));
+                            // The id is looked up with the same PIS and employer that the WHERE
+                            // clause matches. Neither key column changes, so reading it before the
+                            // UPDATE finds the same row.
+                            empregadoEnt.EmpregadoId = PesquisarIdEmpregadoPorPis(empregadoEnt.Pis, empregadoEnt.EmpregadorId);
+                            reg = ExecuteNonQuery(cmd);
+
+                            // A PIS not registered for that employer matches no row; the item is
+                            // skipped in the count and no exception is raised.
+                            if (reg > 0)
+                            {
+                                totalAlterados++;
+
+                            }
+
+                            #region Progress Bar
+
+                            if (intFlagBar == 1000)
+                            {
+                                if (OnNotificarProgressBar != null)
+                                {
+                                    NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
+
+                                    OnNotificarProgressBar(OnNotificarProgressBar, args);
+                                }
+
+                                intFlagBar = 0;
+                            }
+                            else
+                            {
+                                intFlagBar++;
+                            }
+
+                            #endregion
+                        }
+                    }
+                    catch (OleDbException ex)
+                    {
+                        TratarOleExcepTion(ex);
+                    }
+                    catch (Exception ex)
+                    {
+                        TratarExceptionBase(ex);
+                    }
+
+
+
+
+                    #region Progress Bar
+
+                    if (OnNotificarProgressBar != null)
+                    {
+                        NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
+
+                        OnNotificarProgressBar(OnNotificarProgressBar, args);
+                    }
+
+                    #endregion
+                }
+            }
+            catch
+            {
+                throw;
+            }
+            finally
+            {
+                ComitarTransacao();
+            }
+
+            return totalAlterados;
+        }
+        #endregion
+
+        #region ExcluirListaEmpregados
+        /// <summary>
+        /// Método que deleta uma lista de empregados
+        /// Aviso: Não apaga o EmpregadoGrupo de acordo com os parametros informados pelo usuario
+        /// </summary>
+        public int ExcluirListaEmpregados(List<Bi.Entidade.Empregado> listaEmpregados)
+        {
+            int reg = 0;
+            int totalExcluidos = 0;
+            int progressBar = 0;
+            int intFlagBar = 0;
+
+            string sql = "DELETE FROM Empregado WHERE PIS = @pis and EmpregadorId = @empregadorid";
+            try
+            {
+                foreach (Bi.Entidade.Empregado empregadoEnt in listaEmpregados)
+                {
+                    progressBar++;
+
+                    using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+                    {
+                        // Parameters are built outside the per-item try, so an exception here
+                        // bypasses the item handlers and leaves through the outer catch, ending
+                        // the batch.
+                        cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 20));
+                        cmd.Parameters.Add(ValidaObjeto("@empregadorid", empregadoEnt.EmpregadorId));
+                        try
+                        {
+                            reg = ExecuteNonQuery(cmd);
+
+                            if (reg > 0)
+                            {
+                                totalExcluidos++;
+                            }
+
+                            #region Progress Bar
+
+                            if (intFlagBar == 1000)
+                            {
+                                if (OnNotificarProgressBar != null)
+                                {
+                                    NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
+
+                                    OnNotificarProgressBar(OnNotificarProgressBar, args);
+                                }
+
+                                intFlagBar = 0;
+                            }
+                            else
+                            {
+                                intFlagBar++;
+                            }
+
+                            #endregion
+                        }
+                        catch (OleDbException ex)
+                        {
+                            TratarOleExcepTion(ex);
+                        }
+                        catch (Exception ex)
+                        {
+                            TratarExceptionBase(ex);
                         }
 
-                        // The row is added even when validation produced an error text. That text
-                        // only goes to the log.
-                        retorno.Add(empregadoEnt);
+
+
+                        #region Progress Bar
+
+                        if (OnNotificarProgressBar != null)
+                        {
+                            NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
+
+                            OnNotificarProgressBar(OnNotificarProgressBar, args);
+                        }
+
+                        #endregion
+                    }
+
+                }
+            }
+            catch (Exception)
+            {
+
+                throw;
+            }
+            return totalExcluidos;
+        }
+        #endregion
+
+        #region InserirListaEmpregadosComID
+        /// <summary>
+        /// Insere lista de empregados com o ID do Empregado
+        /// </summary>
+        public int InserirListaEmpregadosComID(List<Bi.Entidade.Empregado> listaEmpregados)
+        {
+            int reg = 0;
+            int totalInseridos = 0;
+            int progressBar = 0;
+            DbDataReader reader = null;
+            int intFlagBar = 0;
+
+            string strSql = "";
+            string strSql1 = "";
+            string strSqlOff = "";
+            string sqlReader = "";
+            string sqlReseedIdentity = "";
+            int codEmpregado = 0;
+
+
+
+            IniciarTransacao();
+
+
+            strSql1 = "SET IDENTITY_INSERT [GerenciadorInnerRep].[dbo].[Empregado] ON ";
+
+
+
+            strSql = "INSERT INTO Empregado (nome, nomeExibicao, Pis,empregadorId,verificaBIO,personId,empregadoId,Teclado,duplaVerificacao, Cpf) VALUES( @nome, @nomeexibicao,@pis,@empregadorid,@verificabio,@personid,@empregadoid,@teclado,@duplaVerificacao, @Cpf)";
+
+
+
+            strSqlOff = " SET IDENTITY_INSERT [GerenciadorInnerRep].[dbo].[Empregado] OFF ";
+
+            string sqlCon = strSql1 + strSql + strSqlOff;
+
+
+
+            sqlReader = "SELECT MAX(empregadoId) FROM Empregado";
+
+            sqlReseedIdentity = "DBCC CHECKIDENT (Empregado, RESEED, ";
+
+            try
+            {
+                // Auto-numbering is switched off so the explicit empregadoId values in this INSERT
+                // are stored as given.
+                DesabilitarAutonumeracao("Empregado");
+
+                foreach (Bi.Entidade.Empregado empregadoEnt in listaEmpregados)
+                {
+                    progressBar++;
+
+                    using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(strSql))
+                    {
+                        cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
+                        cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
+                        cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
+                        cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
+                        cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
+                        cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
+                        cmd.Parameters.Add(ValidaInteiro("@empregadoid", empregadoEnt.EmpregadoId));
+                        cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
+                        cmd.Parameters.Add(ValidaDecimal("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
+                        cmd.Parameters.Add(ValidaString("@Cpf", empregadoEnt.Cpf,14));
+
+                        try
+                        {
+                            reg = ExecuteNonQuery(cmd);
+
+                            if (reg > 0)
+                            {
+                                totalInseridos++;
+                            }
+                            #region Progress Bar
+
+                            if (intFlagBar == 1000)
+                            {
+                                if (OnNotificarProgressBar != null)
+                                {
+                                    NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
+
+                                    OnNotificarProgressBar(OnNotificarProgressBar, args);
+                                }
+
+                                intFlagBar = 0;
+                            }
+                            else
+                            {
+                                intFlagBar++;
+                            }
+
+                            #endregion
+                        }
+                        catch (OleDbException ex)
+                        {
+                            TratarOleExcepTion(ex);
+                        }
+                        catch (Exception ex)
+                        {
+                            TratarExceptionBase(ex);
+                        }
+
+                        #region Progress Bar
+
+                        if (OnNotificarProgressBar != null)
+                        {
+                            NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
+
+                            OnNotificarProgressBar(OnNotificarProgressBar, args);
+                        }
+
+                        #endregion
+
+                    }
+                }
+                // Reached only when the loop finished without an exception escaping it; an
+                // exception jumps straight to the catch below without passing this line.
+                HabilitarAutonumeracao("Empregado");
+            }
+            catch (Exception)
+            {
+                CancelarTransacao();
+                throw;
+            }
+            finally
+            {
+                ComitarTransacao();
+            }
+
+            // Runs after the commit, so MAX includes the ids just inserted.
+            try
+            {
+                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlReader))
+                {
+                    reader = ExecuteDataReader(cmd);
+
+                    // MAX yields a single row, so this loop reads at most one value. codEmpregado
+                    // stays 0 if no row is read or the handlers swallow an error.
+                    while (reader.Read())
+                    {
+                        codEmpregado = reader.GetInt32(0);
+
                     }
                 }
             }
             catch (OleDbException ex)
             {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
+                TratarOleExcepTion(ex);
             }
             catch (Exception ex)
             {
-                // With no validation text pending, the usual policy applies. Otherwise the
-                // validation text becomes the message and the exception is always rethrown,
-                // whatever the policy says.
-                if (erroLogFile == "")
+                TratarExceptionBase(ex);
+            }
+            finally
+            {
+                if (reader != null)
                 {
-                    string errorMessage = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
-                    ex.Data.Add("mensagem", errorMessage);
-                    bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                    if (rethrow) { throw; }
+                    reader.Close();
                 }
-                else
+            }
+
+            // For example, with a highest id of 250 the text becomes "DBCC CHECKIDENT (Empregado,
+            // RESEED, 250)". For a table that has rows and an increment of 1, SQL Server then
+            // hands out 251 as the next generated id.
+            sqlReseedIdentity = sqlReseedIdentity + codEmpregado.ToString() + ")";
+
+            try
+            {
+                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlReseedIdentity))
                 {
-                    var errorMessage = erroLogFile;
-                    ex.Data.Add("mensagem", errorMessage);
+                    ExecuteNonQuery(cmd);
+                }
+            }
+            catch (OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch (Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+
+
+            return totalInseridos;
+
+        }
+        #endregion
+
+
+        #endregion
+
+        #region Métodos Utilizados no CadastroUsuarioSeniorWEM
+
+        #region InserirEmpregadoPorEmpregadorSenior
+
+        public int InserirEmpregadoPorEmpregadorSenior(Bi.Entidade.Empregado empregadoEnt)
+        {
+            int reg = 0;
+            string sql = "";
+
+            // Matricula is not in this column list, unlike InserirEmpregadoPorEmpregador, so a new
+            // row gets the column default or NULL for it.
+            sql = @"INSERT INTO Empregado (nome,
+                                                 nomeExibicao, Pis,empregadorId,verificaBIO,
+                                                 PersonId,Teclado,
+                                                 duplaverificacao,cpf) 
+                                           VALUES(@nome,@nomeexibicao,@pis,@empregadorid,@verificabio,
+                                                 @personid,@teclado,
+                                                 @duplaverificacao, @cpf)";
+
+            using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+            {
+                try
+                {
+
+
+
+                    cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
+                    cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
+                    cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
+                    cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
+                    cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
+                    cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
+                    cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
+
+                    cmd.Parameters.Add(ValidaBIT("@duplaverificacao", empregadoEnt.DuplaVerificacao));
+
+                    cmd.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf));
+
+
+                    reg = ExecuteNonQuery(cmd);
+
+                    if (reg > 0)
+                        empregadoEnt.EmpregadoId = PesquisarUltimoIdEmpregadoSenior(empregadoEnt);
+
+                    // The commit is reached only after both the insert and the id lookup returned.
+                    // Any exception skips it and goes to the handlers.
+                    ComitarTransacao();
+                }
+                catch (OleDbException ex)
+                {
+                    TratarOleExcepTion(ex);
+                }
+                catch (Exception ex)
+                {
+                    TratarExceptionBase(ex);
+                }
+
+            }
+
+            return reg;
+        }
+
+        #endregion
+
+        #region PesquisarUltimoIdEmpregadoSenior
+        public int PesquisarUltimoIdEmpregadoSenior(Bi.Entidade.Empregado empregadoEnt)
+        {
+            int operacao = 0;
+            object temp = null;
+            string sql = "";
+
+            // When several rows share the same PIS and employer, MAX picks the highest id among
+            // them.
+            sql = "SELECT Max(empregadoId) FROM Empregado  Where EmpregadorId = @empregadorid  AND Pis = @pis";
+
+            try
+            {
+                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+                {
+                    cmd.Parameters.Add(ValidaObjeto("@empregadorid", empregadoEnt.EmpregadorId));
+                    cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis,12));
+
+
+
+                    temp = RetornarPrimeiroCampo(cmd);
+
+                    // 0 is returned when RetornarPrimeiroCampo yields null, or when the handlers
+                    // swallow an error.
+                    if (temp != null)
+                    {
+                        operacao = (int)temp;
+                    }
+                }
+            }
+            catch (OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch (Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+
+            return operacao;
+        }
+        #endregion
+
+        #region AtualizarEmpregadoSenior
+        public int AtualizarEmpregadoSenior(Bi.Entidade.Empregado empregadoEnt)
+        {
+            int reg = 0;
+            string sql = "";
+
+            // Keyed on empregadoId, so unlike the batch update this one can change the PIS.
+            // empregadorId is not in the SET list and keeps its stored value.
+            sql = @"UPDATE Empregado SET 
+                          nome = @nome,
+                          nomeExibicao = @nomeexibicao,
+                          pis = @pis,
+                          verificaBIO = @verificabio,
+                          personId = @personid,
+                          Teclado = @teclado,
+                          Matricula = @Matricula,
+                         duplaVerificacao = @duplaVerificacao,
+                         cpf = @cpf
+                         WHERE empregadoId = @empregadoid ";
+
+            try
+            {
+                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+                {
+                    cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
+                    cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
+                    cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
+                    cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
+                    cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
+                    cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
+                    cmd.Parameters.Add(ValidaString("@Matricula", empregadoEnt.Matricula));
+                    cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
+                    cmd.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf));
+
+                cmd.Parameters.Add(ValidaInteiro("@empregadoid", empregadoEnt.EmpregadoId));
+                    reg = ExecuteNonQuery(cmd);
+                }
+                }
+            catch (OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch (Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+
+            return reg;
+        }
+        #endregion
+
+        #region RemoverCartaoBarrasSenior
+        public int RemoverCartaoBarrasEmpSenior(Bi.Entidade.Empregado empregadoEnt, int grupoRepId)
+        {
+            int reg = 0;
+            string sql = "";
+
+            // Clears the bar-code number only where the stored value still equals the entity's
+            // CartaoBarras. A card already replaced in that group is therefore left alone, and 0
+            // is read back as "no number" by the listing. The result is the count of rows cleared,
+            // and 0 means nothing matched.
+            sql = @"Update GrupoRepXusuario
+                            set numeroBarras = 0 
+                          Where 
+                            GrupoRepId = @grupoRepId AND
+                            numeroBarras = @numeroBarras
+                            And EmpregadoID in 
+                                    (Select EmpregadoID from Empregado Where personId = @personId)";
+
+            try
+            {
+                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+                {
+                    cmd.Parameters.Add(ValidaInteiro("@grupoRepId", grupoRepId));
+                    cmd.Parameters.Add(ValidaString("@personId", empregadoEnt.PersonId));
+                    cmd.Parameters.Add(ValidaDecimal("@numeroBarras", empregadoEnt.CartaoBarras));
+
+                    reg = ExecuteNonQuery(cmd);
+                }
+            }
+            catch (OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch (Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            return reg;
+
+        }
+        #endregion
+
+        #region RemoverCartaoProximidadeSenior
+        public int RemoverCartaoProxEmpSenior(Bi.Entidade.Empregado empregadoEnt, int grupoRepId)
+        {
+            int reg = 0;
+            string sql = "";
+
+            // Same rule for the proximity card: it is cleared only while the stored numeroProx
+            // still equals CartaoProx, and only within the given group.
+            sql = @"Update GrupoRepXusuario
+                            set numeroProx = 0 
+                            Where 
+                            GrupoRepId = @grupoRepId AND
+                            numeroProx = @numeroProx
+                            And EmpregadoID in (Select EmpregadoID from Empregado Where personId = @personId)";
+
+            try
+            {
+                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+                {
+
+                    cmd.Parameters.Add(ValidaInteiro("@grupoRepId", grupoRepId));
+                    cmd.Parameters.Add(ValidaString("@personId", empregadoEnt.PersonId));
+                    cmd.Parameters.Add(ValidaDecimal("@numeroProx", empregadoEnt.CartaoProx));
+                    reg = ExecuteNonQuery(cmd);
+                }
+            }
+            catch (OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch (Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            return reg;
+        }
+        #endregion
+
+        #region RemoverCartaoSmartSenior
+        public int RemoverCartaoSmartEmpSenior(Bi.Entidade.Empregado empregadoEnt, int grupoRepId)
+        {
+            int reg = 0;
+            string sql = "";
+
+            // Same rule for the numero column: it is cleared only while the stored value still
+            // equals Cartao, within the given group and for employees with this personId.
+            sql = @"UPDATE GrupoRepXusuario
+                         SET numero = 0
+                       WHERE GrupoRepId = @grupoRepId
+                         AND numero = @numero
+                         AND EmpregadoID IN
+                             (SELECT EmpregadoID
+                                FROM Empregado
+                               WHERE personId = @personId)";
+
+            try
+            {
+                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+                {
+                    cmd.Parameters.Add(ValidaInteiro("@grupoRepId", grupoRepId));
+                    cmd.Parameters.Add(ValidaDecimal("@numero", empregadoEnt.Cartao));
+                    cmd.Parameters.Add(ValidaString("@personId", empregadoEnt.PersonId));
+
+                    reg = ExecuteNonQuery(cmd);
+                }
+            }
+            catch (OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch (Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            return reg;
+        }
+
+        #endregion     
+        #region PesquisarEmpregadosPorEmpregadorSenior
+        public virtual SortableBindingList<Bi.Entidade.Empregado> PesquisarEmpregadosPorEmpregadorSenior(int grupoRepId)
+        {
+            DbDataReader reader = null;
+            SortableBindingList<Bi.Entidade.Empregado> lista = new SortableBindingList<Bi.Entidade.Empregado>();
+
+            // The mapping below reads columns by position, so reordering or adding columns here
+            // must be matched by the reader indexes. The inner join lists only employees that have
+            // a row in the given group.
+            string sql = @"SELECT  E.empregadoId,
+                                      E.nome,
+                                      E.Pis,
+                                      E.nomeExibicao,
+                                      G.numero,
+                                      G.senha,
+                                      E.verificaBIO,
+                                      E.PersonId,
+                                      E.Teclado,
+                                      G.NumeroProx,
+                                      G.NumeroBarras,
+                                      E.empregadorId,
+                                      E.duplaVerificacao,
+                                      E.CPF
+                              FROM Empregado E Inner Join GrupoRepxUsuario G
+                              ON E.empregadoId = G.empregadoId
+                              WHERE GrupoRepId = @GrupoRepId";
+            try
+            {
+
+
+
+                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+                {
+
+                    cmd.Parameters.Add(ValidaObjeto("@GrupoRepId", grupoRepId));
+
+                    reader = ExecuteDataReader(cmd);
+
+                    while (reader.Read())
+                    {
+                        Bi.Entidade.Empregado empregadoEnt = new Bi.Entidade.Empregado();
+                        // empregadoId and empregadorId are read with no DBNull check, so these
+                        // columns must not be NULL for any listed row.
+                        empregadoEnt.EmpregadoId = reader.GetInt32(0);
+                        // Names are uppercased on read. NULL text columns become empty strings and
+                        // NULL numbers become 0.
+                        empregadoEnt.Nome = (reader[1] is DBNull) ? "" : reader.GetString(1).ToUpper();
+                        empregadoEnt.Pis = FormatarPis((reader[2] is DBNull) ? "" : reader.GetString(2));
+                        empregadoEnt.NomeExibicao = (reader[3] is DBNull) ? "" : reader.GetString(3).ToUpper();
+                        // Card numbers are stored as decimals and converted to UInt64. A negative
+                        // stored value makes Convert.ToUInt64 throw OverflowException, and a
+                        // fractional one is rounded.
+                        empregadoEnt.Cartao = Convert.ToUInt64((reader[4] is DBNull) ? 0 : reader.GetDecimal(4));
+                        empregadoEnt.Senha = (reader[5] is DBNull) ? "" : reader.GetString(5);
+                        // A NULL flag is read as false, so NULL and an explicit false look the
+                        // same to callers.
+                        empregadoEnt.VerificaBiometria = !(reader[6] is DBNull) && (Convert.ToBoolean(reader.GetValue(6)));
+                        empregadoEnt.PersonId = ((reader[7] is DBNull) ? "" : reader.GetString(7));
+                        empregadoEnt.Teclado = Convert.ToUInt64((reader[8] is DBNull) ? 0 : reader.GetDecimal(8));
+                        empregadoEnt.CartaoProx = Convert.ToUInt64((reader[9] is DBNull) ? 0 : reader.GetDecimal(9));
+                        empregadoEnt.CartaoBarras = Convert.ToUInt64((reader[10] is DBNull) ? 0 : reader.GetDecimal(10));
+                        empregadoEnt.EmpregadorId = reader.GetInt32(11);
+                        empregadoEnt.DuplaVerificacao = !(reader[12] is DBNull) && (Convert.ToBoolean(reader.GetValue(12)));
+                        // The CPF is reduced to digits, as in the other queries.
+                        empregadoEnt.Cpf = (reader[13] is DBNull) ? "" : empregadoEnt.somentenumeros(reader.GetString(13));
+
+
+
+                        lista.Add(empregadoEnt);
+
+
+                    }
+                }
+            }
+            catch (OleDbException ex)
+            {
+                // The message is attached under the key "mensagem" before the policy runs, and the
+                // policy's result alone decides whether the exception is rethrown.
+                string msg = Resources.errACONTECEU_ERRO_DB;
+                ex.Data.Add("mensagem", msg);
+                bool rethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
+
+                if (rethrow)
+                {
+                    throw;
+                }
+            }
+            catch (Exception ex)
+            {
+                string msg = Resources.errACONTECEU_ERRO_INESPERADO;
+                ex.Data.Add("mensagem", msg);
+                bool rethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
+
+                if (rethrow)
+                {
                     throw;
                 }
             }
             finally
             {
-                if (reader != null) reader.Close();
-            }
-            return retorno;
-        }
-        /// <summary>
-        /// For the listed types, this copies the barcode or proximity number into both Cartao and
-        /// Teclado. Other types keep numero and Teclado as read. The case groups must match
-        /// OrdernarCartao so the list is sorted by the number each employee actually gets.
-        /// </summary>
-        private static void CarregarCartao(int TerminalId, Bi.Entidade.Empregado empregadoEnt)
-        {
-            switch (TerminalId)
-            {
-                case (int)EnumTipoTecnologia.BARRAS:
-                case (int)EnumTipoTecnologia.TECLADO:
-                case (int)EnumTipoTecnologia.BIO_PROX:
-                case (int)EnumTipoTecnologia.BIO_BARRAS:
-                case (int)EnumTipoTecnologia.BIO_TECLADO:
-                case (int)EnumTipoTecnologia.BIO_FACIAL:
-                    empregadoEnt.Cartao = empregadoEnt.CartaoBarras;
-                    empregadoEnt.Teclado = empregadoEnt.CartaoBarras;
-                    break;
-                case (int)EnumTipoTecnologia.INNER_PROXIMIDADE:
-                case (int)EnumTipoTecnologia.OUTER_PROXIMIDADE:
-                case (int)EnumTipoTecnologia.SMARTCARD_PROXIMIDADE:
-                case (int)EnumTipoTecnologia.BIO_HIBRIDO:
-                    empregadoEnt.Cartao = empregadoEnt.CartaoProx;
-                    empregadoEnt.Teclado = empregadoEnt.CartaoProx;
-                    break;
-            }
-        }
-
-        /// <summary>
-        /// Returns the ORDER BY clause for the badge column CarregarCartao uses. The default sorts
-        /// by numero, which matches CarregarCartao leaving Cartao untouched.
-        /// </summary>
-        private static string OrdernarCartao(int TerminalId)
-        {
-            string retorno = " ";
-            switch (TerminalId)
-            {
-                case (int)EnumTipoTecnologia.BARRAS:
-                case (int)EnumTipoTecnologia.TECLADO:
-                case (int)EnumTipoTecnologia.BIO_PROX:
-                case (int)EnumTipoTecnologia.BIO_BARRAS:
-                case (int)EnumTipoTecnologia.BIO_TECLADO:
-                case (int)EnumTipoTecnologia.BIO_FACIAL:
-                    retorno = " Order by G.NumeroBarras";
-                    break;
-                case (int)EnumTipoTecnologia.INNER_PROXIMIDADE:
-                case (int)EnumTipoTecnologia.OUTER_PROXIMIDADE:
-                case (int)EnumTipoTecnologia.SMARTCARD_PROXIMIDADE:
-                case (int)EnumTipoTecnologia.BIO_HIBRIDO:
-                    retorno = " Order by G.NumeroProx";
-                    break;
-                default:
-                    retorno = " Order by G.numero";
-                    break;
-            }
-            return retorno;
-        }
-
-        /// <summary>
-        /// Returns the group's PIS values as stored, not passed through FormatarPis. A NULL becomes
-        /// "0". The order is the database's text order, so "10" sorts before "9".
-        /// </summary>
-        public List<string> PesquisarLstPISOrdenadaGrupoRepSenior(int grupoId)
-        {
-            DbDataReader reader = null;
-            var retorno = new List<string>();
-
-            var sSql = @"SELECT E.Pis
-                                FROM Empregado E
-                                INNER JOIN GrupoRepXusuario G
-                                    ON G.EmpregadoId = E.EmpregadoId
-                                WHERE G.GrupoRepId = @grupoRepId
-                                ORDER BY E.Pis";
-
-            try
-            {
-                using (var comando = ConexaoDao.getInstance().Provedor.Comando(sSql))
+                if (reader != null)
                 {
-                    comando.Parameters.Add(ValidaObjeto("@grupoRepId", grupoId));
-                    reader = ExecuteDataReader(comando);
-
-                    while (reader.Read())
-                    {
-                        // A NULL PIS is kept as "0" instead of being skipped, so the list has one
-                        // entry per linked employee.
-                        retorno.Add(reader[0] is DBNull ? "0" : reader.GetString(0));
-                    }
+                    reader.Close();
                 }
             }
-            catch (OleDbException ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            catch (Exception ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            finally
-            {
-                if (reader != null) reader.Close();
-            }
-
-            return retorno;
+            // When the policy swallows an error, the rows read up to that point are returned. The
+            // reader is closed in the finally block either way.
+            return lista;
         }
+        #endregion
 
-        /// <summary>
-        /// Returns the group's CPFs after Sonumeros. NULL values and values containing eleven zeros
-        /// in a row are filtered out in SQL. The sort uses the stored text, not the value after
-        /// Sonumeros.
-        /// </summary>
-        public List<string> PesquisarLstCPFOrdenadaGrupoRepSenior(int grupoId)
-        {
-            DbDataReader reader = null;
-            var entidade = new Empregado();
-            var retorno = new List<string>();
-      
-            var sSql = @"SELECT Cpf
-                              FROM Empregado
-                             WHERE empregadoId in 
-                                  (SELECT empregadoId 
-                                  FROM GrupoRepXusuario 
-                                  WHERE grupoRepId=@grupoRepId)  
-                                     AND CPF IS NOT NULL                                    
-                                    AND CPF NOT LIKE '%00000000000%'
-                             ORDER BY Cpf";
+        #endregion
 
-            try
-            {
-                using (var comando = ConexaoDao.getInstance().Provedor.Comando(sSql))
-                {
-                    comando.Parameters.Add(ValidaObjeto("@grupoRepId", grupoId));
-                    reader = ExecuteDataReader(comando);
-
-                    while (reader.Read())
-                    {
-                        var cpf = reader[0] is DBNull ? "0" : entidade.Sonumeros(reader.GetString(0));
-                        // Drops entries that come out blank, including CPFs stored as empty text,
-                        // which the SQL does not exclude.
-                        if (cpf.Trim().Length > 0)
-                        {
-                            retorno.Add(cpf);
-                        }
-                    }
-                }
-            }
-            catch (OleDbException ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            catch (Exception ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            finally
-            {
-                if (reader != null) reader.Close();
-            }
-
-            return retorno;
-
-        }
-
-        /// <summary>
-        /// Matches an employee of the same employer by PersonId, PIS or CPF. Any one is enough, and
-        /// only the first row is used. The result fills the given entity in place, and that same
-        /// instance is returned. With no match, the entity comes back unchanged.
-        /// </summary>
-        public Bi.Entidade.Empregado PesquisarEmpregadoPorPersonIdSenior(Bi.Entidade.Empregado empregadoEnt, int grupoRepId)
-        {
-            DbDataReader reader = null;
-            var sSql = @"SELECT E.empregadoID,
-                                     G.senha, 
-                                     G.Numero, 
-                                     G.NumeroProx, 
-                                     G.NumeroBarras  
-                             FROM Empregado E 
-                             Left Join GrupoRepXusuario G
-                             On E.EmpregadoID = G.EmpregadoId AND G.GrupoRepId = @GrupoRepId  
-                             WHERE 
-                                (
-                                        (E.personId = @personid OR 
-                                         E.Pis = @pis OR 
-                                         E.CPF = @cpf) 
-                                    AND EmpregadorId = @empregadorid)";
-
-            try
-            {
-                using (var comando = ConexaoDao.getInstance().Provedor.Comando(sSql))
-                {
-                    comando.Parameters.Add(ValidaInteiro("@GrupoRepId", grupoRepId));
-                    // The lengths passed to ValidaString limit each parameter; keep them
-                    // consistent with the columns.
-                    comando.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId.ToString(), 23));
-                    comando.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis.ToString(), 20));
-                    comando.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf.ToString(), 14));
-                    comando.Parameters.Add(ValidaObjeto("@empregadorid", empregadoEnt.EmpregadorId));
-
-                    reader = ExecuteDataReader(comando);
-
-
-                    if (reader.Read())
-                    {
-                        empregadoEnt.EmpregadoId = reader.GetInt32(0);
-                        // A NULL or empty password is replaced by a fixed default, so the employee
-                        // always gets a password.
-                        empregadoEnt.Senha = reader[1] is DBNull || reader.GetString(1) == "" ? "1234" : reader.GetString(1);
-                        // GetValue is used instead of GetDecimal, so any numeric column type
-                        // converts. NULL becomes 0, and a negative value throws OverflowException.
-                        empregadoEnt.Cartao = Convert.ToUInt64(reader[2] is DBNull ? 0 : reader.GetValue(2));
-                        empregadoEnt.CartaoProx = Convert.ToUInt64(reader[3] is DBNull ? 0 : reader.GetValue(3));
-                        empregadoEnt.CartaoBarras = Convert.ToUInt64(reader[4] is DBNull ? 0 : reader.GetValue(4));
-                    }
-                }
-            }
-            catch (OleDbException ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            catch (Exception ex)
-            {
-                string errorMessage = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", errorMessage);
-                bool rethrow = DExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow) { throw; }
-            }
-            finally
-            {
-                if (reader != null) reader.Close();
-            }
-
-            return empregadoEnt;
-        }
 
     }
 }

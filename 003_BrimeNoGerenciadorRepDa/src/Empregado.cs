@@ -1,981 +1,961 @@
-#region NameSpace
-using System;
 using System.Collections.Generic;
-using System.Data.Common;
+using System;
+using System.Data;
 using System.Data.OleDb;
-using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
+using System.Data.OracleClient;
+using System.Data.Common;
 
-using BrimeNo.GerenciadorRep.Bi.Entidade;
-using BrimeNo.GerenciadorRep.Da.Conexao;
-using BrimeNo.GerenciadorRep.Da.Properties;
-
+using BrimeNo.Framework.Core;
 using BrimeNo.Framework.Core.EventArgsCustomizados;
-using BrimeNo.GerenciadorRep.Ferramentas;
 
-#endregion
+using BrimeNo.GerenciadorRep.Bi;
+using BrimeNo.GerenciadorRep.Da.Conexao;
+using BrimeNo.GerenciadorRep.Bi.Entidade;
 
 namespace BrimeNo.GerenciadorRep.Da
 {
     public partial class Empregado : AcessoBanco
     {
+        #region Eventos e Objetos da classe
         /// <summary>
-        /// Raised by the batch methods with the 1-based position of the item being processed.
-        /// Handlers get one call per item, plus an extra call each time the thousand-item counter
-        /// rolls over.
+        /// Public list kept on the instance; nothing in this file reads or writes it.
         /// </summary>
-        public event EventHandler<NotificarProgressBarEventArgs> OnNotificarProgressBar;
-
         public List<Bi.Entidade.Empregado> listaEmpregadoAux = new List<Bi.Entidade.Empregado>();
 
-        #region InserirEmpregadoPorEmpregador
+        private EventHandler<NotificarProgressBarEventArgs> notificarProgressBar;
+
         /// <summary>
-        /// Método utilizado para inserir o empregado para o empregador informado
+        /// The explicit accessors wrap the private delegate so the batch methods can null-check it
+        /// and raise it directly.
         /// </summary>
-        public int InserirEmpregadoPorEmpregador(Bi.Entidade.Empregado empregadoEnt)
+        public event EventHandler<NotificarProgressBarEventArgs> OnNotificarProgressBar
         {
-            int reg = 0;
-            string sql = "";
+            add { notificarProgressBar += value; }
+            remove { notificarProgressBar -= value; }
+        }
+        #endregion Eventos e Objetos da classe
 
-            sql = "INSERT INTO Empregado (nome, nomeExibicao, Pis,empregadorId,verificaBIO,PersonId,Teclado, Matricula, duplaVerificacao, cpf) VALUES( @nome, @nomeexibicao,@pis,@empregadorid,@verificabio,@personid,@teclado, @Matricula, @duplaVerificacao,@cpf)";
+        public Empregado() { }
 
-            using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
-            {
+        #region Inserir Empregado
+        /// <summary>
+        /// Insere um empregado na tabela Empregado e em seguida no REP
+        /// </summary>
+        /// <param name="empregadoEnt">Objeto empregado</param>
+        /// <returns>Retorna a quantidade de linhas afetadas na operação</returns>
+        public int InserirEmpregado(Bi.Entidade.Empregado empregadoEnt)
+        {
+            int qtdLinhasAfetadas = 0;
+            string sqlCmd = "";
+
+            // SQL Server
+            sqlCmd = @"INSERT INTO Empregado ( nome, nomeExibicao, senha,Pis,verificaBIO,PersonId,Teclado,numero,numeroProx,numeroBarras) 
+                                               VALUES( @nome, @nomeexibicao,@senha,@pis,@verificabio,@personid,@teclado,@numero,@numeroprox,@numerobarras)";
+
+            // Criando o comando
+            using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+            { 
                 try
                 {
+                    // Inserindo o empregado e os parâmetros para o insert
                     cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
                     cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
+                    cmd.Parameters.Add(ValidaString("@senha", empregadoEnt.Senha, 4));
                     cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
-                    cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
                     cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
                     cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
                     cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
-                    cmd.Parameters.Add(ValidaString("@Matricula", empregadoEnt.Matricula));                    
-                    cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
-                    cmd.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf));
-                    reg = ExecuteNonQuery(cmd);
+                    cmd.Parameters.Add(ValidaDecimal("@numero", empregadoEnt.Cartao));
+                    cmd.Parameters.Add(ValidaDecimal("@numeroprox", empregadoEnt.CartaoProx));
+                    cmd.Parameters.Add(ValidaDecimal("@numerobarras", empregadoEnt.CartaoBarras));
 
-                    if (reg > 0)
+                    // Atribuindo o número de linhas afetadas pelo insert
+                    qtdLinhasAfetadas = ExecuteNonQuery(cmd);
+
+                    // Se a linha foi inserida, irá realizar a inserção no REP
+                    if (qtdLinhasAfetadas > 0)
                     {
-                        // The new key is read back by PIS and employer rather than returned by the
-                        // INSERT, and only when a row was written. Otherwise EmpregadoId keeps
-                        // whatever the entity held before.
+                        // Pegar o id do empregado após a inserção
                         empregadoEnt.EmpregadoId = PesquisarUltimoIdEmpregado(empregadoEnt.Pis, empregadoEnt.EmpregadorId);
-                    }
 
-
-                }
-                catch (OleDbException ex)
-                {
-                    TratarOleExcepTion(ex);
-                }
-                catch (Exception ex)
-                {
-                    TratarExceptionBase(ex);
-                }
-
-            }
-
-            return reg;
-
-        }
-        #endregion
-
-        #region Métodos Utilizados no Importador
-
-
-        #region InserirListaEmpregados
-        /// <summary>
-        /// Método que insere lista de empregados
-        /// </summary>
-        public int InserirListaEmpregados(List<Bi.Entidade.Empregado> listaEmpregados)
-        {
-
-            int reg = 0;
-            int totalInseridos = 0;
-            int progressBar = 0;
-            int intFlagBar = 0;
-
-            string sql = "INSERT INTO Empregado (nome, nomeExibicao, Pis,empregadorId,verificaBIO,personId,Teclado,matricula, duplaVerificacao, Cpf) VALUES( @nome, @nomeexibicao,@pis,@empregadorid,@verificabio,@personid,@teclado,@matricula, @duplaVerificacao, @Cpf)";
-            try
-            {
-                foreach (Bi.Entidade.Empregado empregadoEnt in listaEmpregados)
-                {
-                    // The position is counted before the item is tried, so items whose insert
-                    // fails still advance the value reported to the progress handlers.
-                    progressBar++;
-
-                    // Each item has its own handlers, so the outer catch only sees what
-                    // TratarOleExcepTion or TratarExceptionBase let through.
-                    try
-                    {
-                        using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+                        // Verificar se de fato o empregado foi inserido depois de pesquisar pegar o Id do empregado 
+                        if (qtdLinhasAfetadas > 0)
                         {
-
-                            cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
-                            cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
-                            cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
-                            cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
-                            cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
-                            cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
-                            cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
-                            cmd.Parameters.Add(ValidaDecimal("@matricula", empregadoEnt.Matricula));
-                            cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
-                            cmd.Parameters.Add(ValidaString("@Cpf", empregadoEnt.Cpf, 11));
-
-
-                            reg = ExecuteNonQuery(cmd);
-
-                            if (reg > 0)
-                            {
-                                totalInseridos++;
-                                // The new key is read back by PIS and employer rather than
-                                // returned by the INSERT, and only when a row was written.
-                                // Otherwise EmpregadoId keeps whatever the entity held before.
-                                empregadoEnt.EmpregadoId = PesquisarUltimoIdEmpregado(empregadoEnt.Pis, empregadoEnt.EmpregadorId);
-                            }
-
-                            #region Progress Bar
-
-                            // intFlagBar reaches 1000 on the 1000th item, so this extra
-                            // notification fires on the next item and the counter then resets.
-                            // With 2500 items it fires at positions 1001 and 2002, in addition to
-                            // the per-item call below.
-                            if (intFlagBar == 1000)
-                            {
-                                if (OnNotificarProgressBar != null)
-                                {
-                                    NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
-
-                                    OnNotificarProgressBar(OnNotificarProgressBar, args);
-                                }
-
-                                intFlagBar = 0;
-                            }
-                            else
-                            {
-                                intFlagBar++;
-                            }
-
-                            #endregion
+                            // The return value adds the REP rows to the Empregado row, so a full
+                            // success returns more than 1.
+                            qtdLinhasAfetadas += InserirRepEmpregado(empregadoEnt);
                         }
                     }
-                    catch (OleDbException ex)
-                    {
-                        TratarOleExcepTion(ex);
-                    }
-                    catch (Exception ex)
-                    {
-                        TratarExceptionBase(ex);
-                    }
 
-
-
-                    #region Progress Bar
-
-                    // Runs for every item after its own try, whether or not the insert affected a
-                    // row.
-                    if (OnNotificarProgressBar != null)
-                    {
-                        NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
-
-                        OnNotificarProgressBar(OnNotificarProgressBar, args);
-                    }
-
-                    #endregion
-                }
-            }
-            catch (Exception)
-            {
-                CancelarTransacao();
-                throw;
-            }
-            finally
-            {
-                ComitarTransacao();
-            }
-            return totalInseridos;
-        }
-        #endregion
-
-        #region AlterarListaEmpregados
-        public int AlterarListaEmpregados(List<Bi.Entidade.Empregado> listaEmpregados)
-        {
-            int reg = 0;
-            int totalAlterados = 0;
-            int progressBar = 0;
-            int intFlagBar = 0;
-
-            string sql = "";
-
-            // Rows are matched on the PIS and employer the entity carries, and SET writes that
-            // same PIS back. So this method cannot change an employee's PIS, and Matricula is left
-            // untouched.
-            sql = "UPDATE Empregado SET nome = @nome, nomeExibicao = @nomeexibicao , Pis = @pis ,empregadorId = @empregadorid,verificaBIO = @verificabio,personId = @personid,Teclado = @teclado, duplaVerificacao = @duplaVerificacao, Cpf = @Cpf" +
-                   "  WHERE Pis = @pisWhere and EmpregadorId = @empregadoridWhere";
-            try
-            {
-
-                foreach (Bi.Entidade.Empregado empregadoEnt in listaEmpregados)
-                {
-                    progressBar++;
-                    try
-                    {
-                        using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
-                        {
-                            cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
-                            cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
-                            cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
-                            cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
-                            cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
-                            cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
-                            cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
-                            cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
-                            cmd.Parameters.Add(ValidaString("@Cpf", empregadoEnt.Cpf, 11));
-                            cmd.Parameters.Add(ValidaString("@pisWhere", empregadoEnt.Pis, 20));
-                            cmd.Parameters.Add(ValidaObjeto("@empregadoridWhere", empregadoEnt.EmpregadorId));
-                            // The id is looked up with the same PIS and employer that the WHERE
-                            // clause matches. Neither key column changes, so reading it before the
-                            // UPDATE finds the same row.
-                            empregadoEnt.EmpregadoId = PesquisarIdEmpregadoPorPis(empregadoEnt.Pis, empregadoEnt.EmpregadorId);
-                            reg = ExecuteNonQuery(cmd);
-
-                            // A PIS not registered for that employer matches no row; the item is
-                            // skipped in the count and no exception is raised.
-                            if (reg > 0)
-                            {
-                                totalAlterados++;
-
-                            }
-
-                            #region Progress Bar
-
-                            if (intFlagBar == 1000)
-                            {
-                                if (OnNotificarProgressBar != null)
-                                {
-                                    NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
-
-                                    OnNotificarProgressBar(OnNotificarProgressBar, args);
-                                }
-
-                                intFlagBar = 0;
-                            }
-                            else
-                            {
-                                intFlagBar++;
-                            }
-
-                            #endregion
-                        }
-                    }
-                    catch (OleDbException ex)
-                    {
-                        TratarOleExcepTion(ex);
-                    }
-                    catch (Exception ex)
-                    {
-                        TratarExceptionBase(ex);
-                    }
-
-
-
-
-                    #region Progress Bar
-
-                    if (OnNotificarProgressBar != null)
-                    {
-                        NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
-
-                        OnNotificarProgressBar(OnNotificarProgressBar, args);
-                    }
-
-                    #endregion
-                }
-            }
-            catch
-            {
-                throw;
-            }
-            finally
-            {
-                ComitarTransacao();
-            }
-
-            return totalAlterados;
-        }
-        #endregion
-
-        #region ExcluirListaEmpregados
-        /// <summary>
-        /// Método que deleta uma lista de empregados
-        /// Aviso: Não apaga o EmpregadoGrupo de acordo com os parametros informados pelo usuario
-        /// </summary>
-        public int ExcluirListaEmpregados(List<Bi.Entidade.Empregado> listaEmpregados)
-        {
-            int reg = 0;
-            int totalExcluidos = 0;
-            int progressBar = 0;
-            int intFlagBar = 0;
-
-            string sql = "DELETE FROM Empregado WHERE PIS = @pis and EmpregadorId = @empregadorid";
-            try
-            {
-                foreach (Bi.Entidade.Empregado empregadoEnt in listaEmpregados)
-                {
-                    progressBar++;
-
-                    using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
-                    {
-                        // Parameters are built outside the per-item try, so an exception here
-                        // bypasses the item handlers and leaves through the outer catch, ending
-                        // the batch.
-                        cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 20));
-                        cmd.Parameters.Add(ValidaObjeto("@empregadorid", empregadoEnt.EmpregadorId));
-                        try
-                        {
-                            reg = ExecuteNonQuery(cmd);
-
-                            if (reg > 0)
-                            {
-                                totalExcluidos++;
-                            }
-
-                            #region Progress Bar
-
-                            if (intFlagBar == 1000)
-                            {
-                                if (OnNotificarProgressBar != null)
-                                {
-                                    NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
-
-                                    OnNotificarProgressBar(OnNotificarProgressBar, args);
-                                }
-
-                                intFlagBar = 0;
-                            }
-                            else
-                            {
-                                intFlagBar++;
-                            }
-
-                            #endregion
-                        }
-                        catch (OleDbException ex)
-                        {
-                            TratarOleExcepTion(ex);
-                        }
-                        catch (Exception ex)
-                        {
-                            TratarExceptionBase(ex);
-                        }
-
-
-
-                        #region Progress Bar
-
-                        if (OnNotificarProgressBar != null)
-                        {
-                            NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
-
-                            OnNotificarProgressBar(OnNotificarProgressBar, args);
-                        }
-
-                        #endregion
-                    }
-
-                }
-            }
-            catch (Exception)
-            {
-
-                throw;
-            }
-            return totalExcluidos;
-        }
-        #endregion
-
-        #region InserirListaEmpregadosComID
-        /// <summary>
-        /// Insere lista de empregados com o ID do Empregado
-        /// </summary>
-        public int InserirListaEmpregadosComID(List<Bi.Entidade.Empregado> listaEmpregados)
-        {
-            int reg = 0;
-            int totalInseridos = 0;
-            int progressBar = 0;
-            DbDataReader reader = null;
-            int intFlagBar = 0;
-
-            string strSql = "";
-            string strSql1 = "";
-            string strSqlOff = "";
-            string sqlReader = "";
-            string sqlReseedIdentity = "";
-            int codEmpregado = 0;
-
-
-
-            IniciarTransacao();
-
-
-            strSql1 = "SET IDENTITY_INSERT [GerenciadorInnerRep].[dbo].[Empregado] ON ";
-
-
-
-            strSql = "INSERT INTO Empregado (nome, nomeExibicao, Pis,empregadorId,verificaBIO,personId,empregadoId,Teclado,duplaVerificacao, Cpf) VALUES( @nome, @nomeexibicao,@pis,@empregadorid,@verificabio,@personid,@empregadoid,@teclado,@duplaVerificacao, @Cpf)";
-
-
-
-            strSqlOff = " SET IDENTITY_INSERT [GerenciadorInnerRep].[dbo].[Empregado] OFF ";
-
-            string sqlCon = strSql1 + strSql + strSqlOff;
-
-
-
-            sqlReader = "SELECT MAX(empregadoId) FROM Empregado";
-
-            sqlReseedIdentity = "DBCC CHECKIDENT (Empregado, RESEED, ";
-
-            try
-            {
-                // Auto-numbering is switched off so the explicit empregadoId values in this INSERT
-                // are stored as given.
-                DesabilitarAutonumeracao("Empregado");
-
-                foreach (Bi.Entidade.Empregado empregadoEnt in listaEmpregados)
-                {
-                    progressBar++;
-
-                    using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(strSql))
-                    {
-                        cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
-                        cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
-                        cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
-                        cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
-                        cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
-                        cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
-                        cmd.Parameters.Add(ValidaInteiro("@empregadoid", empregadoEnt.EmpregadoId));
-                        cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
-                        cmd.Parameters.Add(ValidaDecimal("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
-                        cmd.Parameters.Add(ValidaString("@Cpf", empregadoEnt.Cpf,14));
-
-                        try
-                        {
-                            reg = ExecuteNonQuery(cmd);
-
-                            if (reg > 0)
-                            {
-                                totalInseridos++;
-                            }
-                            #region Progress Bar
-
-                            if (intFlagBar == 1000)
-                            {
-                                if (OnNotificarProgressBar != null)
-                                {
-                                    NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
-
-                                    OnNotificarProgressBar(OnNotificarProgressBar, args);
-                                }
-
-                                intFlagBar = 0;
-                            }
-                            else
-                            {
-                                intFlagBar++;
-                            }
-
-                            #endregion
-                        }
-                        catch (OleDbException ex)
-                        {
-                            TratarOleExcepTion(ex);
-                        }
-                        catch (Exception ex)
-                        {
-                            TratarExceptionBase(ex);
-                        }
-
-                        #region Progress Bar
-
-                        if (OnNotificarProgressBar != null)
-                        {
-                            NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(progressBar);
-
-                            OnNotificarProgressBar(OnNotificarProgressBar, args);
-                        }
-
-                        #endregion
-
-                    }
-                }
-                // Reached only when the loop finished without an exception escaping it; an
-                // exception jumps straight to the catch below without passing this line.
-                HabilitarAutonumeracao("Empregado");
-            }
-            catch (Exception)
-            {
-                CancelarTransacao();
-                throw;
-            }
-            finally
-            {
-                ComitarTransacao();
-            }
-
-            // Runs after the commit, so MAX includes the ids just inserted.
-            try
-            {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlReader))
-                {
-                    reader = ExecuteDataReader(cmd);
-
-                    // MAX yields a single row, so this loop reads at most one value. codEmpregado
-                    // stays 0 if no row is read or the handlers swallow an error.
-                    while (reader.Read())
-                    {
-                        codEmpregado = reader.GetInt32(0);
-
-                    }
-                }
-            }
-            catch (OleDbException ex)
-            {
-                TratarOleExcepTion(ex);
-            }
-            catch (Exception ex)
-            {
-                TratarExceptionBase(ex);
-            }
-            finally
-            {
-                if (reader != null)
-                {
-                    reader.Close();
-                }
-            }
-
-            // For example, with a highest id of 250 the text becomes "DBCC CHECKIDENT (Empregado,
-            // RESEED, 250)". For a table that has rows and an increment of 1, SQL Server then
-            // hands out 251 as the next generated id.
-            sqlReseedIdentity = sqlReseedIdentity + codEmpregado.ToString() + ")";
-
-            try
-            {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlReseedIdentity))
-                {
-                    ExecuteNonQuery(cmd);
-                }
-            }
-            catch (OleDbException ex)
-            {
-                TratarOleExcepTion(ex);
-            }
-            catch (Exception ex)
-            {
-                TratarExceptionBase(ex);
-            }
-
-
-            return totalInseridos;
-
-        }
-        #endregion
-
-
-        #endregion
-
-        #region Métodos Utilizados no CadastroUsuarioSeniorWEM
-
-        #region InserirEmpregadoPorEmpregadorSenior
-
-        public int InserirEmpregadoPorEmpregadorSenior(Bi.Entidade.Empregado empregadoEnt)
-        {
-            int reg = 0;
-            string sql = "";
-
-            // Matricula is not in this column list, unlike InserirEmpregadoPorEmpregador, so a new
-            // row gets the column default or NULL for it.
-            sql = @"INSERT INTO Empregado (nome,
-                                                 nomeExibicao, Pis,empregadorId,verificaBIO,
-                                                 PersonId,Teclado,
-                                                 duplaverificacao,cpf) 
-                                           VALUES(@nome,@nomeexibicao,@pis,@empregadorid,@verificabio,
-                                                 @personid,@teclado,
-                                                 @duplaverificacao, @cpf)";
-
-            using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
-            {
-                try
-                {
-
-
-
-                    cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
-                    cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
-                    cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
-                    cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
-                    cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
-                    cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
-                    cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
-
-                    cmd.Parameters.Add(ValidaBIT("@duplaverificacao", empregadoEnt.DuplaVerificacao));
-
-                    cmd.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf));
-
-
-                    reg = ExecuteNonQuery(cmd);
-
-                    if (reg > 0)
-                        empregadoEnt.EmpregadoId = PesquisarUltimoIdEmpregadoSenior(empregadoEnt);
-
-                    // The commit is reached only after both the insert and the id lookup returned.
-                    // Any exception skips it and goes to the handlers.
+                    // Finalizar transação
                     ComitarTransacao();
                 }
-                catch (OleDbException ex)
+                catch (System.Data.OleDb.OleDbException ex)
+                {
+                    // When the handlers do not rethrow, the method returns whatever count was
+                    // reached before the failure.
+                    TratarOleExcepTion(ex);
+                }
+                catch (Exception ex)
+                {
+                    TratarExceptionBase(ex);
+                } 
+            }
+            return qtdLinhasAfetadas;
+        }
+
+        /// <summary>
+        /// Records a removal of this PIS for one clock device (RepId) and employer. It returns the
+        /// rows inserted, 0 on a handled failure.
+        /// </summary>
+        public int InserirRegistrosExclusaoRepPlus(Bi.Entidade.Empregado empregadoEnt, int RepId)
+        {
+            int qtdLinhasAfetadas = 0;
+
+            // SQL Server
+            string sqlCmd = "INSERT INTO ExclusoesEmpregadosRepPlus (empregadorId,pis,repId) VALUES (@empregadorid,@pis,@repId)";
+
+            // Criando o comando
+            using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+            { 
+                cmd.Parameters.Add(ValidaObjeto("@empregadorid", empregadoEnt.EmpregadorId));
+                cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 20));
+                cmd.Parameters.Add(ValidaObjeto("@repId", RepId));
+
+                try
+                {
+                    qtdLinhasAfetadas = ExecuteNonQuery(cmd);
+                }
+                catch (System.Data.OleDb.OleDbException ex)
                 {
                     TratarOleExcepTion(ex);
                 }
                 catch (Exception ex)
                 {
                     TratarExceptionBase(ex);
-                }
-
+                } 
             }
-
-            return reg;
+            return qtdLinhasAfetadas;
         }
 
-        #endregion
-
-        #region PesquisarUltimoIdEmpregadoSenior
-        public int PesquisarUltimoIdEmpregadoSenior(Bi.Entidade.Empregado empregadoEnt)
+        /// <summary>
+        /// Insere os empregados no banco da propria aplicação
+        /// </summary>
+        /// <param name="empregadoEnt"></param>
+        /// <returns>Quantidade de linhas afetadas na operação</returns>
+        public int InserirEmpregadoPorEmpregador(Bi.Entidade.Empregado empregadoEnt)
         {
-            int operacao = 0;
-            object temp = null;
-            string sql = "";
+            int qtdLinhasAfetadas = 0;
+            string sqlCmd = "";
 
-            // When several rows share the same PIS and employer, MAX picks the highest id among
-            // them.
-            sql = "SELECT Max(empregadoId) FROM Empregado  Where EmpregadorId = @empregadorid  AND Pis = @pis";
+            //SQL server
+            sqlCmd = @"INSERT INTO Empregado (nome, nomeExibicao, senha,Pis,empregadorId,verificaBIO,PersonId,Teclado,Numero,NumeroProx,NumeroBarras, Matricula, duplaVerificacao, cpf) 
+                                            VALUES( @nome, @nomeexibicao,@senha,@pis,@empregadorid,@verificabio,@personid,@teclado,@numero,@numeroprox,@numerobarras, @Matricula, @duplaVerificacao,@cpf)";
 
-            try
+            // Criando o comando
+            using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
             {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
+                try
                 {
-                    cmd.Parameters.Add(ValidaObjeto("@empregadorid", empregadoEnt.EmpregadorId));
-                    cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis,12));
-
-
-
-                    temp = RetornarPrimeiroCampo(cmd);
-
-                    // 0 is returned when RetornarPrimeiroCampo yields null, or when the handlers
-                    // swallow an error.
-                    if (temp != null)
-                    {
-                        operacao = (int)temp;
-                    }
-                }
-            }
-            catch (OleDbException ex)
-            {
-                TratarOleExcepTion(ex);
-            }
-            catch (Exception ex)
-            {
-                TratarExceptionBase(ex);
-            }
-
-            return operacao;
-        }
-        #endregion
-
-        #region AtualizarEmpregadoSenior
-        public int AtualizarEmpregadoSenior(Bi.Entidade.Empregado empregadoEnt)
-        {
-            int reg = 0;
-            string sql = "";
-
-            // Keyed on empregadoId, so unlike the batch update this one can change the PIS.
-            // empregadorId is not in the SET list and keeps its stored value.
-            sql = @"UPDATE Empregado SET 
-                          nome = @nome,
-                          nomeExibicao = @nomeexibicao,
-                          pis = @pis,
-                          verificaBIO = @verificabio,
-                          personId = @personid,
-                          Teclado = @teclado,
-                          Matricula = @Matricula,
-                         duplaVerificacao = @duplaVerificacao,
-                         cpf = @cpf
-                         WHERE empregadoId = @empregadoid ";
-
-            try
-            {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
-                {
+                    // Inserindo o insert e os parâmetros para o insert
                     cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
                     cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
+                    cmd.Parameters.Add(ValidaString("@senha", empregadoEnt.Senha, 4));
                     cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
+                    cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
                     cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
                     cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
                     cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
+                    cmd.Parameters.Add(ValidaDecimal("@numero", empregadoEnt.Cartao));
+                    cmd.Parameters.Add(ValidaDecimal("@numeroprox", empregadoEnt.CartaoProx));
+                    cmd.Parameters.Add(ValidaDecimal("@numerobarras", empregadoEnt.CartaoBarras));
                     cmd.Parameters.Add(ValidaString("@Matricula", empregadoEnt.Matricula));
                     cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
                     cmd.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf));
 
-                cmd.Parameters.Add(ValidaInteiro("@empregadoid", empregadoEnt.EmpregadoId));
-                    reg = ExecuteNonQuery(cmd);
-                }
-                }
-            catch (OleDbException ex)
-            {
-                TratarOleExcepTion(ex);
-            }
-            catch (Exception ex)
-            {
-                TratarExceptionBase(ex);
-            }
+                    // Esse número de linhas afetadas foi para confirmar que deu certo o insert
+                    qtdLinhasAfetadas = ExecuteNonQuery(cmd);
 
-            return reg;
-        }
-        #endregion
-
-        #region RemoverCartaoBarrasSenior
-        public int RemoverCartaoBarrasEmpSenior(Bi.Entidade.Empregado empregadoEnt, int grupoRepId)
-        {
-            int reg = 0;
-            string sql = "";
-
-            // Clears the bar-code number only where the stored value still equals the entity's
-            // CartaoBarras. A card already replaced in that group is therefore left alone, and 0
-            // is read back as "no number" by the listing. The result is the count of rows cleared,
-            // and 0 means nothing matched.
-            sql = @"Update GrupoRepXusuario
-                            set numeroBarras = 0 
-                          Where 
-                            GrupoRepId = @grupoRepId AND
-                            numeroBarras = @numeroBarras
-                            And EmpregadoID in 
-                                    (Select EmpregadoID from Empregado Where personId = @personId)";
-
-            try
-            {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
-                {
-                    cmd.Parameters.Add(ValidaInteiro("@grupoRepId", grupoRepId));
-                    cmd.Parameters.Add(ValidaString("@personId", empregadoEnt.PersonId));
-                    cmd.Parameters.Add(ValidaDecimal("@numeroBarras", empregadoEnt.CartaoBarras));
-
-                    reg = ExecuteNonQuery(cmd);
-                }
-            }
-            catch (OleDbException ex)
-            {
-                TratarOleExcepTion(ex);
-            }
-            catch (Exception ex)
-            {
-                TratarExceptionBase(ex);
-            }
-            return reg;
-
-        }
-        #endregion
-
-        #region RemoverCartaoProximidadeSenior
-        public int RemoverCartaoProxEmpSenior(Bi.Entidade.Empregado empregadoEnt, int grupoRepId)
-        {
-            int reg = 0;
-            string sql = "";
-
-            // Same rule for the proximity card: it is cleared only while the stored numeroProx
-            // still equals CartaoProx, and only within the given group.
-            sql = @"Update GrupoRepXusuario
-                            set numeroProx = 0 
-                            Where 
-                            GrupoRepId = @grupoRepId AND
-                            numeroProx = @numeroProx
-                            And EmpregadoID in (Select EmpregadoID from Empregado Where personId = @personId)";
-
-            try
-            {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
-                {
-
-                    cmd.Parameters.Add(ValidaInteiro("@grupoRepId", grupoRepId));
-                    cmd.Parameters.Add(ValidaString("@personId", empregadoEnt.PersonId));
-                    cmd.Parameters.Add(ValidaDecimal("@numeroProx", empregadoEnt.CartaoProx));
-                    reg = ExecuteNonQuery(cmd);
-                }
-            }
-            catch (OleDbException ex)
-            {
-                TratarOleExcepTion(ex);
-            }
-            catch (Exception ex)
-            {
-                TratarExceptionBase(ex);
-            }
-            return reg;
-        }
-        #endregion
-
-        #region RemoverCartaoSmartSenior
-        public int RemoverCartaoSmartEmpSenior(Bi.Entidade.Empregado empregadoEnt, int grupoRepId)
-        {
-            int reg = 0;
-            string sql = "";
-
-            // Same rule for the numero column: it is cleared only while the stored value still
-            // equals Cartao, within the given group and for employees with this personId.
-            sql = @"UPDATE GrupoRepXusuario
-                         SET numero = 0
-                       WHERE GrupoRepId = @grupoRepId
-                         AND numero = @numero
-                         AND EmpregadoID IN
-                             (SELECT EmpregadoID
-                                FROM Empregado
-                               WHERE personId = @personId)";
-
-            try
-            {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
-                {
-                    cmd.Parameters.Add(ValidaInteiro("@grupoRepId", grupoRepId));
-                    cmd.Parameters.Add(ValidaDecimal("@numero", empregadoEnt.Cartao));
-                    cmd.Parameters.Add(ValidaString("@personId", empregadoEnt.PersonId));
-
-                    reg = ExecuteNonQuery(cmd);
-                }
-            }
-            catch (OleDbException ex)
-            {
-                TratarOleExcepTion(ex);
-            }
-            catch (Exception ex)
-            {
-                TratarExceptionBase(ex);
-            }
-            return reg;
-        }
-
-        #endregion     
-        #region PesquisarEmpregadosPorEmpregadorSenior
-        public virtual SortableBindingList<Bi.Entidade.Empregado> PesquisarEmpregadosPorEmpregadorSenior(int grupoRepId)
-        {
-            DbDataReader reader = null;
-            SortableBindingList<Bi.Entidade.Empregado> lista = new SortableBindingList<Bi.Entidade.Empregado>();
-
-            // The mapping below reads columns by position, so reordering or adding columns here
-            // must be matched by the reader indexes. The inner join lists only employees that have
-            // a row in the given group.
-            string sql = @"SELECT  E.empregadoId,
-                                      E.nome,
-                                      E.Pis,
-                                      E.nomeExibicao,
-                                      G.numero,
-                                      G.senha,
-                                      E.verificaBIO,
-                                      E.PersonId,
-                                      E.Teclado,
-                                      G.NumeroProx,
-                                      G.NumeroBarras,
-                                      E.empregadorId,
-                                      E.duplaVerificacao,
-                                      E.CPF
-                              FROM Empregado E Inner Join GrupoRepxUsuario G
-                              ON E.empregadoId = G.empregadoId
-                              WHERE GrupoRepId = @GrupoRepId";
-            try
-            {
-
-
-
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
-                {
-
-                    cmd.Parameters.Add(ValidaObjeto("@GrupoRepId", grupoRepId));
-
-                    reader = ExecuteDataReader(cmd);
-
-                    while (reader.Read())
+                    // Atribuindo o id do empregado inserido
+                    if (qtdLinhasAfetadas > 0)
                     {
-                        Bi.Entidade.Empregado empregadoEnt = new Bi.Entidade.Empregado();
-                        // empregadoId and empregadorId are read with no DBNull check, so these
-                        // columns must not be NULL for any listed row.
-                        empregadoEnt.EmpregadoId = reader.GetInt32(0);
-                        // Names are uppercased on read. NULL text columns become empty strings and
-                        // NULL numbers become 0.
-                        empregadoEnt.Nome = (reader[1] is DBNull) ? "" : reader.GetString(1).ToUpper();
-                        empregadoEnt.Pis = FormatarPis((reader[2] is DBNull) ? "" : reader.GetString(2));
-                        empregadoEnt.NomeExibicao = (reader[3] is DBNull) ? "" : reader.GetString(3).ToUpper();
-                        // Card numbers are stored as decimals and converted to UInt64. A negative
-                        // stored value makes Convert.ToUInt64 throw OverflowException, and a
-                        // fractional one is rounded.
-                        empregadoEnt.Cartao = Convert.ToUInt64((reader[4] is DBNull) ? 0 : reader.GetDecimal(4));
-                        empregadoEnt.Senha = (reader[5] is DBNull) ? "" : reader.GetString(5);
-                        // A NULL flag is read as false, so NULL and an explicit false look the
-                        // same to callers.
-                        empregadoEnt.VerificaBiometria = !(reader[6] is DBNull) && (Convert.ToBoolean(reader.GetValue(6)));
-                        empregadoEnt.PersonId = ((reader[7] is DBNull) ? "" : reader.GetString(7));
-                        empregadoEnt.Teclado = Convert.ToUInt64((reader[8] is DBNull) ? 0 : reader.GetDecimal(8));
-                        empregadoEnt.CartaoProx = Convert.ToUInt64((reader[9] is DBNull) ? 0 : reader.GetDecimal(9));
-                        empregadoEnt.CartaoBarras = Convert.ToUInt64((reader[10] is DBNull) ? 0 : reader.GetDecimal(10));
-                        empregadoEnt.EmpregadorId = reader.GetInt32(11);
-                        empregadoEnt.DuplaVerificacao = !(reader[12] is DBNull) && (Convert.ToBoolean(reader.GetValue(12)));
-                        // The CPF is reduced to digits, as in the other queries.
-                        empregadoEnt.Cpf = (reader[13] is DBNull) ? "" : empregadoEnt.somentenumeros(reader.GetString(13));
-
-
-
-                        lista.Add(empregadoEnt);
-
-
+                        // Fills EmpregadoId on the caller's object, so callers can use it right
+                        // after a successful insert.
+                        empregadoEnt.EmpregadoId = PesquisarUltimoIdEmpregado(empregadoEnt.Pis, empregadoEnt.EmpregadorId);
                     }
                 }
-            }
-            catch (OleDbException ex)
-            {
-                // The message is attached under the key "mensagem" before the policy runs, and the
-                // policy's result alone decides whether the exception is rethrown.
-                string msg = Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", msg);
-                bool rethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
-
-                if (rethrow)
+                catch (System.Data.OleDb.OleDbException ex)
                 {
+                    TratarOleExcepTion(ex);
+                }
+                catch (Exception ex)
+                {
+                    TratarExceptionBase(ex);
+                } 
+            }
+            return qtdLinhasAfetadas;
+        }
+        /// <summary>
+        /// Insere os empregados no banco da propria aplicação
+        /// </summary>
+        /// <param name="empregadoEnt"></param>
+        /// <returns>Quantidade de linhas afetadas na operação</returns>
+        public int InserirEmpregadoPorEmpregadorSenior(Bi.Entidade.Empregado empregadoEnt)
+        {
+            int qtdLinhasAfetadas = 0;
+            string sqlCmd = "";
+
+            //SQL server
+            sqlCmd = @"INSERT INTO Empregado (nome, nomeExibicao, senha,Pis,empregadorId,verificaBIO,PersonId,Teclado,Numero,NumeroProx,NumeroBarras, duplaverificacao,cpf) 
+                                            VALUES( @nome, @nomeexibicao,@senha,@pis,@empregadorid,@verificabio,@personid,@teclado,@numero,@numeroprox,@numerobarras, @duplaverificacao, @cpf)";
+
+            // Criando o comando
+            using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+            {
+                try
+                {
+                    // Inserindo o insert e os parâmetros para o insert
+                    cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
+                    cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
+                    cmd.Parameters.Add(ValidaString("@senha", empregadoEnt.Senha, 4));
+                    cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
+                    cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregadoEnt.EmpregadorId));
+                    cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
+                    cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
+                    cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
+                    cmd.Parameters.Add(ValidaDecimal("@numero", empregadoEnt.Cartao));
+                    cmd.Parameters.Add(ValidaDecimal("@numeroprox", empregadoEnt.CartaoProx));
+                    cmd.Parameters.Add(ValidaDecimal("@numerobarras", empregadoEnt.CartaoBarras));
+                    cmd.Parameters.Add(ValidaBIT("@duplaverificacao", empregadoEnt.DuplaVerificacao));
+                    cmd.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf));
+
+                    // Esse número de linhas afetadas foi para confirmar que deu certo o insert
+                    qtdLinhasAfetadas = ExecuteNonQuery(cmd);
+
+                    // Atribuindo o id do empregado inserido
+                    if (qtdLinhasAfetadas > 0)
+                    {
+                        // Uses the highest id for the PIS and employer, so if the PIS already
+                        // existed the newest row wins.
+                        empregadoEnt.EmpregadoId = PesquisarUltimoIdEmpregadoSenior(empregadoEnt);
+                    }
+                    ComitarTransacao();
+                }
+                catch (System.Data.OleDb.OleDbException ex)
+                {
+                    TratarOleExcepTion(ex);
+                }
+                catch (Exception ex)
+                {
+                    TratarExceptionBase(ex);
+                } 
+            }
+            return qtdLinhasAfetadas;
+        }
+
+
+        /// <summary>
+        /// Retorna o último empregado cadastrado com o pis informado.
+        /// </summary>
+        /// <param name="empregadoEnt">Empregado com o id do empregador e o pis</param>
+        /// <returns></returns>
+        public int PesquisarUltimoIdEmpregadoSenior(Bi.Entidade.Empregado empregadoEnt)
+        {
+            int retorno = 0;
+            object retornoEsperado = null;
+            string sqlCmd = "";
+            sqlCmd = "SELECT Max(empregadoId) FROM Empregado  Where EmpregadorId = @empregadorid  AND Pis = @pis";
+            try
+            {
+                using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+                {
+                    cmd.Parameters.Add(ValidaObjeto("@empregadorid", empregadoEnt.EmpregadorId));
+                    cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
+                    retornoEsperado = RetornarPrimeiroCampo(cmd);
+
+                    if (retornoEsperado != null)
+                    {
+                        // A direct unboxing cast: the scalar must come back as an Int32.
+                        retorno = (int)retornoEsperado;
+                    } 
+                }
+            }
+            catch (System.Data.OleDb.OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch (Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            return retorno;
+        }
+        #endregion Inserir Empregado
+
+        #region Matriz
+
+        /// <summary>
+        /// Insere uma lista de empregados no banco 'GerenciadorRep'
+        /// </summary>
+        /// <param name="listaEmpregados">Lista dos empregados</param>
+        /// <returns>Quantidade de empregados inseridos</returns>
+        public int InserirListaEmpregados(List<Bi.Entidade.Empregado> listaEmpregados)
+        {
+            #region Declarações
+            // Variável para controlar o número de linhas afetadas pelos inserts
+            int qtdLinhasAfetadas = 0;
+
+            // Pegar a quantidade de empregados realmente que foi inserido
+            int retorno = 0;
+
+            // Variável para o progresso da barrinha do loading
+            int indiceProgressoBarr = 0;
+
+            // Contador para a notificação a cada 1000 registros
+            int contadorNotificacao = 0;
+            
+            // One SQL text is reused; a new command is created for each employee, so parameters
+            // never carry over between rows.
+            string sqlCmd = "INSERT INTO Empregado (nome, nomeExibicao, senha,Pis,empregadorId,verificaBIO,personId,Teclado,Numero,NumeroProx,NumeroBarras,matricula, duplaVerificacao, Cpf) " + "VALUES( @nome, @nomeexibicao,@senha,@pis,@empregadorid,@verificabio,@personid,@teclado,@numero,@numeroprox,@numerobarras,@matricula, @duplaVerificacao, @Cpf)";
+            #endregion Declarações
+
+            try
+            {
+                try
+                {
+                    // Ler a lista de cada empregado
+                    foreach(Bi.Entidade.Empregado empregado in listaEmpregados)
+                    {
+                        // Incremento para a barrinha do loading
+                        indiceProgressoBarr++;
+
+                        // Failures are handled per employee, inside the loop. One bad row is
+                        // passed to the handlers and the loop moves on, unless a handler throws
+                        // again.
+                        try
+                        {
+                            // Inserindo o empregado e os parâmetros para o insert                    
+                            using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+                            {
+                                // Criando os parâmetros
+                                cmd.Parameters.Add(ValidaString("@nome", empregado.Nome, 100));
+                                cmd.Parameters.Add(ValidaString("@nomeexibicao", empregado.NomeExibicao, 16));
+                                cmd.Parameters.Add(ValidaString("@senha", empregado.Senha, 4));
+                                cmd.Parameters.Add(ValidaString("@pis", empregado.Pis, 12));
+                                cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregado.EmpregadorId));
+                                cmd.Parameters.Add(ValidaBIT("@verificabio", empregado.VerificaBiometria));
+                                cmd.Parameters.Add(ValidaString("@personid", empregado.PersonId, 23));
+                                cmd.Parameters.Add(ValidaDecimal("@teclado", empregado.Teclado));
+                                cmd.Parameters.Add(ValidaDecimal("@numero", empregado.Cartao));
+                                cmd.Parameters.Add(ValidaDecimal("@numeroprox", empregado.CartaoProx));
+                                cmd.Parameters.Add(ValidaDecimal("@numerobarras", empregado.CartaoBarras));
+                                // Matricula is bound as a decimal here, but as a string in
+                                // InserirEmpregadoPorEmpregador and AtualizarEmpregado.
+                                cmd.Parameters.Add(ValidaDecimal("@matricula", empregado.Matricula));
+                                cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregado.DuplaVerificacao));
+                                cmd.Parameters.Add(ValidaString("@Cpf", empregado.Cpf, 11));
+
+                                // Atribuindo o número de linhas afetadas pelo insert
+                                qtdLinhasAfetadas = ExecuteNonQuery(cmd);
+
+                                // The count and the id lookup depend on the rows reported by
+                                // ExecuteNonQuery. A row that fails or affects nothing is not
+                                // counted and its EmpregadoId is left unchanged.
+                                if(qtdLinhasAfetadas > 0)
+                                {
+                                    // Atribuindo o número de linhas que foram inseridas
+                                    retorno++;
+                                    // Busca o id do empregado inserido
+                                    empregado.EmpregadoId = PesquisarUltimoIdEmpregado(empregado.Pis, empregado.EmpregadorId);
+                                }
+                                // Atualizando a barrinha de progresso
+                                if(contadorNotificacao == 1000)
+                                {
+                                    #region notificar progressBar
+                                    if(notificarProgressBar != null)
+                                    {
+                                        NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(indiceProgressoBarr);
+                                        // The delegate itself is passed as the sender, not this
+                                        // instance.
+                                        notificarProgressBar(notificarProgressBar, args);
+                                    }
+                                    #endregion
+
+                                    // Ao bater 1000 registros o contador voltará para 0
+                                    contadorNotificacao = 0;
+                                }
+                                else
+                                {
+                                    contadorNotificacao++;
+                                }
+                            }
+                        }
+                        catch(System.Data.OleDb.OleDbException ex)
+                        {
+                            TratarOleExcepTion(ex);
+                        }
+                        catch(Exception ex)
+                        {
+                            TratarExceptionBase(ex);
+                        }
+
+                        // Atualizando o progressBar de acordo com o indiceProgressoBarr
+                        if(notificarProgressBar != null)
+                        {
+                            NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(indiceProgressoBarr);
+                            notificarProgressBar(notificarProgressBar, args);
+                        }
+                    }
+                }
+                catch(Exception)
+                {
+                    // Rolls back only when an exception escapes the per-item handlers. The finally
+                    // block still calls ComitarTransacao afterwards.
+                    CancelarTransacao();
                     throw;
                 }
             }
-            catch (Exception ex)
+            finally
             {
-                string msg = Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", msg);
-                bool rethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
+                ComitarTransacao();
+            }
 
-                if (rethrow)
+            return retorno;
+        }
+
+        /// <summary>
+        /// Altera uma lista de empregados no banco 'GerenciadorRep'
+        /// </summary>
+        /// <param name="listaEmpregados">Lista dos empregados</param>
+        /// <returns>Quantidade de empregados alterados</returns>
+        public int AlterarListaEmpregados(List<Bi.Entidade.Empregado> listaEmpregados)
+        {
+            #region Declarações
+            // Variável para controlar o número de linhas afetadas pelos updates
+            int qtdLinhasAfetadas = 0;
+
+            // Pegar a quantidade de empregados realmente que foi alterado
+            int retorno = 0;
+
+            // Variável para o progresso da barrinha do loading
+            int indiceProgressoBarr = 0;
+
+            // Contador para a notificação a cada 1000 registros
+            int contadorNotificacao = 0;
+
+            string sqlCmd = "";
+            // Rows are matched by PIS and employer, not by empregadoId. Matricula is not among the
+            // updated columns.
+            sqlCmd = "UPDATE Empregado SET nome = @nome, nomeExibicao = @nomeexibicao , senha = @senha,Pis = @pis" + " ,empregadorId = @empregadorid,verificaBIO = @verificabio,personId = @personid,Teclado = @teclado,Numero = @numero" + ",NumeroProx = @numeroprox,NumeroBarras = @numerobarras, duplaVerificacao = @duplaVerificacao, Cpf = @Cpf "  + " WHERE Pis = @pisWhere and EmpregadorId = @empregadoridWhere";
+            #endregion Declarações
+
+            try
+            {
+                try
+                {
+                    // Ler a lista de cada empregado
+                    foreach(Bi.Entidade.Empregado empregado in listaEmpregados)
+                    {
+                        // Incremento para a barrinha do loading
+                        indiceProgressoBarr++;
+
+                        try
+                        {
+                            // Criando o comando de alteração
+                            using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+                            {
+                                // Criando os parâmetros
+                                cmd.Parameters.Add(ValidaString("@nome", empregado.Nome, 100));
+                                cmd.Parameters.Add(ValidaString("@nomeexibicao", empregado.NomeExibicao, 16));
+                                cmd.Parameters.Add(ValidaString("@senha", empregado.Senha, 4));
+                                cmd.Parameters.Add(ValidaString("@pis", empregado.Pis, 12));
+                                cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregado.EmpregadorId));
+                                cmd.Parameters.Add(ValidaBIT("@verificabio", empregado.VerificaBiometria));
+                                cmd.Parameters.Add(ValidaString("@personid", empregado.PersonId, 23));
+                                cmd.Parameters.Add(ValidaDecimal("@teclado", empregado.Teclado));
+                                cmd.Parameters.Add(ValidaDecimal("@numero", empregado.Cartao));
+                                cmd.Parameters.Add(ValidaDecimal("@numeroprox", empregado.CartaoProx));
+                                cmd.Parameters.Add(ValidaDecimal("@numerobarras", empregado.CartaoBarras));
+                                cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregado.DuplaVerificacao));
+                                cmd.Parameters.Add(ValidaString("@Cpf", empregado.Cpf, 11));
+
+                                // @pisWhere repeats empregado.Pis with a 20-character limit, while
+                                // @pis is limited to 12.
+                                cmd.Parameters.Add(ValidaString("@pisWhere", empregado.Pis, 20));
+                                cmd.Parameters.Add(ValidaObjeto("@empregadoridWhere", empregado.EmpregadorId));
+
+                                // Atribuindo o Id do empregado
+                                empregado.EmpregadoId = PesquisarIdEmpregadoPorPis(empregado.Pis, empregado.EmpregadorId);
+                                // Atribuindo o número de linhas afetadas pelo update
+                                qtdLinhasAfetadas = ExecuteNonQuery(cmd);
+
+                                // Atualizando qtd de linhas executadas
+                                if(qtdLinhasAfetadas > 0)
+                                {
+                                    retorno++;
+                                }
+
+                                // Atualizando a barrinha de progresso
+                                if(contadorNotificacao == 1000)
+                                {
+                                    #region notificar progressBar
+                                    // Atualizando o progressBar de acordo com o indiceProgressoBarr
+                                    if(notificarProgressBar != null)
+                                    {
+                                        NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(indiceProgressoBarr);
+                                        notificarProgressBar(notificarProgressBar, args);
+                                    }
+                                    #endregion
+
+                                    // Ao bater 1000 registros o contador voltará para 0
+                                    contadorNotificacao = 0;
+                                }
+                                else
+                                {
+                                    contadorNotificacao++;
+                                }
+                            }
+                        }
+                        catch(System.Data.OleDb.OleDbException ex)
+                        {
+                            TratarOleExcepTion(ex);
+                        }
+                        catch(Exception ex)
+                        {
+                            TratarExceptionBase(ex);
+                        }
+
+                        // Atualizando o progressBar de acordo com o indiceProgressoBarr
+                        if(notificarProgressBar != null)
+                        {
+                            NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(indiceProgressoBarr);
+                            notificarProgressBar(notificarProgressBar, args);
+                        }
+                    }
+                }
+                catch
                 {
                     throw;
                 }
             }
             finally
             {
-                if (reader != null)
+                ComitarTransacao();
+            }
+            return retorno;
+        }
+
+        /// <summary>
+        /// Exclui uma lista de empregados do banco 'GerenciadorRep'
+        /// </summary>
+        /// <param name="listaEmpregados">Lista dos empregados</param>
+        /// <returns>Quantidade de empregados excluídos</returns>
+        public int ExcluirListaEmpregados(List<Bi.Entidade.Empregado> listaEmpregados)
+        {
+            #region Declarações
+            // Variável para controlar o número de linhas afetadas pelos deletes
+            int qtdLinhasAfetadas = 0;
+
+            // Pegar a quantidade de empregados realmente que foi excluído
+            int retorno = 0;
+
+            // Variável para o progresso da barrinha do loading
+            int indiceProgressoBarr = 0;
+
+            // Contador para a notificação a cada 1000 registros
+            int contadorNotificacao = 0;
+
+            string sqlCmd = "";
+            // Deletes every row with this PIS for the employer; duplicates are all removed in one
+            // call but counted once.
+            sqlCmd = @"DELETE FROM Empregado WHERE PIS = @pis and EmpregadorId = @empregadorid";
+            #endregion Declarações
+
+            // No transaction is started or committed here, so each delete's durability depends on
+            // the connection's current transaction state.
+            try
+            {
+                // Ler a lista de cada empregado
+                foreach(Bi.Entidade.Empregado empregado in listaEmpregados)
                 {
-                    reader.Close();
+                    // Incremento para a barrinha do loading
+                    indiceProgressoBarr++;
+
+                    // Criando o comando de exclusão
+                    using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+                    {
+                        // Criando os parâmetros
+                        cmd.Parameters.Add(ValidaString("@pis", empregado.Pis, 20));
+                        cmd.Parameters.Add(ValidaObjeto("@empregadorid", empregado.EmpregadorId));
+
+                        try
+                        {
+                            // Atribuindo o número de linhas afetadas pelo delete
+                            qtdLinhasAfetadas = ExecuteNonQuery(cmd);
+
+                            // Atualizando qtd de linhas executadas
+                            if(qtdLinhasAfetadas > 0)
+                            {
+                                // retorno counts employees with at least one deleted row, not
+                                // total rows deleted.
+                                retorno++;
+                            }
+
+                            // Atualizando a barrinha de progresso
+                            if(contadorNotificacao == 1000)
+                            {
+                                #region notificar progressBar
+                                // Atualizando o progressBar de acordo com o indiceProgressoBarr
+                                if(notificarProgressBar != null)
+                                {
+                                    NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(indiceProgressoBarr);
+                                    notificarProgressBar(notificarProgressBar, args);
+                                }
+                                #endregion
+
+                                // Ao bater 1000 registros o contador voltará para 0
+                                contadorNotificacao = 0;
+                            }
+                            else
+                            {
+                                contadorNotificacao++;
+                            }
+                        }
+                        catch(System.Data.OleDb.OleDbException ex)
+                        {
+                            TratarOleExcepTion(ex);
+                        }
+                        catch(Exception ex)
+                        {
+                            TratarExceptionBase(ex);
+                        }
+
+                        // Atualizando o progressBar de acordo com o indiceProgressoBarr
+                        if(notificarProgressBar != null)
+                        {
+                            NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(indiceProgressoBarr);
+                            notificarProgressBar(notificarProgressBar, args);
+                        }
+                    }
                 }
             }
-            // When the policy swallows an error, the rows read up to that point are returned. The
-            // reader is closed in the finally block either way.
-            return lista;
+            catch(Exception)
+            {
+                throw;
+            }
+            return retorno;
         }
-        #endregion
 
-        #endregion
+        /// <summary>
+        /// Copies records keeping their original ids, then realigns the identity counter. It
+        /// returns how many rows were actually inserted.
+        /// </summary>
+        public int InserirListaEmpregadosComID(List<Bi.Entidade.Empregado> listaEmpregados)
+        {
+            #region Declarações
+            // Variável para controlar o número de linhas afetadas pelos inserts
+            int qtdLinhasAfetadas = 0;
 
+            // Pegar a quantidade de empregados realmente que foi inserido
+            int retorno = 0;
 
+            // Variável para o progresso da barrinha do loading
+            int indiceProgressoBarr = 0;
+
+            DbDataReader dr = null;
+
+            // Contador para a notificação a cada 1000 registros
+            int contadorNotificacao = 0;
+
+            string sqlCmd = "";
+            string sqlUltimoId = "";
+            string sqlReseed = "";
+            int ultimoEmpregadoId = 0;
+            #endregion Declarações
+
+            // The transaction opened here is closed by the commit in finally, before the MAX query
+            // and the reseed run.
+            IniciarTransacao();
+            #region sqls
+
+            // Unlike the other inserts, this one writes empregadoId explicitly. It only succeeds
+            // while autonumbering on Empregado is disabled.
+            sqlCmd = @"INSERT INTO Empregado (nome, nomeExibicao, senha,Pis,empregadorId,verificaBIO,personId,empregadoId,Teclado,Numero,NumeroProx,NumeroBarras,duplaVerificacao, Cpf) 
+                                               VALUES( @nome, @nomeexibicao,@senha,@pis,@empregadorid,@verificabio,@personid,@empregadoid,@teclado,@numero,@numeroprox,@numerobarras,@duplaVerificacao, @Cpf)";
+
+            sqlUltimoId = @"SELECT MAX(empregadoId) FROM Empregado";
+
+            // This is left open on purpose; the highest id and the closing parenthesis are
+            // appended after the copy.
+            sqlReseed = @"DBCC CHECKIDENT (Empregado, RESEED, ";
+
+            #endregion sqls
+            try
+            {
+                try
+                {
+                    // Desabilitando o identify do banco ------> (Implementei isso pois estou tendo problemas ao inserir já que o banco no qual recebera os dados pode ter linhas vazias, eu
+                    // desabilito para poder inserir por id do empregado de um banco mestre para sincronizar os dados, depois de inserido tudo eu reabilito e faço a correção do Id do banco)
+                    DesabilitarAutonumeracao("Empregado");
+
+                    // Ler a lista de cada empregado
+                    foreach(Bi.Entidade.Empregado empregado in listaEmpregados)
+                    {
+                        // Incremento para a barrinha do loading
+                        indiceProgressoBarr++;
+
+                        // Inserindo o empregado e os parâmetros para o insert                    
+                        using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+                        {
+                            cmd.Parameters.Add(ValidaString("@nome", empregado.Nome, 100));
+                            cmd.Parameters.Add(ValidaString("@nomeexibicao", empregado.NomeExibicao, 16));
+                            cmd.Parameters.Add(ValidaString("@senha", empregado.Senha, 4));
+                            cmd.Parameters.Add(ValidaString("@pis", empregado.Pis, 12));
+                            cmd.Parameters.Add(ValidaInteiro("@empregadorid", empregado.EmpregadorId));
+                            cmd.Parameters.Add(ValidaBIT("@verificabio", empregado.VerificaBiometria));
+                            cmd.Parameters.Add(ValidaString("@personid", empregado.PersonId, 23));
+                            cmd.Parameters.Add(ValidaInteiro("@empregadoid", empregado.EmpregadoId));
+                            cmd.Parameters.Add(ValidaDecimal("@teclado", empregado.Teclado));
+                            cmd.Parameters.Add(ValidaDecimal("@numero", empregado.Cartao));
+                            cmd.Parameters.Add(ValidaDecimal("@numeroprox", empregado.CartaoProx));
+                            cmd.Parameters.Add(ValidaDecimal("@numerobarras", empregado.CartaoBarras));
+                            // DuplaVerificacao is bound as a decimal here, while the other methods
+                            // bind it with ValidaBIT.
+                            cmd.Parameters.Add(ValidaDecimal("@duplaVerificacao", empregado.DuplaVerificacao));
+                            // The Cpf length limit is 14 here, 11 in the other batch methods, and
+                            // unset in the single-record methods.
+                            cmd.Parameters.Add(ValidaString("@Cpf", empregado.Cpf, 14));
+
+                            try
+                            {
+                                // Atribuindo o número de linhas afetadas pelo insert
+                                qtdLinhasAfetadas = ExecuteNonQuery(cmd);
+
+                                // Atualizando qtd de linhas executadas
+                                if(qtdLinhasAfetadas > 0)
+                                {
+                                    retorno++;
+                                }
+
+                                // Atualizando a barrinha de progresso
+                                if(contadorNotificacao == 1000)
+                                {
+                                    #region notificar progressBar
+                                    // Atualizando o progressBar de acordo com o indiceProgressoBarr
+                                    if(notificarProgressBar != null)
+                                    {
+                                        NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(indiceProgressoBarr); 
+                                        notificarProgressBar(notificarProgressBar, args);
+                                    }
+                                    #endregion
+
+                                    // Ao bater 1000 registros o contador voltará para 0
+                                    contadorNotificacao = 0;
+                                }
+                                else
+                                {
+                                    contadorNotificacao++;
+                                }
+                            }
+                            catch(System.Data.OleDb.OleDbException ex)
+                            {
+                                TratarOleExcepTion(ex);
+                            }
+                            catch(Exception ex)
+                            {
+                                TratarExceptionBase(ex);
+                            }
+
+                            // Atualizando o progressBar de acordo com o indiceProgressoBarr
+                            if(notificarProgressBar != null)
+                            {
+                                NotificarProgressBarEventArgs args = new NotificarProgressBarEventArgs(indiceProgressoBarr);
+                                notificarProgressBar(notificarProgressBar, args);
+                            }
+                        }
+                    }
+
+                    // Reabilitando o autoNumero
+                    HabilitarAutonumeracao("Empregado");
+                }
+                catch(Exception)
+                {
+                    CancelarTransacao();
+                    throw;
+                }
+            }
+            finally
+            {
+                // The commit runs in finally, so it runs on success and also after
+                // CancelarTransacao on the failure path.
+                ComitarTransacao();
+            }
+
+            // Selecionando o ultimo id do empregado da tabela nova(ou da antiga, ambas terão que ter o mesmo número)
+            try
+            {
+                using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlUltimoId))
+                {
+                    dr = ExecuteDataReader(cmd);
+                    while(dr.Read())
+                    {
+                        // MAX returns a single row, so the loop body runs at most once.
+                        // ultimoEmpregadoId stays 0 if nothing is read.
+                        ultimoEmpregadoId = dr.GetInt32(0);
+                    }
+                }
+            }
+            catch(System.Data.OleDb.OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch(Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            finally
+            {
+                if(dr != null)
+                    dr.Close();
+            }
+
+            // Atualizando o reseed do banco
+            sqlReseed += ultimoEmpregadoId.ToString() + ")";
+
+            try
+            {
+                using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlReseed))
+                {
+                    ExecuteNonQuery(cmd);
+                }
+            }
+            catch(System.Data.OleDb.OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch(Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            return retorno;
+        }
+
+        /// <summary>
+        /// Atualiza um empregado no banco 'GerenciadorRep'
+        /// </summary>
+        /// <param name="empregadoEnt"></param>
+        /// <returns>Quantidade de linhas afetadas na operação</returns>
+        public int AtualizarEmpregado(Bi.Entidade.Empregado empregadoEnt)
+        {
+            int retorno = 0;
+            string sqlCmd = "";
+
+            // Gerenciador (Sql Server)
+            sqlCmd = @"UPDATE Empregado SET  nome = @nome, nomeExibicao = @nomeexibicao, senha = @senha,  pis = @pis, 
+                                             verificaBIO = @verificabio, personId = @personid, Teclado = @teclado, Numero = @numero, 
+                                             NumeroProx = @numeroprox, NumeroBarras = @numerobarras, Matricula = @Matricula, 
+                                             duplaVerificacao = @duplaVerificacao, cpf = @cpf WHERE empregadoId = @empregadoid ";
+
+            try
+            {
+                using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+                {
+                    cmd.Parameters.Add(ValidaString("@nome", empregadoEnt.Nome, 100));
+                    cmd.Parameters.Add(ValidaString("@nomeexibicao", empregadoEnt.NomeExibicao, 16));
+                    cmd.Parameters.Add(ValidaString("@senha", empregadoEnt.Senha, 4));
+                    cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis, 12));
+                    cmd.Parameters.Add(ValidaBIT("@verificabio", empregadoEnt.VerificaBiometria));
+                    cmd.Parameters.Add(ValidaString("@personid", empregadoEnt.PersonId, 23));
+                    cmd.Parameters.Add(ValidaDecimal("@teclado", empregadoEnt.Teclado));
+                    cmd.Parameters.Add(ValidaDecimal("@numero", empregadoEnt.Cartao));
+                    cmd.Parameters.Add(ValidaDecimal("@numeroprox", empregadoEnt.CartaoProx));
+                    cmd.Parameters.Add(ValidaDecimal("@numerobarras", empregadoEnt.CartaoBarras));
+                    cmd.Parameters.Add(ValidaString("@Matricula", empregadoEnt.Matricula));
+                    cmd.Parameters.Add(ValidaBIT("@duplaVerificacao", empregadoEnt.DuplaVerificacao));
+                    cmd.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf));
+                    cmd.Parameters.Add(ValidaInteiro("@empregadoid", empregadoEnt.EmpregadoId));
+
+                    // Atribuindo o número de linhas afetadas pelo update
+                    retorno = ExecuteNonQuery(cmd);
+                }
+            }
+            catch(System.Data.OleDb.OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch(Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            return retorno;
+        }
+
+        /// <summary>
+        /// Changes only the CPF of the row with this id. The value has no length limit here.
+        /// </summary>
+        public int AtualizarEmpregadoCpf(Bi.Entidade.Empregado empregadoEnt)
+        {
+            int retorno = 0;
+            string sqlCmd = "";
+
+            // Gerenciador (Sql Server)
+            sqlCmd = @"UPDATE Empregado SET  cpf = @cpf WHERE empregadoId = @empregadoid ";
+
+            try
+            {
+                using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+                {
+                    cmd.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf));
+                    cmd.Parameters.Add(ValidaInteiro("@empregadoid", empregadoEnt.EmpregadoId));
+
+                    // Atribuindo o número de linhas afetadas pelo update
+                    retorno = ExecuteNonQuery(cmd);
+                }
+            }
+            catch(System.Data.OleDb.OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch(Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            return retorno;
+        }
+
+        /// <summary>
+        /// Changes only the PIS, with no length limit, unlike the 12 used elsewhere. Lookups that
+        /// match by PIS and employer will find the row under the new value afterwards.
+        /// </summary>
+        public int AtualizarEmpregadoPis(Bi.Entidade.Empregado empregadoEnt)
+        {
+            int retorno = 0;
+            string sqlCmd = "";
+
+            // Gerenciador (Sql Server)
+            sqlCmd = @"UPDATE Empregado SET  pis = @pis WHERE empregadoId = @empregadoid ";
+
+            try
+            {
+                using(DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sqlCmd))
+                {
+                    cmd.Parameters.Add(ValidaString("@pis", empregadoEnt.Pis));
+                    cmd.Parameters.Add(ValidaInteiro("@empregadoid", empregadoEnt.EmpregadoId));
+
+                    // Atribuindo o número de linhas afetadas pelo update
+                    retorno = ExecuteNonQuery(cmd);
+                }
+            }
+            catch(System.Data.OleDb.OleDbException ex)
+            {
+                TratarOleExcepTion(ex);
+            }
+            catch(Exception ex)
+            {
+                TratarExceptionBase(ex);
+            }
+            return retorno;
+        }
+        #endregion Matriz
     }
 }

@@ -1,45 +1,50 @@
+#region
+
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
 using System.Data.OleDb;
-using System.Data.OracleClient;
-using System.Text;
-using BrimeNo.GerenciadorRep.Da.Conexao;
-using BrimeNo.GerenciadorRep.Bi.Entidade;
-using BrimeNo.GerenciadorRep.Da.Properties;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
+using BrimeNo.GerenciadorRep.Bi.Entidade;
+using BrimeNo.GerenciadorRep.Da.Conexao;
+using BrimeNo.GerenciadorRep.Da.Properties;
+using System.Data.Common;
+
+#endregion
 
 namespace BrimeNo.GerenciadorRep.Da
 {
     /// <summary>
-    /// Data access for the BilheteRep table. Each method attaches a "mensagem" entry to the
-    /// exception and rethrows only when the "Politica Da" policy asks. Otherwise it returns 0 or
-    /// the list built so far.
+    /// Data access for punch records in BilheteRep. Errors go to the "Politica Da" exception
+    /// policy. When the policy does not rethrow, a method returns what it had so far: 0 or a
+    /// partial list.
     /// </summary>
     public class Bilhete : AcessoBanco
     {
-		public Bilhete()
-		{
-		}
+        /// <summary>
+        ///   construtor 
+        /// </summary>
+        public Bilhete()
+        {
+            //no construtor
+        }
 
         /// <summary>
-        /// Inserts one record and returns the affected row count, or 0 when the exception is not
-        /// rethrown.
+        ///   Insere os dados do bilhete no rep
         /// </summary>
         public int InserirBilheteRep(Bi.Entidade.Bilhete bilhete, CommandType cmdType)
         {
-            int retorno = 0;
-            string strComando = "";
-            strComando = "INSERT INTO BilheteRep ( Nsr, repId, data, hora, pis, processado, carimbo) VALUES" +
-                "(@Nsr, @repId, @data, @hora, @pis, @processado,@carimbo)";
+            var rowsAffected = 0;
+            var CommandText = "";
+
+            CommandText =
+                "INSERT INTO BilheteRep ( Nsr, repId, data, hora, pis, processado, carimbo) VALUES(@Nsr, @repId, @data, @hora, @pis, @processado,@carimbo)";
             try
             {
-
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(strComando))
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
                 {
-                    // OleDb binds parameters by position, not by name, so they must be added in
-                    // the same order as the placeholders in the VALUES list.
+                    // Parameters follow the order of the placeholders in the INSERT; with OleDb
+                    // they bind by position.
                     cmd.Parameters.Add(ValidaObjeto("@Nsr", bilhete.Nsr));
                     cmd.Parameters.Add(ValidaObjeto("@repId", bilhete.RepId));
                     cmd.Parameters.Add(ValidaObjeto("@data", bilhete.Data));
@@ -47,228 +52,240 @@ namespace BrimeNo.GerenciadorRep.Da
                     cmd.Parameters.Add(ValidaObjeto("@pis", bilhete.Pis));
                     cmd.Parameters.Add(ValidaObjeto("@processado", bilhete.Processado));
                     cmd.Parameters.Add(ValidaObjeto("@carimbo", bilhete.Carimbo));
-                    retorno = this.ExecuteNonQuery(cmd);
+                    rowsAffected = ExecuteNonQuery(cmd);
                 }
             }
-            catch (OleDbException ex)
+            catch (OleDbException oles)
             {
-                // An OleDbException with this ErrorCode is ignored without consulting the policy,
-                // and the method returns 0.
-                if (ex.ErrorCode != -2147467259)
+                // OleDb errors with this exact ErrorCode are swallowed without reaching the
+                // policy, so the insert returns 0 as if nothing happened. Every other OleDb error
+                // is tagged with the database message and passed to "Politica Da", which decides
+                // whether it is rethrown.
+                if (oles.ErrorCode != -2147467259)
                 {
-                    string mensagemDefault = Resources.errACONTECEU_ERRO_DB;
-                    ex.Data.Add("mensagem", mensagemDefault);
-                    if (ExceptionPolicy.HandleException(ex, "Politica Da"))
+                    var mensagem = Resources.errACONTECEU_ERRO_DB;
+                    oles.Data.Add("mensagem", mensagem);
+                    var reThrow = ExceptionPolicy.HandleException(oles, "Politica Da");
+                    if (reThrow)
                         throw;
                 }
-
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
+                string mensagem = Resources.errACONTECEU_ERRO_INESPERADO;
+                e.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(e, "Politica Da");
+                if (reThrow)
                     throw;
             }
-            return retorno;
+            return rowsAffected;
         }
 
         /// <summary>
-        /// There is no WHERE clause, so every row in BilheteRep gets processado = 1, including rows
-        /// that were already processed.
+        ///   Atualiza os bilhetes processados dos reps
         /// </summary>
         public int AtualizarBilhetesRepProcessados(CommandType cmdType)
         {
-            int retorno = 0;
-            string strComando = "";
-            strComando = "UPDATE BilheteRep SET processado = 1 ";
+            var rowsAffected = 0;
+            var CommandText = "";
+
+            // There is no WHERE clause, so every row in BilheteRep is set to 1, including rows
+            // already marked -1 after export.
+            CommandText = "UPDATE BilheteRep SET processado = 1 ";
             try
             {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(strComando))
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
                 {
-                    retorno = this.ExecuteNonQuery(cmd);
+                    rowsAffected = ExecuteNonQuery(cmd);
                 }
             }
-            catch (OleDbException ex)
+            catch (OleDbException oles)
             {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
-                    throw;
-
-            }
-            catch (Exception ex)
-            {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
+                var mensagem = Resources.errACONTECEU_ERRO_DB;
+                oles.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(oles, "Politica Da");
+                if (reThrow)
                     throw;
             }
-            return retorno;
-        }
-
-        private enum possibilidadeFiltro
-        {
-            nenhumFiltro,
-            todosFiltros,
-            soFiltroCartao,
-            soFiltroData,
-            filtroCartaoData
+            catch (Exception e)
+            {
+                string mensagem = Resources.errACONTECEU_ERRO_INESPERADO;
+                e.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(e, "Politica Da");
+                if (reThrow)
+                    throw;
+            }
+            return rowsAffected;
         }
 
         /// <summary>
-        /// Keeps only digits, commas, parentheses and spaces, and returns null for null. For
-        /// example, "(3, 7)" stays unchanged and "(3;7)" becomes "(37)".
-        /// </summary>
-        private static string FiltrarListaIds(string ids)
-        {
-            if (ids == null)
-                return null;
-            StringBuilder sb = new StringBuilder();
-            foreach (char c in ids)
-            {
-                if (char.IsDigit(c) || c == ',' || c == '(' || c == ')' || c == ' ')
-                    sb.Append(c);
-            }
-            return sb.ToString();
-        }
-
-        /// <summary>
-        /// Lists records with processado = 0, ordered by hora. Because of the LEFT JOIN, a record
-        /// whose pis has no matching Empregado row still appears, with Cartao set to 0.
+        ///   Pesquisa os bilhetes do rep
         /// </summary>
         public List<Bi.Entidade.Bilhete> PesquisarBilhetesRep()
         {
-            DbDataReader dtr = null;
-            List<Bi.Entidade.Bilhete> retorno = new List<Bi.Entidade.Bilhete>();
-            string strComando = @"SELECT Empregado.numero, BilheteRep.data, BilheteRep.hora,BilheteRep.carimbo, BilheteRep.pis,BilheteRep.Nsr FROM BilheteRep left JOIN Empregado ON BilheteRep.pis = Empregado.Pis WHERE (((BilheteRep.processado)=0)) order by BilheteRep.hora";
+            DbDataReader Reader = null;
+            var bilhetes = new List<Bi.Entidade.Bilhete>();
+            // Only unprocessed rows (processado = 0) are read. The LEFT JOIN keeps records whose
+            // pis has no Empregado; their numero is NULL and the card becomes 0.
+            string CommandText =
+                "SELECT Empregado.numero, BilheteRep.data, BilheteRep.hora,BilheteRep.carimbo, BilheteRep.pis,BilheteRep.Nsr FROM BilheteRep left JOIN Empregado ON BilheteRep.pis = Empregado.Pis WHERE (((BilheteRep.processado)=0)) order by BilheteRep.hora";
             try
             {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(strComando))
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
                 {
-                    dtr = this.ExecuteDataReader(cmd);
-                    while (dtr.Read())
+                    Reader = ExecuteDataReader(cmd);
+                    while (Reader.Read())
                     {
-                        Bi.Entidade.Bilhete ent = new Bi.Entidade.Bilhete();
-                        // numero is read as a decimal and converted to UInt64. A negative value
-                        // throws OverflowException, which goes to the general handler.
-                        ent.Cartao = dtr[0] is DBNull ? 0 : Convert.ToUInt64(dtr.GetDecimal(0));
-                        ent.Data = dtr.GetDateTime(1);
-                        ent.Hora = dtr.GetDateTime(2);
-                        ent.Matricula = "";
-                        // Carimbo and Nsr must not be NULL. DBNull gives an empty string, which
-                        // long.Parse and uint.Parse reject.
-                        ent.Carimbo = long.Parse(dtr.GetValue(3).ToString());
-                        ent.Pis = dtr.GetString(4);
-                        ent.Nsr = uint.Parse(dtr.GetValue(5).ToString());
-                        retorno.Add(ent);
+                        var bilhete = new Bi.Entidade.Bilhete();
+                        bilhete.Cartao = Reader[0] is DBNull ? 0 : Convert.ToUInt64(Reader.GetDecimal(0));
+                        bilhete.Data = Reader.GetDateTime(1);
+                        bilhete.Hora = Reader.GetDateTime(2);
+                        bilhete.Matricula = "";
+                        // Carimbo and Nsr go through ToString and Parse so that any numeric column
+                        // type works. A NULL gives an empty string, Parse throws, and the general
+                        // catch handles it.
+                        bilhete.Carimbo = long.Parse(Reader.GetValue(3).ToString());
+                        bilhete.Pis = Reader.GetString(4);
+                        bilhete.Nsr = uint.Parse(Reader.GetValue(5).ToString());
+
+
+                        //adicionar na lista
+                        bilhetes.Add(bilhete);
                     }
                 }
             }
-            catch (OleDbException ex)
+            catch (OleDbException oles)
             {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
+                var mensagem = Resources.errACONTECEU_ERRO_DB;
+                oles.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(oles, "Politica Da");
+                if (reThrow)
                     throw;
-
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
+                string mensagem = Resources.errACONTECEU_ERRO_INESPERADO;
+                e.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(e, "Politica Da");
+                if (reThrow)
                     throw;
             }
             finally
             {
-                // The reader is closed here, so it is released even when the exception is
-                // swallowed and the method returns normally.
-                if (dtr != null)
-                    dtr.Close();
+                // The using disposes only the command, so the reader is closed here, even when
+                // reading failed.
+                if (Reader != null)
+                    Reader.Close();
             }
-            return retorno;
+
+            return bilhetes;
         }
 
         /// <summary>
-        /// Builds the export query from the card and date flags and from the clock mode. Every
-        /// filter fragment starts with " and", so it can follow the WHERE clause in each of the
-        /// three query shapes.
+        ///   Pesquisa os bilhetes do REP para Exportacao
         /// </summary>
         public List<Bi.Entidade.Bilhete> PesquisarBilhetesRepParaExportacao(Bi.Entidade.Bilhete bilheteEnt)
         {
-            string strComando = "";
-            string strFiltro = "";
-            possibilidadeFiltro filtros;
-            int repId = 0;
-            string repIds = "";
-            filtros = possibilidadeFiltro.nenhumFiltro;
-            if ((!bilheteEnt.TemFiltroCartao &&
-                !bilheteEnt.TemIntervaloData))
-                filtros = possibilidadeFiltro.nenhumFiltro;
-            else if ((bilheteEnt.TemFiltroCartao &&
-                bilheteEnt.TemIntervaloData))
-            {
-                filtros = possibilidadeFiltro.todosFiltros;
-                strFiltro = " and Empregado.numero=@cartao and data BETWEEN @dataDe and @dataAte";
-            }
-            else if ((!bilheteEnt.TemFiltroCartao &&
-                bilheteEnt.TemIntervaloData))
-            {
-                filtros = possibilidadeFiltro.soFiltroData; strFiltro = " and data BETWEEN @dataDe and @dataAte";
-            }
-            else if ((bilheteEnt.TemFiltroCartao &&
-              !bilheteEnt.TemIntervaloData))
-            {
-                filtros = possibilidadeFiltro.soFiltroCartao; strFiltro = " and Empregado.numero=@cartao";
-            }
-            else if ((bilheteEnt.TemFiltroCartao &&
-                bilheteEnt.TemIntervaloData))
-            {
+            var CommandoText = "";
+            var AndWhere = "";
+            var possibilidades = possibilidadeFiltro.nenhumFiltro;
+            var repId = 0;
+            var repIds = "";
+            var repIdsValores = new List<string>();
 
-                filtros = possibilidadeFiltro.filtroCartaoData; strFiltro = " and Empregado.numero=@cartao and data BETWEEN @dataDe and @dataAte";
-            }
+            possibilidades = possibilidadeFiltro.nenhumFiltro;
 
-            bool blnMultirep = bilheteEnt.MultiRep;
-            repId = bilheteEnt.RepId;
-            bool blnTodosReps = bilheteEnt.TodosRepPorEmpregador;
-            if (blnTodosReps)
+            // Maps the two flags to a filter case. AndWhere holds only placeholders, and their
+            // values are bound in the switch inside the try. BETWEEN includes both DataDe and
+            // DataAte.
+            if (bilheteEnt.TemFiltroCartao == false && bilheteEnt.TemIntervaloData == false)
             {
-                // The ID list is spliced into the SQL text after IN, so it must already be in
-                // parentheses, for example "(2,5)".
-                repIds = FiltrarListaIds(bilheteEnt.RepIds);
-            }
-
-
-            DbDataReader dtr = null;
-            List<Bi.Entidade.Bilhete> retorno = new List<Bi.Entidade.Bilhete>();
-
-            if (!blnMultirep)
-            {
-                strComando = @"SELECT Empregado.numero, BilheteRep.data, BilheteRep.hora,BilheteRep.carimbo, BilheteRep.pis,BilheteRep.Nsr FROM BilheteRep left JOIN Empregado ON BilheteRep.pis = Empregado.Pis WHERE ((1=1))"
-                + strFiltro + " order by BilheteRep.hora";
-            }
-            else if (blnTodosReps)
-            {
-                // The INNER JOIN to Rep drops records whose repId has no Rep row. Access requires
-                // the parentheses around the first join when two joins are chained.
-                strComando = @"SELECT Empregado.numero, BilheteRep.data, BilheteRep.hora, BilheteRep.carimbo, BilheteRep.pis, BilheteRep.Nsr, Rep.descricao FROM (BilheteRep LEFT JOIN Empregado ON BilheteRep.pis = Empregado.Pis) INNER JOIN Rep ON BilheteRep.repId = Rep.repId WHERE ((BilheteRep.repId IN " + repIds + "))"
-                + strFiltro + " order by BilheteRep.hora";
+                possibilidades = possibilidadeFiltro.nenhumFiltro;
             }
             else
             {
-                // repId is an int, so concatenating it only ever inserts digits and possibly a
-                // minus sign.
-                strComando = @"SELECT Empregado.numero, BilheteRep.data, BilheteRep.hora, BilheteRep.carimbo, BilheteRep.pis, BilheteRep.Nsr, Rep.descricao FROM (BilheteRep LEFT JOIN Empregado ON BilheteRep.pis = Empregado.Pis) INNER JOIN Rep ON BilheteRep.repId = Rep.repId WHERE ((BilheteRep.repId=" + repId + "))"
-                + strFiltro + " order by BilheteRep.hora";
+                if (bilheteEnt.TemFiltroCartao == true && bilheteEnt.TemIntervaloData == true)
+                {
+                    possibilidades = possibilidadeFiltro.todosFiltros;
+                    AndWhere = " and Empregado.numero=@cartao and data BETWEEN @dataDe and @dataAte";
+                }
+                else if (bilheteEnt.TemFiltroCartao == false && bilheteEnt.TemIntervaloData == true)
+                {
+                    possibilidades = possibilidadeFiltro.soFiltroData;
+                    AndWhere = " and data BETWEEN @dataDe and @dataAte";
+                }
+                else if (bilheteEnt.TemFiltroCartao == true && bilheteEnt.TemIntervaloData == false)
+                {
+                    possibilidades = possibilidadeFiltro.soFiltroCartao;
+                    AndWhere = " and Empregado.numero=@cartao";
+                }
+                else if (bilheteEnt.TemFiltroCartao == true && bilheteEnt.TemIntervaloData == true)
+                {
+                    possibilidades = possibilidadeFiltro.filtroCartaoData;
+                    AndWhere = " and Empregado.numero=@cartao and data BETWEEN @dataDe and @dataAte";
+                }
+                
             }
+            var temMultiRep = bilheteEnt.MultiRep;
+
+            repId = bilheteEnt.RepId;
+            var temTodosRepPorEmpregador = bilheteEnt.TodosRepPorEmpregador;
+            if(temTodosRepPorEmpregador == true)
+            {
+                // RepIds arrives as text such as "(1,2,3)". It becomes one marker per id, so
+                // "(1,2,3)" gives "(@repId0, @repId1, @repId2)". The values are bound later
+                // instead of being spliced into the SQL.
+                repIdsValores = SepararRepIds(bilheteEnt.RepIds);
+                var marcadores = new List<string>();
+                for (var i = 0; i < repIdsValores.Count; i++)
+                {
+                    marcadores.Add("@repId" + i);
+                }
+                repIds = "(" + string.Join(", ", marcadores.ToArray()) + ")";
+            }
+
+            DbDataReader Reader = null;
+            var bilhetes = new List<Bi.Entidade.Bilhete>();
+            if (temMultiRep == false)
+            {
+                // Single-rep mode applies no rep filter and no Rep join, so records of every rep
+                // match and there is no descricao column at index 6.
+                CommandoText = "SELECT Empregado.numero, BilheteRep.data, BilheteRep.hora,BilheteRep.carimbo, BilheteRep.pis,BilheteRep.Nsr FROM BilheteRep left JOIN Empregado ON BilheteRep.pis = Empregado.Pis WHERE ((1=1))" + AndWhere + " order by BilheteRep.hora";
+            }
+            else
+            {
+                if (temTodosRepPorEmpregador == true)
+                {
+                    // The INNER JOIN on Rep drops records whose repId has no Rep row. The LEFT
+                    // JOIN keeps records with no matching employee, and their card reads as 0.
+                    CommandoText = "SELECT Empregado.numero, BilheteRep.data, BilheteRep.hora, BilheteRep.carimbo, BilheteRep.pis, BilheteRep.Nsr, Rep.descricao FROM (BilheteRep LEFT JOIN Empregado ON BilheteRep.pis = Empregado.Pis) INNER JOIN Rep ON BilheteRep.repId = Rep.repId WHERE ((BilheteRep.repId IN " + repIds + "))" + AndWhere + " order by BilheteRep.hora";
+                }
+                else
+                {
+                    CommandoText = "SELECT Empregado.numero, BilheteRep.data, BilheteRep.hora, BilheteRep.carimbo, BilheteRep.pis, BilheteRep.Nsr, Rep.descricao FROM (BilheteRep LEFT JOIN Empregado ON BilheteRep.pis = Empregado.Pis) INNER JOIN Rep ON BilheteRep.repId = Rep.repId WHERE ((BilheteRep.repId=" + repId + "))" + AndWhere + " order by BilheteRep.hora";
+                }
+                
+            }
+            
             try
             {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(strComando))
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandoText))
                 {
-                    // Parameters are added in placeholder order (cartao, dataDe, dataAte) because
-                    // OleDb matches them by position.
-                    switch (filtros)
+                    // Parameters are added in the order their markers appear in the SQL: the
+                    // @repIdN list first, then @cartao, @dataDe, @dataAte. With OleDb, parameters
+                    // bind by position, not by name, so this order must match the text.
+                    if (temMultiRep == true && temTodosRepPorEmpregador == true)
+                    {
+                        for (var i = 0; i < repIdsValores.Count; i++)
+                        {
+                            // The @repId markers exist only in the multi-rep, all-reps SQL, so the
+                            // ids are bound only here. int.Parse throws FormatException on a
+                            // non-numeric id, and the general catch handles it.
+                            cmd.Parameters.Add(ValidaObjeto("@repId" + i, int.Parse(repIdsValores[i])));
+                        }
+                    }
+
+                    switch (possibilidades)
                     {
                         case possibilidadeFiltro.todosFiltros:
                         case possibilidadeFiltro.filtroCartaoData:
@@ -285,117 +302,125 @@ namespace BrimeNo.GerenciadorRep.Da
                             break;
                         case possibilidadeFiltro.nenhumFiltro:
                             break;
-
-                        default:
-                            break;
                     }
 
-                    dtr = this.ExecuteDataReader(cmd);
-                    while (dtr.Read())
+                    Reader = ExecuteDataReader(cmd);
+                    while (Reader.Read())
                     {
-                        Bi.Entidade.Bilhete ent = new Bi.Entidade.Bilhete();
-                        ent.Cartao = dtr[0] is DBNull ? 0 : Convert.ToUInt64(dtr.GetDecimal(0));
-                        ent.Data = dtr.GetDateTime(1);
-                        ent.Hora = dtr.GetDateTime(2);
-                        ent.Matricula = "";
-                        ent.Carimbo = long.Parse(dtr.GetValue(3).ToString());
-                        ent.Pis = dtr.GetString(4);
-                        ent.Nsr = uint.Parse(dtr.GetValue(5).ToString());
-                        // Column 6 exists only in the two multi-clock queries. Reading it from the
-                        // single query would throw.
-                        if (!blnMultirep)
+                        var bilhete = new Bi.Entidade.Bilhete();
+                        bilhete.Cartao = Reader[0] is DBNull ? 0 : Convert.ToUInt64(Reader.GetDecimal(0));
+                        bilhete.Data = Reader.GetDateTime(1);
+                        bilhete.Hora = Reader.GetDateTime(2);
+                        bilhete.Matricula = "";
+                        bilhete.Carimbo = long.Parse(Reader.GetValue(3).ToString());
+                        bilhete.Pis = Reader.GetString(4);
+                        bilhete.Nsr = uint.Parse(Reader.GetValue(5).ToString());
+                        if(temMultiRep == false)
                         {
-                            ent.DescricaoRep = "";
+                            bilhete.DescricaoRep = "";
                         }
                         else
                         {
-                            ent.DescricaoRep = dtr.GetString(6);
+                            // Column 6 (Rep.descricao) exists only in the multi-rep SELECTs.
+                            bilhete.DescricaoRep = Reader.GetString(6);
                         }
+                        // Every exported record gets terminal number "1".
+                        bilhete.NumTerminal = (1).ToString();
 
-                        // NumTerminal is always "1", whatever clock the record came from.
-                        ent.NumTerminal = 1.ToString();
-                        retorno.Add(ent);
+                        //adicionar na lista
+                        bilhetes.Add(bilhete);
                     }
                 }
             }
-            catch (OleDbException ex)
+            catch (OleDbException oles)
             {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
+                var mensagem = Resources.errACONTECEU_ERRO_DB;
+                oles.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(oles, "Politica Da");
+                if (reThrow)
                     throw;
-
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
+                string mensagem = Resources.errACONTECEU_ERRO_INESPERADO;
+                e.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(e, "Politica Da");
+                if (reThrow)
                     throw;
             }
             finally
             {
-                if (dtr != null)
-                    dtr.Close();
+                if (Reader != null)
+                    Reader.Close();
             }
-            return retorno;
+
+            return bilhetes;
         }
 
         /// <summary>
-        /// Sets processado to -1 on every record that matches the card and date filters, so those
-        /// records no longer match the processado = 0 listing. In multi-clock mode only the clocks
-        /// selected for the export are affected.
+        ///  Atualizar os Bilhetes para processados=-1 para que não sejam recuperados novamente
         /// </summary>
         public int AtualizarBilhetesRepProcessadosAposExportacao(Bi.Entidade.Bilhete bilheteEnt)
         {
-            int retorno = 0;
-            string strComando = "";
-            string strFiltro = "";
-            possibilidadeFiltro filtros;
-            string strFiltroEmpreg = "";
-            filtros = possibilidadeFiltro.nenhumFiltro;
-            if ((!bilheteEnt.TemFiltroCartao &&
-                !bilheteEnt.TemIntervaloData))
-                filtros = possibilidadeFiltro.nenhumFiltro;
-            else if ((bilheteEnt.TemFiltroCartao &&
-                bilheteEnt.TemIntervaloData))
-            {
-                filtros = possibilidadeFiltro.todosFiltros;
-                strFiltro = " and Empregado.numero=@cartao and data BETWEEN @dataDe and @dataAte";
-            }
-            else if ((!bilheteEnt.TemFiltroCartao &&
-                bilheteEnt.TemIntervaloData))
-            {
-                filtros = possibilidadeFiltro.soFiltroData; strFiltro = " and data BETWEEN @dataDe and @dataAte";
-            }
-            else if ((bilheteEnt.TemFiltroCartao &&
-              !bilheteEnt.TemIntervaloData))
-            {
-                filtros = possibilidadeFiltro.soFiltroCartao; strFiltro = " and Empregado.numero=@cartao";
-            }
-            else if ((bilheteEnt.TemFiltroCartao &&
-                bilheteEnt.TemIntervaloData))
-            {
+            var rowsAffected = 0;
+            var GenericoWhere = "";
+            var CommandText = "";
+            var possibilidades = possibilidadeFiltro.nenhumFiltro;
 
-                filtros = possibilidadeFiltro.filtroCartaoData; strFiltro = " and Empregado.numero=@cartao and data BETWEEN @dataDe and @dataAte";
-            }
 
-            // This is an INNER JOIN, unlike the LEFT JOIN in the export query. Records whose pis
-            // has no Empregado row are never marked here.
-            strFiltroEmpreg = @"Update BilheteRep INNER JOIN Empregado ON BilheteRep.pis = Empregado.Pis  set processado=-1 where 1=1 " + strFiltro;
+            possibilidades = possibilidadeFiltro.nenhumFiltro;
+
+            if (bilheteEnt.TemFiltroCartao == false && bilheteEnt.TemIntervaloData == false)
+            {
+                possibilidades = possibilidadeFiltro.nenhumFiltro;
+            }
+            else
+            {
+                if (bilheteEnt.TemFiltroCartao == true && bilheteEnt.TemIntervaloData == true)
+                {
+                    possibilidades = possibilidadeFiltro.todosFiltros;
+                    GenericoWhere = " and Empregado.numero=@cartao and data BETWEEN @dataDe and @dataAte";
+                }
+                else if (bilheteEnt.TemFiltroCartao == false && bilheteEnt.TemIntervaloData == true)
+                {
+                    possibilidades = possibilidadeFiltro.soFiltroData;
+                    GenericoWhere = " and data BETWEEN @dataDe and @dataAte";
+                }
+                else if (bilheteEnt.TemFiltroCartao == true && bilheteEnt.TemIntervaloData == false)
+                {
+                    possibilidades = possibilidadeFiltro.soFiltroCartao;
+                    GenericoWhere = " and Empregado.numero=@cartao";
+                }
+                else if (bilheteEnt.TemFiltroCartao == true && bilheteEnt.TemIntervaloData == true)
+                {
+                    possibilidades = possibilidadeFiltro.filtroCartaoData;
+                    GenericoWhere = " and Empregado.numero=@cartao and data BETWEEN @dataDe and @dataAte";
+                }
+
+            }
+            // Marks exported records processado = -1 using the same card/date fragments as the
+            // export query, so both act on the same card and date set; keep the two in step. The
+            // INNER JOIN means only records whose pis matches an Empregado row are marked. The -1
+            // keeps rows out of PesquisarBilhetesRep, which reads only processado = 0.
+            CommandText = "Update BilheteRep INNER JOIN Empregado ON BilheteRep.pis = Empregado.Pis  set processado=-1 where 1=1 " + GenericoWhere;
+            // In multi-clock mode only the clocks of the export are marked, as in
+            // PesquisarBilhetesRepParaExportacao; the ids are bound after the card and date values.
+            var repIdsValores = new List<string>();
             if (bilheteEnt.MultiRep)
             {
-                if (bilheteEnt.TodosRepPorEmpregador)
-                    strFiltroEmpreg += " and BilheteRep.repId IN " + FiltrarListaIds(bilheteEnt.RepIds);
-                else
-                    strFiltroEmpreg += " and BilheteRep.repId=" + bilheteEnt.RepId;
+                repIdsValores = bilheteEnt.TodosRepPorEmpregador ? SepararRepIds(bilheteEnt.RepIds) : new List<string> { bilheteEnt.RepId.ToString() };
+                var marcadores = new List<string>();
+                for (var i = 0; i < repIdsValores.Count; i++)
+                {
+                    marcadores.Add("@repId" + i);
+                }
+                CommandText += " and BilheteRep.repId IN (" + string.Join(", ", marcadores.ToArray()) + ")";
             }
-
             try
             {
-                using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(strFiltroEmpreg))
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
                 {
-                    switch (filtros)
+                    switch (possibilidades)
                     {
                         case possibilidadeFiltro.todosFiltros:
                         case possibilidadeFiltro.filtroCartaoData:
@@ -412,66 +437,93 @@ namespace BrimeNo.GerenciadorRep.Da
                             break;
                         case possibilidadeFiltro.nenhumFiltro:
                             break;
-
-                        default:
-                            break;
                     }
-
-                    retorno = this.ExecuteNonQuery(cmd);
+                    for (var i = 0; i < repIdsValores.Count; i++)
+                    {
+                        cmd.Parameters.Add(ValidaObjeto("@repId" + i, int.Parse(repIdsValores[i])));
+                    }
+                    rowsAffected = ExecuteNonQuery(cmd);
                 }
             }
-            catch (OleDbException ex)
+            catch (OleDbException oles)
             {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
-                    throw;
-
-            }
-            catch (Exception ex)
-            {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
+                var mensagem = Resources.errACONTECEU_ERRO_DB;
+                oles.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(oles, "Politica Da");
+                if (reThrow)
                     throw;
             }
-            return retorno;
+            catch (Exception e)
+            {
+                string mensagem = Resources.errACONTECEU_ERRO_INESPERADO;
+                e.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(e, "Politica Da");
+                if (reThrow)
+                    throw;
+            }
+            return rowsAffected;
         }
 
         /// <summary>
-        /// Returns the highest Nsr stored for one clock.
+        ///   Retorna o ultimo NSR do ponto do repId especificado
         /// </summary>
+        /// <param name="repId"> int repId </param>
         public uint PesquisarUltimoNsrBilheteDeUmRep(int repId)
         {
-            uint retorno = 0;
-            object campoRetornado = null;
-            string strComando = "SELECT Max(Nsr) FROM BilheteRep where repid = @repid";
+            uint nNsr = 0;
+            object oNsr = null;
+            // A rep with no records makes Max(Nsr) NULL. In that case the method returns 0, unless
+            // the policy rethrows a failure from the parse below.
+            var CommandText = "SELECT Max(Nsr) FROM BilheteRep where repid = @repid";
             try
             {
-                using (System.Data.Common.DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(strComando))
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
                 {
                     cmd.Parameters.Add(ValidaObjeto("@repid", repId));
-                    campoRetornado = RetornarPrimeiroCampo(cmd);
-                    // When the clock has no records, Max returns NULL. The ToString or Parse call
-                    // then throws, and 0 is returned unless the policy rethrows.
-                    retorno = uint.Parse(campoRetornado.ToString());
+                    oNsr = RetornarPrimeiroCampo(cmd);
+                    nNsr = uint.Parse(oNsr.ToString());
                 }
             }
-            catch (System.Data.OleDb.OleDbException ex)
+            catch (OleDbException oles)
             {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_DB;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
+                var mensagem = Resources.errACONTECEU_ERRO_DB;
+                oles.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(oles, "Politica Da");
+                if (reThrow)
                     throw;
             }
-            catch (System.Exception ex)
+            catch (Exception e)
             {
-                string mensagemDefault = Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", mensagemDefault);
-                if (ExceptionPolicy.HandleException(ex, "Politica Da"))
+                string mensagem = Resources.errACONTECEU_ERRO_INESPERADO;
+                e.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(e, "Politica Da");
+                if (reThrow)
                     throw;
             }
-            return retorno;
+            // 0 also comes back when any step fails and the policy does not rethrow, so it cannot
+            // be told apart from a rep with no records.
+            return nNsr;
         }
+
+        //Separa a lista de repIds no formato (1,2,3) em seus valores
+        private static List<string> SepararRepIds(string repIds)
+        {
+            var valores = new List<string>();
+            if (string.IsNullOrEmpty(repIds))
+                return valores;
+            // Example: " ('4', 5,,6) " gives ["4", "5", "6"]. Outer spaces, leading '(' and
+            // trailing ')' are removed, each piece is trimmed of spaces and single quotes, and
+            // empty pieces are dropped. Null or empty input gives an empty list.
+            foreach (var parte in repIds.Trim().TrimStart('(').TrimEnd(')').Split(','))
+            {
+                var valor = parte.Trim().Trim('\'').Trim();
+                if (valor.Length > 0)
+                    valores.Add(valor);
+            }
+            return valores;
+        }
+
+        //Possiveis filtros que serao aplicados
+        private enum possibilidadeFiltro {nenhumFiltro, todosFiltros, soFiltroCartao, soFiltroData, filtroCartaoData};
     }
 }

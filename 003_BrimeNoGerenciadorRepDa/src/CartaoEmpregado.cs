@@ -1,234 +1,219 @@
 using System;
 using System.Data;
-using System.Data.Common;
-using BrimeNo.GerenciadorRep.Bi.Entidade;
 using System.Data.OleDb;
 using Microsoft.Practices.EnterpriseLibrary.ExceptionHandling;
-using BrimeNo.GerenciadorRep.Ferramentas;
-using BrimeNo.GerenciadorRep.Da.Properties;
-using System.Data.SqlClient;
+using BrimeNo.GerenciadorRep.Bi.Entidade;
 using BrimeNo.GerenciadorRep.Da.Conexao;
+using BrimeNo.GerenciadorRep.Da.Properties;
+using System.Data.Common;
 using System.Collections.Generic;
+using BrimeNo.GerenciadorRep.Ferramentas;
 
 namespace BrimeNo.GerenciadorRep.Da
 {
     /// <summary>
-    /// Shares its name with the entity in Bi.Entidade, which is why the entity type is always
-    /// written with its full namespace in this file.
+    /// Data access for employee cards and for removal requests sent to facial readers. Several
+    /// methods here swallow every exception, so callers see only a 0 count or nothing.
     /// </summary>
-    public class CartaoEmpregado : BrimeNo.GerenciadorRep.Da.Conexao.AcessoBanco
+    public class CartaoEmpregado : AcessoBanco
     {
+        /// <summary>
+        ///   construtor 
+        /// </summary>
         public CartaoEmpregado()
-            : base()
-        { }
+        {
+            //no construtor
+        }
 
         /// <summary>
-        /// Builds one entry per Empregado row. The list is returned empty, never null, when there
-        /// are no rows. After an error the policy does not rethrow, it holds whatever was read so
-        /// far.
+        ///   Pesquisa as cartoesEmpregados
         /// </summary>
-        public SortableBindingList<BrimeNo.GerenciadorRep.Bi.Entidade.CartaoEmpregado> PesquisarCartoesEmpregados()
+        public SortableBindingList<Bi.Entidade.CartaoEmpregado> PesquisarCartoesEmpregados()
         {
-            string strQuery = "";
-            DbDataReader SqlDataReader = null;
-            SortableBindingList<BrimeNo.GerenciadorRep.Bi.Entidade.CartaoEmpregado> lista = new SortableBindingList<BrimeNo.GerenciadorRep.Bi.Entidade.CartaoEmpregado>();
-
-            strQuery = "SELECT Empregado.empregadoId,numero,nomeExibicao,senha from Empregado "; 
-
+            var CommandText = "";
+            DbDataReader reader = null;
+            var _cartaoEmpregados = new SortableBindingList<Bi.Entidade.CartaoEmpregado>();
+            CommandText = "SELECT Empregado.empregadoId,numero,nomeExibicao,senha from Empregado ";
             try
             {
-                using (DbCommand _SqlCommand = ConexaoDao.getInstance().Provedor.Comando(strQuery))
-                {                    
-                    SqlDataReader = this.ExecuteDataReader(_SqlCommand);
-
-                    while (SqlDataReader.Read())
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
+                {
+                    reader = ExecuteDataReader(cmd);
+                    while (reader.Read())
                     {
-                        BrimeNo.GerenciadorRep.Bi.Entidade.CartaoEmpregado cartaoEmpregado = new BrimeNo.GerenciadorRep.Bi.Entidade.CartaoEmpregado();
-                        cartaoEmpregado.CartaoId = SqlDataReader.GetInt32(0);
-                        cartaoEmpregado.EmpregadoId = SqlDataReader.GetInt32(0);
-                        // The card number is stored as a decimal and widened to ulong, with NULL
-                        // giving 0. Convert.ToUInt64 rounds a fraction (12.6 gives 13) and throws
-                        // OverflowException for negatives.
-                        cartaoEmpregado.CartaoNum = Convert.ToUInt64(SqlDataReader[1] is DBNull ? 0 : SqlDataReader.GetDecimal(1));
-                        cartaoEmpregado.NomeExibicao = SqlDataReader[2] is DBNull ? "" : SqlDataReader.GetString(2);
-                        cartaoEmpregado.Senha = SqlDataReader[3] is DBNull ? "" : SqlDataReader.GetString(3);
-                        lista.Add(cartaoEmpregado);
+                        var _cartaoEmpregado = new Bi.Entidade.CartaoEmpregado();
+                        _cartaoEmpregado.CartaoId = reader.GetInt32(0);
+                        _cartaoEmpregado.EmpregadoId = reader.GetInt32(0);
+                        _cartaoEmpregado.CartaoNum = Convert.ToUInt64(reader[1] is DBNull ? 0m : reader.GetDecimal(1));
+                        _cartaoEmpregado.NomeExibicao = reader[2] is DBNull ? "" : reader.GetString(2);
+                        _cartaoEmpregado.Senha = reader[3] is DBNull ? "" : reader.GetString(3);
+
+
+                        _cartaoEmpregados.Add(_cartaoEmpregado);
                     }
                 }
             }
-            catch (OleDbException ole)
+            catch (OleDbException oles)
             {
-                String msg = Resources.errACONTECEU_ERRO_DB;
-                ole.Data.Add("mensagem", msg);
-
-                // The "Politica Da" policy decides whether the exception goes on. The bare throw
-                // keeps the original stack trace.
-                bool rethrow = ExceptionPolicy.HandleException(ole, "Politica Da");
-
-                if (rethrow)
+                var mensagem = Resources.errACONTECEU_ERRO_DB;
+                oles.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(oles, "Politica Da");
+                if (reThrow)
                     throw;
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                String msg = Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", msg);
-
-                bool rethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow)
+                string mensagem = Resources.errACONTECEU_ERRO_INESPERADO;
+                e.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(e, "Politica Da");
+                if (reThrow)
                     throw;
             }
             finally
             {
-                if (SqlDataReader != null)
-                {
-                    SqlDataReader.Close();
-                }
-
+                // The using disposes only the command, so the reader is closed here.
+                if (reader != null)
+                    reader.Close();
             }
-
-            return lista;
+            return _cartaoEmpregados;
         }
 
         /// <summary>
-        /// Deletes every card of the employer. Any error ends in a return of 0, the same as when no
-        /// cards match, so callers cannot tell the two apart.
+        ///   Exclui os cartoes pertencentes ao empregador
         /// </summary>
-        public int ExcluirCartoesPorEmpregador(Empregador _empregadorEnt, CommandType cmdType)
+        /// <returns> </returns>
+        public int ExcluirCartoesPorEmpregador(Bi.Entidade.Empregador _empregadorEnt, CommandType cmdType)
         {
-            int cont = 0;
-            string strQuery = "";
+            var rowsAffected = 0;
+            var CommandText = "";
 
-            strQuery = "DELETE FROM Cartao WHERE empregadorId = @empregadorId";
+            CommandText = "DELETE FROM Cartao WHERE empregadorId = @empregadorId";
             try
             {
-                using (DbCommand _SqlCommand = ConexaoDao.getInstance().Provedor.Comando(strQuery))
-                {                    
-                    _SqlCommand.Parameters.Add(this.ValidaObjeto("@empregadorId", _empregadorEnt.EmpregadorId));
-                    cont = ExecuteNonQuery(_SqlCommand);
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
+                {
+                    cmd.Parameters.Add(ValidaObjeto("@empregadorId", _empregadorEnt.EmpregadorId));
+                    rowsAffected = ExecuteNonQuery(cmd);
                 }
             }
-            catch { }
+            catch
+            {
+            }
 
-            return cont;
+            // Any exception is swallowed, so a failed delete and a delete matching no rows both
+            // return 0.
+            return rowsAffected;
         }
 
         /// <summary>
-        /// Lists one card per employee in a group whose REPs use this facial reader. The card field
-        /// depends on the REP's proximity technology: 2 uses numeroProx, 3 uses numero, and any
-        /// other value gives 0. A NULL result gives -1. An employee reached through several REPs of
-        /// the same reader appears once per joined row.
+        ///   Recupera os cartoes pertencentes ao leitor facial
         /// </summary>
         public List<string> CartoesSenior(int idleitorFacial)
         {
-            string strQuery = "";
-            DbDataReader SqlDataReader = null;
-            List<string> lista = new List<string>();
-
-            strQuery = "SELECT (ISNULL((SELECT CASE WHEN R.TecnologiaProx = 2 THEN E.numeroProx "+
-		                        " WHEN R.TecnologiaProx = 3 THEN E.numero ELSE 0 END), -1)) as Cartao "+ 
-                        "   FROM Empregado E "+
-                        " INNER JOIN GrupoRepXusuario G ON E.empregadoId = G.EmpregadoID  "+
-                        "   INNER JOIN Rep R ON R.GrupoRepID = G.GrupoRepId "+ 
-                        " WHERE R.idLeitorFacial = @idLeitorFacial";
-
+            var CommandText = "";
+            DbDataReader reader = null;
+            var lista = new List<string>();
+            // Yields one value per employee in a group linked to a rep with this reader.
+            // TecnologiaProx 2 picks numeroProx, 3 picks numero, and anything else gives 0; a NULL
+            // card becomes -1. An employee reached through several such reps appears once per rep.
+            CommandText = @"SELECT (ISNULL((SELECT CASE WHEN R.TecnologiaProx = 2 THEN E.numeroProx WHEN R.TecnologiaProx = 3 THEN E.numero ELSE 0 END), -1)) as Cartao" +
+                        @"    FROM Empregado E " +
+                        @" INNER JOIN GrupoRepXusuario G ON E.empregadoId = G.EmpregadoID   " +
+                        @" INNER JOIN Rep R ON R.GrupoRepID = G.GrupoRepId " +
+                        @" WHERE R.idLeitorFacial =  " + idleitorFacial;
             try
             {
-                using (DbCommand _SqlCommand = ConexaoDao.getInstance().Provedor.Comando(strQuery))
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
                 {
-                    _SqlCommand.Parameters.Add(this.ValidaObjeto("@idLeitorFacial", idleitorFacial));
-                    SqlDataReader = this.ExecuteDataReader(_SqlCommand);
-
-                    while (SqlDataReader.Read())
+                    reader = ExecuteDataReader(cmd);
+                    while (reader.Read())
                     {
-                        lista.Add(SqlDataReader[0] is DBNull ? "" : SqlDataReader.GetValue(0).ToString());
+                        lista.Add(reader[0] is DBNull ? "" : Convert.ToString(reader[0]));
                     }
                 }
             }
-            catch (OleDbException ole)
+            catch (OleDbException oles)
             {
-                String msg = Resources.errACONTECEU_ERRO_DB;
-                ole.Data.Add("mensagem", msg);
-
-                bool rethrow = ExceptionPolicy.HandleException(ole, "Politica Da");
-
-                if (rethrow)
+                var mensagem = Resources.errACONTECEU_ERRO_DB;
+                oles.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(oles, "Politica Da");
+                if (reThrow)
                     throw;
             }
-            catch (Exception ex)
+            catch (Exception e)
             {
-                String msg = Resources.errACONTECEU_ERRO_INESPERADO;
-                ex.Data.Add("mensagem", msg);
-
-                bool rethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
-                if (rethrow)
+                string mensagem = Resources.errACONTECEU_ERRO_INESPERADO;
+                e.Data.Add("mensagem", mensagem);
+                var reThrow = ExceptionPolicy.HandleException(e, "Politica Da");
+                if (reThrow)
                     throw;
             }
             finally
             {
-                if (SqlDataReader != null)
-                {
-                    SqlDataReader.Close();
-                }
+                if (reader != null)
+                    reader.Close();
             }
 
             return lista;
         }
 
         /// <summary>
-        /// Queues this card for the reader in FacesEquipamento with selecionado = 1 and an empty
-        /// origin MAC. A pending process is always queued afterwards, even when the insert failed,
-        /// because criarProcesso runs in finally.
+        ///   Quando excluir o usuario, ele mandara para remover no leitor e enviar
+        ///   uma flag para o sistema se comunicar com o leitor e excluir o usuario
         /// </summary>
+        /// <returns> </returns>
         public void ExcluirLeitorFacial(int idLeitorFacial, int idEmpregado, string cartao)
         {
-            string strQuery = "";
+            var CommandText = "";
 
-            // (20/05/2015)
-            // Por questões de segurança do banco de dados, por enquanto, o Gerenciador REP NÃO pode acessar (leitura e escrição) dados do tipo DateiTime.
-            // Devido a tal restrição, a fim de não afetar o funcionamento do Gerenciador REP, evitando a implementação de código específico,
-            // as inserções na tabela FacesEquipamento não deverão informar campos do tipo DateiTime.
-            // Por isso, foi definido um valor NULL para o campo dtConfirmacao.
-
-            strQuery = "Insert into FacesEquipamento (idLeitorFacial, idUsuario, cartao, " +
-                       " macOrigemProcesso, selecionado) " +
-                       " values(@idLeitorFacial, @IdEmpregado, @cartao, '', 1)";
-
+            // Queues the removal for this reader. The row is inserted already selected
+            // (selecionado 1) with an empty macOrigemProcesso.
+            CommandText = @"Insert into FacesEquipamento (idLeitorFacial, idUsuario, cartao,  macOrigemProcesso, selecionado) "+
+                          @" values(@idLeitorFacial, @IdEmpregado, @cartao, '', 1)";
             try
             {
-                using (DbCommand _SqlCommand = ConexaoDao.getInstance().Provedor.Comando(strQuery))
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
                 {
-                    _SqlCommand.Parameters.Add(this.ValidaObjeto("@idLeitorFacial", idLeitorFacial));
-                    _SqlCommand.Parameters.Add(this.ValidaObjeto("@IdEmpregado", idEmpregado));
-                    _SqlCommand.Parameters.Add(this.ValidaString("@cartao", cartao));
-                    ExecuteNonQuery(_SqlCommand);
+                    cmd.Parameters.Add(ValidaObjeto("@idLeitorFacial", idLeitorFacial));
+                    cmd.Parameters.Add(ValidaObjeto("@IdEmpregado", idEmpregado));
+                    cmd.Parameters.Add(ValidaString("@cartao", cartao));
+                    var rowsAffected = ExecuteNonQuery(cmd);
                 }
             }
-            catch { }
+            catch
+            {
+            }
             finally
             {
-                this.criarProcesso(idLeitorFacial);
+                // This runs in finally, so the pending process is queued even when the
+                // FacesEquipamento insert failed and its error was swallowed.
+                criarProcesso(idLeitorFacial);
             }
+
         }
+
         /// <summary>
-        /// Adds a ProcessosPendentes row with process 2 and status 0 for the reader. Errors are
-        /// ignored, so the caller never sees a failure.
+        /// Queues a pending process row for the reader with idProcesso 2 and status 0. No check for
+        /// an existing pending row is made here, and any insert failure is swallowed.
         /// </summary>
         private void criarProcesso(int idLeitorFacial)
         {
-            string strQuery = "";
+            var CommandText = "";
 
-            strQuery = "insert into ProcessosPendentes (idLeitorFacial, idProcesso, status, " +
-                            " macOrigemProcesso) " +
-                            " values (@idLeitorFacial, 2, 0, '')";
+            CommandText = @"insert into ProcessosPendentes (idLeitorFacial, idProcesso, status,  macOrigemProcesso) " +
+                          @" values (@idLeitorFacial, 2, 0, '')";
             try
             {
-                using (DbCommand _SqlCommand = ConexaoDao.getInstance().Provedor.Comando(strQuery))
+                using (var cmd = ConexaoDao.getInstance().Provedor.Comando(CommandText))
                 {
-                    _SqlCommand.Parameters.Add(this.ValidaObjeto("@idLeitorFacial", idLeitorFacial));
-                    ExecuteNonQuery(_SqlCommand);
+                    cmd.Parameters.Add(ValidaObjeto("@idLeitorFacial", idLeitorFacial));
+                    var rowsAffected = ExecuteNonQuery(cmd);
                 }
             }
-            catch {}
+            catch
+            {
+            }
         }
+
     }
 }

@@ -1,153 +1,145 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Data.SqlClient;
+using System.Data;
+using BrimeNo.Framework.Core;
+using System.Data.Common;
+using BrimeNo.Framework.Core.DAL;
+using BrimeNo.GerenciadorRep.Da.AtualizarBase;
+
 namespace BrimeNo.GerenciadorRep.Da.Conexao
 {
-    using BrimeNo.Framework.Core;
-    using System;
-    using System.Data;
-    using System.Data.Common;
-    using System.Data.SqlClient;
-    using System.Text;
-
     /// <summary>
-    /// SQL Server implementation of the provider: connection, commands, parameters and
-    /// dialect-specific SQL fragments.
+    /// SQL Server implementation of the provider. It builds SqlClient objects and T-SQL text.
     /// </summary>
     public class SqlServer : AbstractProvedor
     {
-        /// <summary>
-        /// Also stores the server, database, user, port and password on the instance.
-        /// HabilitarAutonumeracao and DesabilitarAutonumeracao use NomeBanco from here, so this
-        /// method must run before them.
-        /// </summary>
-        public override DbConnection Conexao(ConfigBD_Entidade configBD)
+         /// <summary>
+         /// Returns an unopened connection and keeps the settings in the provider's fields, which
+         /// later members such as NomeBanco use.
+         /// </summary>
+         public override System.Data.Common.DbConnection Conexao(BrimeNo.Framework.Core.ConfigBD_Entidade configBD)
         {
-            DbConnection conexao = new SqlConnection();
+            DbConnection result = new SqlConnection();
+
             Servidor = configBD.serverDB;
             NomeBanco = configBD.NomeBD;
             Usuario = configBD.userDB;
             Porta = configBD.Porta;
             Senha = configBD.passwordDB;
 
-            // Cria a string de conexão
             String strConexao = "";
-            // An empty user means Windows authentication, and then the password is not used. Porta
-            // is stored but never placed in the connection string.
+
+            // An empty user name switches to Windows integrated authentication, and the password
+            // is then ignored.
             if (!Usuario.Equals(""))
             {
-                strConexao = string.Format(
-                "Data Source={0}; Initial Catalog={1};User id={2};Password={3};",
-                Servidor, NomeBanco, Usuario, Senha);
+                strConexao = string.Format("Data Source={0}; Initial Catalog={1};User id={2};Password={3};", Servidor, NomeBanco, Usuario, Senha);
             }
             else
             {
-                strConexao = string.Format(
-                "Data Source={0}; Initial Catalog={1};Integrated Security=SSPI;",
-                Servidor, NomeBanco);
+                strConexao = string.Format("Data Source={0}; Initial Catalog={1};Integrated Security=SSPI;", Servidor, NomeBanco);
+
             }
-            // Atribui a string a conexão
-            conexao.ConnectionString = strConexao;
-            return conexao;
+            result.ConnectionString = strConexao;
+
+            return result;
         }
 
         public override DbCommand Comando(string query)
         {
-            // Turns the Access-style "ADD COLUMN" into T-SQL "ADD", so shared ALTER TABLE scripts
-            // also run on SQL Server. The replacement is case-sensitive and applies to the whole
-            // text.
-            return new SqlCommand(query.Replace("ADD COLUMN", "ADD"));
+            // Shared scripts use "ADD COLUMN", but T-SQL ALTER TABLE accepts only "ADD". The
+            // replacement is case-sensitive.
+            DbCommand result = new SqlCommand(query.Replace("ADD COLUMN", "ADD"));
+            return result;
         }
 
         public override DbParameter Parametro()
         {
-            return new SqlParameter();
+            SqlParameter result = new SqlParameter();
+            return result;
         }
 
         public override DbParameter Parametro(string parameterName, object value)
         {
-            return new SqlParameter(parameterName, value);
+            SqlParameter result = new SqlParameter(parameterName, value);
+            return result;
         }
 
-        public override DbParameter ParametroString(string parameterName, string value, int tamanho)
+        public override DbParameter ParametroString(string parameterName, string value , int tamanho)
         {
-            var _parametro = new SqlParameter(parameterName, SqlDbType.VarChar, tamanho)
-                                 {
-                                     Value = value
-                                 };
-            return _parametro;          
+            return new SqlParameter(parameterName, SqlDbType.VarChar, tamanho) { Value = value }; 
         }
 
         public override DbDataAdapter DataAdapter(string query, DbConnection conexao)
         {
-            return new SqlDataAdapter(query, (SqlConnection)conexao);
+            query.ToUpper();
+            DbDataAdapter result = new SqlDataAdapter(query, (System.Data.SqlClient.SqlConnection)conexao);
+            return result;
         }
 
         /// <summary>
-        /// This method returns IDENTITY_INSERT OFF, which gives the identity column back to the
-        /// server to generate.
+        /// OFF hands identity generation back to the server, which turns auto-numbering on.
         /// </summary>
         public override string HabilitarAutonumeracao(string tabela)
         {
-            string dados =  "SET IDENTITY_INSERT [" + NomeBanco + "].[dbo].[" + tabela + "] OFF";
-            return dados;            
+            string result = "SET IDENTITY_INSERT [" + NomeBanco + "].[dbo].[" + tabela + "] OFF";
+            return result;
         }
 
         /// <summary>
-        /// This method returns IDENTITY_INSERT ON, which lets explicit identity values be inserted.
-        /// Only one table per session can have it ON.
+        /// ON allows explicit values in the identity column. SQL Server allows this for only one
+        /// table per session at a time.
         /// </summary>
         public override string DesabilitarAutonumeracao(string tabela)
         {
-            string dados = "SET IDENTITY_INSERT [" + NomeBanco + "].[dbo].[" + tabela + "] ON";
-            return dados;
+            string result = "SET IDENTITY_INSERT [" + NomeBanco + "].[dbo].[" + tabela + "] ON";
+            return result;
         }
 
-        /// <summary>
-        /// ColetaAFD has no primary key, unlike the per-clock tables from CriarTabelaRepAfd, so NSR
-        /// can repeat across clocks, which are told apart by RepID.
-        /// </summary>
         public override string CriarTabelaColetaAFD()
         {
-            StringBuilder query = new StringBuilder();
-            query.Append("CREATE TABLE dbo.ColetaAFD ");
-            query.Append(" (  NSR INT NOT NULL, ");
-            query.Append("    dataRegistro VARCHAR(10) NOT NULL, ");	
-            query.Append("    tipoRegistro INT NOT NULL, ");
-            query.Append("    dadosRegistro Text NULL, ");
-            query.Append("    processado BIT NULL, ");
-            query.Append("    RepID INT NOT NULL, ");
-            query.Append("    CPFResponsavel NVARCHAR(20) NULL");
-            query.Append(" )");
+            StringBuilder result = new StringBuilder();
 
-            return query.ToString();            
+            // This table has no primary key, so the same NSR can appear more than once, for
+            // example under different RepID values.
+            result.Append("CREATE TABLE dbo.ColetaAFD ");
+            result.Append(" (  NSR INT NOT NULL, ");
+            result.Append("    dataRegistro VARCHAR(10) NOT NULL, ");
+            result.Append("    tipoRegistro INT NOT NULL, ");
+            result.Append("    dadosRegistro Text NULL, ");
+            result.Append("    processado BIT NULL, ");
+            result.Append("    RepID INT NOT NULL, ");
+            result.Append("    CPFResponsavel NVARCHAR(20) NULL");
+            result.Append(" )");
+            return result.ToString();
         }
 
-        /// <summary>
-        /// The name is concatenated into the SQL unquoted, so it must be a plain table identifier.
-        /// </summary>
         public override string CriarTabelaRepAfd(string nome)
         {
-            StringBuilder query = new StringBuilder();
-            query.Append("CREATE TABLE dbo." + nome);
-            query.Append(" (NSR INT PRIMARY KEY NOT NULL,");
-            query.Append(" dataRegistro VARCHAR(10) NOT NULL,");
-            query.Append(" tipoRegistro INT NOT NULL,");
-            query.Append(" dadosRegistro TEXT NULL,");
-            query.Append(" processado bit NULL,");
-            query.Append(" CPFResponsavel NVARCHAR(20) NULL)");
+            StringBuilder result = new StringBuilder();
 
-            return query.ToString();
+            // The table name is concatenated into the script as given. NSR is the primary key, so
+            // a duplicate NSR fails on insert.
+            result.Append("CREATE TABLE dbo." + nome);
+            result.Append(" (NSR INT PRIMARY KEY NOT NULL,");
+            result.Append(" dataRegistro VARCHAR(10) NOT NULL,");
+            result.Append(" tipoRegistro INT NOT NULL,");
+            result.Append(" dadosRegistro TEXT NULL,");
+            result.Append(" processado bit NULL,");
+            result.Append(" CPFResponsavel NVARCHAR(20) NULL)");
+            return result.ToString();
         }
 
         public override DbParameter ParametroDecimal(string parameterName, object value)
         {
-            return new SqlParameter(parameterName, value)
-                       {
-                           DbType = DbType.Decimal
-                       };
+            return new SqlParameter(parameterName, value) { DbType = DbType.Decimal };
         }
 
         public override string DataBancoDedados()
         {
-            return "SELECT GETDATE() ";
+            return "SELECT GETDATE() ";            
         }
 
         public override string OrderByInUnion(string tabela, string campo)
@@ -157,68 +149,54 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
 
         public override DbParameter ParametroData(string parameterName, DateTime value)
         {
-            var parData = new SqlParameter(parameterName, SqlDbType.DateTime);
-            // DateTime.MinValue (year 1) is below the SQL DATETIME lower limit of 1753, so it is
-            // sent as 1900-01-01 instead.
+            SqlParameter sqlpar = new SqlParameter(parameterName, SqlDbType.DateTime);
+            // DateTime.MinValue (year 1) is below the SQL datetime range, which starts in 1753, so
+            // it is stored as 1900-01-01.
             if (value == DateTime.MinValue)
-            {
-                parData.Value = new DateTime(1900, 1, 1);                
-            }
-            else
-            {
-                parData.Value = value;
-            }
-
-            return parData;
+                sqlpar.Value = new DateTime(1900, 1, 1);
+            else sqlpar.Value = value;
+            return sqlpar;
         }
 
         public override DbParameter ParametroInteiro(string parameterName, int value)
         {
-          return  new SqlParameter(parameterName, SqlDbType.Int)
-                       {
-                           Value = value
-                       };
+            return new SqlParameter(parameterName, SqlDbType.Int) { Value = value };
         }
 
         public override DbParameter ParametroString(string parameterName, string value)
         {
-            return new SqlParameter(parameterName, SqlDbType.VarChar)
-            {
-                Value = value
-            };
+            return new SqlParameter(parameterName, SqlDbType.VarChar) { Value = value };
         }
 
         public override string DiferencaEntreDatas(string campoData)
         {
-            // Minutes elapsed from the column to the server's current time. For example, a value
-            // set 2 hours ago gives 120.
+            // Whole minutes from campoData to the server's current time. For example, 10:00 to
+            // 10:30 gives 30, and future dates give negative values.
             return " DateDiff(minute, " + campoData + " , getDate()) ";
         }
 
-        /// <summary>
-        /// Applies the schema changes first and only then records the version, so a failed update
-        /// does not mark the version as applied.
-        /// </summary>
         public override void AtualizarBanco(string versao)
         {
-            var _atualizarBaseSQL = new AtualizarBase.AtualizaBaseSQL();
-            _atualizarBaseSQL.Atualiza(versao);
-            _atualizarBaseSQL.AtualizaVersao(versao);
+            // The version is recorded only after Atualiza returns, so a failed update leaves the
+            // old version in place.
+            AtualizaBaseSQL atuDBSql = new AtualizaBaseSQL();
+            atuDBSql.Atualiza(versao);
+            atuDBSql.AtualizaVersao(versao); 
         }
 
         public override void AtualizarBancoDriver(string versao)
         {
-            var _atualizarBaseSQL = new AtualizarBase.AtualizaBaseSQL();
-            _atualizarBaseSQL.AtualizaDriver(versao);
-            _atualizarBaseSQL.AtualizaVersaoDriver(versao);
+            AtualizaBaseSQL atuDBSql = new AtualizaBaseSQL();
+            atuDBSql.AtualizaDriver(versao);
+            atuDBSql.AtualizaVersaoDriver(versao);
         }
 
         /// <summary>
-        /// SQL Server needs no case handling, so this is the same as Comando.
+        /// Comando changes no case either, so both methods produce the same command.
         /// </summary>
         public override DbCommand ComandoSemUpper(string query)
         {
-            return this.Comando(query);
+            return Comando(query);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Example of the REP SDKs (002 InnerRepSdk and InnerRepPlusSDK) for the jobs that Brimeno.exe and
+// Example of the REP SDKs (Sdk_Inner_Rep InnerRepSdk and InnerRepPlusSDK) for the jobs that Brimeno.exe and
 // lantavex do not reach: it does a caller's part for each job against a REP at --host/--porta (the
 // clock stand-in stubs/RelogioRep, which speaks both protocols) and prints each result code and
 // what was read back:

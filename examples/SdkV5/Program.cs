@@ -1,4 +1,4 @@
-// Example of the V5 SDK (002 InnerRepPlus_V5), which only COM callers reach: it does a caller's
+// Example of the V5 SDK (Sdk_Inner_Rep InnerRepPlus_V5), which only COM callers reach: it does a caller's
 // part for each job against a REP V5 at --host/--porta (the clock stand-in stubs/RelogioRep by
 // default on 127.0.0.1:51000) and prints each result code and what was read back:
 //   mono ExemploSdkV5.exe [--host 127.0.0.1] [--porta 51000] [--cpf 10000000019]

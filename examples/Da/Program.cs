@@ -1,4 +1,4 @@
-// Example of the data layer (003) with the clock tasks (009), the format checks (010) and the AFD
+// Example of the data layer (Da) with the clock tasks (009), the format checks (010) and the AFD
 // records (005). It opens the database the settings name (ConfigBD.ini beside the program;
 // DB/Rep.mdb under the working folder by default, created when missing) and does each job once:
 //   mono ExemploDa.exe [--host 127.0.0.1] [--porta 51000] [--chave **AUTENTICACAO**] [--afd arquivo]

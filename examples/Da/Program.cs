@@ -1,5 +1,5 @@
 // Example of the data layer (Da) with the clock tasks (009), the format checks (010) and the AFD
-// records (005). It opens the database the settings name (ConfigBD.ini beside the program;
+// records (Bi.Entidade). It opens the database the settings name (ConfigBD.ini beside the program;
 // DB/Rep.mdb under the working folder by default, created when missing) and does each job once:
 //   mono ExemploDa.exe [--host 127.0.0.1] [--porta 51000] [--chave **AUTENTICACAO**] [--afd arquivo]
 //                      [data-ou-hora ...]
@@ -152,7 +152,7 @@ namespace ExemploDa
             foreach (string valor in valores)
                 Console.WriteLine("ValidaFormato {0}: {1}", valor, valor.Contains(":") ? ValidaFormato.IsHour(valor) : ValidaFormato.IsDate(valor));
 
-            // 005: a Portaria 1510 AFD file converted line by line to the 671 layout.
+            // Bi.Entidade: a Portaria 1510 AFD file converted line by line to the 671 layout.
             if (opcoes["--afd"] != null)
             {
                 foreach (string linha in File.ReadAllLines(opcoes["--afd"]))

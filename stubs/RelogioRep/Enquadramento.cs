@@ -1,5 +1,5 @@
 // Stand-in for the REP time clock (device side of the link): framing of one product. This is not
-// the device's firmware; it is written from what the PC side (006 ClienteAssincrono, Envelope,
+// the device's firmware; it is written from what the PC side (Framework.Comunicacao ClienteAssincrono, Envelope,
 // ServicoEnvelope) sends and accepts.
 using System;
 

@@ -1,5 +1,5 @@
 // Stand-in for the REP time clock (device side of the link): the REP Plus frame. Written from
-// what the PC side (006 Envelope, ClienteAssincrono) sends and accepts, not from the device.
+// what the PC side (Framework.Comunicacao Envelope, ClienteAssincrono) sends and accepts, not from the device.
 using System;
 using System.Security.Cryptography;
 

@@ -1,5 +1,5 @@
 // Stand-in for a ZK access/time device on the network (not the real device): a simulated device
-// on 127.0.0.1 answering the packet framing that 007's ZK2 class speaks (see
+// on 127.0.0.1 answering the packet framing that lantavex's ZK2 class speaks (see
 // stubs/zkemkeeper/ZKFrame.cs), holding its parameters, clock, users and event table in memory.
 // The zkemkeeper stand-in (used by ZK1, and by ZK2 for users and IP) talks to it the same way.
 //   mono ZKDevice.exe [port]     (default 14370); each line read from stdin is a user's Pin,

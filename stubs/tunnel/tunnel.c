@@ -1,7 +1,7 @@
 /*
- * Stand-in for tunnel.dll, the native service library of 007 lantavex (lantavex.NativeLibrary).
+ * Stand-in for tunnel.dll, the native service library of lantavex (lantavex.NativeLibrary).
  * Not the real library: a small TCP server on 127.0.0.1 written from the declarations in
- * NativeLibrary.cs. Built as libtunnel.so next to lantavex.exe by 007_lantavex/lantavex.csproj.
+ * NativeLibrary.cs. Built as libtunnel.so next to lantavex.exe by lantavex/lantavex.csproj.
  *
  * Wire form of a message (both ways): u32 little-endian part count, then for each part a u32
  * little-endian byte length and the bytes (no terminating zero).

@@ -1,5 +1,5 @@
 // Stand-in for the zkemkeeper COM object (class CZKEMClass of the vendor's SDK), not the real SDK:
-// only the members 007 lantavex calls, in the form it calls them. Every call goes to the device
+// only the members lantavex calls, in the form it calls them. Every call goes to the device
 // at ip:port over TCP in the framing of ZKFrame.cs (the device is stubs/ZKDevice); Connect_Net
 // succeeds only when ip:port accepts the connection and opens a session. Machine numbers are
 // accepted and not used.

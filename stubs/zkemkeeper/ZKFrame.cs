@@ -1,5 +1,5 @@
 // Part of the stand-ins for the ZK devices (not vendor code): the packet framing shared by the
-// zkemkeeper stand-in and the simulated device in stubs/ZKDevice, as 007's ZK2 class frames it:
+// zkemkeeper stand-in and the simulated device in stubs/ZKDevice, as lantavex's ZK2 class frames it:
 // AA 01 cmd lenLo lenHi sessLo sessHi seq payload crcLo crcHi 55, len = payload + 3, CRC-16
 // (reflected 0xA001, start 0) over the bytes from index 1 to the end of the payload.
 using System;

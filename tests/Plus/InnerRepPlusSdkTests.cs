@@ -10,7 +10,7 @@ using Xunit;
 namespace Brimeno.Tests.Plus
 {
     /// <summary>
-    /// The jobs of the REP Plus SDK (InnerRepPlusSDK, as 007's BrimenoREP calls it) against the
+    /// The jobs of the REP Plus SDK (InnerRepPlusSDK, as lantavex's BrimenoREP calls it) against the
     /// clock simulator speaking REP Plus.
     /// </summary>
     public class InnerRepPlusSdkTests : IDisposable

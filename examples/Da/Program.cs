@@ -1,4 +1,4 @@
-// Example of the data layer (Da) with the clock tasks (009), the format checks (010) and the AFD
+// Example of the data layer (Da) with the clock tasks (Bi.Dominio), the format checks (010) and the AFD
 // records (Bi.Entidade). It opens the database the settings name (ConfigBD.ini beside the program;
 // DB/Rep.mdb under the working folder by default, created when missing) and does each job once:
 //   mono ExemploDa.exe [--host 127.0.0.1] [--porta 51000] [--chave **AUTENTICACAO**] [--afd arquivo]
@@ -130,7 +130,7 @@ namespace ExemploDa
             manutencao.CompactAccessDB(compactado);
             Passo("ManutencaoDB.CompactAccessDB", string.Join(" ", Directory.GetFiles(compactado)), Directory.GetFiles(compactado).Length > 0);
 
-            // 009: the registered clock's general settings sent to the clock; the log goes to LOG/.
+            // Bi.Dominio: the registered clock's general settings sent to the clock; the log goes to LOG/.
             var repBio = new Dominio.RepBio(rep.Ip, rep.Porta, (ushort)rep.RepId, rep.ChaveComunicacao, empregador, rep.Local, "", "", "", false, 0, 0, 5000);
             var gerenciador = Dominio.GerenciadorConfigGerais.getInstance(repBio);
             gerenciador.ChamadaSDK = false;
@@ -143,7 +143,7 @@ namespace ExemploDa
             gerenciador.EncerrarConexao();
             Passo("GerenciadorConfigGerais", chegou ? fim.EstadoResultadoProcesso + " " + fim.Msg : "sem resposta", chegou && fim.EstadoResultadoProcesso == Dominio.EnumEstadoResultadoFinalProcesso.SUCESSO);
 
-            // 009: company code of a barcode clock.
+            // Bi.Dominio: company code of a barcode clock.
             var barras = new Dominio.RepBarras(rep.Ip, rep.Porta, (ushort)rep.RepId);
             int atualizados = barras.AtualizarCodigoEmpresa(new Entidade.RepBarras { CodEmpresa = 88 }, CommandType.Text);
             Console.WriteLine("RepBarras.AtualizarCodigoEmpresa: {0}; PesquisarCodigoEmpresa: {1}", atualizados, barras.PesquisarCodigoEmpresa(CommandType.Text));

@@ -1,8 +1,8 @@
 // Stand-in for the REP time clock (the device the SDK drives over TCP): a simulated clock on
 // loopback. It is not the device's firmware: it keeps a clock, the employer, the employee list,
 // the printers' paper status, the biometric users, the settings and an AFD record memory (MRP),
-// and answers every request of the 009 tasks; set as a REP client, it also dials the server it is
-// given (loopback only). Reply layouts that the PC code does not fix are the ones the 009 tasks
+// and answers every request of the Bi.Dominio tasks; set as a REP client, it also dials the server it is
+// given (loopback only). Reply layouts that the PC code does not fix are the ones the Bi.Dominio tasks
 // read (see each case in Responder).
 using System;
 using System.Collections.Generic;

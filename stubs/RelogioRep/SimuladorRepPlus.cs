@@ -1,6 +1,6 @@
 // Stand-in for the REP time clock: the REP Plus (and V5) commands of the simulated clock. Not the
 // device's firmware; the requests are the Framework.Comunicacao REP Plus messages and the replies are the layouts the
-// 009 REP Plus tasks read (see each case).
+// Bi.Dominio REP Plus tasks read (see each case).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

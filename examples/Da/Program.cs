@@ -1,4 +1,4 @@
-// Example of the data layer (Da) with the clock tasks (Bi.Dominio), the format checks (010) and the AFD
+// Example of the data layer (Da) with the clock tasks (Bi.Dominio), the format checks (Ferramentas) and the AFD
 // records (Bi.Entidade). It opens the database the settings name (ConfigBD.ini beside the program;
 // DB/Rep.mdb under the working folder by default, created when missing) and does each job once:
 //   mono ExemploDa.exe [--host 127.0.0.1] [--porta 51000] [--chave **AUTENTICACAO**] [--afd arquivo]
@@ -148,7 +148,7 @@ namespace ExemploDa
             int atualizados = barras.AtualizarCodigoEmpresa(new Entidade.RepBarras { CodEmpresa = 88 }, CommandType.Text);
             Console.WriteLine("RepBarras.AtualizarCodigoEmpresa: {0}; PesquisarCodigoEmpresa: {1}", atualizados, barras.PesquisarCodigoEmpresa(CommandType.Text));
 
-            // 010: each argument with ':' checked as an hour (HH:mm), each other as a date (dd/MM/yyyy).
+            // Ferramentas: each argument with ':' checked as an hour (HH:mm), each other as a date (dd/MM/yyyy).
             foreach (string valor in valores)
                 Console.WriteLine("ValidaFormato {0}: {1}", valor, valor.Contains(":") ? ValidaFormato.IsHour(valor) : ValidaFormato.IsDate(valor));
 

@@ -1,4 +1,4 @@
-// Stand-in for the web system that Brimeno.exe (011 acesso) posts to through siin.dll: a small
+// Stand-in for the web system that Brimeno.exe (acesso) posts to through siin.dll: a small
 // HTTP/1.0 server on loopback. Every POST is a form; the value of its "events" or "eventos" field
 // (a JSON array) is kept, with the request path, and saved as a file in the given folder; the
 // answer is always "OK".

@@ -1,8 +1,8 @@
 /*
- * Stand-in for siin.dll, the native library Brimeno.exe (011 acesso) calls: it is NOT the real
+ * Stand-in for siin.dll, the native library Brimeno.exe (acesso) calls: it is NOT the real
  * library. verbose_base writes the log line to standard output; conn_* make a plain HTTP/1.0 form
  * POST to host:port/path and keep the reply body; the result_* functions and conn_getData, which
- * the program declares but never calls, do nothing. Built by 011_acesso/acesso.csproj into
+ * the program declares but never calls, do nothing. Built by acesso/acesso.csproj into
  * libsiin.so next to Brimeno.exe, where Mono finds it for DllImport("siin.dll").
  */
 #include <stdio.h>

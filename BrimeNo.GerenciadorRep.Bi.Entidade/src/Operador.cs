@@ -31,7 +31,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
         private Int64 _privilegioComunicacao;
         private Int64 _privilegioRelatorio;
         private int _privilegioId;
-        private String _Cpf; // CHAMADO: 16810
+        private String _Cpf;
 
         public String Cpf
         {

@@ -94,25 +94,24 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
         /// <summary>
         /// Indica se a coleta do afd deve ser unificada
         /// </summary>
-        private bool _unificarColetaAFD = false; //id=15994
+        private bool _unificarColetaAFD = false;
 
-        private bool _coleta_arquivo_AFD = false;//id=15446
+        private bool _coleta_arquivo_AFD = false;
 
         private int _pingInativo;
 
         /// <summary>
         /// O campo armazena o formato do arquivo AFD e tipo de formatação
         /// </summary>
-        private int arquivoCustomizado; //id=15594
+        private int arquivoCustomizado;
 
-        private int _tempoStatusPapel;//id=15513
+        private int _tempoStatusPapel;
 
         /// <summary>
         /// O campo armazena se a serão coletados os registros dos equipamneto inovaBrimeno para duas identificacoes Flag de 4 bytes;
         /// </summary>
-        private bool _equipamentos_brimeno; //id=15732
+        private bool _equipamentos_brimeno;
 
-        //chamado 16354
         /// <summary>
         /// Ativa ou desativa a valdacao de pis
         /// </summary>
@@ -127,7 +126,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
           /// <summary>
         /// Ativa ou desativa a valdacao de serial
         /// </summary>
-        private bool _Validar_Serial = false;  // CHAMADO: 16878
+        private bool _Validar_Serial = false;
 
           /// <summary>
         /// Ativa ou desativa a geracao de Log Temporário para suporte

@@ -113,7 +113,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Entidade
             get { return _status; }
             set { _status = value; }
         }
-        private string _cpf; // CHAMADO: 16810
+        private string _cpf;
 
         public string Cpf
         {

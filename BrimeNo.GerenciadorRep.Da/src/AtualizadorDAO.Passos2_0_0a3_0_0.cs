@@ -124,8 +124,8 @@ namespace BrimeNo.GerenciadorRep.Da
         public void MigrarTabelaConfiguracaoGeral_FormatoCartoesLivre()
         {
              // Commits the work pending on the upgrade transaction before the lookups and updates
-             // below, and line 130 opens a new one so later upgrade steps again run inside a
-             // transaction.
+             // below, and the IniciarTransacao call at the end opens a new one so later upgrade
+             // steps again run inside a transaction.
              ComitarTransacao();
 
              // Reads every device and gives each one whose FormatoCartaoId is 0 the free-format
@@ -318,7 +318,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         // then ConfiguracaoID.
                         DbParameter[] parametrosBD = new System.Data.OleDb.OleDbParameter[3];
                         // Each provider needs its own parameter type; if tipoConexao is neither
-                        // value, the OleDb array from line 266 stays filled with nulls.
+                        // value, the OleDb array parametrosBD is declared with above stays filled with nulls.
                         switch ((TipoConexao)(configBD.tipoConexao))
                         {
                             case TipoConexao.Access:

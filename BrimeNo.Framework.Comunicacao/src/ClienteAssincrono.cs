@@ -192,7 +192,7 @@ namespace BrimeNo.Framework.Comunicacao
                 _timerAck.AutoReset = false; 
                 _timerAck.Elapsed += new System.Timers.ElapsedEventHandler(timerAck_Elapsed); 
 
-                _timerAguardaConexaoRep = new System.Timers.Timer(600000);
+                _timerAguardaConexaoRep = new System.Timers.Timer(SocketExceptionConst.CONNECTION_REP_CLIENT_TIMEOUT);
                 _timerAguardaConexaoRep.AutoReset = false;
                 _timerAguardaConexaoRep.Elapsed += new System.Timers.ElapsedEventHandler(_timerAguardaConexaoRep_Elapsed);
 
@@ -213,7 +213,7 @@ namespace BrimeNo.Framework.Comunicacao
                 {
                     _cliente.Close();
                 }
-                SocketExceptionEventoEventArgs exceptionArgs = new SocketExceptionEventoEventArgs(10061, EnumMsgErro.erroConexaoResetada);
+                SocketExceptionEventoEventArgs exceptionArgs = new SocketExceptionEventoEventArgs(SocketExceptionConst.CONNECTION_REFUSED, EnumMsgErro.erroConexaoResetada);
                 if (OnSocketExceptionEvento != null)
                 {
                     OnSocketExceptionEvento(this, exceptionArgs);
@@ -490,7 +490,7 @@ namespace BrimeNo.Framework.Comunicacao
                         _cliente.Close();
                     }
                 }
-                SocketExceptionEventoEventArgs exceptionargs = new SocketExceptionEventoEventArgs(10061, EnumMsgErro.erroConexaoResetada);
+                SocketExceptionEventoEventArgs exceptionargs = new SocketExceptionEventoEventArgs(SocketExceptionConst.CONNECTION_REFUSED, EnumMsgErro.erroConexaoResetada);
                 if (OnSocketExceptionEvento != null)
                 {
                     OnSocketExceptionEvento(this, exceptionargs);
@@ -1316,7 +1316,7 @@ namespace BrimeNo.Framework.Comunicacao
             catch
             {
                 SocketExceptionEventoEventArgs socketExceptionEventoEventArgs
-                    = new SocketExceptionEventoEventArgs(10061, EnumMsgErro.erroConexaoResetada);
+                    = new SocketExceptionEventoEventArgs(SocketExceptionConst.CONNECTION_REFUSED, EnumMsgErro.erroConexaoResetada);
                 if (OnSocketExceptionEvento != null)
                 {
                     OnSocketExceptionEvento(this, socketExceptionEventoEventArgs);

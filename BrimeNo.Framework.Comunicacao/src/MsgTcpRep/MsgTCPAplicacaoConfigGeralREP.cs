@@ -77,39 +77,39 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
             // date.
             if (_hor_verao_inicio.Year == 1900)
             {
-                this._hor_verao[2] = 255;
-                this._hor_verao[1] = 255;
-                this._hor_verao[0] = 255;
-                this._hor_verao[3] = 255;
-                this._hor_verao[4] = 255;
+                this._hor_verao[POS_ANO_INI] = 255;
+                this._hor_verao[POS_MES_INI] = 255;
+                this._hor_verao[POS_DIA_INI] = 255;
+                this._hor_verao[POS_HORA_INI] = 255;
+                this._hor_verao[POS_MIN_INI] = 255;
             }
             else
             {
                 // Only the last two digits of the year are kept, so 2024 is sent as 24; hour and
                 // minute are always sent as zero.
-                this._hor_verao[2] = (byte)(_hor_verao_inicio.Year % 100);
-                this._hor_verao[1] = (byte)_hor_verao_inicio.Month;
-                this._hor_verao[0] = (byte)_hor_verao_inicio.Day;
-                this._hor_verao[3] = 0;
-                this._hor_verao[4] = 0;
+                this._hor_verao[POS_ANO_INI] = (byte)(_hor_verao_inicio.Year % 100);
+                this._hor_verao[POS_MES_INI] = (byte)_hor_verao_inicio.Month;
+                this._hor_verao[POS_DIA_INI] = (byte)_hor_verao_inicio.Day;
+                this._hor_verao[POS_HORA_INI] = 0;
+                this._hor_verao[POS_MIN_INI] = 0;
             }
 
             // Same 1900 rule for the end date, filling offsets 5 to 9 with 255.
             if (_hor_verao_fim.Year == 1900)
             {
-                this._hor_verao[7] = 255;
-                this._hor_verao[6] = 255;
-                this._hor_verao[5] = 255;
-                this._hor_verao[8] = 255;
-                this._hor_verao[9] = 255;
+                this._hor_verao[POS_ANO_FIM] = 255;
+                this._hor_verao[POS_MES_FIM] = 255;
+                this._hor_verao[POS_DIA_FIM] = 255;
+                this._hor_verao[POS_HORA_FIM] = 255;
+                this._hor_verao[POS_MIN_FIM] = 255;
             }
             else
             {
-                this._hor_verao[7] = (byte)(_hor_verao_fim.Year % 100);
-                this._hor_verao[6] = (byte)_hor_verao_fim.Month;
-                this._hor_verao[5] = (byte)_hor_verao_fim.Day;
-                this._hor_verao[8] = 0;
-                this._hor_verao[9] = 0;
+                this._hor_verao[POS_ANO_FIM] = (byte)(_hor_verao_fim.Year % 100);
+                this._hor_verao[POS_MES_FIM] = (byte)_hor_verao_fim.Month;
+                this._hor_verao[POS_DIA_FIM] = (byte)_hor_verao_fim.Day;
+                this._hor_verao[POS_HORA_FIM] = 0;
+                this._hor_verao[POS_MIN_FIM] = 0;
             }
 
             string strsenhaRelogio;

@@ -273,37 +273,37 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
             // Declaração do primeiro horario.
             if (_hor_verao_inicio.Year == 1900)
             {
-                this._hor_verao[2] = 0xFF;
-                this._hor_verao[1] = 0xFF;
-                this._hor_verao[0] = 0xFF;
-                this._hor_verao[3] = 0xFF;
-                this._hor_verao[4] = 0xFF;
+                this._hor_verao[POS_ANO_INI] = 0xFF;
+                this._hor_verao[POS_MES_INI] = 0xFF;
+                this._hor_verao[POS_DIA_INI] = 0xFF;
+                this._hor_verao[POS_HORA_INI] = 0xFF;
+                this._hor_verao[POS_MIN_INI] = 0xFF;
             }
             else
             {
-                this._hor_verao[2] = (byte)(_hor_verao_inicio.Year % 100);
-                this._hor_verao[1] = (byte)(_hor_verao_inicio.Month);
-                this._hor_verao[0] = (byte)(_hor_verao_inicio.Day);
-                this._hor_verao[3] = (byte)(_hor_verao_inicio.Hour);
-                this._hor_verao[4] = (byte)(_hor_verao_inicio.Minute);
+                this._hor_verao[POS_ANO_INI] = (byte)(_hor_verao_inicio.Year % 100);
+                this._hor_verao[POS_MES_INI] = (byte)(_hor_verao_inicio.Month);
+                this._hor_verao[POS_DIA_INI] = (byte)(_hor_verao_inicio.Day);
+                this._hor_verao[POS_HORA_INI] = (byte)(_hor_verao_inicio.Hour);
+                this._hor_verao[POS_MIN_INI] = (byte)(_hor_verao_inicio.Minute);
             }
 
             // Declaração do segundo horario.
             if (_hor_verao_fim.Year == 1900)
             {
-                this._hor_verao[7] = 0xFF;
-                this._hor_verao[6] = 0xFF;
-                this._hor_verao[5] = 0xFF;
-                this._hor_verao[8] = 0xFF;
-                this._hor_verao[9] = 0xFF;
+                this._hor_verao[POS_ANO_FIM] = 0xFF;
+                this._hor_verao[POS_MES_FIM] = 0xFF;
+                this._hor_verao[POS_DIA_FIM] = 0xFF;
+                this._hor_verao[POS_HORA_FIM] = 0xFF;
+                this._hor_verao[POS_MIN_FIM] = 0xFF;
             }
             else
             {
-                this._hor_verao[7] = (byte)(_hor_verao_fim.Year % 100);
-                this._hor_verao[6] = (byte)(_hor_verao_fim.Month);
-                this._hor_verao[5] = (byte)(_hor_verao_fim.Day);
-                this._hor_verao[8] = (byte)(_hor_verao_fim.Hour);
-                this._hor_verao[9] = (byte)(_hor_verao_fim.Minute);
+                this._hor_verao[POS_ANO_FIM] = (byte)(_hor_verao_fim.Year % 100);
+                this._hor_verao[POS_MES_FIM] = (byte)(_hor_verao_fim.Month);
+                this._hor_verao[POS_DIA_FIM] = (byte)(_hor_verao_fim.Day);
+                this._hor_verao[POS_HORA_FIM] = (byte)(_hor_verao_fim.Hour);
+                this._hor_verao[POS_MIN_FIM] = (byte)(_hor_verao_fim.Minute);
             }
             #endregion
 

@@ -518,7 +518,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                     // The check fails once the list already holds 10000 employees, so the new one
                     // would be employee 10001 or more.
-                    if (listaEmpregadoAux.Count >= 10000)
+                    if (listaEmpregadoAux.Count >= Limites.NUMERO_DE_EMPREGADOS_REP_PLUS)
                         return "Limite máximo de empregados excedidos: " + nome + "!";
 
                     return "";

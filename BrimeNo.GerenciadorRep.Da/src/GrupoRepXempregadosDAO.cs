@@ -1746,7 +1746,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 //Fim Verificação do cartão prox
 
                 //Caso o equipamento tenha mais que 10000 empregados retornar mensagem de erro.
-                if (listaEmpregadoAux.Count >= 10000)
+                if (listaEmpregadoAux.Count >= Limites.NUMERO_DE_EMPREGADOS_REP_PLUS)
                 {
                     return "Limite máximo de empregados excedidos";
                 }
@@ -1939,7 +1939,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     return "Cartão Prox " + intTeste + " repetido";
 
                 //Caso o equipamento tenha mais que 10000 empregados retornar mensagem de erro.
-                if (listaEmpregadoAux.Count >= 10000)
+                if (listaEmpregadoAux.Count >= Limites.NUMERO_DE_EMPREGADOS_REP_PLUS)
                 {
                     return "Limite máximo de empregados excedidos";
                 }

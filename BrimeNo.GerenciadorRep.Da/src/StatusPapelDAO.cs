@@ -84,7 +84,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         StatusEntidade.MsgImpressora2 = (DbrStatusPapel[3] is System.DBNull ? "" : DbrStatusPapel.GetString(3));
 
                         //Valida o tipo do terminal, fazendo as devidas validações
-                        if (repEntidade.TerminalId < 13)
+                        if (repEntidade.TerminalId < INNER_REP_PLUS_LFD)
                         {
                             //Antiga
                             StatusEntidade.StatusImpressora1 = (Constantes.STATUS_IMPRESSORA)(DbrStatusPapel[4] is System.DBNull ? 3 : DbrStatusPapel.GetInt32(4));

@@ -1211,7 +1211,7 @@ namespace Sdk_Inner_Rep
 
                 // The list holds at most 10000 employees. The check runs before adding, so the
                 // 10001st call fails.
-                if (_listaFuncionarios.Count >= 10000)
+                if (_listaFuncionarios.Count >= Limites.NUMERO_DE_EMPREGADOS_REP_PLUS)
                 {
                     return (Int32)InclusaoFuncionario.ERRO_LIMITE_FUNCIONARIOS;
                 }

@@ -2232,7 +2232,7 @@ namespace Sdk_Inner_Rep
 
                 // The 5000 limit is checked last, so field and duplicate errors are reported
                 // before a full list is.
-                if (_listaEmpregados.Count >= 5000)
+                if (_listaEmpregados.Count >= Limites.NUMERO_DE_EMPREGADOS)
                 {
                     return (Int32)InclusaoEmpregado.ERRO_LIMITE_EMPREGADOS;
                 }

@@ -1311,7 +1311,7 @@ namespace Sdk_Inner_Rep
 
                 // The list holds at most 10000 employees. The check runs last, so a full list
                 // still reports field errors first.
-                if (_listaEmpregados.Count >= TEMPO_ESPERA_ERRO)
+                if (_listaEmpregados.Count >= Limites.NUMERO_DE_EMPREGADOS_REP_PLUS)
                     return (int)InclusaoEmpregado.ERRO_LIMITE_EMPREGADOS;
             }
             catch
@@ -2044,7 +2044,7 @@ namespace Sdk_Inner_Rep
                        && template2.Trim().Length != (int)TamanhoTemplateString.FIM2030)
                         return (int)InclusaoUsuarioListaBio.ERRO_TEMPLATE2;
 
-                if (_listaBio.Count > TEMPO_ESPERA_ERRO)
+                if (_listaBio.Count > BrimeNo.Framework.Comunicacao.TemplatesBIO.LIMITE_USU_FIM_REP_PLUS_V2)
                     return (int)InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_10000;
             }
             catch

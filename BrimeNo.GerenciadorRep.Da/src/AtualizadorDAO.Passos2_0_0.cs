@@ -78,7 +78,7 @@ namespace BrimeNo.GerenciadorRep.Da
 
                 // HandleException returns a bool. Converting it with ToString and then
                 // Boolean.Parse gives back the same value.
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -134,7 +134,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -219,7 +219,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -292,7 +292,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -364,7 +364,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -431,7 +431,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -488,7 +488,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -554,7 +554,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -614,7 +614,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -671,7 +671,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -725,7 +725,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -779,7 +779,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -849,7 +849,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -920,7 +920,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -990,7 +990,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -1060,7 +1060,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -1130,7 +1130,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {
@@ -1201,7 +1201,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 string mensagem = Properties.Resources.errACONTECEU_ERRO_INESPERADO;
                 ex.Data.Add("mensagem", mensagem);
 
-                bool desejaRethrow = System.Boolean.Parse(ExceptionPolicy.HandleException(ex, "Politica Da").ToString());
+                bool desejaRethrow = ExceptionPolicy.HandleException(ex, "Politica Da");
 
                 if (desejaRethrow == true)
                 {

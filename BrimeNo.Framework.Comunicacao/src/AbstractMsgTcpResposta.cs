@@ -89,7 +89,7 @@ namespace BrimeNo.Framework.Comunicacao
                 // lowercase hex digits, so 0x13 gives "12".
                 if (index == 8)
                     break;
-                int valor = (int) val;
+                int valor = val;
                 valor--;
                 str.Append(valor.ToString("x").PadLeft(2, '0'));
                 index += 1;

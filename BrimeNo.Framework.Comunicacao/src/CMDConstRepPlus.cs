@@ -419,18 +419,18 @@ namespace BrimeNo.Framework.Comunicacao
 		public const byte CMD_RESP_CONFIG_MAC_SERIAL = 100;
 
 		// Resposta CMD para configurações de impressoras
-		public const byte CMD_CONFIG_IMPRESSORAS_REP = (byte)GrupoCMDConstRepPlus.GRP_CONFIGURACAO;
+		public const byte CMD_CONFIG_IMPRESSORAS_REP = GrupoCMDConstRepPlus.GRP_CONFIGURACAO;
 
 		// Resposta CMD para configurações de impressoras
 		public const byte CMD_RESP_CONFIG_IMPRESSORAS_REP = 
-			(byte)(CMD_CONFIG_IMPRESSORAS_REP + 100);
+			CMD_CONFIG_IMPRESSORAS_REP + 100;
 
 		// Resposta CMD para solicitação de versão do próximo release
 		public const byte CMD_RESP_CONFIG_VERSAO_PROX = 111;
 
 		// Resposta CMD para solicitação do modelo do COMPOSE+
 		public const byte CMD_RESP_CONFIG_MODELO_REP = 
-			(byte)(CMD_SOLICITA_CONFIG_MODELO_REP + 101);
+			CMD_SOLICITA_CONFIG_MODELO_REP + 101;
 
 		// Configurações de impressora
 		// Resposta CMD para configuração do nome da revenda

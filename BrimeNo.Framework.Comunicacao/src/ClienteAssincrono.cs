@@ -789,7 +789,7 @@ namespace BrimeNo.Framework.Comunicacao
             }
             foreach (var envelopeRecebido in managerEnvelopeRecebido.EnvelopesRecebidos)
             {
-                switch ((EnumEstadoEnvelope)envelopeRecebido.ResultadoEstadoEnvelope)
+                switch (envelopeRecebido.ResultadoEstadoEnvelope)
                 {
                     case EnumEstadoEnvelope.bufferIncompleto:
                         _deveTratarBufferIncompleto = true;
@@ -1396,7 +1396,7 @@ namespace BrimeNo.Framework.Comunicacao
                 {
                     rijAlg.Key = _chaveAES;
                     rijAlg.IV = _IV;
-                    byte[] encryptedText = new byte[(int)(dadosParaDesCriptografar.Length - 15)];                    
+                    byte[] encryptedText = new byte[dadosParaDesCriptografar.Length - 15];                    
                     Array.Copy(dadosParaDesCriptografar, 15, encryptedText, 0, encryptedText.Length);
                     // Create a decrytor to perform the stream transform.
                     ICryptoTransform decryptor = rijAlg.CreateDecryptor(rijAlg.Key, rijAlg.IV);
@@ -1422,7 +1422,7 @@ namespace BrimeNo.Framework.Comunicacao
                 }
                 byte[] dadosCriptografados = new byte[(plaintext.Length + 15)];
                 Array.Copy(dadosParaDesCriptografar, 0, dadosCriptografados, 0, 15);
-                Array.Copy(plaintext, 0, dadosCriptografados, (int)15, plaintext.Length);
+                Array.Copy(plaintext, 0, dadosCriptografados, 15, plaintext.Length);
                 return dadosCriptografados;
             }
             catch (Exception e)

@@ -22,8 +22,8 @@ namespace BrimeNo.Framework.Comunicacao
 	// (4) |      | DUMMY|   14   | Bytes complementares
 	public class MsgTcpAplicacaoBufferCFGTlm : MsgTcpAplicacaoBase
 	{
-		private const byte GRP = (byte)3;
-		private const byte CMD = (byte)3;
+		private const byte GRP = 3;
+		private const byte CMD = 3;
 
 		private byte[] _bufferCFGTlm = new byte[12];
 		public byte[] BufferCFGTlm { get { return _bufferCFGTlm; } set { _bufferCFGTlm = value; } }

@@ -96,25 +96,25 @@ namespace BrimeNo.Framework.Comunicacao
         /// </summary>
         public override System.Collections.IEnumerator GetEnumerator()
         {
-            yield return (object)_grp;
-            yield return (object)_cmd;
+            yield return _grp;
+            yield return _cmd;
 
             // BitConverter gives host order, little-endian on the usual .NET platforms. The
             // reverse makes it big-endian, so 300 is sent as 0x01, 0x2C.
             _aRegTotal = BitConverter.GetBytes(_regTotal);       
             Array.Reverse(_aRegTotal);
-            yield return (object)_aRegTotal[0];
-            yield return (object)_aRegTotal[1];
+            yield return _aRegTotal[0];
+            yield return _aRegTotal[1];
 
             _aRegMsg = BitConverter.GetBytes(_regMsg);
             Array.Reverse(_aRegMsg);
-            yield return (object)_aRegMsg[0];
-            yield return (object)_aRegMsg[1];
+            yield return _aRegMsg[0];
+            yield return _aRegMsg[1];
 
             _aIndex = BitConverter.GetBytes(_index);
             Array.Reverse(_aIndex);
-            yield return (object)_aIndex[0];
-            yield return (object)_aIndex[1];
+            yield return _aIndex[0];
+            yield return _aIndex[1];
 
             // With an empty list only the 8 header bytes are produced.
             foreach (ConfigUsuario configUsuario in _lstUsuarios)
@@ -123,20 +123,20 @@ namespace BrimeNo.Framework.Comunicacao
                 // the reverse.
                 _aTipoHorario = BitConverter.GetBytes(configUsuario.TipoHorario);
                 Array.Reverse(_aTipoHorario);
-                yield return (object)_aTipoHorario[0];
-                yield return (object)_aTipoHorario[1];
-                yield return (object)_aTipoHorario[2];
-                yield return (object)_aTipoHorario[3];
+                yield return _aTipoHorario[0];
+                yield return _aTipoHorario[1];
+                yield return _aTipoHorario[2];
+                yield return _aTipoHorario[3];
 
                 string Nome = configUsuario.Nome;
                 // Each char is cast to one byte and keeps only its low 8 bits. The name is neither
                 // padded nor cut here, so its length on the wire is whatever the caller stored.
                 foreach (char caractere in Nome)
-                    yield return (object)(byte)caractere;
+                    yield return (byte)caractere;
 
                 // Password bytes are copied as they are, with no fixed length enforced here.
                 foreach (byte senha in configUsuario.Senha)
-                    yield return (object)senha;
+                    yield return senha;
             }
         }
     }

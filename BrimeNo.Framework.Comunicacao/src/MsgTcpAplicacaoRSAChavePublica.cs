@@ -18,8 +18,8 @@ namespace BrimeNo.Framework.Comunicacao
 	// (3) |  128 | KEY  |   2    | (IN) Codigo para verificação da criptografia| Chave RSA pública
 	public class MsgTcpAplicacaoRSAChavePublica : MsgTcpAplicacaoBase
 	{
-		private const byte GRP = (byte)1;
-		private const byte CMD = (byte)1;
+		private const byte GRP = 1;
+		private const byte CMD = 1;
 
 		private byte[] _chavePublica;
 		public byte[] ChavePublica { get { return _chavePublica; } set { _chavePublica = value; } }

@@ -177,43 +177,43 @@ namespace BrimeNo.Framework.Comunicacao
         /// </summary>
         public override System.Collections.IEnumerator GetEnumerator()
         {
-            yield return (object)_grp;
-            yield return (object)_cmd;
+            yield return _grp;
+            yield return _cmd;
 
-            yield return (object)_leitor;            
-            yield return (object)_tipoUsuario;
+            yield return _leitor;            
+            yield return _tipoUsuario;
 
             // NumUsuario is read as 16 hex digits, and each pair becomes one byte, so "12AB..."
             // gives 0x12, 0xAB. A shorter string makes Substring throw, and a non-hex digit makes
             // Parse throw.
             for (int i = 0; i < 8; i++)
-                yield return (object)(byte.Parse((_numUsuario.Substring((i * 2), 2)), System.Globalization.NumberStyles.HexNumber));
+                yield return byte.Parse((_numUsuario.Substring((i * 2), 2)), System.Globalization.NumberStyles.HexNumber);
             // Three zero bytes always follow the eight number bytes.
-            yield return (object)(byte)0;
-            yield return (object)(byte)0;
-            yield return (object)(byte)0;
+            yield return (byte)0;
+            yield return (byte)0;
+            yield return (byte)0;
 
             foreach (byte senha in _senhaUsuario)
-                yield return (object)senha;
+                yield return senha;
 
             foreach (byte byteTemplate1 in _template1)
-                yield return (object)byteTemplate1;
+                yield return byteTemplate1;
 
             foreach (byte byteTemplate2 in _template2)
-                yield return (object)byteTemplate2;
+                yield return byteTemplate2;
 
             // The decimal value is reread as hex, which packs two decimal digits into one byte. A
             // month of 12 becomes 0x12 (18), and a minute of 45 becomes 0x45.
-            yield return (object)((byte)int.Parse(_centenaAno.ToString(), System.Globalization.NumberStyles.HexNumber));
-            yield return (object)((byte)int.Parse(_restoAno.ToString(), System.Globalization.NumberStyles.HexNumber));
-            yield return (object)((byte)int.Parse(_mes.ToString(), System.Globalization.NumberStyles.HexNumber));
-            yield return (object)((byte)int.Parse(_dia.ToString(), System.Globalization.NumberStyles.HexNumber));
-            yield return (object)((byte)int.Parse(_hora.ToString(), System.Globalization.NumberStyles.HexNumber));
-            yield return (object)((byte)int.Parse(_minuto.ToString(), System.Globalization.NumberStyles.HexNumber));
-            yield return (object)((byte)int.Parse(_segundo.ToString(), System.Globalization.NumberStyles.HexNumber));
+            yield return (byte)int.Parse(_centenaAno.ToString(), System.Globalization.NumberStyles.HexNumber);
+            yield return (byte)int.Parse(_restoAno.ToString(), System.Globalization.NumberStyles.HexNumber);
+            yield return (byte)int.Parse(_mes.ToString(), System.Globalization.NumberStyles.HexNumber);
+            yield return (byte)int.Parse(_dia.ToString(), System.Globalization.NumberStyles.HexNumber);
+            yield return (byte)int.Parse(_hora.ToString(), System.Globalization.NumberStyles.HexNumber);
+            yield return (byte)int.Parse(_minuto.ToString(), System.Globalization.NumberStyles.HexNumber);
+            yield return (byte)int.Parse(_segundo.ToString(), System.Globalization.NumberStyles.HexNumber);
             // The reserved byte goes through the same decimal-to-hex conversion as the date
             // fields.
-            yield return (object)((byte)int.Parse(_reservado.ToString(), System.Globalization.NumberStyles.HexNumber));
+            yield return (byte)int.Parse(_reservado.ToString(), System.Globalization.NumberStyles.HexNumber);
         }
     }
 }

@@ -136,7 +136,7 @@ namespace BrimeNo.Framework.Comunicacao
                 _cabecalho[3] = 0; 
 
                 // Bytes necessários para o tipo de usuário, senha e nível de segurança
-                this._infonivelseguranca = (byte)0xFC;
+                this._infonivelseguranca = 0xFC;
                 this._nivelseguranca = 0x08;
 
                 //Estou atribuindo o tamanho do template no formato big endian.

@@ -69,13 +69,13 @@ namespace BrimeNo.Framework.Comunicacao
         {
             // The group byte comes from Grupo at the time of enumeration, so Grupo must be set
             // before the message is built.
-            yield return (object)_grupo;
-            yield return (object)_cmd;            
-            yield return (object)_leitor;
-            yield return (object)_numPac;
+            yield return _grupo;
+            yield return _cmd;            
+            yield return _leitor;
+            yield return _numPac;
 
             foreach (byte dummyByte in this.dummyBytes)
-                yield return (object)dummyByte;
+                yield return dummyByte;
         }
 
     }

@@ -61,17 +61,17 @@ namespace BrimeNo.Framework.Comunicacao
         /// </summary>
         public override System.Collections.IEnumerator GetEnumerator()
         {
-            yield return (object)_grp;
-            yield return (object)_cmd;            
+            yield return _grp;
+            yield return _cmd;            
             // The reader byte is sent as stored. The 1 or 2 range in its summary is not checked
             // here.
-            yield return (object)_leitor;
-            yield return (object)_numPac;
+            yield return _leitor;
+            yield return _numPac;
 
             // Empty by default, so nothing extra follows the packet number unless the caller sets
             // DummyBytes.
             foreach (byte dummyByte in this.dummyBytes)
-                yield return (object)dummyByte;
+                yield return dummyByte;
         }
     }
 }

@@ -420,7 +420,7 @@ namespace BrimeNo.Framework.Comunicacao
             {
                 b = (byte)(valor ^ BitConverter.GetBytes(semente)[1]);
                 b = (byte)(b ^ BitConverter.GetBytes(semente)[0]);
-                bufferEnvelopeCriptografado[(int)idx] = b;
+                bufferEnvelopeCriptografado[idx] = b;
                 semente = ServicoEnvelope.busca_cri(semente, Produto);
 
                 idx++;

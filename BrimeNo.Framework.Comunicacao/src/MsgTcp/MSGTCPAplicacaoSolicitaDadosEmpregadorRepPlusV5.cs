@@ -30,7 +30,7 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp
 
             foreach (byte bt in this.dummyBytes)
             {
-                byte bNumero = (byte)bt;
+                byte bNumero = bt;
                 yield return bNumero;
             }
         }

@@ -140,25 +140,25 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
 
             foreach (byte bt in this._ipServidor)
             {
-                byte bNumero = (byte)bt;
+                byte bNumero = bt;
                 yield return bNumero;
             }
 
             foreach (byte bt in this._portaServidor)
             {
-                byte bNumero = (byte)bt;
+                byte bNumero = bt;
                 yield return bNumero;
             }
 
             foreach (byte bt in this._mask)
             {
-                byte bNumero = (byte)bt;
+                byte bNumero = bt;
                 yield return bNumero;
             }
 
             foreach (byte bt in this._gateway)
             {
-                byte bNumero = (byte)bt;
+                byte bNumero = bt;
                 yield return bNumero;
             }
 
@@ -166,7 +166,7 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
 
             foreach (byte bt in this.dummyBytes)
             {
-                byte bNumero = (byte)bt;
+                byte bNumero = bt;
                 yield return bNumero;
             }
 

@@ -84,7 +84,7 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
             {
                 for (byte i = 0; i < 3; i++)
                 {
-                    senhaBIO[i] = (byte)255;
+                    senhaBIO[i] = 255;
                 }
             }
 

@@ -27,8 +27,8 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
         /// </summary>
         public override System.Collections.IEnumerator GetEnumerator()
         {
-            yield return (object)_grp;
-            yield return (object)_cmd;
+            yield return _grp;
+            yield return _cmd;
         }
 
         /// <summary>

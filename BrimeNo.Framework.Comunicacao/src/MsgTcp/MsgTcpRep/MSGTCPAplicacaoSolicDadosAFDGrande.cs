@@ -60,13 +60,13 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp.MsgTcpRep
 
             foreach (byte bt in this._posMem)
             {
-                byte bNumero = (byte)bt;
+                byte bNumero = bt;
                 yield return bNumero;
             }
 
             foreach (byte bt in this.dummyBytes)
             {
-                byte bNumero = (byte)bt;
+                byte bNumero = bt;
                 yield return bNumero;
             }
 

@@ -39,8 +39,8 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcp.MsgTcpRep
         {
             // The order is group, then command. It must match _tamanhoMsg = 2 set in
             // InitSolicRelogioREP.
-            yield return (object)this._grp;
-            yield return (object)this._cmd;
+            yield return this._grp;
+            yield return this._cmd;
         }
 
         /// <summary>

@@ -457,7 +457,7 @@ namespace Sdk_Inner_Rep
                 // saved with leading zeros.
                 _empregador.Cei = cei.Trim().PadLeft(12, '0');
 
-                if (tipoIdentificador == (int)TipoEmpregados.EMPREGADOR_CNPJ)
+                if (tipoIdentificador == TipoEmpregados.EMPREGADOR_CNPJ)
                 {
                     _empregador.Cnpj = cnpj_cpf.Trim().PadLeft(14, '0');
                     _empregador.isCnpj = true;
@@ -498,7 +498,7 @@ namespace Sdk_Inner_Rep
                 if (stringTeste.Length > 12 || !result)
                     return (int)CadastroEmpregador.ERRO_CEI;
 
-                if (tipoIdentificador == (int)TipoEmpregados.EMPREGADOR_CNPJ)
+                if (tipoIdentificador == TipoEmpregados.EMPREGADOR_CNPJ)
                 {
                     // A CNPJ is padded to 14 digits before the check-digit test. A CPF is not
                     // padded and must already have 11 digits.
@@ -508,7 +508,7 @@ namespace Sdk_Inner_Rep
                         return (int)CadastroEmpregador.ERRO_CNPJ_CPF;
                 }
                 else
-                    if (tipoIdentificador == (int)TipoEmpregados.EMPREGADOR_CPF)
+                    if (tipoIdentificador == TipoEmpregados.EMPREGADOR_CPF)
                     {
                         stringTeste = cnpj_cpf.Trim();
                         result = ulong.TryParse(stringTeste, out tmp);
@@ -1884,7 +1884,7 @@ namespace Sdk_Inner_Rep
                 // Each successful add sets the template family used by exports and by the choice
                 // of manager in GerenciamentoBio, so mixing families in one list leaves the family
                 // of the last add.
-                _tipoBiometria = (int)TipoBiometria.LFD;
+                _tipoBiometria = TipoBiometria.LFD;
             }
 
             return res;
@@ -1903,7 +1903,7 @@ namespace Sdk_Inner_Rep
                 usuario.TipoTemplate = _modeloBio;
 
                 _listaBio.Add(usuario);
-                _tipoBiometria = (int)TipoBiometria.LFD;
+                _tipoBiometria = TipoBiometria.LFD;
             }
 
             return res;
@@ -1922,7 +1922,7 @@ namespace Sdk_Inner_Rep
                 usuario.TipoTemplate = _modeloBio;
 
                 _listaBio.Add(usuario);
-                _tipoBiometria = (int)TipoBiometria.LC;
+                _tipoBiometria = TipoBiometria.LC;
             }
 
             return res;
@@ -1942,7 +1942,7 @@ namespace Sdk_Inner_Rep
                 usuario.TipoTemplate = _modeloBio;
 
                 _listaBio.Add(usuario);
-                _tipoBiometria = (int)TipoBiometria.LC;
+                _tipoBiometria = TipoBiometria.LC;
             }
 
             return res;
@@ -1962,7 +1962,7 @@ namespace Sdk_Inner_Rep
                 usuario.TipoTemplate = _modeloBio;
 
                 _listaBio.Add(usuario);
-                _tipoBiometria = (int)TipoBiometria.LM;
+                _tipoBiometria = TipoBiometria.LM;
             }
 
             return res;
@@ -1982,7 +1982,7 @@ namespace Sdk_Inner_Rep
                 usuario.TipoTemplate = _modeloBio;
 
                 _listaBio.Add(usuario);
-                _tipoBiometria = (int)TipoBiometria.LM;
+                _tipoBiometria = TipoBiometria.LM;
             }
 
             return res;
@@ -2131,7 +2131,7 @@ namespace Sdk_Inner_Rep
         public void InicializarListaBio()
         {
             _listaBio.Clear();
-            _tipoBiometria = (int)TipoBiometria.DESCONHECIDO;
+            _tipoBiometria = TipoBiometria.DESCONHECIDO;
         }
 
         public int LerQtdeListaBio()
@@ -2222,7 +2222,7 @@ namespace Sdk_Inner_Rep
         }
         public int LerResultadoBiometria()
         {
-            return (int)_listaBio[_indiceResultadoBio].IdResultado;
+            return _listaBio[_indiceResultadoBio].IdResultado;
         }
         /// <summary>
         /// Any value other than local or remote also switches the process-wide setting to local
@@ -2514,7 +2514,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2545,7 +2545,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2587,7 +2587,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2624,7 +2624,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2658,7 +2658,7 @@ namespace Sdk_Inner_Rep
             // Closes the connection whatever the result was, before the result is returned.
             configGerais.EncerrarConexao();
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2770,7 +2770,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2814,7 +2814,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -2850,7 +2850,7 @@ namespace Sdk_Inner_Rep
                 _resultadoComunicacao = (int)ResultadoComunicacaoEnum.ERRO;
             }
 
-            if (_resultadoComunicacao != (int)ResultadoComunicacao.SUCESSO)
+            if (_resultadoComunicacao != ResultadoComunicacao.SUCESSO)
                 return _resultadoComunicacao;
 
             return _resultadoComunicacao;
@@ -3544,11 +3544,11 @@ namespace Sdk_Inner_Rep
         /// </summary>
         public int SolicitarTemplatesListaBio()
         {
-            if (SolicitarInformacoesRep() == (int)ResultadoComunicacao.SUCESSO)
+            if (SolicitarInformacoesRep() == ResultadoComunicacao.SUCESSO)
             {
                 return GerenciamentoBio((int)TipoProcessoBio.RECEBER_TEMPLATES_USUARIO_BIO);
             }
-            return (int)ResultadoComunicacao.ERRO;
+            return ResultadoComunicacao.ERRO;
         }
 
         /// <summary>
@@ -3600,10 +3600,10 @@ namespace Sdk_Inner_Rep
             // The device information query runs before each biometric operation. It refreshes
             // _tipoBiometria from the sensor model the device reports, and that value chooses the
             // template manager below. If the query fails, no template work is started.
-            if (SolicitarInformacoesRep() != (int)ResultadoComunicacao.SUCESSO)
-                return (int)ResultadoComunicacao.ERRO;
+            if (SolicitarInformacoesRep() != ResultadoComunicacao.SUCESSO)
+                return ResultadoComunicacao.ERRO;
 
-            if (_tipoBiometria == (int)TipoBiometria.LM)
+            if (_tipoBiometria == TipoBiometria.LM)
                 _gerenciadorTemplate = new GerenciadorTemplatesBioRepPlusSagem(_repBase, _modeloBio);
             else
                 _gerenciadorTemplate = new GerenciadorTemplatesBioRepPlus(_repBase, _modeloBio);
@@ -3923,19 +3923,19 @@ namespace Sdk_Inner_Rep
             {
                 case (int)BrimeNo.GerenciadorRep.Bi.Entidade.Constantes.MODELO_BIOMETRICO.NITGEN:
                     _modeloBiometrico = "Nitgen";
-                    _tipoBiometria = (int)TipoBiometria.LFD;
+                    _tipoBiometria = TipoBiometria.LFD;
                     break;
                 case (int)BrimeNo.GerenciadorRep.Bi.Entidade.Constantes.MODELO_BIOMETRICO.LC:
-                    _tipoBiometria = (int)TipoBiometria.LC;
+                    _tipoBiometria = TipoBiometria.LC;
                     _modeloBiometrico = "LC";
                     break;
                 case (int)BrimeNo.GerenciadorRep.Bi.Entidade.Constantes.MODELO_BIOMETRICO.LM:
                     _modeloBiometrico = "LM";
-                    _tipoBiometria = (int)TipoBiometria.LM;
+                    _tipoBiometria = TipoBiometria.LM;
                     break;
                 default:
                     _modeloBiometrico = "Sem biometria";
-                    _tipoBiometria = (int)TipoBiometria.DESCONHECIDO;
+                    _tipoBiometria = TipoBiometria.DESCONHECIDO;
                     break;
             }
 

@@ -319,7 +319,7 @@ namespace Sdk_Inner_Rep
 
             ConfigInicializa();
 
-            _resultadoComunicacao = (Int32)ResultadoComunicacao.REPOUSO;
+            _resultadoComunicacao = ResultadoComunicacao.REPOUSO;
 
         }
 
@@ -595,7 +595,7 @@ namespace Sdk_Inner_Rep
                 // CEI is stored zero-padded to 12 digits, the same form it was validated in.
                 _empregador.Cei = cei.Trim().PadLeft(12, '0');
 
-                if (tipoIdentificador == (Int32)TipoEmpregados.EMPREGADOR_CNPJ)
+                if (tipoIdentificador == TipoEmpregados.EMPREGADOR_CNPJ)
                 {
                     _empregador.Cnpj = cnpj_cpf.Trim().PadLeft(14, '0');
                     _empregador.isCnpj = true;
@@ -1904,7 +1904,7 @@ namespace Sdk_Inner_Rep
                     gerenciadorStatusImpressoras_OnNotificarParaUsuario);
                 gerenciador.OnNotificarStatusImpressora += new EventHandler<NotificarStatusImpressoraEventArgs>(
                    gerenciadorStatusImpressoras_OnNotificarStatusImpressora);
-                _resultadoComunicacao = (Int32)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 gerenciador.IniciarProcesso();
 
                 // The wait is capped at 10 s of 5 ms polls. The check after the loop compares
@@ -1918,16 +1918,16 @@ namespace Sdk_Inner_Rep
 
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
-                    _resultadoComunicacao = (Int32)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (Int32)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
 
             gerenciador.EncerrarConexao();
-            return (Int32)_resultadoComunicacao;
+            return _resultadoComunicacao;
         }
 
         private void gerenciadorStatusImpressoras_OnNotificarParaUsuario(object sender,
@@ -1937,17 +1937,17 @@ namespace Sdk_Inner_Rep
             {
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.SUCESSO)
                 {
-                    _resultadoComunicacao = (Int32)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                 }
 
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.FALHA)
                 {
-                    _resultadoComunicacao = (Int32)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (Int32)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
         }
 
@@ -2024,7 +2024,7 @@ namespace Sdk_Inner_Rep
                 _gerenciadorSolicitaRelogio.OnNotificarParaUsuario += new EventHandler<NotificarParaUsuarioEventArgs>(gerenciadorSolicitaRelogio_OnNotificarParaUsuario);
                 _gerenciadorSolicitaRelogio.OnNotificarRelogio += new EventHandler<NotificarRelogioEventArgs>(gerenciadorSolicitaRelogio_OnNotificarRelogio);
 
-                _resultadoComunicacao = (Int32)ResultadoComunicacao.AGUARDANDO;
+                _resultadoComunicacao = ResultadoComunicacao.AGUARDANDO;
                 _gerenciadorSolicitaRelogio.IniciarProcesso();
                 // The wait is capped at 15 s of 5 ms polls; LeRelogio returns the value stored by
                 // the OnNotificarRelogio handler.
@@ -2036,17 +2036,17 @@ namespace Sdk_Inner_Rep
                 }
                 if (countTempo >= TEMPO_ESPERA_ERRO)
                 {
-                    _resultadoComunicacao = (Int32)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (Int32)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
             // _gerenciadorSolicitaRelogio is assigned inside the try. If getInstance throws, this
             // line runs on the value left by the previous call, or on null.
             _gerenciadorSolicitaRelogio.EncerrarConexao();
-            return (Int32)_resultadoComunicacao;
+            return _resultadoComunicacao;
         }
 
         private void gerenciadorSolicitaRelogio_OnNotificarParaUsuario(object sender,
@@ -2056,17 +2056,17 @@ namespace Sdk_Inner_Rep
             {
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.SUCESSO)
                 {
-                    _resultadoComunicacao = (Int32)ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
                 }
 
                 if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.FALHA)
                 {
-                    _resultadoComunicacao = (Int32)ResultadoComunicacao.ERRO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                 }
             }
             catch
             {
-                _resultadoComunicacao = (Int32)ResultadoComunicacao.ERRO;
+                _resultadoComunicacao = ResultadoComunicacao.ERRO;
             }
         }
 

@@ -28,7 +28,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     comando.Parameters.Add(ValidaString("@cpf", empregadoEnt.Cpf, 14));
                     comando.Parameters.Add(ValidaObjeto("@empregadoid", empregadoEnt.EmpregadoId));
                     comando.Parameters.Add(ValidaObjeto("@empregadorid", empregadoEnt.EmpregadorId));
-                    retorno = (int)RetornarPrimeiroCampo(comando);
+                    retorno = RetornarPrimeiroCampo(comando);
                 }
             }
             catch (System.Data.OleDb.OleDbException SQLEx)
@@ -114,7 +114,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 using (DbCommand comando = Conexao.ConexaoDao.getInstance().Provedor.Comando(strSQL))
                 {
                     comando.Parameters.Add(ValidaObjeto("@empregadorid", empregadorId));
-                    retorno = (int)RetornarPrimeiroCampo(comando);
+                    retorno = RetornarPrimeiroCampo(comando);
                 }
             }
             catch (System.Data.OleDb.OleDbException SQLEx)
@@ -153,7 +153,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 using (DbCommand comando = Conexao.ConexaoDao.getInstance().Provedor.Comando(strSQL))
                 {
                     comando.Parameters.Add(ValidaObjeto("@pis", pis));
-                    retorno = (int)RetornarPrimeiroCampo(comando);
+                    retorno = RetornarPrimeiroCampo(comando);
                 }
             }
             catch (System.Data.OleDb.OleDbException SQLEx)
@@ -190,7 +190,7 @@ namespace BrimeNo.GerenciadorRep.Da
             {
                 using (DbCommand comando = Conexao.ConexaoDao.getInstance().Provedor.Comando(strSQL))
                 {
-                    retorno = (int)RetornarPrimeiroCampo(comando);
+                    retorno = RetornarPrimeiroCampo(comando);
                 }
             }
             catch (System.Data.OleDb.OleDbException SQLEx)

@@ -797,9 +797,9 @@ namespace BrimeNo.GerenciadorRep.Da
                                               drd.GetString(1)));
                         // Columns are read with GetValue before Convert, so any numeric column
                         // type converts. NULL becomes 0.
-                        empregadoEnt.Cartao = Convert.ToUInt64(drd[2] is DBNull ? (object)0 : drd.GetValue(2));
-                        empregadoEnt.CartaoProx = Convert.ToUInt64(drd[3] is DBNull ? (object)0 : drd.GetValue(3));
-                        empregadoEnt.CartaoBarras = Convert.ToUInt64(drd[4] is DBNull ? (object)0 : drd.GetValue(4));
+                        empregadoEnt.Cartao = Convert.ToUInt64(drd[2] is DBNull ? 0 : drd.GetValue(2));
+                        empregadoEnt.CartaoProx = Convert.ToUInt64(drd[3] is DBNull ? 0 : drd.GetValue(3));
+                        empregadoEnt.CartaoBarras = Convert.ToUInt64(drd[4] is DBNull ? 0 : drd.GetValue(4));
                     }//if read
                 }//using
             }

@@ -906,7 +906,7 @@ namespace BrimeNo.GerenciadorRep.Da
                 {
                     objCommand.Parameters.Add(ValidaInteiro("@Rep", (int)envioRep.Rep));
                     objCommand.Parameters.Add(ValidaBIT("@enviado", true));
-                    objCommand.Parameters.Add(ValidaObjeto("@id", (object)envioRep.ID));
+                    objCommand.Parameters.Add(ValidaObjeto("@id", envioRep.ID));
                     retorno = ExecuteNonQuery(objCommand);
                 }
             }
@@ -1635,7 +1635,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         usb.Nome = DBR[1] is DBNull ? "" : DBR.GetString(1);
                         usb.IdBiometria = DBR[2] is DBNull ? 0 : Convert.ToUInt64(DBR.GetDecimal(2));
                         usb.TipoTemplate = DBR[3] is DBNull ? int.MinValue : DBR.GetInt32(3);
-                        usb.EmpregadoId = Convert.ToInt32(DBR[4] is DBNull ? (object)0 : DBR.GetValue(4));
+                        usb.EmpregadoId = Convert.ToInt32(DBR[4] is DBNull ? 0 : DBR.GetValue(4));
                         usb.Selecionado = false;
                         retorno.Add(usb);
                     }

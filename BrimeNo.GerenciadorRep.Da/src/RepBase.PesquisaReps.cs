@@ -318,15 +318,15 @@ namespace BrimeNo.GerenciadorRep.Da {
 
                         // Gmt is truncated to 16 bits before widening back to int. A stored 65535
                         // becomes -1, and 32768 becomes -32768.
-                        rep.Gmt = (reader[37] is DBNull) ? (int)0 : (int)(short)reader.GetInt32(37);
+                        rep.Gmt = (reader[37] is DBNull) ? 0 : (short)reader.GetInt32(37);
                         rep.RepAtualizado = (reader[38] is DBNull) ? false : Convert.ToBoolean(reader.GetValue(38));
                         // TecnologiaBiometrica keeps only the low byte. A stored 300 becomes 44
                         // (300 - 256).
-                        rep.TecnologiaBiometrica = (reader[39] is DBNull) ? (int)0 : (int)(byte)reader.GetInt32(39);
+                        rep.TecnologiaBiometrica = (reader[39] is DBNull) ? 0 : (byte)reader.GetInt32(39);
                         // Unlike the byte cast above, Convert.ToByte is checked. A stored value
                         // outside 0 to 255 throws OverflowException, which ends the whole read. A
                         // null reads as 2.
-                        rep.Online = (reader[40] is DBNull) ? (int)2 : (int)Convert.ToByte(reader.GetInt32(40));//Por default status offline
+                        rep.Online = (reader[40] is DBNull) ? 2 : Convert.ToByte(reader.GetInt32(40));//Por default status offline
                         rep.StatusEnviado = (reader[41] is DBNull) ? false : Convert.ToBoolean(reader.GetValue(41));
                         // A null template send state reads as 1, not 0.
                         rep.EstadoEnvioTemplate = (reader[42] is DBNull) ? 1 : reader.GetInt32(42);

@@ -148,7 +148,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         // A null status becomes 2, not 0. Convert.ToByte throws OverflowException
                         // for values outside 0–255, and that exception reaches the general catch,
                         // not the OleDbException one.
-                        RepBaseEnt.Online = (int)Convert.ToByte(dr[35] is DBNull ? 2 : dr.GetInt32(35));
+                        RepBaseEnt.Online = Convert.ToByte(dr[35] is DBNull ? 2 : dr.GetInt32(35));
                         RepBaseEnt.StatusEnviado = dr[36] is DBNull ? false : Convert.ToBoolean(dr.GetValue(36));
 
                         // new DateTime() is DateTime.MinValue, so a null here matches the null
@@ -375,7 +375,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         RepBaseEnt.EmpregadorId = dr[32] is DBNull ? 0 : dr.GetInt32(32);
                         RepBaseEnt.Gmt = (short)(dr[33] is DBNull ? 0 : dr.GetInt32(33));
                         RepBaseEnt.TecnologiaBiometrica = (byte)(dr[34] is DBNull ? 0 : dr.GetInt32(34));
-                        RepBaseEnt.Online = (int)Convert.ToByte(dr[35] is DBNull ? 2 : dr.GetInt32(35));
+                        RepBaseEnt.Online = Convert.ToByte(dr[35] is DBNull ? 2 : dr.GetInt32(35));
 
                         RepBaseEnt.StatusEnviado = dr[36] is DBNull ? false : Convert.ToBoolean(dr.GetValue(36));
 

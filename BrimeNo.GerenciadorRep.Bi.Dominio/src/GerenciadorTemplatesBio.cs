@@ -60,7 +60,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         {
             if (_processo == ProcessoTemplates.RECEBE_LISTA_USUARIOS_BIO)
             {
-                EnviarMensagem(Leve ? (MsgTcpAplicacaoBase)new MsgTcpAplicacaoSolicitaPacoteUsuarioBio_Pequeno { NumPac = _pacote }
+                EnviarMensagem(Leve ? new MsgTcpAplicacaoSolicitaPacoteUsuarioBio_Pequeno { NumPac = _pacote }
                     : new MsgTcpAplicacaoSolicitaPacoteUsuarioBio1_4K_Grande { NumPac = _pacote });
                 return;
             }
@@ -92,11 +92,11 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                     }
                     break;
                 case ProcessoTemplates.RECEBE_TEMPLATES_USUARIO_BIO:
-                    EnviarMensagem(Leve ? (MsgTcpAplicacaoBase)new MsgTcpAplicacaoSolicitaUsuarioBio { NumUsuario = numero }
+                    EnviarMensagem(Leve ? new MsgTcpAplicacaoSolicitaUsuarioBio { NumUsuario = numero }
                         : new MsgTcpAplicacaoSolicitaUsuarioBio1_4K { NumUsuario = numero });
                     break;
                 case ProcessoTemplates.EXCLUI_USUARIO_BIO:
-                    EnviarMensagem(Leve ? (MsgTcpAplicacaoBase)new MsgTcpAplicacaoSolicitaExclusaoUsuarioBio { NumUsuario = numero }
+                    EnviarMensagem(Leve ? new MsgTcpAplicacaoSolicitaExclusaoUsuarioBio { NumUsuario = numero }
                         : new MsgTcpAplicacaoSolicitaExclusaoUsuarioBio1_4K { NumUsuario = numero });
                     break;
             }

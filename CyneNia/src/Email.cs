@@ -108,7 +108,7 @@ namespace CyneNia
                     System.Net.Mime.ContentType ct = new System.Net.Mime.ContentType();
                     ct.MediaType = "application/octet-stream";
                     ct.Name = nomeAnexo;
-                    _email.Attachments.Add(new System.Net.Mail.Attachment(stream, (System.Net.Mime.ContentType)ct));
+                    _email.Attachments.Add(new System.Net.Mail.Attachment(stream, ct));
                 }
             }
 

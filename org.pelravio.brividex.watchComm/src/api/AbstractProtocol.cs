@@ -1967,7 +1967,7 @@ namespace org.pelravio.brividex.watchComm.api
 				// Random.Next excludes its upper bound, so the seed is at most timeStampStop - 1.
 				// After the increment below, the first returned value can equal timeStampStop.
 				AbstractProtocol.timeStampControl =
-					(byte) new Random().Next(1, (int) AbstractProtocol.timeStampStop);
+					(byte) new Random().Next(1, AbstractProtocol.timeStampStop);
 			}
 			// A counter equal to timeStampStop (left by the previous increment) counts as out of
 			// range. It is re-drawn here, which is how the sequence wraps.

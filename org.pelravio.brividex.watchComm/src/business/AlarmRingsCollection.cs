@@ -55,7 +55,7 @@ namespace org.pelravio.brividex.watchComm.business
 
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return (IEnumerator)myList.GetEnumerator();
+            return myList.GetEnumerator();
         }
     }
 }

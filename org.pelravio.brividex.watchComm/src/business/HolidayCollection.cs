@@ -50,7 +50,7 @@ namespace org.pelravio.brividex.watchComm.business
         /// </summary>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            return (IEnumerator)myList.GetEnumerator();
+            return myList.GetEnumerator();
         }
     }
 }

@@ -49,7 +49,7 @@ namespace org.pelravio.brividex.watchComm.business
         {
             // The list enumerator is boxed; changing the collection while enumerating makes the
             // enumerator throw.
-            return (IEnumerator)myList.GetEnumerator();
+            return myList.GetEnumerator();
         }
 
         #endregion

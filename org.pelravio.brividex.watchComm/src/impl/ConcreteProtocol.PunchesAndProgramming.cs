@@ -28,7 +28,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
             // Uses the overload that also passes 8192 and the request's timestamp, like the other
             // commands here that carry that timestamp.
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetSaveBufferPoint, returnStartProgramming, false, 8192, packetSaveBufferPoint.TimeStamp);
+            AbstractPacket returnPacket = SendReceiveData(packetSaveBufferPoint, returnStartProgramming, false, 8192, packetSaveBufferPoint.TimeStamp);
 
             if (returnPacket.Function != MessageType.OK)
 			{
@@ -56,7 +56,7 @@ namespace org.pelravio.brividex.watchComm.impl
             AbstractPacket packetSaveBufferPoint = ConcreteFactory.GetInstance().CreatePacket(Type, MessageType.SaveBufferPointer, watchAddress);
 
 
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetSaveBufferPoint, returnStartProgramming, false, 8192, packetSaveBufferPoint.TimeStamp);
+            AbstractPacket returnPacket = SendReceiveData(packetSaveBufferPoint, returnStartProgramming, false, 8192, packetSaveBufferPoint.TimeStamp);
 
             if (returnPacket.Function != MessageType.OK)
             {
@@ -79,7 +79,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
             AbstractPacket packetSaveBufferPoint = ConcreteFactory.GetInstance().CreatePacket(Type, MessageType.CollectWithoutRemoving, watchAddress);
 
-			AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetSaveBufferPoint, returnStartProgramming, false);
+			AbstractPacket returnPacket = SendReceiveData(packetSaveBufferPoint, returnStartProgramming, false);
 
 			// Both a null Data and a NoDataMessage map to null.
 			if ((returnPacket.Data == null) || (typeof (NoDataMessage).Equals(returnPacket.Data.GetType())))
@@ -109,7 +109,7 @@ namespace org.pelravio.brividex.watchComm.impl
 			printerTicket.Name = Util.TirarAcentos(name);
 			printerTicket.Id = Util.TirarAcentos(id);
 
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetProgrammPrinterTicket, returnStartProgramming, false, 8192, packetProgrammPrinterTicket.TimeStamp );
+            AbstractPacket returnPacket = SendReceiveData(packetProgrammPrinterTicket, returnStartProgramming, false, 8192, packetProgrammPrinterTicket.TimeStamp );
 
 			if (returnPacket.Function != MessageType.OK)
 			{
@@ -184,7 +184,7 @@ namespace org.pelravio.brividex.watchComm.impl
 			((GenericProgramTriggerTypeMessage)packetProgramTriggerType.Data).TriggerTime = time;
 
 
-			AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetProgramTriggerType, returnStartProgramming, false);
+			AbstractPacket returnPacket = SendReceiveData(packetProgramTriggerType, returnStartProgramming, false);
 
 			if (returnPacket.Function != MessageType.OK)
             {
@@ -207,7 +207,7 @@ namespace org.pelravio.brividex.watchComm.impl
             AbstractPacket packetSetConfigureCard = ConcreteFactory.GetInstance().CreatePacket(Type, MessageType.HardwareTestCollection, watchAddress );
             ((impl.printpoint.PrintPointHardwareTestCollectionMessage)packetSetConfigureCard.Data).SequenceNumber = sequenceNumber;
             
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetSetConfigureCard, returnStartProgramming, false);
+            AbstractPacket returnPacket = SendReceiveData(packetSetConfigureCard, returnStartProgramming, false);
             if (returnPacket.Function != MessageType.HardwareTestCollectionResponse)
             {
                 throw (new System.InvalidOperationException("Watch has returned an Invalid Message response for this attempt"));
@@ -232,7 +232,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
 
 
-			AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetSetConfigureCard, returnStartProgramming, false);
+			AbstractPacket returnPacket = SendReceiveData(packetSetConfigureCard, returnStartProgramming, false);
 
 			if (returnPacket.Function != MessageType.OK)
 			{
@@ -286,7 +286,7 @@ namespace org.pelravio.brividex.watchComm.impl
 				configureCard.Formato = configureCard.Formato + "C";
 			}
 
-			AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetSetConfigureCard, returnStartProgramming, false);
+			AbstractPacket returnPacket = SendReceiveData(packetSetConfigureCard, returnStartProgramming, false);
 
 			if (returnPacket.Function != MessageType.OK)
 			{
@@ -340,7 +340,7 @@ namespace org.pelravio.brividex.watchComm.impl
             ((GenericConfigureMessage)packetConfigureMessage.Data).ActionFunction = typeFunction;
 
             
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetConfigureMessage, returnStartProgramming, false);
+            AbstractPacket returnPacket = SendReceiveData(packetConfigureMessage, returnStartProgramming, false);
 
 			if (returnPacket.Function != MessageType.OK)
 			{
@@ -367,7 +367,7 @@ namespace org.pelravio.brividex.watchComm.impl
             ((GenericMaster)packetMaster.Data).ProgrammingTechnical = ProgrammingTechnical;
 
 
-			AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetMaster, returnStartProgramming, false, 8192, packetMaster.TimeStamp );
+			AbstractPacket returnPacket = SendReceiveData(packetMaster, returnStartProgramming, false, 8192, packetMaster.TimeStamp );
 
 			if (returnPacket.Function != MessageType.OK)
 			{
@@ -395,7 +395,7 @@ namespace org.pelravio.brividex.watchComm.impl
             ((packetStartProgramming.Data) as GenericCardEncryption).Verify2 = verify2;
 
             
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetStartProgramming, returnStartProgramming, false, 8192, packetStartProgramming.TimeStamp );
+            AbstractPacket returnPacket = SendReceiveData(packetStartProgramming, returnStartProgramming, false, 8192, packetStartProgramming.TimeStamp );
 
             if (returnPacket.Function != MessageType.OK)
             {
@@ -418,7 +418,7 @@ namespace org.pelravio.brividex.watchComm.impl
             ((GenericClearProgramming)packetStartProgramming.Data).TypeClearProgramming = ClearProgramming;
 
 
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetStartProgramming, returnStartProgramming, false, 8192, packetStartProgramming.TimeStamp );
+            AbstractPacket returnPacket = SendReceiveData(packetStartProgramming, returnStartProgramming, false, 8192, packetStartProgramming.TimeStamp );
 
 			if (returnPacket.Function != MessageType.OK)
 			{
@@ -442,7 +442,7 @@ namespace org.pelravio.brividex.watchComm.impl
             ((GenericHoliday)packetEraseCardList.Data).Month = month;
 
  
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetEraseCardList, returnStartProgramming, false);
+            AbstractPacket returnPacket = SendReceiveData(packetEraseCardList, returnStartProgramming, false);
 
             if (returnPacket.Function != MessageType.OK)
             {
@@ -488,7 +488,7 @@ namespace org.pelravio.brividex.watchComm.impl
             ((AbstractCardList)packetSetCardList.Data).Card = myCard;
 
  
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetSetCardList, returnStartProgramming, false, 8192, packetSetCardList.TimeStamp );
+            AbstractPacket returnPacket = SendReceiveData(packetSetCardList, returnStartProgramming, false, 8192, packetSetCardList.TimeStamp );
 
             if (returnPacket.Function != MessageType.OK)
             {
@@ -510,7 +510,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
             AbstractPacket packetEmpty = ConcreteFactory.GetInstance().CreatePacket(Type, MessageType.Empty, watchAddress);
 
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetEmpty, returnStartProgramming, false);
+            AbstractPacket returnPacket = SendReceiveData(packetEmpty, returnStartProgramming, false);
 
             if (returnPacket.Function != MessageType.OK)
             {
@@ -563,7 +563,7 @@ namespace org.pelravio.brividex.watchComm.impl
             ((GenericRemoveItemCardList)packetRemoveItemCardList.Data).Code = Code;
 
 
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetRemoveItemCardList, returnStartProgramming, false, 8192, packetRemoveItemCardList.TimeStamp );
+            AbstractPacket returnPacket = SendReceiveData(packetRemoveItemCardList, returnStartProgramming, false, 8192, packetRemoveItemCardList.TimeStamp );
 
             if (returnPacket.Function != MessageType.OK)
             {
@@ -585,7 +585,7 @@ namespace org.pelravio.brividex.watchComm.impl
             ((GenericUpdateShiftTable)packetUpdateShiftTable.Data).ShiftTable = shiftTableCollection;
 
 
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetUpdateShiftTable, returnStartProgramming, false);
+            AbstractPacket returnPacket = SendReceiveData(packetUpdateShiftTable, returnStartProgramming, false);
 
             if (returnPacket.Function != MessageType.OK)
             {
@@ -695,8 +695,8 @@ namespace org.pelravio.brividex.watchComm.impl
             
             msg.FirmwareVersion = Util.BCDtoInt32(versionArray);
             // Ceiling division. 1024 bytes gives 2 blocks, and 1025 bytes gives 3.
-            msg.BlocksQuantity = (int)codeFile.Length / msg.BlockSize;
-            if ((int)codeFile.Length % msg.BlockSize > 0)
+            msg.BlocksQuantity = codeFile.Length / msg.BlockSize;
+            if (codeFile.Length % msg.BlockSize > 0)
                 msg.BlocksQuantity++;
         }
 
@@ -754,7 +754,7 @@ namespace org.pelravio.brividex.watchComm.impl
 				alarmRings.Alarms = alarm;
 
 
-				AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetStartProgramming, returnStartProgramming, false);
+				AbstractPacket returnPacket = SendReceiveData(packetStartProgramming, returnStartProgramming, false);
 
 				if (returnPacket.Function != MessageType.OK)
 				{
@@ -780,7 +780,7 @@ namespace org.pelravio.brividex.watchComm.impl
             ((AbstractMemoryFormat)packetMemoryFormat.Data).MemoryFormat = MemoryFormat;
 
 
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetMemoryFormat, returnStartProgramming, false);
+            AbstractPacket returnPacket = SendReceiveData(packetMemoryFormat, returnStartProgramming, false);
 
 			if (returnPacket.Function != MessageType.OK)
 			{
@@ -802,7 +802,7 @@ namespace org.pelravio.brividex.watchComm.impl
             ((AbstractExportFormat)packetExportFormat.Data).ExportFormat = exportFormat;
 
 
-            AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetExportFormat, returnStartProgramming, false);
+            AbstractPacket returnPacket = SendReceiveData(packetExportFormat, returnStartProgramming, false);
 
             if (returnPacket.Function != MessageType.OK)
             {
@@ -826,7 +826,7 @@ namespace org.pelravio.brividex.watchComm.impl
 			((GenericAlternativeCode)packetAlternativeCode.Data).Code = Code;
 
 
-			AbstractPacket returnPacket = SendReceiveData((AbstractPacket)packetAlternativeCode, returnStartProgramming, false);
+			AbstractPacket returnPacket = SendReceiveData(packetAlternativeCode, returnStartProgramming, false);
 
 			if (returnPacket.Function != MessageType.OK)
 			{

@@ -107,7 +107,7 @@ namespace org.pelravio.brividex.watchComm.impl
                     Data[POSITION_CONFIG_CODE] = COD_FUNCTION_MESSAGE;
                     break;
             }
-            Data[POSITION_MESSAGE_CODE] = (Byte)Util.Int64ToBCD((Int32)_MessageCode)[0];
+            Data[POSITION_MESSAGE_CODE] = Util.Int64ToBCD(_MessageCode)[0];
 
             for (int i = 0x00; i <= 20; i++)
             {

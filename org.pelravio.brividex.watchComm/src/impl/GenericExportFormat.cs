@@ -31,7 +31,7 @@ namespace org.pelravio.brividex.watchComm.impl
         {
             byte[] exportData = new byte[GetSize()];
             // The first byte is always 1; the format text follows from index 1.
-            exportData[0] = (byte)1;
+            exportData[0] = 1;
             for (int x = 0; x < ExportFormat.Length; x++)
             {
                 // The first byte of each character's UTF-16LE encoding is kept, which is the

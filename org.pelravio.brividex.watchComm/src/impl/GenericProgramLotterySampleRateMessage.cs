@@ -22,9 +22,9 @@ namespace org.pelravio.brividex.watchComm.impl {
             get { return this.rate; }
             set {
                 if (value > 10) {
-                    this.rate = (byte)0x10;
+                    this.rate = 0x10;
                 } else if (value < 0) {
-                    this.rate = (byte)0;
+                    this.rate = 0;
                 } else {
                     this.rate = value;
                 }

@@ -188,12 +188,12 @@ namespace org.pelravio.brividex.watchComm.impl
                     // one.
                     this.repCCredentialQueue = this.CredentialWithCpfOrderedByCredentialNumber(this.repCCredentialQueue, true);
                     // The short 20 is passed for both protocol branches alike.
-                    this.protocol.HandlesCredential(CredentialListActionType.Include, (short)20, usesVersion, this.repCCredentialQueue, responsibleCPF);
+                    this.protocol.HandlesCredential(CredentialListActionType.Include, 20, usesVersion, this.repCCredentialQueue, responsibleCPF);
                 }
                 else
                 {
                     this.printPointCredentialQueue = this.CredentialOrderedByCredentialNumber(this.printPointCredentialQueue, true);
-                    this.protocol.HandlesCredential(CredentialListActionType.Include, (short)20, usesVersion, this.printPointCredentialQueue, responsibleCPF);
+                    this.protocol.HandlesCredential(CredentialListActionType.Include, 20, usesVersion, this.printPointCredentialQueue, responsibleCPF);
                 }
             }
             finally

@@ -165,7 +165,7 @@ namespace org.pelravio.brividex.watchComm.impl.FaceF300AC
 
             byte[] encryption_key = parse_encryption_key(Comm.EncryptionKeyComm);
 
-            SecureTransport transport = new SecureTransport((Socket)(socket), encryption_key);
+            SecureTransport transport = new SecureTransport(socket, encryption_key);
 
             transport.on_disconnect += new DisconnectionHandler(transport_on_disconnect);
             transport.on_error += new ErrorHandler(transport_on_error);

@@ -83,11 +83,11 @@ namespace org.pelravio.brividex.watchComm.impl.Henry {
                 aux.Remove(0, aux.Length);
                 Int32 n;
                 for(n = 0; n < aesIV.Length; n++) {
-                    aux.Append((char)((byte)aesIV[n] & 0xFF));
+                    aux.Append((char)(aesIV[n] & 0xFF));
                 }
                 Int32 p;
                 for(p = 0; p < tamanho; p++) {
-                    aux.Append((char)((byte)toWrite[p] & 0xFF));
+                    aux.Append((char)(toWrite[p] & 0xFF));
                 }
                 tamanho += 16;
 
@@ -137,7 +137,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry {
                         }
                         checksum = data[dataLength];
 
-                        i = HEADER_START_BTYE_SIZE + (Int32)MIN_STEPS; //2 para tamanho
+                        i = HEADER_START_BTYE_SIZE + MIN_STEPS; //2 para tamanho
                         if(checksum == data[dataLength]) {
                             string idx = "";
                             string cmd = "";
@@ -153,12 +153,12 @@ namespace org.pelravio.brividex.watchComm.impl.Henry {
                                 byte[] cipher = new byte[cipherLength];
                                 x = 0;
                                 for(; (i < 19) && (i < dataLength); i++) {
-                                    IV[x] = (byte)((byte)(data[i]) & 0xFF);
+                                    IV[x] = (byte)(data[i] & 0xFF);
                                     x++;
                                 }
                                 x = 0;
                                 for(; i < dataLength; i++) {
-                                    cipher[x] = (byte)((byte)(data[i]) & 0xFF);
+                                    cipher[x] = (byte)(data[i] & 0xFF);
                                     x++;
                                 }
                                 byte[] decryptedData = HenryEncrypt.DecryptStringFromBytesAesToBytes(cipher, aesKey, IV);
@@ -170,7 +170,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry {
                                 DataRXForLog[2] = (byte)((dataLength >> 8) & 0xFF);
                                 x = 0;
                                 for(; x < dataLength; x++) {
-                                    data[x] = (byte)((byte)(decryptedData[x]) & 0xFF);
+                                    data[x] = (byte)(decryptedData[x] & 0xFF);
                                     DataRXForLog[x + 3] = data[x];
                                 }
                                 DataRXForLog[DataRXForLog.Length - 2] = checksum;

@@ -664,7 +664,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                     for (int i = 0; i < cardCount && i < vecCards.Length; i++)
                     {
                         PrintPointCredential card = new PrintPointCredential();
-                        card.Credential = (string)vecCards[i];
+                        card.Credential = vecCards[i];
                         card.Pis = printPointEmployee.Pis;
                         cardList.Add(card);
                     }
@@ -708,7 +708,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                         for (int i = 0; i < cardCount && i < vecCards.Length; i++)
                         {
                             PrintPointCredential card = new PrintPointCredential();
-                            card.Credential = (string)vecCards[i];
+                            card.Credential = vecCards[i];
                             card.Pis = result.Pis;
                             cardList.Add(card);
                         }

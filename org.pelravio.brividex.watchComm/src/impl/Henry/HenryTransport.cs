@@ -47,7 +47,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                                 lstDataRecieved.AddRange(auxPackage);
 
                                 if (StartPosition == -1)
-                                    StartPosition = lstDataRecieved.IndexOf((Byte)2);
+                                    StartPosition = lstDataRecieved.IndexOf(2);
 
                                 if (StartPosition != -1 && lstDataRecieved.Count > StartPosition + 2)
                                 {

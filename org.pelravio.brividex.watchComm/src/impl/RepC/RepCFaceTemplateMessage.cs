@@ -165,10 +165,10 @@ namespace org.pelravio.brividex.watchComm.impl.RepC
 
                 // Everything after the header is template data, converted from BCD to text.
                 int sizeFaceDataTemplate = data.Length - i;
-                byte[] faceDataTemplateByte = new Byte[(int)sizeFaceDataTemplate];
+                byte[] faceDataTemplateByte = new Byte[sizeFaceDataTemplate];
 
                 //Copia da area de dados todo o template facial
-                Array.Copy(data, i, faceDataTemplateByte, 0, (long)data.LongLength - i);
+                Array.Copy(data, i, faceDataTemplateByte, 0, data.LongLength - i);
 
                 _faceDataTemplate = Util.BCDToData(faceDataTemplateByte);                                
             }

@@ -113,7 +113,7 @@ namespace org.pelravio.brividex.watchComm.impl.RepC
             _responsibleCPF = _responsibleCPF.PadLeft(11, '0');            
             for (int i = 0; i < _responsibleCPF.Length; i++)
             {
-                messageData[index++] = (Byte)System.Text.Encoding.Unicode.GetBytes(_responsibleCPF.Substring(i, 1))[0];
+                messageData[index++] = System.Text.Encoding.Unicode.GetBytes(_responsibleCPF.Substring(i, 1))[0];
             }
             return messageData;
         }

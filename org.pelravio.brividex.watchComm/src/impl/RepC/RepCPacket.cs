@@ -60,7 +60,7 @@ namespace org.pelravio.brividex.watchComm.impl.RepC
 			this.StopID = STOP_ID;
 		}
 		
-		public RepCPacket(Byte address, MessageType function, AbstractMessage msg, WatchProtocolType protocolType) : base((Byte)address, function, msg, protocolType)
+		public RepCPacket(Byte address, MessageType function, AbstractMessage msg, WatchProtocolType protocolType) : base(address, function, msg, protocolType)
 		{
 		}
 		

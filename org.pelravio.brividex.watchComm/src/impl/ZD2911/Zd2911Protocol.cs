@@ -417,7 +417,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                         bells[i].AlarmHour = bellConfig[0];
                         bells[i].AlarmMinute = bellConfig[1];
                         bells[i].AlarmCycle = (ZD2911AlarmCycleType)bellConfig[2];
-                        bells[i].AlarmDelay = (byte)bellConfig[3];
+                        bells[i].AlarmDelay = bellConfig[3];
 
                     }
                     else
@@ -448,7 +448,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
             byte[] paramSent = new byte[8];
             // Same 8-byte id/value layout as SetSystemParam, with id 3. The vol argument is sent
             // as given, with no range check here.
-            Array.Copy(BitConverter.GetBytes((int)3), 0, paramSent, 0, 4);
+            Array.Copy(BitConverter.GetBytes(3), 0, paramSent, 0, 4);
             Array.Copy(BitConverter.GetBytes(vol), 0, paramSent, 4, 4);
             value = paramSent;
             bool success = Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, Comm.Zd2911DeviceObject, value);//Volume
@@ -2161,7 +2161,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
         /// </exception>
         public override void Zd2911SetStandbyTime(byte timeMinutes)
         {
-            this.SetSystemParam(ZD2911SysParamType.StandbyTime, (int)timeMinutes);
+            this.SetSystemParam(ZD2911SysParamType.StandbyTime, timeMinutes);
         }
 
         /// <summary>
@@ -2173,7 +2173,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
         /// </exception>
         public override void Zd2911SetReverifyTime(int timeMinutes)
         {
-            this.SetSystemParam(ZD2911SysParamType.ReverifyTime, (int)timeMinutes);
+            this.SetSystemParam(ZD2911SysParamType.ReverifyTime, timeMinutes);
         }
 
         /// <summary>

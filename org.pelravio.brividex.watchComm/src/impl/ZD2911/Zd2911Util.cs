@@ -215,7 +215,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
             {
                 sum += source[i];
             }
-            int checksum = MakeWord((int)source[i], (int)source[i + 1]);
+            int checksum = MakeWord(source[i], source[i + 1]);
             return (ushort)sum == checksum;
         }
 
@@ -400,7 +400,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                 // The six bytes are year-2000, month, day, hour, minute and second. An
                 // out-of-range value, or an index too close to the end of the array, is caught and
                 // reported as false.
-                returnTime = new DateTime(timeData[index] + 2000, (int)timeData[index + 1], (int)timeData[index + 2], (int)timeData[index + 3], (int)timeData[index + 4], (int)timeData[index + 5]);
+                returnTime = new DateTime(timeData[index] + 2000, timeData[index + 1], timeData[index + 2], timeData[index + 3], timeData[index + 4], timeData[index + 5]);
                 return true;
             }
             catch

@@ -76,15 +76,15 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
 			byte[] iqAddress = Util.Int64ToBCD(watchAddress);
             // Util.Int64ToBCD is indexed low byte first. An address that fits in one BCD byte gets
             // 0x00 as its high byte, so this always writes two address bytes.
-            packet[index] = (iqAddress.Length > 1 ? (byte)iqAddress[1] : (byte)0x00);
+            packet[index] = (iqAddress.Length > 1 ? iqAddress[1] : (byte)0x00);
             index++;
-            packet[index] = (byte)iqAddress[0];
+            packet[index] = iqAddress[0];
             index++;
-            packet[index] = (byte)GetFunction();
+            packet[index] = GetFunction();
             index++;
             // Only the low 8 bits of the timestamp go on the wire. PacketFactory(byte[]) reads
             // back that single byte.
-            packet[index] = (byte)timeStamp;
+            packet[index] = timeStamp;
             index++;
             // The two length bytes are big-endian. For example, a size of 300 is written as 0x01
             // followed by 0x2C.
@@ -101,7 +101,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
 					packet[index] = b;
 					index++;
 				}
-			packet[index] = (byte)CheckSum;//CheckSum
+			packet[index] = CheckSum;//CheckSum
 			index++;
 			packet[index] = STOP_ID;//End of packet
 			return packet;
@@ -125,7 +125,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                                 ^ (address.Length > 1 ? address[1] : 0x00)
                                 ^ address[0]
                                 ^ GetFunction()
-                                ^ (byte)timeStamp
+                                ^ timeStamp
                                 ^ (byte)(packetData >> 8)
                                 ^ (byte)packetData);
             // A null data contributes no payload bytes, as in GetPacketSize.
@@ -134,7 +134,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                 for (int i = 0; i < payload.Length; i++)
                     calculatedCheckSum ^= payload[i];
 
-            this.checkSum = (byte)calculatedCheckSum;
+            this.checkSum = calculatedCheckSum;
         }
         /// <summary>
         /// The code is taken from type, while the constructor sets Function. This relies on the
@@ -437,7 +437,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                             ms.WriteByte(data[i]);
                             pos = 1; contPayloadSize = 0;
                             positionPacket = PositionPacketType.AddressPartOne;
-                            calculatedChecksum = (byte)0x00;
+                            calculatedChecksum = 0x00;
                         }
                         else
                             positionPacket = PositionPacketType.Start;
@@ -447,24 +447,24 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                         // The checksum starts over from the first address byte, leaving the start
                         // byte out. This matches UpdateCheckSum, which XORs every byte from the
                         // address through the payload.
-                        calculatedChecksum = (byte)data[i];
+                        calculatedChecksum = data[i];
                         positionPacket = PositionPacketType.AddressPartTwo;
-                        contInicio =((int)data[i])<<8;
+                        contInicio =data[i]<<8;
                         break;
                     case PositionPacketType.AddressPartTwo:
                         ms.WriteByte(data[i]);
-                        calculatedChecksum ^= (byte)data[i];
+                        calculatedChecksum ^= data[i];
                         contInicio += data[i];
                         positionPacket = PositionPacketType.Function;
                         break;
                     case PositionPacketType.Function:
                         ms.WriteByte(data[i]);
-                        calculatedChecksum ^= (byte)data[i];
+                        calculatedChecksum ^= data[i];
                         positionPacket = PositionPacketType.MessageNumber;
                         break;
                     case PositionPacketType.MessageNumber:
                         ms.WriteByte(data[i]);
-                        calculatedChecksum ^= (byte)data[i];
+                        calculatedChecksum ^= data[i];
                         positionPacket = PositionPacketType.LenghtPartOne;
                         // A checkMessageNumber of 0 accepts any message number. Otherwise the
                         // packet is still parsed in full but returned as null on a mismatch.
@@ -475,13 +475,13 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                         break;
                     case PositionPacketType.LenghtPartOne:
                         ms.WriteByte(data[i]);
-                        calculatedChecksum ^= (byte)data[i];
-                        payloadSize = ((int)data[i]) << 8;
+                        calculatedChecksum ^= data[i];
+                        payloadSize = data[i] << 8;
                         positionPacket = PositionPacketType.LenghtPartTwo;
                         break;
                     case PositionPacketType.LenghtPartTwo:
                         ms.WriteByte(data[i]);
-                        calculatedChecksum ^= (byte)data[i];
+                        calculatedChecksum ^= data[i];
                         payloadSize += data[i];
 
                         // A zero length goes straight to the checksum. Without this, the
@@ -497,7 +497,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                         break;
                     case PositionPacketType.DataMessage:
                         ms.WriteByte(data[i]);
-                        calculatedChecksum ^= (byte)data[i];
+                        calculatedChecksum ^= data[i];
                         contPayloadSize++;
                         if (contPayloadSize == payloadSize)
                         {
@@ -507,7 +507,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
                     // The checksum byte itself is not folded into calculatedChecksum. It is
                     // compared, and on a mismatch the partial frame in ms is abandoned.
                     case PositionPacketType.Checksum:
-                        if (calculatedChecksum == (byte)data[i])
+                        if (calculatedChecksum == data[i])
                         {
                             ms.WriteByte(data[i]);
                             positionPacket = PositionPacketType.Stop;

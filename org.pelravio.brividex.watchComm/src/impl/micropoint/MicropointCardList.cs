@@ -36,7 +36,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropoint
                 }
                 else
                 {
-                    ret[i] = (byte)32;
+                    ret[i] = 32;
                 }
                 __pos++;
             }
@@ -49,8 +49,8 @@ namespace org.pelravio.brividex.watchComm.impl.micropoint
             ret[11] = Util.Int64ToBCD(ret[11])[0];
             holder = new byte[2];
             holder = Util.Int64ToBCD(this.Card.Jornada);
-            ret[12] = (byte)0;
-            ret[13] = (byte)0;
+            ret[12] = 0;
+            ret[13] = 0;
             // The little-endian BCD is stored high byte first at 12 and 13. A jornada with 5 or
             // more digits is silently dropped, leaving zeros.
             switch (holder.Length)

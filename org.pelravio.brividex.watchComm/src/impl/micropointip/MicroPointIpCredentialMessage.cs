@@ -36,7 +36,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
 
             //operationModeCommand sempre será escolhido através dos componentes que estão presentes.
             
-            operationModeCommandByte = (byte)JUMP;
+            operationModeCommandByte = JUMP;
             
             // Bit values must match the header flag order: copy 16, message 8, password 4,
             // shift/journey 2, inquiry 1. For example, copy plus password gives 64+16+4 = 84.

@@ -23,7 +23,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
                 {
                     // Builds a date only to validate day and month against the current year, so 29
                     // February passes only in leap years.
-                    DateTime holiday = new DateTime(DateTime.Now.Year, (int)h.Month, (int)h.Day);
+                    DateTime holiday = new DateTime(DateTime.Now.Year, h.Month, h.Day);
                 }
                 catch (Exception)
                 {

@@ -53,7 +53,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
         /// </summary>
         protected void SendConnectionMessage()
         {
-            AbstractPacket request = ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.Connection, this.watchAddress, (byte)0);
+            AbstractPacket request = ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.Connection, this.watchAddress, 0);
             // This must be stored before any later CreatePacket call, because each request is
             // built from lastTimeStampSent.
             this.lastTimeStampSent = request.TimeStamp;

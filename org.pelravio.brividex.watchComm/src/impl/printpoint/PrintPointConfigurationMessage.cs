@@ -63,7 +63,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         // A type of 0 sends all-zero codes and skips Field2 through Field5.
                         // Otherwise each field may be an Int64 or a numeric string, and any other
                         // type throws on the cast.
-                        if ((int)((EPrintPointEncryptionType)configuration.Field1) == 0)
+                        if ((EPrintPointEncryptionType)configuration.Field1 == 0)
                             codigos = "0".PadLeft(10, Char.Parse("0"));
                         else if (typeof(Int64).Equals(configuration.Field2.GetType()))
                             codigos = ((Int64)configuration.Field2).ToString();
@@ -87,7 +87,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
                         // The same scheme with 14 digits. "99" plus 14 digits gives 16 digits, and
                         // seven bytes are sent, high byte first.
-                        if ((int)((EPrintPointEncryptionType)configuration.Field1) == 0)
+                        if ((EPrintPointEncryptionType)configuration.Field1 == 0)
                             codigos = "0".PadLeft(14, Char.Parse("0"));
                         else if (typeof(Int64).Equals(configuration.Field3.GetType()))
                             codigos = ((Int64)configuration.Field3).ToString();
@@ -108,14 +108,14 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         // Only byte [0] is sent, so just the lowest two decimal digits of the
                         // value reach the terminal. The value may come as a short or as a numeric
                         // string.
-                        if ((int)((EPrintPointEncryptionType)configuration.Field1) == 0)                        
+                        if ((EPrintPointEncryptionType)configuration.Field1 == 0)                        
                             data[pointer++] = Util.Int64ToBCD(0)[0];
                         else if (typeof(short).Equals(configuration.Field4.GetType()))                        
                             data[pointer++] = Util.Int64ToBCD(Int64.Parse(((short)configuration.Field4).ToString()))[0];
                         else
                             data[pointer++] = Util.Int64ToBCD(Int64.Parse(short.Parse((string)configuration.Field4).ToString()))[0];
 
-                        if ((int)((EPrintPointEncryptionType)configuration.Field1) == 0)
+                        if ((EPrintPointEncryptionType)configuration.Field1 == 0)
                             data[pointer++] = Util.Int64ToBCD(0)[0];
                         else if (typeof(short).Equals(configuration.Field5.GetType()))
                             data[pointer++] = Util.Int64ToBCD(Int64.Parse(((short)configuration.Field5).ToString()))[0];
@@ -265,7 +265,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         // The key is a hex string. It is left-padded to 12 characters and cut to
                         // the first 12, then sent as six raw bytes rather than BCD. Non-hex
                         // characters make byte.Parse throw.
-                        string key = (string)configuration.Field1.ToString();
+                        string key = configuration.Field1.ToString();
                         data[pointer++] = Util.Int64ToBCD(6)[0];
                         key = key.PadLeft(12, Char.Parse("0")).Substring(0, 12);
                         for (int i = 0; i < 12; i += 2)

@@ -367,7 +367,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                 }//Fim loop Employee
 
                 //Cpf Responsável.
-                _responsibleCPF = _responsibleCPF.PadLeft((int)CPF_SIZE, '0');
+                _responsibleCPF = _responsibleCPF.PadLeft(CPF_SIZE, '0');
                 for (int j = 0; j < _responsibleCPF.Length; j++)
                 {
                     handleFullEmployeeData[handleFullEmployeeDataPositionCounter++] = Encoding.Unicode.GetBytes(_responsibleCPF.Substring(j, 1))[0];

@@ -41,10 +41,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             // Date filter: day, month and year each take one BCD byte, making 5 bytes in all.
             if (this._mainMRPRecordsFilter == EPrintPointMainMRPRecordsFilter.Date)
             {
-                buffer[index++] = Util.Int64ToBCD((long) this._date.Day)[0];
-                buffer[index++] = Util.Int64ToBCD((long) this._date.Month)[0];
+                buffer[index++] = Util.Int64ToBCD(this._date.Day)[0];
+                buffer[index++] = Util.Int64ToBCD(this._date.Month)[0];
                 // Only the first BCD byte of the year is used.
-                buffer[index++] = Util.Int64ToBCD((long) this._date.Year)[0];
+                buffer[index++] = Util.Int64ToBCD(this._date.Year)[0];
             }
             else
             {

@@ -26,9 +26,9 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
         /// The PrintPoint II/MiniPrint and TimePointCV9814 protocols share this value. A reply's
         /// protocol byte therefore cannot tell those two generations apart.
         /// </summary>
-        private const byte PRINTPOINTII_MINIPRINT_PROTOCOL_TYPE = (byte)0xA0;
-        private const byte PRINTPOINTIII_PROTOCOL_TYPE = (byte)0xA1;
-        private const byte TIMEPOINTCV9814_PROTOCOL_TYPE = (byte)0xA0;
+        private const byte PRINTPOINTII_MINIPRINT_PROTOCOL_TYPE = 0xA0;
+        private const byte PRINTPOINTIII_PROTOCOL_TYPE = 0xA1;
+        private const byte TIMEPOINTCV9814_PROTOCOL_TYPE = 0xA0;
 
         /// <summary>
         /// Counts the framing bytes around the data: start, protocol type, function, timestamp, two

@@ -32,7 +32,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             byte[] messageData = new byte[GetSize()];
             // The code is narrowed to a byte before the BCD conversion, so values above 255 wrap.
             // Only the lowest BCD byte is kept, for example 42 becomes 0x42.
-            messageData[0] = Util.Int64ToBCD((Int64)(byte)_code)[0];
+            messageData[0] = Util.Int64ToBCD((byte)_code)[0];
 
             // The text is padded to 20 characters to fill bytes 1 to 20. Text longer than 20
             // characters overruns the 21-byte buffer and throws. Each character takes the first

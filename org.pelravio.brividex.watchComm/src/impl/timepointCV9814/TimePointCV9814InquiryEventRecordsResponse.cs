@@ -48,7 +48,7 @@ namespace org.pelravio.brividex.watchComm.impl.timepointCV9814
                 arrayByte[0] = data[i++];
 
                 ulong high = Util.BCDtoInt64(arrayByte);
-                nsr = ((String)high.ToString()).PadLeft(10, char.Parse("0"));
+                nsr = high.ToString().PadLeft(10, char.Parse("0"));
                 #endregion
 
                 TimePointCV9814EventRecords eventRecord = new TimePointCV9814EventRecords();

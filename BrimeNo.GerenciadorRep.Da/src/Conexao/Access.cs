@@ -42,20 +42,17 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
         public override DbCommand Comando(string query)
         {
             // The timeout is 500 seconds for every Access command.
-            var command = new OleDbCommand(query) {CommandType = CommandType.Text, CommandTimeout = 500 };
-            return command;
+            return new OleDbCommand(query) {CommandType = CommandType.Text, CommandTimeout = 500 };
         }
 
         public override DbParameter Parametro()
         {
-            var oleDbParameter = new OleDbParameter();
-            return oleDbParameter;
+            return new OleDbParameter();
         }
 
         public override DbParameter Parametro(string parameterName, object value)
         {
-            var oleDbParameter = new OleDbParameter(parameterName, value);
-            return oleDbParameter;
+            return new OleDbParameter(parameterName, value);
         }
 
         public override DbParameter ParametroString(string parameterName, string value, int tamanho)
@@ -67,8 +64,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
 
         public override DbDataAdapter DataAdapter(string query, DbConnection conexao)
         {
-            var oleDbDataAdapter = new OleDbDataAdapter(query.ToUpper(), (OleDbConnection)conexao);
-            return oleDbDataAdapter;
+            return new OleDbDataAdapter(query.ToUpper(), (OleDbConnection)conexao);
         }
 
         /// <summary>

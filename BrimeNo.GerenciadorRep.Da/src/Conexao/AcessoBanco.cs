@@ -118,8 +118,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
         protected DbParameter ValidaInteiro(string campo, int conteudo)
         {
             campo = campo.ToUpper();
-            var p = ConexaoDao.getInstance().Provedor.ParametroInteiro(campo, conteudo);
-            return p;
+            return ConexaoDao.getInstance().Provedor.ParametroInteiro(campo, conteudo);
         }
 
         protected DbParameter ValidaObjeto(string campo, object conteudo)
@@ -172,8 +171,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
         protected DbParameter ValidaData(string campo, DateTime conteudo)
         {
             campo = campo.ToUpper();
-            var p = ConexaoDao.getInstance().Provedor.ParametroData(campo, conteudo);
-            return p;
+            return ConexaoDao.getInstance().Provedor.ParametroData(campo, conteudo);
         }
 
         protected DbParameter ValidaTime(string campo ,TimeSpan conteudo)
@@ -613,8 +611,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
 
         protected int DesabilitarAutonumeracao(string tabela)
         {
-            int retorno = ExecutarQuery(ConexaoDao.getInstance().Provedor.DesabilitarAutonumeracao(tabela));
-            return retorno;
+            return ExecutarQuery(ConexaoDao.getInstance().Provedor.DesabilitarAutonumeracao(tabela));
         }
 
         /// <summary>
@@ -642,8 +639,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
 
         protected int HabilitarAutonumeracao(string tabela)
         {
-            int retorno = ExecutarQuery(ConexaoDao.getInstance().Provedor.HabilitarAutonumeracao(tabela));
-            return retorno;
+            return ExecutarQuery(ConexaoDao.getInstance().Provedor.HabilitarAutonumeracao(tabela));
         }
 
         protected string ConectionString()

@@ -56,8 +56,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
             query = PrepararParaOracle(query);            
             // Oracle's ALTER TABLE takes "ADD col" instead of "ADD COLUMN col". The check is made
             // after upper-casing, so lower-case input is covered too.
-            DbCommand command = new OracleCommand(query.Replace("ADD COLUMN","ADD"));
-            return command;
+            return new OracleCommand(query.Replace("ADD COLUMN","ADD"));
         }
         /// <summary>
         /// Same as Comando but skips PrepararParaOracle. Case, '@' markers and brackets are passed
@@ -65,8 +64,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
         /// </summary>
         public override DbCommand ComandoSemUpper(string query)
         {
-            DbCommand command = new OracleCommand(query.Replace("ADD COLUMN", "ADD"));
-            return command;
+            return new OracleCommand(query.Replace("ADD COLUMN", "ADD"));
         }
 
         /// <summary>
@@ -209,14 +207,12 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
         public override string HabilitarAutonumeracao(string tabela)
         {
             // The per-table auto-number trigger is expected to be named <table>_seq_tr.
-            var query = "ALTER TRIGGER " + tabela.Trim() + "_seq_tr ENABLE";
-            return query;
+            return "ALTER TRIGGER " + tabela.Trim() + "_seq_tr ENABLE";
         }
 
         public override string DesabilitarAutonumeracao(string tabela)
         {
-            var query = "ALTER TRIGGER " + tabela.Trim() + "_seq_tr DISABLE";
-            return query;
+            return "ALTER TRIGGER " + tabela.Trim() + "_seq_tr DISABLE";
         }
 
 

@@ -86,8 +86,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
         /// </summary>
         public override string HabilitarAutonumeracao(string tabela)
         {
-            string dados =  "SET IDENTITY_INSERT [" + NomeBanco + "].[dbo].[" + tabela + "] OFF";
-            return dados;            
+            return "SET IDENTITY_INSERT [" + NomeBanco + "].[dbo].[" + tabela + "] OFF";
         }
 
         /// <summary>
@@ -96,8 +95,7 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
         /// </summary>
         public override string DesabilitarAutonumeracao(string tabela)
         {
-            string dados = "SET IDENTITY_INSERT [" + NomeBanco + "].[dbo].[" + tabela + "] ON";
-            return dados;
+            return "SET IDENTITY_INSERT [" + NomeBanco + "].[dbo].[" + tabela + "] ON";
         }
 
         /// <summary>

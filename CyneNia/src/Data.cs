@@ -112,8 +112,7 @@ namespace CyneNia
         /// <returns></returns>
         public static DateTime RetornarPrimeiroDiaDateTime(DateTime data)
         {
-            DateTime _dataRetorno = new DateTime(data.Year, data.Month, 1);
-            return _dataRetorno;
+            return new DateTime(data.Year, data.Month, 1);
         }
 
         /// <summary>
@@ -123,8 +122,7 @@ namespace CyneNia
         /// <returns></returns>
         public static DateTime RetornarUltimoDiaDateTime(DateTime data)
         {
-            DateTime _dataRetorno = data.AddDays(1 - data.Day).AddMonths(1).AddDays(-1);
-            return _dataRetorno;
+            return data.AddDays(1 - data.Day).AddMonths(1).AddDays(-1);
         }
 
         /// <summary>
@@ -135,8 +133,7 @@ namespace CyneNia
         /// <returns></returns>
         public static int RetornarDiferencaDias(DateTime dataInicio, DateTime dataFim)
         {
-            int _dias = (dataFim.Subtract(dataInicio).Days);
-            return _dias;
+            return dataFim.Subtract(dataInicio).Days;
         }
 
         /// <summary>

@@ -15,8 +15,7 @@ namespace CyneNia
         /// <returns></returns>
         public static string FormatarValor(decimal val)
         {
-            string _resultado = val.ToString("###,###,###,##0.00");
-            return _resultado;
+            return val.ToString("###,###,###,##0.00");
         }
 
         /// <summary>

@@ -1864,8 +1864,7 @@ namespace Sdk_Inner_Rep
             _repClient = true;
             _portaServidor = portaServidor;
             _tempoespera = tempoEspera;
-            int res = (int)ConfigInnerRep.SUCESSO;
-            return res;
+            return (int)ConfigInnerRep.SUCESSO;
         }
         public int IncluirEmpregadoListaBio(String pis, String template1)
         {
@@ -4107,8 +4106,7 @@ namespace Sdk_Inner_Rep
         public int DefinirTempoEsperaConexao(int tempoEspera)
         {
             _tempoEsperaConexao = tempoEspera * 1000;
-            int res = 0;
-            return res;
+            return 0;
         }
 
         /// <summary>

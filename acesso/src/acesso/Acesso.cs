@@ -239,8 +239,7 @@ namespace acesso
         private string getListEmpregadosFilename()
         {
             char sep = Path.DirectorySeparatorChar;
-            string fullname = "conf" + sep + "empregados_" + ctx.nro + ".json";
-            return fullname;
+            return "conf" + sep + "empregados_" + ctx.nro + ".json";
 
             
         }

@@ -63,8 +63,7 @@ namespace acesso {
         {
 
             char sep = Path.DirectorySeparatorChar;
-            string fullname = "log" + sep + "status_" + nro + ".json";
-            return fullname;
+            return "log" + sep + "status_" + nro + ".json";
 
         }
 
@@ -94,8 +93,7 @@ namespace acesso {
         private string getNSRFilename()
         {
             char sep = Path.DirectorySeparatorChar;
-            string fullname = "conf" + sep + nro + ".nsr";
-            return fullname;
+            return "conf" + sep + nro + ".nsr";
         }
         /// <summary>
         /// Returns -1 when the file can't be opened; unparsable text throws.

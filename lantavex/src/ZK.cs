@@ -157,8 +157,7 @@ namespace lantavex
                 return DateTime.MinValue;
             czk.Disconnect();
             // Throws if the device reports a field out of range, for example month 0.
-            DateTime rettime = new DateTime(year, month, day, hour, minute, second);
-            return rettime;
+            return new DateTime(year, month, day, hour, minute, second);
         }
 
         /// <summary>
@@ -496,8 +495,7 @@ namespace lantavex
             int month = 1 + zktime % 12;
             zktime /= 12;
             int year = zktime + 2000;
-            DateTime dt = new DateTime(year, month, day, hour, minute, second);
-            return dt;
+            return new DateTime(year, month, day, hour, minute, second);
         }
 
         /// <summary>
@@ -790,8 +788,7 @@ namespace lantavex
 
             // Throws FormatException if the device returns a non-numeric DateTime.
             int zktime = Int32.Parse(info.GetValue("DateTime").ToString());
-            DateTime dttime = DecodeZKTime(zktime);
-            return dttime;
+            return DecodeZKTime(zktime);
         }
 
         public override bool SetTime(Int32 diff)

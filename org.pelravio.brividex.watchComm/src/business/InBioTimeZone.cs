@@ -13,8 +13,7 @@ namespace org.pelravio.brividex.watchComm.business {
             int hBegin = begin.Hours * 100 + begin.Minutes;
             int hEnd = end.Hours * 100 + end.Minutes;
             string hBeginEnd = hBegin.ToString("X4") + hEnd.ToString("X4");
-            int v = Convert.ToInt32(hBeginEnd, 16);
-            return v;
+            return Convert.ToInt32(hBeginEnd, 16);
         }
 
         public void SetTime(TZTypeEnum type, TZNumberTypeEnum tzNumber, TimeSpan begin, TimeSpan end) {

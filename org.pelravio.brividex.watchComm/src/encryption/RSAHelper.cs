@@ -13,8 +13,7 @@ namespace org.pelravio.brividex.watchComm.encryption
         {
             RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
             rsa.ImportParameters(ConstructRSAParameters(RSAExponent, RSAModulus));
-            byte[] enc = rsa.Encrypt(dataToEncrypt, false);
-            return enc;
+            return rsa.Encrypt(dataToEncrypt, false);
         }
 
         /// <summary>

@@ -368,8 +368,7 @@ namespace org.pelravio.brividex.watchComm.impl
             // the other calls in this class use the three-argument form. The whole reply is
             // returned as one message, with no block loop.
             AbstractPacket p = SendReceiveData(data, validReturns, false, 8192, data.TimeStamp);
-            BioPointFingerPrintMessage fingerPrint = (BioPointFingerPrintMessage)p.Data;
-            return fingerPrint;
+            return (BioPointFingerPrintMessage)p.Data;
         }
 
         /// <summary>
@@ -392,8 +391,7 @@ namespace org.pelravio.brividex.watchComm.impl
             // The reply function is not checked, so OK, EventRegister and Invalid replies all
             // return whatever payload the packet carries. This may be null, which callers must
             // handle.
-            PrintPointEvent printPointEvent = (PrintPointEvent)SendReceiveData(data, validReturns, false).Data;
-            return printPointEvent;
+            return (PrintPointEvent)SendReceiveData(data, validReturns, false).Data;
         }
 
         public override PrintPointEvent ConfirmReceiptPrintPointEvent()
@@ -406,8 +404,7 @@ namespace org.pelravio.brividex.watchComm.impl
             AbstractPacket data = ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.ConfirmEvent, watchAddress);
             // Confirming the previous event returns the next one in the same way, so callers
             // repeat this until no event comes back.
-            PrintPointEvent printPointEvent = (PrintPointEvent)SendReceiveData(data, validReturns, false).Data;
-            return printPointEvent;
+            return (PrintPointEvent)SendReceiveData(data, validReturns, false).Data;
         }
 
         public override PrintPointMRPEventLog InquiryPrintPointMRPEventLog()
@@ -418,8 +415,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
             AbstractPacket data = ConcreteFactory.GetInstance().CreatePacket(this.Type, MessageType.InquiryMRPEventLog, watchAddress);
             // The reply function is not checked, so callers get the payload as it was received.
-            PrintPointMRPEventLog printPointLog = (PrintPointMRPEventLog)SendReceiveData(data, validReturns, false).Data;
-            return printPointLog;
+            return (PrintPointMRPEventLog)SendReceiveData(data, validReturns, false).Data;
         }
 
         public override PrintPointFingerPrintMessage ConfirmationReceiptFingerPrint()
@@ -463,8 +459,7 @@ namespace org.pelravio.brividex.watchComm.impl
             confirmationReceiptMessage.TotalPackets = totalPackets;
             confirmationReceiptMessage.PacketNumber = packetNumber;
             confirmationReceiptMessage.PacketsCounter = packetsCounter;
-            BioPointFingerPrintMessage fingerPrint = (BioPointFingerPrintMessage)SendReceiveData(data, validReturns, false).Data;
-            return fingerPrint;
+            return (BioPointFingerPrintMessage)SendReceiveData(data, validReturns, false).Data;
         }
 
         public override List<MRPRecord> ConfirmationReceiptMRPRecords()

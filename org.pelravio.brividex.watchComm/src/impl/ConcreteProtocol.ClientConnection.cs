@@ -143,8 +143,7 @@ namespace org.pelravio.brividex.watchComm.impl
             AbstractPacket pktReceived = SendReceiveData(pktToSend, typeExpected, false, 8192L, pktToSend.TimeStamp);
             // No Invalid check is made here. The cast assumes the reply carries a connection
             // configuration response.
-            PrintPointClientConnectionConfigurationResponseMessage clientConnectionConfiguration = (PrintPointClientConnectionConfigurationResponseMessage)pktReceived.Data;
-            return clientConnectionConfiguration;
+            return (PrintPointClientConnectionConfigurationResponseMessage)pktReceived.Data;
         }
         #endregion WebPClientConnectionConfig
 

@@ -38,8 +38,7 @@ namespace org.pelravio.brividex.watchComm.impl
 
         public override String ToString()
         {
-            String stringAux = "Alarm Rings";
-            return stringAux;
+            return "Alarm Rings";
         }
 
         public override byte[] GetData()

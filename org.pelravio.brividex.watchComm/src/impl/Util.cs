@@ -447,8 +447,7 @@ namespace org.pelravio.brividex.watchComm.impl
         internal static byte[] StringToByteArray(string data)
         {
             // Characters outside ASCII become '?'.
-            byte[] arrayDeBytes = Encoding.ASCII.GetBytes(data);
-            return arrayDeBytes;
+            return Encoding.ASCII.GetBytes(data);
         }
 
         internal static string ByteArrayToString(byte[] data)

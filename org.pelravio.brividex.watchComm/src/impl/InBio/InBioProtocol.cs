@@ -590,8 +590,7 @@ namespace org.pelravio.brividex.watchComm.impl.InBio
         public override List<PersonAllDataF300AC> GetAllPersons()
         {
             var data = GetDeviceData("user", "CardNo\tPin\tPassword\tGroup\tStartTime\tEndTime", "", "");
-            var persons = ConvertDataToPersonAllDataF300ACList(data);
-            return persons;
+            return ConvertDataToPersonAllDataF300ACList(data);
         }
 
         public override void AddPersonAllDataInList(ListPersonAllDataF300AC persons)
@@ -639,15 +638,13 @@ namespace org.pelravio.brividex.watchComm.impl.InBio
         {
             var data = GetDeviceData("userauthorize", "Pin\tAuthorizeTimezoneId\tAuthorizeDoorId", "Pin="+personId, "");
             // Null, not an empty array, when the person has no authorization.
-            var persons = (data !=null && data.Count > 0) ? ConvertDataToPersonAuthorizeList(data).ToArray() : null;
-            return persons;
+            return (data !=null && data.Count > 0) ? ConvertDataToPersonAuthorizeList(data).ToArray() : null;
         }
 
         public override PersonAuthorize[] GetAllPersonsAuthorizes()
         {
             var data = GetDeviceData("userauthorize", "Pin\tAuthorizeTimezoneId\tAuthorizeDoorId", "", "");
-            var persons = (data != null && data.Count > 0) ? ConvertDataToPersonAuthorizeList(data).ToArray() : null;
-            return persons;
+            return (data != null && data.Count > 0) ? ConvertDataToPersonAuthorizeList(data).ToArray() : null;
         }
 
 

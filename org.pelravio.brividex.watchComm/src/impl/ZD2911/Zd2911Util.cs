@@ -147,8 +147,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
         {
             // Padded to at least 8 digits, never truncated: 5 gives "00000101" and 300 gives
             // "100101100".
-            string returnBits = Convert.ToString(value, 2).PadLeft(8, '0');
-            return returnBits;
+            return Convert.ToString(value, 2).PadLeft(8, '0');
         }
 
         public static int ConvertEnrollTypeToIntValue(bool CardUsed, bool PasswordUsed, bool fp0, bool fp1, bool fp2, bool fp3, bool fp4, bool fp5, bool fp6, bool fp7, bool fp8, bool fp9)

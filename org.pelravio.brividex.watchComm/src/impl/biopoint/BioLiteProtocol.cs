@@ -94,8 +94,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
         /// <returns></returns>
         public override System.Collections.ArrayList CollectAll()
         {
-            ArrayList messages = new ArrayList();
-            return messages;
+            return new ArrayList();
         }
 
         /// <summary>
@@ -399,8 +398,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
         /// <returns>CardCollection</returns>
         public override CardCollection getCard()
         {
-            CardCollection cardCollection = new CardCollection();
-            return cardCollection;
+            return new CardCollection();
         }
         #endregion
 

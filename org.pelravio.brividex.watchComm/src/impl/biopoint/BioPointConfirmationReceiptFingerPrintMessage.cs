@@ -75,8 +75,7 @@ namespace org.pelravio.brividex.watchComm.impl.biopoint
         public override int GetSize()
         {
             // The size never depends on the field values.
-            int messageSize = PARTIAL_MESSAGE_SIZE;
-            return messageSize;
+            return PARTIAL_MESSAGE_SIZE;
         }
     }
 }

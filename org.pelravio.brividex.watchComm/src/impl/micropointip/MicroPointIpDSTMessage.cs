@@ -29,8 +29,7 @@ namespace org.pelravio.brividex.watchComm.impl.micropointip
             // Only day and month are sent, e.g. 15 October and 20 February become "15102002"; the
             // year is dropped.
             string dstMessage = _dateBegin.ToString("ddMM") + _dateEnd.ToString("ddMM");
-            byte[] dstMessageAsByteArray = Util.StringToByteArray(dstMessage);
-            return dstMessageAsByteArray;
+            return Util.StringToByteArray(dstMessage);
         }
         #endregion
     }

@@ -78,8 +78,7 @@ namespace org.pelravio.brividex.watchComm.impl.minipoint
         /// <returns>Tamanho do pacote.</returns>
         protected override int GetPacketSize()
         {
-            int size = MINIPOINT_PACKET_SIZE + data.GetSize();
-            return size;
+            return MINIPOINT_PACKET_SIZE + data.GetSize();
         }
 
         /// <summary>

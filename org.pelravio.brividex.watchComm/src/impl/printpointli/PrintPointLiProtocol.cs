@@ -113,8 +113,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
         public override PrintPointEmployerMessage InquiryEmployeer()
         {
             // The employer message is always created as PrintPointLi, even for the INMETRO model.
-            PrintPointEmployerMessage printPointEmployerMessage = new PrintPointEmployerMessage(WatchProtocolType.PrintPointLi);
-            return printPointEmployerMessage;
+            return new PrintPointEmployerMessage(WatchProtocolType.PrintPointLi);
         }
 
         /// <summary>
@@ -202,8 +201,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
         /// <returns></returns>
         public override List<PrintPointLiFingerPrint> InquiryFingerPrint(Int32 employeeID)
         {
-            List<PrintPointLiFingerPrint> fingerPrintList = new List<PrintPointLiFingerPrint>();           
-            return fingerPrintList;
+            return new List<PrintPointLiFingerPrint>();
         }
 
         /// <summary>
@@ -212,8 +210,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
         /// <returns></returns>
         public override List<PrintPointEmployee> InquiryEmployeeList()
         {
-            List<PrintPointEmployee> employeeList = new List<PrintPointEmployee>();
-            return employeeList;
+            return new List<PrintPointEmployee>();
         }
 
         /// <summary>
@@ -241,8 +238,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpointli
         /// <returns>Error code.</returns>
         private Int32 GetErrorCode()
         {
-            Int32 result = 0;
-            return result;
+            return 0;
         }
 
         /// <summary>

@@ -2079,7 +2079,7 @@ namespace Sdk_Inner_Rep
                     if (template2.Trim().Length != (int)TamanhoTemplateString.CAMA)
                         return (int)InclusaoUsuarioListaBio.ERRO_TEMPLATE2;
 
-                if (_listaBio.Count > 3000)
+                if (_listaBio.Count > BrimeNo.Framework.Comunicacao.TemplatesBIO.LIMITE_USU_CAMA)
                     return (int)InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_3000;
             }
             catch

@@ -2353,7 +2353,7 @@ namespace Sdk_Inner_Rep
                 }
                 // The count is checked before adding and with >, so the list can reach 10001
                 // entries.
-                if (_listaBio.Count > 10000)
+                if (_listaBio.Count > BrimeNo.Framework.Comunicacao.TemplatesBIO.LIMITE_USU_FIM_REP_PLUS_V2)
                 {
                     return (Int32)InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_10000;
                 }
@@ -3987,7 +3987,7 @@ namespace Sdk_Inner_Rep
 
                 // The limit is checked before adding and with >, so the list can reach 3001
                 // entries.
-                if (_listaBio.Count > 3000)
+                if (_listaBio.Count > BrimeNo.Framework.Comunicacao.TemplatesBIO.LIMITE_USU_CAMA)
                 {
                     return (Int32)InclusaoUsuarioListaBio.ERRO_LIMITE_USUARIOS_3000;
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Security.Cryptography;
 using BrimeNo.Framework.Comunicacao;
+using BrimeNo.Framework.Comunicacao.MsgTcpRep;
 using Xunit;
 
 namespace Brimeno.Tests.Comunicacao
@@ -50,6 +51,13 @@ namespace Brimeno.Tests.Comunicacao
                 int soma = dados.Take(21).Sum(b => b) % 65536;
                 Assert.Equal(new[] { (byte)(soma >> 8), (byte)soma }, dados.Skip(21));
             }
+
+            // REP Plus general settings: 56 bytes, the card masks 16 each, as the 15/101 reply
+            // gives them back; the bar-code card type follows the two masks.
+            var geral = new MsgTCPAplicacaoConfigGeralREPRepPlus(new DateTime(1900, 1, 1), new DateTime(1900, 1, 1), "123456", "",
+                "654321", "01 02 03 04 05 06 07 08 09 10 11 12 13 14 15 16", "01 02 03 04 05 06 07 08 09 10 11 12 13 14 15 16", 0, 7, 0);
+            byte[] quadro = new Envelope(0, 0, 0, 1, 0, produto) { MsgAplicacao = geral }.GetArrayBytes(plus);
+            Assert.Equal(7, quadro[13 + 54]);
         }
     }
 }

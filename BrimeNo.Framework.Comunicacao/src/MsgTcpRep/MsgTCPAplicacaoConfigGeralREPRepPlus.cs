@@ -426,8 +426,8 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
             senhaConfig = new byte[3];
             senhaBIO = new byte[3];
             senhaRelogio = new byte[3];
-            mascaraCartao = new byte[17];
-            mascaraCartaoProx = new byte[17];
+            mascaraCartao = new byte[16];
+            mascaraCartaoProx = new byte[16];
             numDigitosFixo = 0;
             numTipoCartaoBarras = 0;
             numTipoCartaoProx = 0;

@@ -19,8 +19,7 @@ namespace BrimeNo.GerenciadorRep.Da
         }
 
 		/// <summary>
-		/// Reads the first row of Configuracoes. A NULL column falls back to a default, except
-		/// RedeRemota and GrupoEmpregados, which are converted without a NULL check.
+		/// Reads the first row of Configuracoes. A NULL column falls back to a default.
 		/// </summary>
 		public Bi.Entidade.ConfiguracoesGerais PesquisarConfigGerais()
 		{
@@ -40,13 +39,12 @@ namespace BrimeNo.GerenciadorRep.Da
                     using (DbCommand command = ConexaoDao.getInstance().Provedor.Comando(strcmd))
                     {
                         reader = this.ExecuteDataReader(command);
-                        // The result of Read is ignored. If the table is empty, the next GetValue
-                        // throws, the handlers below run, and a default-constructed entity is
-                        // returned.
-                        reader.Read();
+                        // An empty table is reported as an exception, which the handlers below
+                        // receive, and a default-constructed entity is returned.
+                        if(!reader.Read()) throw new Exception("Tabela Configuracoes sem registro.");
 
-                        configgerais.RedeRemota = Convert.ToBoolean(reader.GetValue(0));
-                        configgerais.GrupoEmpregados = Convert.ToBoolean(reader.GetValue(1));
+                        configgerais.RedeRemota = !(reader[0] is DBNull) && Convert.ToBoolean(reader.GetValue(0));
+                        configgerais.GrupoEmpregados = reader[1] is DBNull || Convert.ToBoolean(reader.GetValue(1));
                         configgerais.UnificaColetaAFD = !(reader[2] is System.DBNull) ? Convert.ToBoolean(reader.GetValue(2)) : false;
                         configgerais.SobrescreverDigitais = !(reader[3] is DBNull) && Convert.ToBoolean(reader.GetValue(3));
                         // A NULL paper-status time becomes 60. GetInt32 requires the column to be
@@ -98,10 +96,10 @@ namespace BrimeNo.GerenciadorRep.Da
 					// throws before this line, finally still calls Set without a matching wait.
 					this.lockPesquisa.WaitOne();
 					reader = ExecuteDataReader(command);
-					reader.Read();
+					if(!reader.Read()) throw new Exception("Tabela Configuracoes sem registro.");
 
-					configgerais.RedeRemota = Convert.ToBoolean(reader.GetValue(0));
-					configgerais.GrupoEmpregados = Convert.ToBoolean(reader.GetValue(1));
+					configgerais.RedeRemota = !(reader[0] is DBNull) && Convert.ToBoolean(reader.GetValue(0));
+					configgerais.GrupoEmpregados = reader[1] is DBNull || Convert.ToBoolean(reader.GetValue(1));
 					configgerais.UnificaColetaAFD = !(reader[2] is System.DBNull) ? Convert.ToBoolean(reader.GetValue(2)) : false;
 					configgerais.SobrescreverDigitais = !(reader[3] is System.DBNull) ? Convert.ToBoolean(reader.GetValue(3)) : false;
 					// NULL becomes 0. The column is reached by name here and by index in the NULL

@@ -97,10 +97,10 @@ namespace BrimeNo.GerenciadorRep.Da
 					// throws before this line, finally still calls Set without a matching wait.
 					this.lockPesquisa.WaitOne();
 					reader = ExecuteDataReader(command);
-					reader.Read();
+					if(!reader.Read()) throw new Exception("Tabela Configuracoes sem registro.");
 
-					configgerais.RedeRemota = Convert.ToBoolean(reader.GetValue(0));
-					configgerais.GrupoEmpregados = Convert.ToBoolean(reader.GetValue(1));
+					configgerais.RedeRemota = !(reader[0] is DBNull) && Convert.ToBoolean(reader.GetValue(0));
+					configgerais.GrupoEmpregados = reader[1] is DBNull || Convert.ToBoolean(reader.GetValue(1));
 					configgerais.UnificaColetaAFD = !(reader[2] is System.DBNull) ? Convert.ToBoolean(reader.GetValue(2)) : false;
 					configgerais.SobrescreverDigitais = !(reader[3] is System.DBNull) ? Convert.ToBoolean(reader.GetValue(3)) : false;
 					// NULL becomes 0. The column is reached by name here and by index in the NULL

@@ -49,6 +49,9 @@ namespace Brimeno.Tests.Da
             configuracoes.TempoStatusPapel = 30;
             gerais.AtualizarConfiguracoesGerais(configuracoes);
             Assert.Equal(30, gerais.PesquisarConfigGerais().TempoStatusPapel);
+            // A null REDE_REMOTA does not stop the read of the columns after it.
+            Executar(Banco, "UPDATE Configuracoes SET REDE_REMOTA = NULL, portaLeitorFacial = 7800");
+            Assert.Equal(7800, gerais.PesquisarConfigGeraisSenior().PortaleitorFacial);
 
             var ultimas = new UltimasConfiguracoes();
             ultimas.GravarUltimasConfiguracoes(new Ent.UltimasConfiguracoes { IndexCelula = 2, SerialLibera1 = "ABC" });

@@ -18,13 +18,14 @@ namespace BrimeNo.GerenciadorRep.Da
             int retorno = 0;
 
             string sql = "UPDATE Empregado SET " +
-                   " " +
+                   " Processado = @processado " +
                     " WHERE empregadoId = @empregadoid ";
 
             try
             {
                 using (DbCommand Comando = ConexaoDao.getInstance().Provedor.Comando(sql))
                 {
+                    Comando.Parameters.Add(ValidaBIT("@processado", true));
                     Comando.Parameters.Add(ValidaObjeto("@empregadoid", empregadoEnt.EmpregadoId));
                     retorno = ExecuteNonQuery(Comando);
                 }
@@ -59,13 +60,14 @@ namespace BrimeNo.GerenciadorRep.Da
             int retorno = 0;
 
             string sql = "UPDATE Empregado SET " +
-                   " " +
+                   " Processado = @processado " +
                    " WHERE empregadorId = @empregadorid";
 
             try
             {
                 using (DbCommand Comando = ConexaoDao.getInstance().Provedor.Comando(sql))
                 {
+                    Comando.Parameters.Add(ValidaBIT("@processado", true));
                     Comando.Parameters.Add(ValidaObjeto("@empregadorid", empregadorid));
                     retorno = ExecuteNonQuery(Comando);
                 }

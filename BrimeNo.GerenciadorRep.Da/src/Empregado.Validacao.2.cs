@@ -612,13 +612,14 @@ namespace BrimeNo.GerenciadorRep.Da
         {
             int resultado = 0;
             string querySql = "UPDATE Empregado " +
-                "SET  " +
+                "SET Processado = @processado " +
                 "WHERE empregadoId = @empregadoid ";
 
             try
             {
                 using (DbCommand dbCommand = ConexaoDao.getInstance().Provedor.Comando(querySql))
                 {
+                    dbCommand.Parameters.Add(ValidaBIT("@processado", true));
                     dbCommand.Parameters.Add(ValidaObjeto("@empregadoid", empregadoEnt.EmpregadoId));
                     resultado = ExecuteNonQuery(dbCommand);
                 }

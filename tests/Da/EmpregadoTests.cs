@@ -37,6 +37,8 @@ namespace Brimeno.Tests.Da
             ana.Cartao = 2001;
             Assert.Equal(1, dao.AtualizarEmpregado(ana));
             Assert.Equal("ANA MARIA", dao.PesquisarEmpregadoPorCartao(empregadorId, 2001).Nome);
+            Assert.Equal(1, dao.AtualizarEmpregadoProcessado(ana));
+            Assert.Equal(2, dao.AtualizarTodosEmpregadoProcessadoPorEmpregador(empregadorId));
 
             Assert.Equal(1, dao.ExcluirEmpregado(bia));
             Assert.Single(dao.PesquisarEmpregadosPorEmpregador(empregadorId));

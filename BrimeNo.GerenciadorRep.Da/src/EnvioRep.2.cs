@@ -625,13 +625,17 @@ namespace BrimeNo.GerenciadorRep.Da
             SortableBindingList<UsuarioBio> retorno = new SortableBindingList<UsuarioBio>();
             string sql = "";
 
-            if (Tipo == (int)EnumTipoTerminalBio.cama)
+            if (Tipo == (int)EnumTipoTerminalBio.suprema)
             {
-                sql = "Select TemplatesId from TemplatesNitgen Where EmpregadoID = @EmpregadoID";
+                sql = "Select TemplatesId from TemplatesSagem Where EmpregadoID = @EmpregadoID";
+            }
+            else if (Tipo == (int)EnumTipoTerminalBio.cama)
+            {
+                sql = "Select TemplatesId from TemplatesCama Where EmpregadoID = @EmpregadoID";
             }
             else
             {
-                sql = "Select TemplatesId from TemplatesCama Where EmpregadoID = @EmpregadoID";
+                sql = "Select TemplatesId from TemplatesNitgen Where EmpregadoID = @EmpregadoID";
             }
 
             try

@@ -207,7 +207,7 @@ namespace BrimeNo.GerenciadorRep.Da {
                         rep.TipoConexaoDNS = (reader[38] is DBNull) ? 0 : reader.GetInt32(38);
                         rep.NomeRep = (reader[39] is DBNull) ? "" : reader.GetString(39);
                         rep.portaNuvem = (reader[40] is DBNull) ? 0 : reader.GetInt32(40);
-                        rep.intervaloConexao = (reader[41] is DBNull) ? 0 : reader.GetInt32(41);
+                        rep.intervaloNuvem = (reader[41] is DBNull) ? 0 : reader.GetInt32(41);
                         // On null, the boxed int 0 goes to Convert.ToBoolean, which gives false.
                         // Any non-zero stored value gives true.
                         rep.habilitaNuvem = Convert.ToBoolean((reader[42] is DBNull) ? 0 : reader.GetValue(42));

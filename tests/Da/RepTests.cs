@@ -18,8 +18,12 @@ namespace Brimeno.Tests.Da
             rep = dao.PesquisarRepPorID(rep.RepId);
             Assert.Equal("PORTARIA", rep.Local);
             rep.Desc = "Entrada";
+            rep.intervaloConexao = 30;
+            rep.intervaloNuvem = 15;
             Assert.Equal(1, dao.AtualizarRep(rep));
             Assert.Equal("ENTRADA", dao.PesquisarRepPorID(rep.RepId).Desc);
+            Assert.Equal(30, dao.PesquisarReps()[0].intervaloConexao);
+            Assert.Equal(15, dao.PesquisarReps()[0].intervaloNuvem);
 
             dao.InserirConfiguracoesBio(rep.ConfiguracaoId, 2, new Ent.AjusteBiometrico());
             Assert.Equal(2, new RepBio().RecuperaAjusteBiometricoPorRep(rep.RepId).AjusteBiometricoId);

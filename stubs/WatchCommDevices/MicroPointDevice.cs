@@ -48,12 +48,12 @@ namespace WatchCommDevices
             return Frame(addr, Punch, ts, PunchData(Data.Punches[Data.CollectPointer]));
         }
 
-        /// <summary>A punch as the MicroPoint family sends it: card (8 BCD), YY MM DD hh mm, event.</summary>
+        /// <summary>A punch as the MicroPoint family sends it: card (8 BCD), DD MM YY hh mm, event.</summary>
         protected static byte[] PunchData(Punch p)
         {
             var d = new List<byte>();
             WriteBcd(d, long.Parse(p.Id), 8);
-            d.AddRange(new[] { B(p.Time.Year % 100), B(p.Time.Month), B(p.Time.Day), B(p.Time.Hour), B(p.Time.Minute), (byte)0 });
+            d.AddRange(new[] { B(p.Time.Day), B(p.Time.Month), B(p.Time.Year % 100), B(p.Time.Hour), B(p.Time.Minute), (byte)0 });
             return d.ToArray();
         }
 

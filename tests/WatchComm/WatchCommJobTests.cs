@@ -206,6 +206,9 @@ namespace Brimeno.Tests.WatchComm
                 w.RemoveCurrentPunch();
                 Assert.Equal(d.Data.Punches.Skip(1).Select(p => p.Time), w.CollectAll().Cast<AbstractPunchMessage>().Select(p => p.Date));
                 Assert.IsNotType<ConcretePunchMessage>(w.GetCurrentPunch());
+                // A punch record as the clocks send it: card, then day, month, year, hour, minute, event.
+                var record = new ConcretePunchMessage(new byte[] { 0x01, 0x89, 0x67, 0x45, 0x23, 0x01, 0, 0, 0x15, 0x03, 0x24, 0x08, 0x30, 0x01 });
+                Assert.Equal(new DateTime(2024, 3, 15, 8, 30, 0), record.Date);
             });
         }
 

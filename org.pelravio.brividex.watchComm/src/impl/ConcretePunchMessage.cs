@@ -15,7 +15,7 @@ namespace org.pelravio.brividex.watchComm.impl
     public class ConcretePunchMessage : AbstractPunchMessage
     {
         /// <summary>
-        /// The layout is card (8) + year, month, day, hour, minute, event (6), which makes 14
+        /// The layout is card (8) + day, month, year, hour, minute, event (6), which makes 14
         /// bytes.
         /// </summary>
         public const uint GENERIC_PUNCH_MESSAGE_SIZE = 14;
@@ -49,10 +49,10 @@ namespace org.pelravio.brividex.watchComm.impl
             //recupera informações do cartão de acordo com o layout 
             //da mensagem enviada pelo relógio
             Array.Copy(data, card, 8);
-            // The date arrives in year, month, day order at bytes 8, 9 and 10.
-            day[0] = data[10];
+            // The date arrives in day, month, year order at bytes 8, 9 and 10.
+            day[0] = data[8];
             month[0] = data[9];
-            year[0] = data[8];
+            year[0] = data[10];
             hour[0] = data[11];
             minutes[0] = data[12];
             watchEvent[0] = data[13];

@@ -9,8 +9,8 @@ namespace org.pelravio.brividex.watchComm.encryption {
             using (Aes aesAlg = Aes.Create()) {
                 aesAlg.Mode = CipherMode.ECB;
                 aesAlg.KeySize = 256;
-                aesAlg.Key = Encoding.Default.GetBytes(Key);
-                aesAlg.IV = Encoding.Default.GetBytes(IV);
+                aesAlg.Key = Encoding.GetEncoding(1252).GetBytes(Key);
+                aesAlg.IV = Encoding.GetEncoding(1252).GetBytes(IV);
 
                 // Create an encryptor to perform the stream transform.
                 ICryptoTransform encryptor = aesAlg.CreateEncryptor(aesAlg.Key, aesAlg.IV);
@@ -18,7 +18,7 @@ namespace org.pelravio.brividex.watchComm.encryption {
                 // Create the streams used for encryption.
                 using (MemoryStream msEncrypt = new MemoryStream()) {
                     using (CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write)) {
-                        using (StreamWriter swEncrypt = new StreamWriter(csEncrypt, Encoding.Default)) {
+                        using (StreamWriter swEncrypt = new StreamWriter(csEncrypt, Encoding.GetEncoding(1252))) {
                             //Write all data to the stream.
                             csEncrypt.Write(plainText, 0, plainText.Length);
                         }
@@ -37,8 +37,8 @@ namespace org.pelravio.brividex.watchComm.encryption {
             using (Aes aesAlg = Aes.Create()) {
                 aesAlg.Mode = CipherMode.ECB;
                 aesAlg.KeySize = 256;
-                aesAlg.Key = Encoding.Default.GetBytes(Key);
-                aesAlg.IV = Encoding.Default.GetBytes(IV);
+                aesAlg.Key = Encoding.GetEncoding(1252).GetBytes(Key);
+                aesAlg.IV = Encoding.GetEncoding(1252).GetBytes(IV);
                 aesAlg.Padding = PaddingMode.Zeros;
 
                 // Create a decrytor to perform the stream transform.
@@ -47,7 +47,7 @@ namespace org.pelravio.brividex.watchComm.encryption {
                 // Create the streams used for decryption.
                 using (MemoryStream msDecrypt = new MemoryStream(cipherText)) {
                     using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read)) {
-                        using (StreamReader srDecrypt = new StreamReader(csDecrypt, Encoding.Default)) {
+                        using (StreamReader srDecrypt = new StreamReader(csDecrypt, Encoding.GetEncoding(1252))) {
                             // Read the decrypted bytes from the decrypting stream
                             // and place them in a string.
                             plaintext = srDecrypt.ReadToEnd();
@@ -55,7 +55,7 @@ namespace org.pelravio.brividex.watchComm.encryption {
                     }
                 }
             }
-            return Encoding.Default.GetBytes(plaintext);
+            return Encoding.GetEncoding(1252).GetBytes(plaintext);
         }
 
         internal static void GeneratePublicKey(ref string publicKey, ref string vectorIV) {
@@ -63,8 +63,8 @@ namespace org.pelravio.brividex.watchComm.encryption {
             aesAlg.Mode = CipherMode.ECB;
             aesAlg.KeySize = 256;
             
-            publicKey = Encoding.Default.GetString(aesAlg.Key);
-            vectorIV = Encoding.Default.GetString(aesAlg.IV);
+            publicKey = Encoding.GetEncoding(1252).GetString(aesAlg.Key);
+            vectorIV = Encoding.GetEncoding(1252).GetString(aesAlg.IV);
         }
     }
 }

@@ -36,10 +36,10 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint {
             byte[] data = new byte[GetSize()];
             int aux = 0;
             for (int j = 0; j < this._key.Length; j++) {
-                data[aux++] = (Encoding.Default.GetBytes(this._key.Substring(j, 1)))[0];
+                data[aux++] = (Encoding.GetEncoding(1252).GetBytes(this._key.Substring(j, 1)))[0];
             }
             for (int j = 0; j < this._vectorIV.Length; j++) {
-                data[aux++] = (Encoding.Default.GetBytes(this._vectorIV.Substring(j, 1)))[0];
+                data[aux++] = (Encoding.GetEncoding(1252).GetBytes(this._vectorIV.Substring(j, 1)))[0];
             }
             for (int j = 0; j < this._user.Length; j++) {
                 data[aux++] = (Encoding.Default.GetBytes(this._user.Substring(j, 1)))[0];

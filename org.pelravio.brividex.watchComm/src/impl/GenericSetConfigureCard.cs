@@ -22,6 +22,7 @@ namespace org.pelravio.brividex.watchComm.impl
             this.idLenghtMaximum = idLenghtMaximum;
             this.way = way;
             this.hasChecking = hasChecking;
+            this.formato = (way ? "V" : "") + new string('O', idLenghtMinimum) + new string('I', idLenghtMaximum - idLenghtMinimum) + (hasChecking ? "C" : "");
         }
 
         /// <summary>
@@ -90,9 +91,9 @@ namespace org.pelravio.brividex.watchComm.impl
         {
             byte[] _generic_set_configure_card;
 
-            // The output is one byte per character of Formato; the constructor fields are not
-            // serialised, so Formato must be set before GetData or GetSize, or a
-            // NullReferenceException follows.
+            // The output is one byte per character of Formato; the four-argument constructor
+            // builds it from its fields, and after the parameterless one Formato must be set
+            // before GetData or GetSize, or a NullReferenceException follows.
             _generic_set_configure_card = new byte[formato.Length];
 
             for (int i = 0; i < formato.Length; i++)

@@ -477,11 +477,12 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
             private int GetDataAreaSizeForSpecificEmployee(PrintPointEmployee employee)
             {
-                // The 62 bytes cover the record fields. Password, credentials and fingerprints are
-                // counted only for AddOrUpdateEmployee, which matches what GetData writes.
+                // The 62 bytes cover the record fields. The password is counted whenever
+                // UsesPassword is set, credentials and fingerprints only for Include, which
+                // matches what GetData writes.
                 int setSize = MASK_PIS_NAME_CREDENTIALCOUNT_FINGERPRINTCOUNT_SIZE;
 
-                if (_actionTypeEmployeeList == EmployeeListActionType.Include && _usesPassword)
+                if (_usesPassword)
                 {
                     setSize += PASSWORD_SIZE;
                 }

@@ -665,9 +665,10 @@ namespace lantavex
 
             if (users == null)
                 return 0;
-            // Users are ordered by PIS, and this same list goes to both steps: inserts first, then
-            // deletions. The return value is the number queued in both.
-            var sorted = new JArray(users.OrderBy(obj => (string)obj["pis"]));
+            // Users are ordered by PIS padded to 12 digits, the order the SDK sends them in, and
+            // this same list goes to both steps: inserts first, then deletions. The return value
+            // is the number queued in both.
+            var sorted = new JArray(users.OrderBy(obj => ((string)obj["pis"] ?? "").PadLeft(12, '0')));
 
             user_count = this.InsertUsers(sorted, results);
             del_count = this.DeleteUsers(sorted, results);

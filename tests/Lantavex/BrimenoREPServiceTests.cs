@@ -73,6 +73,11 @@ namespace Brimeno.Tests.Lantavex
             Assert.Equal(new[] { "11111111111 exclusao", "44444444444 inclusao" },
                 r2.Select(x => (string)x["msg"]).Where(m => m.StartsWith("PIS:")).Select(m => m.Substring(5, 20)).OrderBy(s => s));
             Assert.Equal(new[] { "22222222222", "44444444444" }, JArray.Parse(f.Call("getUsers", cfg)[1]).Select(u => (string)u["pis"]));
+            // A PIS without its leading zero gets its own result too: the clock answers in the order of the padded PIS.
+            JArray r3 = JArray.Parse(f.Call("sendUsers", cfg, "[{\"nome\":\"Eva\",\"pis\":\"9876543210\",\"cracha\":\"5\"}," +
+                "{\"nome\":\"Caio\",\"pis\":\"22222222222\",\"cracha\":\"3\"}]")[1]);
+            Assert.Equal(new[] { "22222222222:PIS: 22222222222 sem alteracoes", "9876543210:PIS: 09876543210 inclusao OK" },
+                r3.Select(x => x["pis"] + ":" + ((string)x["msg"]).Split('.')[0]).OrderBy(s => s, StringComparer.Ordinal));
         }
 
         [Fact]

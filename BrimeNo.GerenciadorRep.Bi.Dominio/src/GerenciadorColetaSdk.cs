@@ -11,7 +11,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
     /// line. The connection stays open between requests until EncerrarConexao. On a new connection
     /// the serial number and the last NSR are read first; the memory is then read in 2048-byte
     /// blocks, walking the records from the start of memory or from the record after the last one
-    /// found.
+    /// found or passed.
     /// </summary>
     public class GerenciadorColetaSdk : TarefaAbstrata
     {
@@ -39,7 +39,7 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
         private int _posicaoBloco;
 
         /// <summary>
-        /// Byte position and NSR of the record after the last one found.
+        /// Byte position and NSR of the record after the last one found or passed.
         /// </summary>
         private int _posicaoProximo;
         private int _nsrProximo = int.MaxValue;
@@ -197,6 +197,8 @@ namespace BrimeNo.GerenciadorRep.Bi.Dominio
                     return;
                 }
                 posicao += tamanho;
+                _posicaoProximo = posicao;
+                _nsrProximo = nsr + 1;
             }
         }
 

@@ -48,6 +48,9 @@ namespace Brimeno.Tests.Lantavex
         [Fact]
         public void GetEventsFromAnNsr()
         {
+            // The punch asked for lies past the first 512-byte block of the clock's memory.
+            while (f.Rep.FimMemoria < 512)
+                f.Rep.Marcar("12345678902");
             f.Rep.Marcar("12345678903");
             JObject c = JObject.Parse(cfg);
             c.Add("nsr", f.Rep.UltimoNsr);

@@ -58,6 +58,16 @@ namespace Brimeno.Tests.Comunicacao
                 "654321", "01 02 03 04 05 06 07 08 09 10 11 12 13 14 15 16", "01 02 03 04 05 06 07 08 09 10 11 12 13 14 15 16", 0, 7, 0);
             byte[] quadro = new Envelope(0, 0, 0, 1, 0, produto) { MsgAplicacao = geral }.GetArrayBytes(plus);
             Assert.Equal(7, quadro[13 + 54]);
+
+            // Employee records: a password of fewer than four digits goes out zero-padded on the left.
+            var empregados = new MsgTCPAplicacaoRegistroEmpregados();
+            empregados.AddEmpregado(new MsgTCPAplicacaoRegistroEmpregados.ConfigEmpregado("1", "1", "Ana", "Ana", "12", false));
+            quadro = new Envelope(0, 0, 0, 1, 0, produto) { MsgAplicacao = empregados }.GetArrayBytes(plus);
+            Assert.Equal(new byte[] { 0x00, 0x12 }, quadro.Skip(13 + 90).Take(2));
+            var empregadosPlus = new MsgTCPAplicacaoRegistroEmpregadosRepPlus();
+            empregadosPlus.AddEmpregado(new MsgTCPAplicacaoRegistroEmpregadosRepPlus.ConfigEmpregado("1", "1", "0", "Ana", "Ana", "12", false, false, "0", 0));
+            quadro = new Envelope(0, 0, 0, 1, 0, produto) { MsgAplicacao = empregadosPlus }.GetArrayBytes(plus);
+            Assert.Equal(new byte[] { 0x00, 0x12 }, quadro.Skip(13 + 10 + 6 + 52).Take(2));
         }
     }
 }

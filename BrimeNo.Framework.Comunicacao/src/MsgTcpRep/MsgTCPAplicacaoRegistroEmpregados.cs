@@ -183,11 +183,12 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
                 }
 
                 // With biometric verification the password is always EE EE. Otherwise an empty
-                // password gives FF FF and any other value must hold at least 4 hex digits.
+                // password gives FF FF and any other value is left-padded with zeros to 4 digits.
                 if (_verificaBIO != true)
                 {
                     if (_senha.Length > 0)
                     {
+                        _senha = _senha.PadLeft(4, '0');
                         for (int i = 0; i < 2; i++)
                         {
                             String SENHA_BYTE = _senha.Substring(i * 2, 2);

@@ -317,9 +317,9 @@ namespace BrimeNo.Framework.Comunicacao.MsgTcpRep
                 {
                     if (_senha.Length > 0)
                     {
+                        _senha = _senha.PadLeft(4, '0');
                         for (int i = 0; i < 2; i++)
                         {
-                            // A password shorter than 4 characters makes Substring throw.
                             String byteString = _senha.Substring(i * 2, 2);
                             Senha[i] = Byte.Parse(byteString, NumberStyles.HexNumber);
                         }

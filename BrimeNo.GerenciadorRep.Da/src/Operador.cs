@@ -119,7 +119,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     cmd.Parameters.Add(this.ValidaInteiro("@grupoOperadorId", operadorEnt.GrupoOperador.GrupoOperadorId));
                     cmd.Parameters.Add(this.ValidaString("@usuario", operadorEnt.Usuario.ToLower(), 45));
                     cmd.Parameters.Add(this.ValidaString("@senha", operadorEnt.Senha.ToLower(), 16));
-                    cmd.Parameters.Add(this.ValidaString("@nome", operadorEnt.Usuario.ToLower(), 100));
+                    cmd.Parameters.Add(this.ValidaString("@nome", operadorEnt.Nome, 100));
                     cmd.Parameters.Add(this.ValidaString("@cpf", operadorEnt.Cpf,20)); 
                     retorno = this.ExecuteNonQuery(cmd);
                 }
@@ -245,7 +245,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     cmd.Parameters.Add(this.ValidaInteiro("@grupoOperadorId", operadorEnt.GrupoOperador.GrupoOperadorId));
                     cmd.Parameters.Add(this.ValidaString("@contaUsuario", operadorEnt.Usuario.ToLower(), 45));
                     cmd.Parameters.Add(this.ValidaString("@senha", operadorEnt.Senha.ToLower(), 16));
-                    cmd.Parameters.Add(this.ValidaString("@nome", operadorEnt.Usuario.ToLower(), 100));
+                    cmd.Parameters.Add(this.ValidaString("@nome", operadorEnt.Nome, 100));
                     cmd.Parameters.Add(this.ValidaString("@cpf", operadorEnt.Cpf, 16)); 
                     cmd.Parameters.Add(this.ValidaInteiro("@operadorId", operadorEnt.OperadorId));
                     retorno = this.ExecuteNonQuery(cmd);
@@ -340,7 +340,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         cmd.Parameters.Add(this.ValidaInteiro("@grupoOperadorId", operadorEnt.GrupoOperador.GrupoOperadorId));
                         cmd.Parameters.Add(this.ValidaString("@usuario", operadorEnt.Usuario.ToLower(), 45));
                         cmd.Parameters.Add(this.ValidaString("@senha", operadorEnt.Senha.ToLower(), 16));
-                        cmd.Parameters.Add(this.ValidaString("@nome", operadorEnt.Usuario.ToLower(), 100));
+                        cmd.Parameters.Add(this.ValidaString("@nome", operadorEnt.Nome, 100));
                         cmd.Parameters.Add(this.ValidaInteiro("@operadorId", operadorEnt.OperadorId));
                         cmd.Parameters.Add(this.ValidaString("@CPF", operadorEnt.Cpf, 20)); 
                         this.ExecuteNonQuery(cmd);

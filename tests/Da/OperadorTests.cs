@@ -20,7 +20,7 @@ namespace Brimeno.Tests.Da
 
             var dao = new Operador();
             Assert.Equal(0, dao.TemOperador());
-            dao.InserirOperador(new Ent.Operador { Usuario = "Admin", Senha = "Segredo", Cpf = "", GrupoOperador = new Ent.GrupoOperador { GrupoOperadorId = 2 } });
+            dao.InserirOperador(new Ent.Operador { Usuario = "Admin", Nome = "Ana Souza", Senha = "Segredo", Cpf = "", GrupoOperador = new Ent.GrupoOperador { GrupoOperadorId = 2 } });
             Assert.Equal(0, dao.ValidarLogin(new Ent.Operador { Usuario = "admin", Senha = "outra" }));
             int id = dao.ValidarLogin(new Ent.Operador { Usuario = "ADMIN", Senha = "segredo" });
             Assert.NotEqual(0, id);
@@ -29,6 +29,13 @@ namespace Brimeno.Tests.Da
             dao.RecuperarInformacaoOperador(operador, CommandType.Text);
             Assert.Equal("Consulta", operador.NomeGrupo);
             Assert.Equal(new long[] { 1, 2, 4, 8 }, new[] { operador.PrivilegioCadastro, operador.PrivilegioConfiguracao, operador.PrivilegioComunicacao, operador.PrivilegiosRelatorio });
+            Assert.Equal("Ana Souza", operador.Nome);
+
+            operador.Nome = "Ana Lima";
+            operador.GrupoOperador.GrupoOperadorId = operador.IdGrupo;
+            dao.AtualizarOperador(operador);
+            dao.RecuperarInformacaoOperador(operador, CommandType.Text);
+            Assert.Equal("Ana Lima", operador.Nome);
         }
     }
 }

@@ -514,7 +514,7 @@ namespace BrimeNo.GerenciadorRep.Da
 						oCommand.Parameters.Add(ValidaObjeto("@identCama", ab.BioIdentCama));
 						oCommand.Parameters.Add(ValidaObjeto("@timeout", ab.BioTimeOut));
 						oCommand.Parameters.Add(ValidaObjeto("@timeoutCama", ab.BioTimeOutCama));
-						oCommand.Parameters.Add(ValidaObjeto("@dedoduplicado", ab.DedoDuplicadoSagem));
+						oCommand.Parameters.Add(ValidaObjeto("@dedoduplicado", ab.BioDedoDuplicado));
 
 						oCommand.Parameters.Add(ValidaObjeto("@indentSagem", ab.IdentSagem));
 						oCommand.Parameters.Add(ValidaObjeto("@VerifSagem", ab.VerifSagem));

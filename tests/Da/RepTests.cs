@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using BrimeNo.GerenciadorRep.Da;
 using Xunit;
@@ -27,6 +28,8 @@ namespace Brimeno.Tests.Da
 
             dao.InserirConfiguracoesBio(rep.ConfiguracaoId, 2, new Ent.AjusteBiometrico());
             Assert.Equal(2, new RepBio().RecuperaAjusteBiometricoPorRep(rep.RepId).AjusteBiometricoId);
+            new RepBio().InserirListaAjusteBiometrico(new List<Ent.RepBio> { new Ent.RepBio { AjusteBiometricoId = 9, BioDescricao = "Importado", BioDedoDuplicado = true } });
+            Assert.True(new RepBio().RecuperaListaAjusteBiometrico().Find(a => a.AjusteBiometricoId == 9).BioDedoDuplicado);
 
             // The company code of a barcode REP (its link rows are written by no data-layer method).
             Executar(Banco, "INSERT INTO ConfiguracaoBarras VALUES (1, 77); INSERT INTO RepConfiguracaoBarras VALUES (" + rep.RepId + ", 1)");

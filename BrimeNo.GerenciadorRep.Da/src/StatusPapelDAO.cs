@@ -28,9 +28,7 @@ namespace BrimeNo.GerenciadorRep.Da
         private const int INNER_REP_PLUS_DEMO = 20;
         private const int TASK_INOVA3 = 21;
         /// <summary>
-        /// Unlike the other ids, these two are public, and not every method's list includes them.
-        /// InserirStatusPapel and PesquisarStatusPapelById leave them out, so those methods read
-        /// and write these terminals with the older codes.
+        /// Unlike the other ids, these two are public.
         /// </summary>
         public const int Inner_Rep_Plus_LM = 26;
         public const int Inner_Rep_Plus_Demo_LM = 27;
@@ -244,6 +242,8 @@ namespace BrimeNo.GerenciadorRep.Da
                         repEntidade.TerminalId == INNER_REP_PLUS_DEMO_LFD ||
                         repEntidade.TerminalId == INNER_REP_PLUS_LC ||
                         repEntidade.TerminalId == INNER_REP_PLUS_DEMO_LC ||
+                        repEntidade.TerminalId == Inner_Rep_Plus_LM ||
+                        repEntidade.TerminalId == Inner_Rep_Plus_Demo_LM ||
                         repEntidade.TerminalId == TASK_INOVA3 ||
                         repEntidade.TerminalId == TASK_INOVA4_LM ||
                         repEntidade.TerminalId == TASK_INOVA4_LFD)
@@ -521,6 +521,8 @@ namespace BrimeNo.GerenciadorRep.Da
                             repEntidade.TerminalId != INNER_REP_PLUS_DEMO_LFD &&
                             repEntidade.TerminalId != INNER_REP_PLUS_LC &&
                             repEntidade.TerminalId != INNER_REP_PLUS_DEMO_LC &&
+                            repEntidade.TerminalId != Inner_Rep_Plus_LM &&
+                            repEntidade.TerminalId != Inner_Rep_Plus_Demo_LM &&
                             repEntidade.TerminalId != TASK_INOVA3 &&
                             repEntidade.TerminalId != TASK_INOVA4_LM &&
                             repEntidade.TerminalId != TASK_INOVA4_LFD)

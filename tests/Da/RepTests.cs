@@ -50,6 +50,12 @@ namespace Brimeno.Tests.Da
             var papel = new StatusPapelDAO();
             papel.InserirStatusPapel(new Ent.ResultadoStatusImpressora { RepID = rep.RepId, Rep_desc = "Entrada", HorarioVerificacao = "10:00", StatusImpressoraRepPlus1 = Ent.Constantes.STATUS_IMPRESSORA_REP_PLUS.SEM_PAPEL });
             Assert.Equal(Ent.Constantes.STATUS_IMPRESSORA_REP_PLUS.SEM_PAPEL, papel.PesquisarStatusPapelById(rep.RepId).StatusImpressoraRepPlus1);
+            var lm = new Ent.RepBase { TerminalId = StatusPapelDAO.Inner_Rep_Plus_LM, Ip = "127.0.0.2", Desc = "LM", EmpregadorId = 1, Porta = 3000, Local = "LM", FormatoCartaoId = 7 };
+            dao.InserirRep(lm);
+            dao.InserirConfiguracoes(lm);
+            papel.InserirStatusPapel(new Ent.ResultadoStatusImpressora { RepID = lm.RepId, StatusImpressoraRepPlus1 = Ent.Constantes.STATUS_IMPRESSORA_REP_PLUS.COM_PAPEL });
+            Assert.Equal(Ent.Constantes.STATUS_IMPRESSORA_REP_PLUS.COM_PAPEL, papel.PesquisarStatusPapel().Find(s => s.RepID == lm.RepId).StatusImpressoraRepPlus1);
+            dao.ExcluirRepPorId(lm);
 
             var coleta = new ColetaAutomatica();
             coleta.InserirColetaAutomatica(new Ent.ColetaAutomatica { ColetaAutoHabilitada = true, ColetaProgHorario1 = "08:00", ColetaAutoUltimaColeta = DateTime.Today, GerarLog = true });

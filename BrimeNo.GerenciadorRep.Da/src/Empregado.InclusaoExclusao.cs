@@ -213,11 +213,9 @@ namespace BrimeNo.GerenciadorRep.Da
             {
                 using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(sql))
                 {
-                    // Both parameters are added by name, but the SQL uses @grupoRepId before
-                    // @RepId. A provider that binds parameters by position rather than by name
-                    // would depend on the order they are added.
-                    cmd.Parameters.Add(ValidaObjeto("@RepId", repId));
+                    // Added in the order the SQL names them, for providers that bind by position.
                     cmd.Parameters.Add(ValidaObjeto("@grupoRepId", grupoId));
+                    cmd.Parameters.Add(ValidaObjeto("@RepId", repId));
 
                     dr = ExecuteDataReader(cmd);
 

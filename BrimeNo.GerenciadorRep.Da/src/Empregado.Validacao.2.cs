@@ -736,8 +736,8 @@ namespace BrimeNo.GerenciadorRep.Da
                 using (DbCommand dbCommand = ConexaoDao.getInstance().Provedor.Comando(querySql))
                 {
                     /// PARÂMETROS DE CHAMADA
-                    dbCommand.Parameters.Add(ValidaObjeto("@RepId", repId));
                     dbCommand.Parameters.Add(ValidaObjeto("@grupoRepId", grupoId));
+                    dbCommand.Parameters.Add(ValidaObjeto("@RepId", repId));
 
                     dbDataReader = ExecuteDataReader(dbCommand);
 

@@ -22,6 +22,10 @@ namespace Brimeno.Tests.Da
             var dao = new GrupoRepXempregadosDAO();
             var associacao = new Ent.GrupoRepXempregados { grupoID = grupo.grupoID, empregadoId = ana.EmpregadoId };
             dao.InserirGrupoRepXempregados(associacao);
+            var log = new Empregado();
+            log.InserirLogAtualizacao(new Ent.StatusAtualizacao { EmpregadoId = ana.EmpregadoId, Pis = ana.Pis, TipoAtualizacao = "I", RepId = 5, EmpregadorId = 1 });
+            log.InserirLogAtualizacao(new Ent.StatusAtualizacao { EmpregadoId = bia.EmpregadoId, Pis = bia.Pis, TipoAtualizacao = "I", RepId = 5, EmpregadorId = 1 });
+            Assert.Equal(new[] { ana.Pis, bia.Pis }, log.PesquisarLstPISOrdenadaGrupoRepInclusao(grupo.grupoID, 5));
 
             // The group's employees, then those in no group at all.
             var doGrupo = dao.PesquisarEmpregadosDoGrupo(grupo.grupoID, 1, 0);

@@ -822,7 +822,7 @@ namespace BrimeNo.GerenciadorRep.Da
             string strTemplates = "DELETE from TemplatesEnvioRep " +
                          " Where (ACAO = 'I' and ((EmpregadoId not in (select EmpregadoID from TemplatesNItgen) And TipoTemplate = 0)  OR " +
                          " (EmpregadoId not in (select EmpregadoID from TemplatesCama) And TipoTemplate = 1)))  OR " +
-                         " (ACAO = 'E' and (EmpregadoId not in (select EmpregadoID from Empregado))  OR EmpregadoId not in (select EmpregadoID from TemplatesNItgen) And TipoTemplate = 2)  OR EmpregadoId not in (select EmpregadoID from Empregado))";
+                         " (ACAO = 'E' and (EmpregadoId not in (select EmpregadoID from Empregado))  OR EmpregadoId not in (select EmpregadoID from TemplatesNItgen) And TipoTemplate = 2)  OR EmpregadoId not in (select EmpregadoID from Empregado)";
             try
             {
                 using (DbCommand dbCmd = ConexaoDao.getInstance().Provedor.Comando(strTemplates))

@@ -296,7 +296,7 @@ namespace BrimeNo.GerenciadorRep.Da
                     if (objTabAFD.ExisteTabelaREPAFD(tabAFD))
                     {
                         // Each table gets its own transaction, so a failure leaves earlier tables
-                        // committed; the failing one is not committed, and adding the column twice
+                        // committed; the failing one is cancelled, and adding the column twice
                         // fails on a table that already has it.
                         IniciarTransacao();
                         switch (tipoCommando)
@@ -313,7 +313,15 @@ namespace BrimeNo.GerenciadorRep.Da
 
                         using (DbCommand query = ConexaoDao.getInstance().Provedor.Comando(SQL))
                         {
-                            ExecuteNonQuery(query);
+                            try
+                            {
+                                ExecuteNonQuery(query);
+                            }
+                            catch (Exception)
+                            {
+                                // The next table is still altered.
+                                CancelarTransacao();
+                            }
                         }
 
                         ComitarTransacao();

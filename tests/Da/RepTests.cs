@@ -44,6 +44,8 @@ namespace Brimeno.Tests.Da
             Assert.Equal(new DateTime(2024, 10, 20), relogio.PesquisarHorVerao(rep.RepId).InicioHorVerao);
 
             Assert.Equal("01 02 03 04 05 06 07 08 09 10 11 12 13 14 15 16", new FormatoCartao().PesquisarFormatoCartaoByRepId(rep.RepId).formatoCartao);
+            // Format 7 exists already: only the new one is inserted and counted.
+            Assert.Equal(1, new FormatoCartao().InserirListaFormatosCartao(new List<Ent.FormatoCartao> { new Ent.FormatoCartao { formatoCartaoID = 7, descricaoFormato = "Repetido" }, new Ent.FormatoCartao { formatoCartaoID = 90, descricaoFormato = "Novo" } }));
             new ConfiguracaoBarras20().Gravar(new Ent.ConfiguracaoBarras20 { RepId = rep.RepId, tab1DigitosLidos = "01 02", tab1QtdDigitos = 2 });
             Assert.Equal("01 02", new ConfiguracaoBarras20().Pesquisar(rep.RepId).tab1DigitosLidos);
 

@@ -681,8 +681,8 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
         }
 
         /// <summary>
-        /// Returns the affected row count, or 0 when the command fails. A failure therefore looks
-        /// the same as a statement that touched no rows.
+        /// Returns the affected row count, or 0 when the command fails outside an open transaction.
+        /// Such a failure therefore looks the same as a statement that touched no rows.
         /// </summary>
         public Int32 ExecuteNonQuery(DbCommand comando)
         {
@@ -702,6 +702,14 @@ namespace BrimeNo.GerenciadorRep.Da.Conexao
                 comando.Connection = conexaoUso;
                 comando.Transaction = transacaoUso;
                 retorno = comando.ExecuteNonQuery();
+            }
+            catch (Exception) when (transacaoUso != null && transacaoUso.Connection != null && comando.CommandText != "")
+            {
+                // Inside an open transaction the caller's handler must see the failure, to cancel
+                // the transaction or skip the item, instead of committing what ran before it. The
+                // provider's empty statement (nothing to toggle) and a statement on a transaction
+                // already rolled back still give 0.
+                throw;
             }
             catch (SqlException ex)
             {

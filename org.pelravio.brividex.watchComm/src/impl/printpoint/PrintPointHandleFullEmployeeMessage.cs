@@ -231,13 +231,13 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         // The count written is the full credential count, even if only some of
                         // them fit in this block.
                         handleFullEmployeeData[handleFullEmployeeDataPositionCounter++] = Byte.Parse(employee.Credentials.Length.ToString());
-                        //Verifica se mensagem ficou menor que 1016 bytes, senao termina
-                        //insercao de credenciais e contabaliza enviadas na mensagem atual
+                        //Verifica se mensagem ficou menor que 1016 bytes com a quantidade de digitais
+                        //e o cpf, senao termina insercao de credenciais e contabaliza enviadas na mensagem atual
                         foreach (PrintPointCredential credential in employee.Credentials)
                         {
                             // Each credential takes 11 bytes: a via byte plus 20 digits split into
                             // two 10-digit halves of 5 BCD bytes each.
-                            if (handleFullEmployeeDataPositionCounter + CREDENTIAL_SIZE < MAX_MESSAGE_LENGTH)
+                            if (handleFullEmployeeDataPositionCounter + CREDENTIAL_SIZE < MAX_MESSAGE_LENGTH - CPF_SIZE)
                             {
                                 handleFullEmployeeData[handleFullEmployeeDataPositionCounter++] = Util.Int64ToBCD(Int64.Parse(credential.Via_version.ToString()))[0];
                                 // The credential is padded to 20 digits, and the padded value is
@@ -288,7 +288,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                         handleFullEmployeeData[handleFullEmployeeDataPositionCounter++] = Byte.Parse((employee.Fingerprints.Length * 2).ToString());
                         foreach (PrintPointFingerPrintMessage fingerPrint in employee.Fingerprints)
                         {
-                            if ((handleFullEmployeeDataPositionCounter  + FINGERPRINT_FIXED_AREA_SIZE) < MAX_MESSAGE_LENGTH)
+                            if ((handleFullEmployeeDataPositionCounter  + FINGERPRINT_FIXED_AREA_SIZE) < MAX_MESSAGE_LENGTH - CPF_SIZE)
                             {
                                 // Which pair of identifiers goes into the first byte depends on
                                 // the sensor type. The two values are joined as decimal digits
@@ -309,7 +309,7 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                                 handleFullEmployeeData[handleFullEmployeeDataPositionCounter++] = Util.Int64ToBCD(Int64.Parse(((byte)fingerPrint.FingerPrintSensor).ToString()))[0];
 
                                 //Digital
-                                if ((handleFullEmployeeDataPositionCounter + Util.DataToBCD(fingerPrint.FingerPrint).Length) < MAX_MESSAGE_LENGTH)
+                                if ((handleFullEmployeeDataPositionCounter + Util.DataToBCD(fingerPrint.FingerPrint).Length) <= MAX_MESSAGE_LENGTH - CPF_SIZE)
                                 {
                                     foreach (byte dataBCD in Util.DataToBCD(fingerPrint.FingerPrint))
                                     {

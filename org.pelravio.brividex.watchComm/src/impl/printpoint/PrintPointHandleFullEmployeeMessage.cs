@@ -323,22 +323,21 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
 
                                     int positionControl2 = 1;
                                     // 1005 is the fill limit used for a partial fingerprint. The
-                                    // loop starts at index 1, so the first BCD byte of the data is
-                                    // skipped.
+                                    // loop counts from 1, and writes the data from its first BCD byte.
                                     int fingerPrintFixedAreaRemaing = 1005 - handleFullEmployeeDataPositionCounter;
 
-                                    for (; positionControl2 <= fingerPrintFixedAreaRemaing && positionControl2 < fingerPrintData.Length; positionControl2++)
+                                    for (; positionControl2 <= fingerPrintFixedAreaRemaing && positionControl2 <= fingerPrintData.Length; positionControl2++)
                                     {
-                                        handleFullEmployeeData[handleFullEmployeeDataPositionCounter++] = fingerPrintData[positionControl2];
+                                        handleFullEmployeeData[handleFullEmployeeDataPositionCounter++] = fingerPrintData[positionControl2 - 1];
                                     }
 
                                     // Reaching 1005 means the fingerprint was cut short. Its
                                     // remaining bytes are kept, and it is not counted as sent.
                                     if (handleFullEmployeeDataPositionCounter == 1005)
                                     {
-                                        byte[] remainingFingerPrintData = new byte[fingerPrintData.Length - fingerPrintFixedAreaRemaing - 1];
+                                        byte[] remainingFingerPrintData = new byte[fingerPrintData.Length - fingerPrintFixedAreaRemaing];
 
-                                        Array.Copy(fingerPrintData, fingerPrintFixedAreaRemaing + 1, remainingFingerPrintData, 0, fingerPrintData.Length - fingerPrintFixedAreaRemaing - 1);
+                                        Array.Copy(fingerPrintData, fingerPrintFixedAreaRemaing, remainingFingerPrintData, 0, fingerPrintData.Length - fingerPrintFixedAreaRemaing);
                                         fingerPrint.FingerPrint = Util.BCDToData(remainingFingerPrintData);
                                     }
                                     else

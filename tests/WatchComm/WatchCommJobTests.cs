@@ -393,6 +393,22 @@ namespace Brimeno.Tests.WatchComm
                 }
                 Assert.Empty(d.Data.Templates);
             });
+            if (type != WatchProtocolType.HenryPrisma)
+                return;
+            // A clock that does not answer the first query of its biometric module fails the
+            // include, and once it answers, the next include asks again and sends the template.
+            var silent = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            silent.Start();
+            int port = ((System.Net.IPEndPoint)silent.LocalEndpoint).Port;
+            var henry = new WC(type, new TCPComm("127.0.0.1", port), 1, "", WatchConnectionType.DisconnectedMode, "1.0.0");
+            Assert.ThrowsAny<Exception>(() => henry.IncludeFingerPrint("1", EFingerPrintType.RightIndicator, "AQID"));
+            silent.Stop();
+            Device clock = Device.Create(family);
+            using (new DeviceHost(clock, port))
+            {
+                henry.IncludeFingerPrint("1", EFingerPrintType.RightIndicator, "AQID");
+                Assert.Single(clock.Data.Templates);
+            }
         }
 
         [Fact]

@@ -1581,7 +1581,8 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                 }
                 catch (Exception)
                 {
-                    _biometricModule = HenryBiometricModuleType.None;
+                    // A failed query is no answer of the clock: it is not kept, and the next call asks again.
+                    throw;
                 }
             }
             #endregion

@@ -75,6 +75,10 @@ namespace Brimeno.Tests.WatchComm
             TcpClient link = null;
             var connected = new ManualResetEvent(false);
             watchListener.watchConnectEvent += (id, client) => { if (id == 7) { link = client; connected.Set(); } };
+            // Stopped once, the listener listens again.
+            watchListener.Listening();
+            Thread.Sleep(300);
+            watchListener.StopListening();
             watchListener.Listening();
             try
             {

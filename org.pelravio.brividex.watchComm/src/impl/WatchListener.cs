@@ -74,6 +74,7 @@ namespace org.pelravio.brividex.watchComm.impl {
 
       this.CheckIpAvailable();
       this.CheckPortAvailable();
+      this.listeningThreadStop = false;
 
       if (this._protocolType == WatchProtocolType.FaceAccess) {
         this._listeningThread = new Thread(new ThreadStart(this.ListeningThreadForFace));

@@ -45,6 +45,12 @@ namespace Brimeno.Tests.WatchCommSdk
             Assert.Equal("10.0.0.5", s.IpAddress);
             Assert.Equal(12, w.Zd2911GetBells()[2].AlarmHour);
             Assert.Equal("BOM DIA", w.Zd2911GetSystemMessages(ZD2911SystemMessagesType.Title));
+            // A user message over a longer one, and one past the 30 characters of its record.
+            Func<byte, string, Zd2911MessageUser> message = (i, text) => new Zd2911MessageUser { MessageIndex = i, Message = text, DatetimeBegin = clock, DatetimeEnd = clock };
+            w.Zd2911SetMessageUserList(new List<Zd2911MessageUser> { message(0, "REUNIAO AS DEZ HORAS NA SALA 2") });
+            w.Zd2911SetMessageUserList(new List<Zd2911MessageUser> { message(0, "BOM DIA"), message(1, new string('A', 40)) });
+            List<Zd2911MessageUser> messages = w.Zd2911GetMessageUserList();
+            Assert.Equal(new[] { "BOM DIA", new string('A', 30) }, messages.Take(2).Select(m => m.Message));
             w.SetDevicePassword("1234");
             w.CloseConnection();
             Assert.Throws<DeviceConnectionException>(() => Open(42101, "999"));

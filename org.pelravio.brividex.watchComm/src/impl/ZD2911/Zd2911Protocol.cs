@@ -1831,10 +1831,9 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
 
                         byte[] x = BitConverter.GetBytes(item.UserOrGroupId);
                         Array.Copy(x, 0, structU8, item.MessageIndex * 84 + 16, x.Length);
-                        // The text area is 60 bytes, which is 30 UTF-16 characters. Only the bytes
-                        // of the new text are copied, so bytes past its end keep their old
-                        // content.
-                        byte[] messageInByte = Encoding.Unicode.GetBytes(item.Message.Trim());
+                        // The text area is 60 bytes, which is 30 UTF-16 characters: the text is
+                        // padded with NULs or cut to fill it.
+                        byte[] messageInByte = Encoding.Unicode.GetBytes(item.Message.Trim().PadRight(30, '\0').Substring(0, 30));
                         Array.Copy(messageInByte, 0, structU8, item.MessageIndex * 84 + 24, messageInByte.Length);
                     }
 

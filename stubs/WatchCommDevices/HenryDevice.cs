@@ -124,6 +124,7 @@ namespace WatchCommDevices
                         case "U": r = "U]" + s.Employees.Count; break;
                         case "R": r = "R]" + s.Punches.Count; break;
                         case "PRN": r = "PRN]O"; break;
+                        case "QP": r = "QP]250]180]300"; break; // tickets left, roll length now and at most
                         default: r = f[0] + "]D"; break;
                     }
                     return "00";

@@ -520,7 +520,9 @@ namespace Brimeno.Tests.WatchComm
             WithDevice("HenryPrisma", WatchProtocolType.HenryPrisma, (w, d) =>
             {
                 AddPunches(d, 2);
-                Assert.Equal(2, ((HenryStatus)w.GetStatus()).CountRecords);
+                var henry = (HenryStatus)w.GetStatus();
+                Assert.Equal(2, henry.CountRecords);
+                Assert.Equal(new[] { 250, 180, 300 }, new[] { henry.MaxCountTicketsCanBePrinted, henry.CurrentLengthBobin, henry.MaxLengthBobin });
             });
             foreach (string family in new[] { "MiniPoint", "BioPoint" })
                 WithDevice(family, (WatchProtocolType)Enum.Parse(typeof(WatchProtocolType), family), (w, d) =>

@@ -367,7 +367,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
 
             try
             {
-                result = GetGenericMessage(HenryMessageType.RecvQtdStatus, "QP").Data.Split(']');
+                result = GetGenericMessage(HenryMessageType.RecvQtdStatus, "QP").Data.Split(new char[] { ']' }, 2);
                 if (result.Length > 1)
                 {
                     string[] portion = result[1].Split(']');

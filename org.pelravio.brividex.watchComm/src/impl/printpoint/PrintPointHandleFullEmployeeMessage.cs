@@ -321,14 +321,13 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
                                 {
                                     byte[] fingerPrintData = Util.DataToBCD(fingerPrint.FingerPrint);
 
-                                    int positionControl2 = 1;
-                                    // 1005 is the fill limit used for a partial fingerprint. The
-                                    // loop counts from 1, and writes the data from its first BCD byte.
+                                    int positionControl2 = 0;
+                                    // 1005 is the fill limit used for a partial fingerprint.
                                     int fingerPrintFixedAreaRemaing = 1005 - handleFullEmployeeDataPositionCounter;
 
-                                    for (; positionControl2 <= fingerPrintFixedAreaRemaing && positionControl2 <= fingerPrintData.Length; positionControl2++)
+                                    for (; positionControl2 < fingerPrintFixedAreaRemaing && positionControl2 < fingerPrintData.Length; positionControl2++)
                                     {
-                                        handleFullEmployeeData[handleFullEmployeeDataPositionCounter++] = fingerPrintData[positionControl2 - 1];
+                                        handleFullEmployeeData[handleFullEmployeeDataPositionCounter++] = fingerPrintData[positionControl2];
                                     }
 
                                     // Reaching 1005 means the fingerprint was cut short. Its

@@ -75,6 +75,10 @@ namespace Brimeno.Tests.WatchComm
             TcpClient link = null;
             var connected = new ManualResetEvent(false);
             watchListener.watchConnectEvent += (id, client) => { if (id == 7) { link = client; connected.Set(); } };
+            // Stopped once, the listener listens again.
+            watchListener.Listening();
+            Thread.Sleep(300);
+            watchListener.StopListening();
             watchListener.Listening();
             try
             {
@@ -393,6 +397,22 @@ namespace Brimeno.Tests.WatchComm
                 }
                 Assert.Empty(d.Data.Templates);
             });
+            if (type != WatchProtocolType.HenryPrisma)
+                return;
+            // A clock that does not answer the first query of its biometric module fails the
+            // include, and once it answers, the next include asks again and sends the template.
+            var silent = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            silent.Start();
+            int port = ((System.Net.IPEndPoint)silent.LocalEndpoint).Port;
+            var henry = new WC(type, new TCPComm("127.0.0.1", port), 1, "", WatchConnectionType.DisconnectedMode, "1.0.0");
+            Assert.ThrowsAny<Exception>(() => henry.IncludeFingerPrint("1", EFingerPrintType.RightIndicator, "AQID"));
+            silent.Stop();
+            Device clock = Device.Create(family);
+            using (new DeviceHost(clock, port))
+            {
+                henry.IncludeFingerPrint("1", EFingerPrintType.RightIndicator, "AQID");
+                Assert.Single(clock.Data.Templates);
+            }
         }
 
         [Fact]
@@ -500,7 +520,9 @@ namespace Brimeno.Tests.WatchComm
             WithDevice("HenryPrisma", WatchProtocolType.HenryPrisma, (w, d) =>
             {
                 AddPunches(d, 2);
-                Assert.Equal(2, ((HenryStatus)w.GetStatus()).CountRecords);
+                var henry = (HenryStatus)w.GetStatus();
+                Assert.Equal(2, henry.CountRecords);
+                Assert.Equal(new[] { 250, 180, 300 }, new[] { henry.MaxCountTicketsCanBePrinted, henry.CurrentLengthBobin, henry.MaxLengthBobin });
             });
             foreach (string family in new[] { "MiniPoint", "BioPoint" })
                 WithDevice(family, (WatchProtocolType)Enum.Parse(typeof(WatchProtocolType), family), (w, d) =>

@@ -367,7 +367,7 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
 
             try
             {
-                result = GetGenericMessage(HenryMessageType.RecvQtdStatus, "QP").Data.Split(']');
+                result = GetGenericMessage(HenryMessageType.RecvQtdStatus, "QP").Data.Split(new char[] { ']' }, 2);
                 if (result.Length > 1)
                 {
                     string[] portion = result[1].Split(']');
@@ -1581,7 +1581,8 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                 }
                 catch (Exception)
                 {
-                    _biometricModule = HenryBiometricModuleType.None;
+                    // A failed query is no answer of the clock: it is not kept, and the next call asks again.
+                    throw;
                 }
             }
             #endregion

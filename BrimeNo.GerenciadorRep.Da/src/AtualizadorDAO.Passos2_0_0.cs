@@ -566,7 +566,8 @@ namespace BrimeNo.GerenciadorRep.Da
         /// <summary>
         /// Same single-column pattern as the other steps, but a transaction is started first.
         /// Nothing in this method commits or rolls back that transaction. The statement uses the
-        /// SQL Server form (ADD without COLUMN, and nVarchar) for every connection type.
+        /// Access form (ADD COLUMN, which the SQL Server and Oracle providers turn into ADD) for
+        /// every connection type.
         /// </summary>
         public void AtualizarTabelaEnvioRep_CpfResponsavel()
         {
@@ -581,7 +582,7 @@ namespace BrimeNo.GerenciadorRep.Da
             {
                 case CommandType.Text:
                     {
-                        strSQL = @"ALTER TABLE EnvioREP ADD CpfResponsavel nVarchar(20)";
+                        strSQL = @"ALTER TABLE EnvioREP ADD COLUMN CpfResponsavel nVarchar(20)";
                         break;
                     }
                 case CommandType.StoredProcedure:
@@ -624,8 +625,8 @@ namespace BrimeNo.GerenciadorRep.Da
         }
 
         /// <summary>
-        /// One statement for all database types, in the SQL Server form (ADD without COLUMN). A
-        /// column of 200 characters is added.
+        /// One statement for all database types, in the Access form (ADD COLUMN, which the SQL
+        /// Server and Oracle providers turn into ADD). A column of 200 characters is added.
         /// </summary>
         public void AtualizarTabelaEnvioRep_ChavePublicaRepPlus()
         {
@@ -638,7 +639,7 @@ namespace BrimeNo.GerenciadorRep.Da
             {
                 case CommandType.Text:
                     {
-                        strSQL = @"ALTER TABLE EnvioREP ADD ChavePublicaRepPlus nVarchar(200)";
+                        strSQL = @"ALTER TABLE EnvioREP ADD COLUMN ChavePublicaRepPlus nVarchar(200)";
                         break;
                     }
                 case CommandType.StoredProcedure:

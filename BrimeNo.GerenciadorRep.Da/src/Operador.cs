@@ -346,7 +346,7 @@ namespace BrimeNo.GerenciadorRep.Da
                         this.ExecuteNonQuery(cmd);
                     }
 
-                    strInsercao = ConexaoDao.getInstance().Provedor.DesabilitarAutonumeracao("Operador");
+                    strInsercao = ConexaoDao.getInstance().Provedor.HabilitarAutonumeracao("Operador");
                     using (DbCommand cmd = ConexaoDao.getInstance().Provedor.Comando(strInsercao))
                     {
                         this.ExecuteNonQuery(cmd);

@@ -71,5 +71,14 @@ namespace Brimeno.Tests.Da
             dao.ExcluirRepPorId(rep);
             Assert.Empty(dao.PesquisarReps());
         }
+
+        [Fact]
+        public void LeTipoTerminalDeRepSemTerminal()
+        {
+            var tipo = new TipoTerminal();
+            Assert.Equal(0, tipo.PesquisarTipoTerminal().RepId);
+            Executar(Banco, "INSERT INTO Rep (ip, porta, numero) VALUES ('127.0.0.1', 3000, 1)");
+            Assert.Equal("127.0.0.1", tipo.PesquisarTipoTerminal().Ip);
+        }
     }
 }

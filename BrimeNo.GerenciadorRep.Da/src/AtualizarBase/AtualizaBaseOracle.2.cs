@@ -120,14 +120,11 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
 
         public void AtualizaDriver(string versao)
         {
-            // Every failure in the driver update is swallowed, including a statement that fails
-            // halfway; statements before it stay applied and the ones after it never run, and the
-            // caller is not told.
+            // A failure in the driver update goes to the caller, which then does not record the
+            // driver version; statements before it stay applied and the ones after it never run.
             try
             {
-                // An unknown version makes the dictionary lookup throw KeyNotFoundException, which
-                // the catch below swallows, so an unknown driver version does nothing and reports
-                // nothing.
+                // An unknown version makes the dictionary lookup throw KeyNotFoundException.
                 var _scripts = ScriptDriver[versao].Split(';');
 
                 foreach (var _script in _scripts)
@@ -141,6 +138,7 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
             }
             catch(System.Exception)
             {
+                throw;
             }
         }
 
@@ -218,7 +216,7 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
 
         /// <summary>
         /// Same as AtualizaVersao but for ScriptDriver: after this call the driver scripts are
-        /// gone, and a later AtualizaDriver finds no key and, through its catch, does nothing.
+        /// gone, and a later AtualizaDriver finds no key and throws.
         /// </summary>
         public void AtualizaVersaoDriver(string versao)
         {

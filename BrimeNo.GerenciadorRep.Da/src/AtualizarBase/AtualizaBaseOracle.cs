@@ -102,8 +102,8 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
             {
                 // Driver scripts escape inner semicolons as '#', so a whole PL/SQL block from
                 // BlocoOracle reaches Oracle as one statement. Any exception stops the rest of the
-                // version and is swallowed, including an unknown version key. Statements that
-                // already ran stay applied, and no error reaches the caller.
+                // version and goes to the caller, including an unknown version key. Statements
+                // that already ran stay applied.
                 string[] str = ScriptDriver[versao].Split(';');
                 foreach (string strSQL in str)
                     using (DbCommand comando = ConexaoDao.getInstance().Provedor.Comando(strSQL.Replace("#", ";")))
@@ -113,6 +113,7 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -170,8 +171,8 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
         }
 
         /// <summary>
-        /// ScriptDriver is emptied here, so later AtualizaDriver calls find no key and silently do
-        /// nothing.
+        /// ScriptDriver is emptied here, so later AtualizaDriver calls on this instance find no
+        /// key and throw.
         /// </summary>
         public void AtualizaVersaoDriver(string versao)
         {
@@ -389,8 +390,8 @@ namespace BrimeNo.GerenciadorRep.Da.AtualizarBase
         protected override void CarregarVersaoDriver1_0_1_18()
         {
             StringBuilder query = new StringBuilder();
-            // If duplicate (EmpregadorId, personId, pis) rows already exist, this fails. Under
-            // AtualizaDriver the error is swallowed and the constraint is not created.
+            // If duplicate (EmpregadorId, personId, pis) rows already exist, this fails and the
+            // constraint is not created.
             query.Append("alter table Empregado add constraint UK_Empregado unique (EmpregadorId, personId, pis) ; ");
             ScriptDriver.Add("1.0.1.18".ToString(), query.ToString());
         }

@@ -36,19 +36,18 @@ namespace BrimeNo.GerenciadorRep.Da
                     ///
                     /// Validar a operaçaõ no banco de dados
                     /// 
-                    if (leitor.Read())
-                    {
-                        TipoTerminalEnt.TerminalId = leitor[0] is DBNull ? 0 : leitor.GetInt32(0);
-                        TipoTerminalEnt.Ip = leitor[1] is DBNull ? "" : leitor.GetString(1);
-                        TipoTerminalEnt.Porta = leitor[2] is DBNull ? 0 : leitor.GetInt32(2);
-                        // The number is cast to ushort with no range check; values outside 0 to 65535
-                        // wrap around.
-                        TipoTerminalEnt.Numero = leitor[3] is DBNull ? (ushort)0 : (ushort)leitor.GetInt32(3);
-                        // Columns 4 and 5 are read by position, so changing the column order of the
-                        // SELECT breaks these reads.
-                        TipoTerminalEnt.RepId = leitor.GetInt32(4);
-                        TipoTerminalEnt.Sincronizado = Convert.ToBoolean(leitor.GetValue(5));
-                    }
+                    if (!leitor.Read())
+                        return TipoTerminalEnt;
+                    TipoTerminalEnt.TerminalId = leitor[0] is DBNull ? 0 : leitor.GetInt32(0);
+                    TipoTerminalEnt.Ip = leitor[1] is DBNull ? "" : leitor.GetString(1);
+                    TipoTerminalEnt.Porta = leitor[2] is DBNull ? 0 : leitor.GetInt32(2);
+                    // The number is cast to ushort with no range check; values outside 0 to 65535
+                    // wrap around.
+                    TipoTerminalEnt.Numero = leitor[3] is DBNull ? (ushort)0 : (ushort)leitor.GetInt32(3);
+                    // Columns 4 and 5 are read by position, so changing the column order of the
+                    // SELECT breaks these reads.
+                    TipoTerminalEnt.RepId = leitor.GetInt32(4);
+                    TipoTerminalEnt.Sincronizado = Convert.ToBoolean(leitor.GetValue(5));
                 }
             }
             catch (OleDbException ex)

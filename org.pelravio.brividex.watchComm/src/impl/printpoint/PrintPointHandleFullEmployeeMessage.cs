@@ -381,12 +381,11 @@ namespace org.pelravio.brividex.watchComm.impl.printpoint
             {
                 int employeesQuantity = GetEmployeesQuantityInThisMessage();
                 int counter = 0;
-                int messageSize = 0;
+                int messageSize = FIXED_MESSAGE_BODY_SIZE;
                 foreach (var employee in _employees)
                 {
                     if (counter < employeesQuantity)
                     {
-                        messageSize += 16;
                         int size = GetDataAreaSizeForSpecificEmployee(employee);
                         messageSize += size;
                         counter ++;

@@ -531,8 +531,7 @@ namespace Sdk_Inner_Rep
         /// CPF check-digit test. Dots and dashes are removed, 11 digits are required, and numbers
         /// made of one repeated digit are rejected, as is 12345678909. Each check digit is 11 minus
         /// the weighted sum mod 11, or 0 when the remainder is 0 or 1. Weights run 10 down to 2 for
-        /// the first digit and 11 down to 2 for the second. A non-digit makes int.Parse throw,
-        /// which is not caught here.
+        /// the first digit and 11 down to 2 for the second. A non-digit returns false.
         /// </summary>
         public static bool ValidaCPF(string vrCPF)
         {
@@ -554,7 +553,8 @@ namespace Sdk_Inner_Rep
             int[] numeros = new int[11];
 
             for (int i = 0; i < 11; i++)
-                numeros[i] = int.Parse(cpf[i].ToString());
+                if (!int.TryParse(cpf[i].ToString(), out numeros[i]))
+                    return false;
 
             int soma = 0;
             // Example: for 529.982.247-25 the first sum is 295, 295 % 11 = 9, and 11 - 9 = 2

@@ -927,11 +927,9 @@ namespace Sdk_Inner_Rep
             int[] numeros = new int[11];
             for (int i = 0; i < 11; i++)
             {
-                // A non-digit character makes int.Parse throw. This method has no catch, so the
-                // exception reaches the caller; ValidaParametrosEmpregador catches it as
-                // ERRO_CONVERSAO.
-                numeros[i] = int.Parse(
-                  valor[i].ToString());
+                // A non-digit character is not a valid CPF.
+                if (!int.TryParse(valor[i].ToString(), out numeros[i]))
+                    return false;
             }
             int soma = 0;
             for (int i = 0; i < 9; i++)

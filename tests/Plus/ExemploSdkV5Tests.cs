@@ -66,6 +66,8 @@ namespace Brimeno.Tests.Plus
         {
             Assert.Equal(2, Executar(out string saida, "--cpf", "12345678900"));
             Assert.Contains("DefinirParametrosComunicacao: 6", saida);
+            Assert.Equal(2, Executar(out saida, "--cpf", "1000000001X"));
+            Assert.Contains("DefinirParametrosComunicacao: 6", saida);
         }
     }
 }

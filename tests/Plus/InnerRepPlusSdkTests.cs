@@ -46,6 +46,7 @@ namespace Brimeno.Tests.Plus
         {
             InnerRepPlusSDK sdk = new InnerRepPlusSDK();
             Assert.Equal(6, sdk.DefinirParametrosComunicacao("12345678900", "127.0.0.1", Chave, 0));
+            Assert.Equal(6, sdk.DefinirParametrosComunicacao("1000000001X", "127.0.0.1", Chave, 0));
             Assert.Equal(1, sdk.DefinirParametrosComunicacao(Cpf, "relogio.local", Chave, 0));
             Assert.Equal(2, sdk.DefinirParametrosComunicacao(Cpf, "127.0.0.1", "CURTA", 0));
 

@@ -963,8 +963,16 @@ namespace Sdk_Inner_Rep
             // requested type. That way a file of one sensor family is not loaded as another.
             if ((int)TipoArquivoRB1.TIPO_TEMPLATES_LC_IMPORTAR == tipoArquivo || (int)TipoArquivoRB1.TIPO_TEMPLATES_NITGEM_2_IMPORTAR == tipoArquivo || (int)TipoArquivoRB1.TIPO_TEMPLATES_LM_IMPORTAR == tipoArquivo)
             {
-                if (RecuperarTipoArquivo(caminho) != tipoArquivo)
-                    return (int)ResultadoImportacaoArquivoRB1.ARQUIVO_TEMPLATES_INCOMPATIVEL;
+                // A missing or short file gives ERRO_GERACAO, as ImportarDados gives for it.
+                try
+                {
+                    if (RecuperarTipoArquivo(caminho) != tipoArquivo)
+                        return (int)ResultadoImportacaoArquivoRB1.ARQUIVO_TEMPLATES_INCOMPATIVEL;
+                }
+                catch
+                {
+                    return res;
+                }
             }
 
 

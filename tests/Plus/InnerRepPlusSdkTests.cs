@@ -236,6 +236,9 @@ namespace Brimeno.Tests.Plus
 
                 Assert.Equal(1, leitor.ImportarArquivoRB2("999", Path.Combine(pasta, "EMPREGADOR_123.RB2"), 33));
                 Assert.Equal(1, leitor.ImportarArquivoRB1("123", Path.Combine(pasta, "EMPREGADOR_123.RB2"), 2));
+                Assert.Equal(1, leitor.ImportarArquivoRB1("123", Path.Combine(pasta, "NAO_EXISTE.RB1"), 13));
+                File.WriteAllText(Path.Combine(pasta, "CURTO.RB1"), "RB1");
+                Assert.Equal(1, leitor.ImportarArquivoRB1("123", Path.Combine(pasta, "CURTO.RB1"), 13));
             }
             finally
             {

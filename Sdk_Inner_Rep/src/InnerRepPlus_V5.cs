@@ -2568,10 +2568,9 @@ namespace Sdk_Inner_Rep
                 }
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.ERRO_COMUNICACAO)
                 {
-                    // A communication error clears the list yet reports success. Callers can tell
-                    // it apart only by LerQtdeListaBio returning 0.
+                    // A communication error clears the list and reports the error.
                     _listaBio.Clear();
-                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     _tipoProcessoTemplates = ProcessoTemplates.SEM_PROCESSO;
                 }
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.TEMPLATE_INCOMPATIVEL)

@@ -926,7 +926,7 @@ namespace lantavex
                     status = innerRep.RecebeStatusLeitura();
                     i2++;
                 }
-                if (i2 > delay)
+                if (i2 == delay)
                 {
                     this.verboseWARN("Coleta timeout.");
                     break;

@@ -1,5 +1,8 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -45,6 +48,20 @@ namespace Brimeno.Tests.Lantavex
             string[] r = f.Call("getEvents", c.ToString());
             Assert.Equal(f.Rep.UltimoNsr + 1, int.Parse(r[0]));
             Assert.Equal("012345678903", (string)JArray.Parse(r[1]).Single()["pis"]);
+        }
+
+        [Fact]
+        public void GetEventsFromAClockThatDoesNotAnswerEnds()
+        {
+            TcpListener mudo = new TcpListener(IPAddress.Loopback, 0);
+            mudo.Start();
+            JObject c = JObject.Parse(f.Cfg("BrimenoOld", ((IPEndPoint)mudo.LocalEndpoint).Port));
+            c.Add("nsr", 5);
+            Task<string[]> t = Task.Run(() => f.Call("getEvents", c.ToString()));
+            bool fim = t.Wait(30000);
+            mudo.Stop();
+            Assert.True(fim);
+            Assert.Equal(new[] { "5", "[]" }, t.Result);
         }
 
         [Fact]

@@ -827,8 +827,7 @@ namespace lantavex
 
             Disconnect();
 
-            // Returns true even when the device gave no reply.
-            return true;
+            return recv != null;
         }
 
         public override Int32 GetEvents(JArray offs)

@@ -13,7 +13,7 @@
 //        last two bytes, then the rows. Table 5 (events): per row, each asked column as a u32
 //        little-endian (1 card, 2 pin, 3 verified, 4 door, 5 event type, 6 in/out, 7 time).
 //        Table 1 (users): one line per user, "Pin=..\tCardNo=..\tPassword=..\tName=..\tPrivilege=..\n".
-//   0x19 refresh.  A packet with a wrong CRC gets no answer.
+//   0x19 refresh.  A packet with a wrong CRC, or whose command is in Unanswered, gets no answer.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +43,7 @@ namespace ZKDevice
         public readonly List<Dictionary<string, string>> Users = new List<Dictionary<string, string>>();
         public readonly List<Event> Events = new List<Event>();
         public TimeSpan ClockOffset = TimeSpan.Zero;
+        public readonly HashSet<byte> Unanswered = new HashSet<byte>();
         public readonly int Port;
         private readonly TcpListener listener;
         private ushort lastSession = 0x100;
@@ -87,6 +88,8 @@ namespace ZKDevice
                 while ((p = ZKFrame.Read(s)) != null)
                 {
                     if (ZKFrame.Crc(p, 1, p.Length - 4) != (p[p.Length - 3] | (p[p.Length - 2] << 8)))
+                        continue;
+                    if (Unanswered.Contains(p[2]))
                         continue;
                     byte[] ans;
                     lock (this)

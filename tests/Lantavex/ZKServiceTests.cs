@@ -39,6 +39,16 @@ namespace Brimeno.Tests.Lantavex
             Assert.InRange((DateTime.Parse((string)JToken.Parse(r[1])) - f.Zk.Now).TotalMinutes, -1, 1);
         }
 
+        [Fact]
+        public void ZK2SetTimeFailsWhenTheDeviceDoesNotAnswer()
+        {
+            ZKDevice.Device d = new ZKDevice.Device(0);
+            d.Unanswered.Add(0x03);
+            string[] r = f.Call("setTime", f.Cfg("ZK2", d.Port), "1");
+            d.Stop();
+            Assert.Equal("-1", r[0]);
+        }
+
         [Theory]
         [InlineData("ZK1", "301")]
         [InlineData("ZK2", "302")]

@@ -275,7 +275,7 @@ namespace lantavex
 
             string msg;
             // Pairs of field name and default value. A null default marks a required field, so a
-            // user without nome, pis or cracha gets result 130 and is not sent.
+            // user to include without nome, pis or cracha gets result 130 and is not sent.
             string[] fields = {
                 "nome", null,
                 "pis", null,
@@ -296,8 +296,12 @@ namespace lantavex
                     {
                         if (fields[i+1] == null)
                         {
-                            msg = MakeResultMsg(juser, "Falha ao incluir", 130);
-                            AddResult(juser, results, msg, 130);
+                            // A user marked for deletion needs only its PIS; DeleteUsers gives its result.
+                            if (!juser.ContainsKey("pis") || ((string)juser["tipo_operacao"] != "3" && (string)juser["tipo"] != "excluir"))
+                            {
+                                msg = MakeResultMsg(juser, "Falha ao incluir", 130);
+                                AddResult(juser, results, msg, 130);
+                            }
                             fillecode = true;
                             break;
                         }

@@ -84,6 +84,15 @@ namespace Brimeno.Tests.Lantavex
         }
 
         [Fact]
+        public void SendUsersDeletesAUserGivenOnlyItsPis()
+        {
+            f.Call("sendUsers", cfg, "[{\"nome\":\"Fabio\",\"pis\":\"66666666666\",\"cracha\":\"6\"}]");
+            JArray r = JArray.Parse(f.Call("sendUsers", cfg, "[{\"pis\":\"66666666666\",\"tipo_operacao\":\"3\"}]")[1]);
+            Assert.All(r, x => Assert.Equal(0, (int)x["status"]));
+            Assert.DoesNotContain(JArray.Parse(f.Call("getUsers", cfg)[1]), u => (string)u["pis"] == "66666666666");
+        }
+
+        [Fact]
         public void SendBioAndGetBio()
         {
             JArray users = new JArray(Bio("01234567890", Template(3), Template(5)), Bio("22222222222", Template(7)),

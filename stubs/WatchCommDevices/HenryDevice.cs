@@ -160,7 +160,8 @@ namespace WatchCommDevices
                         e = s.Employees.Values.ElementAt(i);
                     }
                     string[] cards = s.Credentials.Where(c => c.Value == e.Id).Select(c => c.Key).ToArray();
-                    r = "1+" + e.Id + "[" + e.Name + "[" + e.Password + "[" + cards.Length + "[" + string.Join("}", cards);
+                    // An employee without cards is answered with three fields, as it was sent.
+                    r = "1+" + e.Id + "[" + e.Name + "[" + e.Password + (cards.Length == 0 ? "" : "[" + cards.Length + "[" + string.Join("}", cards));
                     return "00";
                 case "ES": // supervisors: n+I[cpf[login[password[reference[permissions... or 1+E[cpf
                     string[] m = d.Substring(d.IndexOf('+') + 1).Split('[');

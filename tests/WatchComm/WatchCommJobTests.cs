@@ -234,7 +234,15 @@ namespace Brimeno.Tests.WatchComm
                 Assert.Equal(Pis, only.Pis);
                 Assert.Equal("JOSE " + Pis, only.Name.Trim());
                 if (henry)
+                {
                     Assert.Equal("1001", only.Credentials[0].Credential);
+                    // One enrolled at the clock without a card is listed, then given one.
+                    d.Data.Employees[Pis2] = new WatchCommDevices.Employee { Id = Pis2, Name = "ANA" };
+                    Assert.Empty(w.InquiryEmployeeList().Single(e => e.Pis == Pis2).Credentials);
+                    w.AddEmployee(Pis2, "ANA", false, "1009");
+                    w.IncludeEmployeesList();
+                    Assert.Equal(Pis2, d.Data.Credentials["1009"]);
+                }
                 else
                 {
                     Assert.Equal("001234", only.Password);

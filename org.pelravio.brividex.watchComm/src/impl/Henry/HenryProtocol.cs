@@ -658,9 +658,9 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                     printPointEmployee.Name = vec[1];
                     printPointEmployee.VerifyBiometric = (vec[2] == "1") ? true : false;
 
-                    int cardCount = Convert.ToInt32(vec[3]);
+                    int cardCount = (vec.Length > 3) ? Convert.ToInt32(vec[3]) : 0;
                     List<PrintPointCredential> cardList = new List<PrintPointCredential>();
-                    string[] vecCards = vec[4].Split('}');
+                    string[] vecCards = (vec.Length > 4) ? vec[4].Split('}') : new string[0];
                     for (int i = 0; i < cardCount && i < vecCards.Length; i++)
                     {
                         PrintPointCredential card = new PrintPointCredential();
@@ -702,9 +702,9 @@ namespace org.pelravio.brividex.watchComm.impl.Henry
                         result.Name = vec[1];
                         result.VerifyBiometric = (vec[2] == "1") ? true : false;
 
-                        int cardCount = Convert.ToInt32(vec[3]);
+                        int cardCount = (vec.Length > 3) ? Convert.ToInt32(vec[3]) : 0;
                         List<PrintPointCredential> cardList = new List<PrintPointCredential>();
-                        string[] vecCards = vec[4].Split('}');
+                        string[] vecCards = (vec.Length > 4) ? vec[4].Split('}') : new string[0];
                         for (int i = 0; i < cardCount && i < vecCards.Length; i++)
                         {
                             PrintPointCredential card = new PrintPointCredential();

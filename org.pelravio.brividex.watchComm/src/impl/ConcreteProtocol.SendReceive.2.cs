@@ -535,8 +535,8 @@ namespace org.pelravio.brividex.watchComm.impl
 									if (packet == null && sendPacket != null)
 									{
                                         // BioPoint and MicroPoint: BusyTerminal causes a resend
-                                        // every 150 ms. The timer is set to 86400000 ms (24 h), so
-                                        // in practice only the outer retry count limits it.
+                                        // every 150 ms. The timer is set to 60000 ms, as
+                                        // EquipmentUnavailable; then the call times out.
                                         // checkMessageNumber is updated too, because these types
                                         // pick packets by it.
                                         if (typeof(BioPointPacket).Equals(sendPacket.GetType()) || typeof(MicroPointPacket).Equals(sendPacket.GetType()))
@@ -549,7 +549,7 @@ namespace org.pelravio.brividex.watchComm.impl
 												//Envia reestabelecimento de envio
                                                 if (_exitFinishedBusyTerminalTimer == null)
                                                 {
-                                                    _exitFinishedBusyTerminalTimer = new System.Timers.Timer(86400000);
+                                                    _exitFinishedBusyTerminalTimer = new System.Timers.Timer(60000);
                                                     _exitFinishedBusyTerminalTimer.Elapsed += new System.Timers.ElapsedEventHandler(_exitFinishedBusyTerminalTimer_Elapsed);
                                                     _exitFinishedBusyTerminalTimer.Start();
                                                 }

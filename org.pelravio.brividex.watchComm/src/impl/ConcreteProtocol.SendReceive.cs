@@ -629,7 +629,8 @@ namespace org.pelravio.brividex.watchComm.impl
                         if (controlPacket == null && sendPacket != null)
                         {
                             // BioPoint and MicroPoint report being busy with BusyTerminal. They
-                            // are retried about every 150 ms under a 24-hour limit.
+                            // are retried about every 150 ms under a one-minute limit, as
+                            // Processing.
                             if (typeof(impl.biopoint.BioPointPacket).Equals(sendPacket.GetType()) || typeof(impl.micropoint.MicroPointPacket).Equals(sendPacket.GetType()))
                             {
                                 controlPacket = FindSpecificMessage(list, api.MessageType.BusyTerminal);
@@ -641,7 +642,7 @@ namespace org.pelravio.brividex.watchComm.impl
                                     System.Threading.Thread.Sleep(150);
                                     if (this._exitFinishedBusyTerminalTimer == null)
                                     {
-                                        this._exitFinishedBusyTerminalTimer = new System.Timers.Timer(86400000); //24h
+                                        this._exitFinishedBusyTerminalTimer = new System.Timers.Timer(60000);
 
                                         this._exitFinishedBusyTerminalTimer.Elapsed += new System.Timers.ElapsedEventHandler(_exitFinishedBusyTerminalTimer_Elapsed);
                                         this._exitFinishedBusyTerminalTimer.Start();

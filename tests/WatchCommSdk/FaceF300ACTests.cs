@@ -83,5 +83,29 @@ namespace Brimeno.Tests.WatchCommSdk
                 terminal.Close();
             }
         }
+
+        [Fact]
+        public void ListenerWithoutIdsTakesAnyTerminal()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            var listener = new WatchListener(WatchProtocolType.FaceAccess, "127.0.0.1", Key, port, null);
+            var connected = new ManualResetEvent(false);
+            listener.watchFaceConnectEvent += (id, comm) => { if (id == 9) connected.Set(); };
+            listener.Listening();
+            var terminal = new Terminal("9", Key);
+            terminal.Dial("127.0.0.1", port);
+            try
+            {
+                Assert.True(connected.WaitOne(10000));
+            }
+            finally
+            {
+                listener.StopListening();
+                terminal.Close();
+            }
+        }
     }
 }

@@ -334,7 +334,10 @@ namespace org.pelravio.brividex.watchComm.impl {
     }
 
     // Chega se o ID do relógio está na lista de IDs de relógios passada pelo usuário
+    // (lista null: qualquer ID)
     private bool watchIDInList(String watchID) {
+      if (this._watchsId == null)
+        return true;
       foreach (short i in this._watchsId)
         if (Int64.Parse(watchID).Equals(Int64.Parse(i.ToString())))
           return true;

@@ -272,18 +272,21 @@ namespace org.pelravio.brividex.watchComm.impl {
           if (this._watchsId != null) {
             if (this.watchIDInList(clientResponse.WatchIdentification.ToString())) {
 
-              if (this.relogioConexaoList.TryGetValue(short.Parse(clientResponse.WatchIdentification), out c)) {
-                try {
-                  c.Close();
-                } catch {
-                  //continua o processo...
+              // Cada conexão é checada em sua própria thread: a lista só é lida e alterada sob lock
+              lock (this.relogioConexaoList) {
+                if (this.relogioConexaoList.TryGetValue(short.Parse(clientResponse.WatchIdentification), out c)) {
+                  try {
+                    c.Close();
+                  } catch {
+                    //continua o processo...
+                  }
+                  c = null;
+                  this.relogioConexaoList.Remove(short.Parse(clientResponse.WatchIdentification));
+
                 }
-                c = null;
-                this.relogioConexaoList.Remove(short.Parse(clientResponse.WatchIdentification));
 
+                this.relogioConexaoList.Add(short.Parse(clientResponse.WatchIdentification), watchConnection);
               }
-
-              this.relogioConexaoList.Add(short.Parse(clientResponse.WatchIdentification), watchConnection);
               this.WatchConnectEventListener(short.Parse(clientResponse.WatchIdentification), watchConnection, clientResponse.ClientIdentification);
             } else
               watchConnection.Close();
@@ -315,19 +318,22 @@ namespace org.pelravio.brividex.watchComm.impl {
         return;
 
       if (this.watchIDInList(watchIdentification)) {
-        if (this.faceConexaoList.TryGetValue(short.Parse(watchIdentification), out this._tcpCommFace)) {
-          try {
-            this._tcpCommFace.Close();
-            this._tcpCommFace.TCPLClient.Client.Disconnect(false);
-          } catch {
-            //continua o processo...
+        TCPComm c;
+        lock (this.faceConexaoList) {
+          if (this.faceConexaoList.TryGetValue(short.Parse(watchIdentification), out c)) {
+            try {
+              c.Close();
+              c.TCPLClient.Client.Disconnect(false);
+            } catch {
+              //continua o processo...
+            }
+
+            c = null;
+            this.faceConexaoList.Remove(short.Parse(watchIdentification));
           }
 
-          this._tcpCommFace = null;
-          this.faceConexaoList.Remove(short.Parse(watchIdentification));
+          this.faceConexaoList.Add(short.Parse(watchIdentification), tcpCommFace);
         }
-
-        this.faceConexaoList.Add(short.Parse(watchIdentification), tcpCommFace);
         this.WatchFaceConnectEventListener(short.Parse(watchIdentification), tcpCommFace);
       } else
         tcpCommFace.TCPLClient.Close();

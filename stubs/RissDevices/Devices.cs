@@ -147,13 +147,10 @@ namespace Riss.Devices
             sysParams[26] = 0x7F000001; sysParams[27] = unchecked((int)0xFFFFFF00); sysParams[28] = 0x7F000001;
             sysParams[29] = 0x7F000001; sysParams[30] = 7005; sysParams[31] = 9600;
             // Data blocks read by number: 65 bells (24 x 8 bytes), 66 timers on/off (2 x 12 x 4),
-            // 64 user messages (10 x 84, dates 2000-01-01), 60 and 61 system messages (text).
+            // 64 user messages (10 x 84, unused slots all zero), 60 and 61 system messages (text).
             blocks[65] = text(new byte[192]);
             blocks[66] = text(new byte[96]);
-            byte[] messages = new byte[840];
-            for (int i = 0; i < 10; i++)
-                messages[i * 84 + 7] = messages[i * 84 + 8] = messages[i * 84 + 12] = messages[i * 84 + 13] = 1;
-            blocks[64] = text(messages);
+            blocks[64] = text(new byte[840]);
             blocks[60] = blocks[61] = "";
         }
 

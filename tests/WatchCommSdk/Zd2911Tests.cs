@@ -51,6 +51,7 @@ namespace Brimeno.Tests.WatchCommSdk
             w.Zd2911SetMessageUserList(new List<Zd2911MessageUser> { message(0, "BOM DIA"), message(1, new string('A', 40)) });
             List<Zd2911MessageUser> messages = w.Zd2911GetMessageUserList();
             Assert.Equal(new[] { "BOM DIA", new string('A', 30) }, messages.Take(2).Select(m => m.Message));
+            Assert.Equal(default(DateTime), messages[9].DatetimeBegin);   // an unused slot: its date bytes are 0
             w.SetDevicePassword("1234");
             w.CloseConnection();
             Assert.Throws<DeviceConnectionException>(() => Open(42101, "999"));

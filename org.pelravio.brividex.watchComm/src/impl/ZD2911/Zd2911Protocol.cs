@@ -1898,10 +1898,22 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                     item.Enable = Convert.ToBoolean(temp[0]);
                     item.MessageType = (ZD2911MessageType)Convert.ToInt32(temp[1]);
                     item.SoundType = (ZD2911SoundType)Convert.ToInt32(temp[2]);
-                    // Seconds are always 0. new DateTime throws if a record holds an impossible
-                    // date, such as month 0 in an unused slot, and that fails the whole read.
-                    item.DatetimeBegin = new DateTime(temp[6] + initialYear, temp[7], temp[8], temp[9], temp[10], 0);
-                    item.DatetimeEnd = new DateTime(temp[11] + initialYear, temp[12], temp[13], temp[14], temp[15], 0);
+                    // Seconds are always 0. An impossible date, such as month 0 in an unused slot,
+                    // leaves the date unassigned instead of failing the whole read.
+                    try
+                    {
+                        item.DatetimeBegin = new DateTime(temp[6] + initialYear, temp[7], temp[8], temp[9], temp[10], 0);
+                    }
+                    catch
+                    {
+                    }
+                    try
+                    {
+                        item.DatetimeEnd = new DateTime(temp[11] + initialYear, temp[12], temp[13], temp[14], temp[15], 0);
+                    }
+                    catch
+                    {
+                    }
                     item.UserOrGroupId = BitConverter.ToUInt64(temp, 16);
                     // Padding NULs are stripped from the 30-character text area.
                     item.Message = Encoding.Unicode.GetString(temp, 24, 60).Replace("\0", "");

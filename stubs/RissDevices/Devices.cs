@@ -5,6 +5,7 @@
 // and system logs, and the data blocks the library reads and writes by number).
 //   Terminal.At(ip, port)          the clock at that address (created when first reached)
 //   terminal.Punch(din, ioMode)    a user identifies at the clock: a punch record is kept
+//   terminal.Refuses = true        the clock fails every device read and write (its link is lost)
 // Zd2911EnrollFileManagement keeps one user per file, in a layout of this stand-in's own.
 using System;
 using System.Collections.Generic;
@@ -119,6 +120,7 @@ namespace Riss.Devices
         internal readonly List<KeyValuePair<Record, bool>> logs = new List<KeyValuePair<Record, bool>>();
         internal readonly Dictionary<int, string> blocks = new Dictionary<int, string>();
         internal int recordsEver, logsEver;
+        public bool Refuses;
 
         public static Terminal At(string ip, int port)
         {
@@ -311,7 +313,7 @@ namespace Riss.Devices
 
         public bool GetProperty(DeviceProperty property, object extraData, ref Device device, ref object value)
         {
-            if (!open)
+            if (!open || t.Refuses)
                 return false;
             lock (t)
             {
@@ -405,7 +407,7 @@ namespace Riss.Devices
 
         public bool SetProperty(DeviceProperty property, object extraData, Device device, object value)
         {
-            if (!open)
+            if (!open || t.Refuses)
                 return false;
             lock (t)
             {

@@ -52,6 +52,12 @@ namespace Brimeno.Tests.WatchCommSdk
             List<Zd2911MessageUser> messages = w.Zd2911GetMessageUserList();
             Assert.Equal(new[] { "BOM DIA", new string('A', 30) }, messages.Take(2).Select(m => m.Message));
             Assert.Equal(default(DateTime), messages[9].DatetimeBegin);   // an unused slot: its date bytes are 0
+            // A clock that fails the writes (its link lost) is reported, not taken as done.
+            Riss.Devices.Terminal.At("127.0.0.1", 42101).Refuses = true;
+            Assert.Throws<InvalidOperationException>(() => w.SetIpAddress("10.0.0.6"));
+            Assert.ThrowsAny<Exception>(() => w.Zd2911SetTimerOnOffList(new List<Zd2911TimerOnOff> { new Zd2911TimerOnOff { Hour = 7 } }));
+            Assert.ThrowsAny<Exception>(() => w.Zd2911SetMessageUserList(new List<Zd2911MessageUser> { message(2, "OI") }));
+            Riss.Devices.Terminal.At("127.0.0.1", 42101).Refuses = false;
             w.SetDevicePassword("1234");
             w.CloseConnection();
             Assert.Throws<DeviceConnectionException>(() => Open(42101, "999"));

@@ -1308,12 +1308,14 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                 throw new ArgumentException("Invalid argument ipAddress.");
 
             // The IP is packed into one Int32 and sent under parameter id 26, the same as SysParam
-            // IPAddress. The result of SetProperty is not checked here.
+            // IPAddress.
             int castedParam = Zd2911Util.ConvertIPAddressToNumber(ipAddress.Trim());
             Array.Copy(BitConverter.GetBytes(26), 0, paramSent, 0, 4);
             Array.Copy(BitConverter.GetBytes(castedParam), 0, paramSent, 4, 4);
             value = paramSent;
-            Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, device, value);
+            bool success = Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, device, value);
+            if (!success)
+                throw new InvalidOperationException(exceptionMessage);
         }
 
         /// <summary>
@@ -1337,7 +1339,9 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
             Array.Copy(BitConverter.GetBytes(28), 0, paramSent, 0, 4);
             Array.Copy(BitConverter.GetBytes(castedParam), 0, paramSent, 4, 4);
             value = paramSent;
-            Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, device, value);
+            bool success = Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, device, value);
+            if (!success)
+                throw new InvalidOperationException(exceptionMessage);
         }
 
         /// <summary>
@@ -1361,7 +1365,9 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
             Array.Copy(BitConverter.GetBytes(27), 0, paramSent, 0, 4);
             Array.Copy(BitConverter.GetBytes(castedParam), 0, paramSent, 4, 4);
             value = paramSent;
-            Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, device, value);
+            bool success = Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, device, value);
+            if (!success)
+                throw new InvalidOperationException(exceptionMessage);
         }
 
         /// <summary>
@@ -1381,7 +1387,9 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
             Array.Copy(BitConverter.GetBytes(24), 0, paramSent, 0, 4);
             Array.Copy(BitConverter.GetBytes(port), 0, paramSent, 4, 4);
             value = paramSent;
-            Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, device, value);
+            bool success = Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, device, value);
+            if (!success)
+                throw new InvalidOperationException(exceptionMessage);
         }
 
         /// <summary>
@@ -1405,7 +1413,9 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
             Array.Copy(BitConverter.GetBytes(25), 0, paramSent, 0, 4);
             Array.Copy(BitConverter.GetBytes(Convert.ToInt32(password)), 0, paramSent, 4, 4);
             value = paramSent;
-            Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, device, value);
+            bool success = Comm.Zd2911DeviceConnectionObject.SetProperty(Riss.Devices.DeviceProperty.SysParam, para, device, value);
+            if (!success)
+                throw new InvalidOperationException(exceptionMessage);
         }
 
         /// <summary>
@@ -1425,8 +1435,7 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                 throw new ArgumentException("Invalid argument ipAddress.");
 
             int castedParam = Zd2911Util.ConvertIPAddressToNumber(ipAddress.Trim());
-            // Server IP goes out as parameter id 29, and unlike the other address setters this one
-            // checks the result.
+            // Server IP goes out as parameter id 29.
             Array.Copy(BitConverter.GetBytes(29), 0, paramSent, 0, 4);
             Array.Copy(BitConverter.GetBytes(castedParam), 0, paramSent, 4, 4);
             value = paramSent;
@@ -1692,6 +1701,8 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                     if (!success)
                         throw new InvalidOperationException(exceptionMessage);
                 }
+                else
+                    throw new InvalidOperationException(exceptionMessage);
             }
             catch (Exception ex)
             {
@@ -1843,6 +1854,8 @@ namespace org.pelravio.brividex.watchComm.impl.ZD2911
                     if (!success)
                         throw new InvalidOperationException(exceptionMessage);
                 }
+                else
+                    throw new InvalidOperationException(exceptionMessage);
             }
             catch (Exception ex)
             {

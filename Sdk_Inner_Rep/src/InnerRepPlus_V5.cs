@@ -927,11 +927,9 @@ namespace Sdk_Inner_Rep
             int[] numeros = new int[11];
             for (int i = 0; i < 11; i++)
             {
-                // A non-digit character makes int.Parse throw. This method has no catch, so the
-                // exception reaches the caller; ValidaParametrosEmpregador catches it as
-                // ERRO_CONVERSAO.
-                numeros[i] = int.Parse(
-                  valor[i].ToString());
+                // A non-digit character is not a valid CPF.
+                if (!int.TryParse(valor[i].ToString(), out numeros[i]))
+                    return false;
             }
             int soma = 0;
             for (int i = 0; i < 9; i++)
@@ -2570,10 +2568,9 @@ namespace Sdk_Inner_Rep
                 }
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.ERRO_COMUNICACAO)
                 {
-                    // A communication error clears the list yet reports success. Callers can tell
-                    // it apart only by LerQtdeListaBio returning 0.
+                    // A communication error clears the list and reports the error.
                     _listaBio.Clear();
-                    _resultadoComunicacao = ResultadoComunicacao.SUCESSO;
+                    _resultadoComunicacao = ResultadoComunicacao.ERRO;
                     _tipoProcessoTemplates = ProcessoTemplates.SEM_PROCESSO;
                 }
                 else if (e.EstadoResultadoProcesso == EnumEstadoResultadoFinalProcesso.TEMPLATE_INCOMPATIVEL)

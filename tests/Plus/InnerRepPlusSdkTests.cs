@@ -46,6 +46,7 @@ namespace Brimeno.Tests.Plus
         {
             InnerRepPlusSDK sdk = new InnerRepPlusSDK();
             Assert.Equal(6, sdk.DefinirParametrosComunicacao("12345678900", "127.0.0.1", Chave, 0));
+            Assert.Equal(6, sdk.DefinirParametrosComunicacao("1000000001X", "127.0.0.1", Chave, 0));
             Assert.Equal(1, sdk.DefinirParametrosComunicacao(Cpf, "relogio.local", Chave, 0));
             Assert.Equal(2, sdk.DefinirParametrosComunicacao(Cpf, "127.0.0.1", "CURTA", 0));
 
@@ -235,6 +236,9 @@ namespace Brimeno.Tests.Plus
 
                 Assert.Equal(1, leitor.ImportarArquivoRB2("999", Path.Combine(pasta, "EMPREGADOR_123.RB2"), 33));
                 Assert.Equal(1, leitor.ImportarArquivoRB1("123", Path.Combine(pasta, "EMPREGADOR_123.RB2"), 2));
+                Assert.Equal(1, leitor.ImportarArquivoRB1("123", Path.Combine(pasta, "NAO_EXISTE.RB1"), 13));
+                File.WriteAllText(Path.Combine(pasta, "CURTO.RB1"), "RB1");
+                Assert.Equal(1, leitor.ImportarArquivoRB1("123", Path.Combine(pasta, "CURTO.RB1"), 13));
             }
             finally
             {

@@ -16,7 +16,7 @@ using Empregador = BrimeNo.GerenciadorRep.Bi.Entidade.Empregador;
 namespace Sdk_Inner_Rep
 {
 
-    [Guid("1287E41C-9673-8D92-BB32-3827938DF233"),
+    [Guid("1287E41C-9673-8D92-BB32-3827938DF234"),
         InterfaceType(ComInterfaceType.InterfaceIsDual)]
     public interface InnerRepInterface
     {
